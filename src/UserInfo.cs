@@ -1,0 +1,92 @@
+using UnityEngine;
+
+/// <summary>
+/// Every change below is saved immediately.
+/// </summary>
+public class UserInfo
+{
+    public string ID;
+
+    public string name;
+
+    public int pilotRank;
+
+    public int honorPoint;
+
+    private int tempHonorPoint;
+
+    public Sprite avatar;
+    public int idAvatar;
+
+    public static System.Action<int> OnPilotPromoted;
+
+    public UserInfo() { }
+    public UserInfo(string name, int pilotrank, int honorpoint, Sprite ava)
+    {
+        this.name = name;
+        this.pilotRank = pilotrank;
+        this.honorPoint = honorpoint;
+        this.avatar = ava;
+        idAvatar = 0;
+    }
+
+    public void ChangeUserName(string newName)
+    {
+        name = newName;
+        Save();
+    }
+
+    public void ChangeAvatar(Sprite newAva)
+    {
+        avatar = newAva;
+        Save();
+    }
+
+    public void ChangeAvatar(int id)
+    {
+        idAvatar = id;
+        Save();
+    }
+
+    public void AddHonorPoint(int amount)
+    {
+        honorPoint += amount;
+        Save();
+    }
+
+    /// <summary>
+    /// Compares honor with the requirement of the next rank.
+    /// </summary>
+    public bool IsGetNewRank()
+    {
+        return honorPoint >= TargetHonor();
+    }
+
+    public void AddRank()
+    {
+        pilotRank++;
+        // Raised after the increment, so listeners get the new rank.
+        OnPilotPromoted(pilotRank);
+        Save();
+    }
+
+    public void AddTempHonorPoint(int amount)
+    {
+        tempHonorPoint += amount;
+        Save();
+    }
+
+    /// <summary>
+    /// Reads the row for pilotRank + 1, so the sheet needs a row past the current rank.
+    /// </summary>
+    public int TargetHonor()
+    {
+        return PilotRankSheet.Get(pilotRank + 1).requiredHonor;
+    }
+
+    public void Save()
+    {
+        SaveLoadHandler.Save("UserInfo",this);
+    }
+
+}
