@@ -1,0 +1,31 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+
+[Serializable]
+public class EnemysInfoHardSheet
+{
+	public string ID;
+	public string name;
+	public int[] HP;
+	public int[] damageHits;
+	public int[] damageCrash;
+	public string crashingType;
+	
+	/// <summary>
+	/// Keyed by ID, the enemy id and chapter joined as "E3_C2".
+	/// </summary>
+	static Dictionary<string, EnemysInfoHardSheet> dictionary = new Dictionary <string, EnemysInfoHardSheet>();
+	
+	public EnemysInfoHardSheet() {}
+	
+	public static EnemysInfoHardSheet Get(string ID)
+	{
+		return dictionary[ID];
+	}
+	
+	public static System.Collections.Generic.Dictionary<string, EnemysInfoHardSheet> GetDictionary()
+	{
+		return dictionary;
+	}
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+
+[Serializable]
+public class GrummanF6FHellcatSheet
+{
+	public int level;
+	public int[] HP;
+	public int skillDamage;
+	public int skillCooldown;
+	public int crashingDamage;
+	public int[] hitDamage;
+	public int fakePower;
+	public int fakeDPS;
+	public int fakeDmg;
+	public int fakehealth;
+	
+	/// <summary>
+	/// Keyed by level, one row per level from 0.
+	/// </summary>
+	static Dictionary<int, GrummanF6FHellcatSheet> dictionary = new Dictionary <int, GrummanF6FHellcatSheet>();
+	
+	public GrummanF6FHellcatSheet() {}
+	
+	public static GrummanF6FHellcatSheet Get(int level)
+	{
+		return dictionary[level];
+	}
+	
+	public static System.Collections.Generic.Dictionary<int, GrummanF6FHellcatSheet> GetDictionary()
+	{
+		return dictionary;
+	}
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+
+[Serializable]
+public class GrummanF9FCougarSheet
+{
+	public int level;
+	public int[] HP;
+	public int skillDamage;
+	public int skillCooldown;
+	public int crashingDamage;
+	public int[] hitDamage;
+	public int fakePower;
+	public int fakeDPS;
+	public int fakeDmg;
+	public int fakehealth;
+	
+	/// <summary>
+	/// Keyed by level, one row per level from 0.
+	/// </summary>
+	static Dictionary<int, GrummanF9FCougarSheet> dictionary = new Dictionary <int, GrummanF9FCougarSheet>();
+	
+	public GrummanF9FCougarSheet() {}
+	
+	public static GrummanF9FCougarSheet Get(int level)
+	{
+		return dictionary[level];
+	}
+	
+	public static System.Collections.Generic.Dictionary<int, GrummanF9FCougarSheet> GetDictionary()
+	{
+		return dictionary;
+	}
+}

@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// The scenes as the Unity player would load them: per scene name, the objects it holds.
+/// </summary>
+public static class Scenes
+{
+    /// <summary>The handler scripts that GameMasterController creates, one blank prefab each.</summary>
+    public static readonly Type[] HandlerScripts = new Type[]
+    {
+    };
+
+    public static string DataFile => Path.Combine(AppContext.BaseDirectory, "Data", "SerializableSet.json");
+
+    public static void Register()
+    {
+        SceneManager.Register("LoadingData", BuildLoadingData);
+        // The intro's scripts are not in the files: an empty scene.
+        SceneManager.Register("Introduce", () => { });
+        SceneManager.Register("Menu", () => { });
+    }
+
+    /// <summary>
+    /// A fresh player: every object gone, the sheets' tables emptied, then LoadingData loaded.
+    /// </summary>
+    public static void Boot()
+    {
+        PlayerLoop.Reset();
+        foreach (Type sheet in typeof(SerializableSet).GetFields().Select(f => f.FieldType.GetElementType()))
+            ((System.Collections.IDictionary)sheet.GetMethod("GetDictionary").Invoke(null, null)).Clear();
+        Register();
+        SceneManager.LoadScene("LoadingData");
+    }
+
+    public static SerializableSet LoadAsset()
+    {
+        SerializableSet set = ScriptableObject.CreateInstance<SerializableSet>();
+        JsonUtility.FromJsonOverwrite(File.ReadAllText(DataFile), set);
+        return set;
+    }
+
+    static void BuildLoadingData()
+    {
+        GameObject data = new GameObject("SerializeScriptableObject");
+        data.SetActive(false);
+        SerializeScriptableObject serializer = data.AddComponent<SerializeScriptableObject>();
+        Placeholders.Set(serializer, "set", LoadAsset());
+        data.SetActive(true);
+
+        // AutoNextSceneLoading listens before the handlers are created, whichever Start runs first.
+        GameObject loadingObject = new GameObject("AutoNextSceneLoading");
+        loadingObject.SetActive(false);
+        AutoNextSceneLoading loading = loadingObject.AddComponent<AutoNextSceneLoading>();
+        loading.nameScene = "Menu";
+
+        GameObject master = new GameObject("GameMasterController");
+        master.SetActive(false);
+        GameMasterController controller = master.AddComponent<GameMasterController>();
+        Placeholders.Set(controller, "prefabHandlers", HandlerScripts.Select(t => PlayerLoop.CreatePrefab(t.Name, t)).ToArray());
+        master.AddComponent<DonotDestroyOnLoad>();
+        Placeholders.Set(loading, "gameMasterController", controller);
+        loadingObject.SetActive(true);
+        master.SetActive(true);
+
+        Placeholders.Create("EasyMobileInit", null, typeof(EasyMobileInit));
+    }
+
+    /// <summary>Runs the frame loop until a scene other than LoadingData is active.</summary>
+    public static bool RunToNextScene(int maxFrames = 2000)
+    {
+        return PlayerLoop.RunUntil(() => SceneManager.GetActiveScene().name != "LoadingData", maxFrames);
+    }
+}

@@ -1,0 +1,76 @@
+// Stand-in for BayatGames SaveGamePro: SaveGame keeps each value as a JSON file under
+// Application.persistentDataPath. Round-trips the game's save classes: public fields and
+// properties with any setter (protected ones too), lists, dictionaries with DateTime keys.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+using UnityEngine;
+
+namespace BayatGames.SaveGamePro
+{
+	public static class SaveGame
+	{
+		static readonly JsonSerializerSettings settings = new JsonSerializerSettings
+		{
+			ContractResolver = new SaveContractResolver(),
+			ObjectCreationHandling = ObjectCreationHandling.Replace,
+			ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor,
+			ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
+			DateTimeZoneHandling = DateTimeZoneHandling.RoundtripKind,
+		};
+
+		static string PathOf(string identifier) { return Path.Combine(Application.persistentDataPath, identifier + ".json"); }
+
+		public static void Save<T>(string identifier, T value) { File.WriteAllText(PathOf(identifier), JsonConvert.SerializeObject(value, typeof(T), settings)); }
+
+		public static T Load<T>(string identifier) { return Load(identifier, default(T)); }
+
+		public static T Load<T>(string identifier, T defaultValue)
+		{
+			return Exists(identifier) ? JsonConvert.DeserializeObject<T>(File.ReadAllText(PathOf(identifier)), settings) : defaultValue;
+		}
+
+		public static bool Exists(string identifier) { return File.Exists(PathOf(identifier)); }
+
+		public static void Delete(string identifier)
+		{
+			if (Exists(identifier)) File.Delete(PathOf(identifier));
+		}
+
+		public static void DeleteAll()
+		{
+			foreach (string file in Directory.GetFiles(Application.persistentDataPath, "*.json")) File.Delete(file);
+		}
+	}
+
+	/// <summary>Public fields, [SerializeField] private ones, and properties with a setter of any access; no engine objects.</summary>
+	class SaveContractResolver : DefaultContractResolver
+	{
+		protected override List<MemberInfo> GetSerializableMembers(Type objectType)
+		{
+			var members = new List<MemberInfo>();
+			for (Type t = objectType; t != null && t != typeof(object); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && Storable(f.FieldType) && !f.IsDefined(typeof(NonSerializedAttribute), true))
+						members.Add(f);
+				foreach (PropertyInfo p in t.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+					if (p.GetSetMethod(true) != null && p.GetIndexParameters().Length == 0 && Storable(p.PropertyType))
+						members.Add(p);
+			}
+			return members;
+		}
+
+		static bool Storable(Type type) { return !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type); }
+
+		protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+		{
+			JsonProperty property = base.CreateProperty(member, memberSerialization);
+			property.Readable = property.Writable = true;
+			return property;
+		}
+	}
+}

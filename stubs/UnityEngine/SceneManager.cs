@@ -1,0 +1,99 @@
+// Stand-in for the Unity engine (UnityEngine.SceneManagement): scenes are not files here; the host
+// registers, per scene name, the code that creates that scene's objects. Loading a scene destroys
+// the objects of the old one (not those under DontDestroyOnLoad) and runs the new one's builder.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.SceneManagement
+{
+	public struct Scene
+	{
+		internal int handle;
+		public string name { get; internal set; }
+		public int buildIndex { get; internal set; }
+		public bool isLoaded => handle != 0;
+		public bool IsValid() { return handle != 0; }
+		public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
+		public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
+		public override bool Equals(object obj) { return obj is Scene s && s.handle == handle; }
+		public override int GetHashCode() { return handle; }
+	}
+
+	public enum LoadSceneMode { Single, Additive }
+
+	public static class SceneManager
+	{
+		static readonly List<KeyValuePair<string, Action>> builders = new List<KeyValuePair<string, Action>>();
+		static readonly List<(string name, AsyncOperation op)> pending = new List<(string, AsyncOperation)>();
+		static Scene active;
+		static int nextHandle = 2;
+
+		internal static readonly Scene DontDestroyOnLoadScene = new Scene { handle = 1, name = "DontDestroyOnLoad", buildIndex = -1 };
+		internal static Scene CreatingScene => active;
+
+		public static event Action<Scene, LoadSceneMode> sceneLoaded = (s, m) => { };
+		public static event Action<Scene> sceneUnloaded = s => { };
+		public static event Action<Scene, Scene> activeSceneChanged = (a, b) => { };
+
+		public static int sceneCountInBuildSettings => builders.Count;
+
+		/// <summary>The host's part: what creates the objects of the scene of this name.</summary>
+		public static void Register(string name, Action build)
+		{
+			builders.RemoveAll(b => b.Key == name);
+			builders.Add(new KeyValuePair<string, Action>(name, build));
+		}
+
+		public static Scene GetActiveScene() { return active; }
+
+		public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+		{
+			int index = builders.FindIndex(b => b.Key == sceneName);
+			if (index < 0) throw new ArgumentException("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
+			Scene old = active;
+			if (mode == LoadSceneMode.Single)
+			{
+				foreach (GameObject go in PlayerLoop.AllGameObjects().ToList())
+					if (go.transform.parent == null && go.scene != DontDestroyOnLoadScene) PlayerLoop.DestroyNow(go);
+				if (old.IsValid()) sceneUnloaded(old);
+			}
+			active = new Scene { handle = nextHandle++, name = sceneName, buildIndex = index };
+			builders[index].Value();
+			activeSceneChanged(old, active);
+			sceneLoaded(active, mode);
+		}
+
+		public static void LoadScene(int sceneBuildIndex) { LoadScene(builders[sceneBuildIndex].Key); }
+
+		/// <summary>Progress reaches 0.9 on the next frame; the scene is activated at the end of the
+		/// first frame after that in which allowSceneActivation is true.</summary>
+		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+		{
+			if (!builders.Exists(b => b.Key == sceneName)) return null;
+			var op = new AsyncOperation();
+			pending.Add((sceneName, op));
+			return op;
+		}
+
+		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(builders[sceneBuildIndex].Key); }
+
+		internal static void EndOfFrame()
+		{
+			foreach (var (name, op) in pending.ToList())
+			{
+				if (op.progress < 0.9f) { op.progress = 0.9f; continue; }
+				if (!op.allowSceneActivation) continue;
+				pending.Remove((name, op));
+				LoadScene(name);
+				op.Complete();
+			}
+		}
+
+		internal static void Reset()
+		{
+			pending.Clear();
+			active = default(Scene);
+		}
+	}
+}
