@@ -45,7 +45,8 @@ namespace UnityEngine
 
 		public static string version => "1.0";
 		public static string identifier => "com.program.game";
-		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+		/// <summary>The mobile player this plays: Android.</summary>
+		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
 		public static bool isEditor => false;
 		public static bool isPlaying => true;

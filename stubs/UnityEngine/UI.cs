@@ -1,0 +1,81 @@
+// Stand-in for the Unity engine's UI (UnityEngine.UI, UnityEngine.EventSystems) and TextMesh Pro
+// (TMPro): plain data, nothing drawn. A Button's onClick runs when something calls
+// onClick.Invoke(), as a tap would.
+using UnityEngine.Events;
+
+namespace UnityEngine.EventSystems
+{
+	public class UIBehaviour : MonoBehaviour { }
+}
+
+namespace UnityEngine.UI
+{
+	public class Graphic : EventSystems.UIBehaviour
+	{
+		public Color color = Color.white;
+		public bool raycastTarget = true;
+		public RectTransform rectTransform => GetComponent<RectTransform>();
+	}
+
+	public class MaskableGraphic : Graphic { }
+
+	public class Text : MaskableGraphic
+	{
+		public string text = "";
+	}
+
+	public class Image : MaskableGraphic
+	{
+		public enum Type { Simple, Sliced, Tiled, Filled }
+		public Sprite sprite;
+		public Type type;
+		public float fillAmount = 1f;
+		public void SetNativeSize() { }
+	}
+
+	public class Selectable : EventSystems.UIBehaviour
+	{
+		public bool interactable = true;
+	}
+
+	public class Button : Selectable
+	{
+		public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+	}
+
+	public class Toggle : Selectable
+	{
+		public class ToggleEvent : UnityEvent<bool> { }
+		public ToggleEvent onValueChanged = new ToggleEvent();
+		bool value;
+		public bool isOn { get => value; set { if (this.value == value) return; this.value = value; onValueChanged.Invoke(value); } }
+	}
+
+	public class Slider : Selectable
+	{
+		public class SliderEvent : UnityEvent<float> { }
+		public SliderEvent onValueChanged = new SliderEvent();
+		public float minValue, maxValue = 1f;
+		float current;
+		public float value { get => current; set { float v = Mathf.Clamp(value, minValue, maxValue); if (v == current) return; current = v; onValueChanged.Invoke(v); } }
+	}
+
+	public class ScrollRect : EventSystems.UIBehaviour
+	{
+		public RectTransform content;
+		public float horizontalNormalizedPosition, verticalNormalizedPosition;
+	}
+}
+
+namespace TMPro
+{
+	public class TMP_Text : UnityEngine.UI.MaskableGraphic
+	{
+		public string text = "";
+		public void SetText(string sourceText) { text = sourceText; }
+		public void SetText(string format, float arg0) { text = string.Format(format.Replace("{0}", "{0:0.##}"), arg0); }
+	}
+
+	public class TextMeshProUGUI : TMP_Text { }
+}
