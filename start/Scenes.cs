@@ -12,6 +12,7 @@ public static class Scenes
     /// <summary>The handler scripts that GameMasterController creates, one blank prefab each.</summary>
     public static readonly Type[] HandlerScripts = new Type[]
     {
+        typeof(GameUnitWrapper), typeof(UserInfoHandler),
     };
 
     public static string DataFile => Path.Combine(AppContext.BaseDirectory, "Data", "SerializableSet.json");
