@@ -139,7 +139,7 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
             return false;
         }
 
-        if (GameUnitWrapper.Instance.Energy < EnergyWrapper.GetEnergyToPlay(level, difficult))
+        if (!SubscriptionOfferWrapper.IsInSubscription("PremiumStatusSubscription") && GameUnitWrapper.Instance.Energy < EnergyWrapper.GetEnergyToPlay(level, difficult))
         {
             OnPlayGameFailed("NotEnoughEnergy");
             return false;

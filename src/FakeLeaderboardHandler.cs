@@ -158,6 +158,7 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
             else if (DateTime1945.Now.Date.Subtract(temp.lastTimeUpdate).TotalDays > 0)
             {
                 temp = UpdateLeaderboardNextDay(temp, kind);
+                SaveLoadHandler.Save(keyPre, temp);
             }
         }
         temp.SortLeaderboard();
@@ -520,11 +521,11 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
             InitLeaderboard(LeaderboardKind.Bombarding);
             InitDataRealUser(LeaderboardKind.Bombarding);
         }
+        CheckNewLeaderboardStart(LeaderboardKind.Bombarding);
         // The amount is added to the weekly total and also to the daily gain that
         // UpdateLeaderboardNextDay later uses to scale rival growth.
         bombardingUserScore.score += amount;
         bombardingUserScore.deltaScore += amount;
-        CheckNewLeaderboardStart(LeaderboardKind.Bombarding);
 
         // The player's board entry is updated, the board is re-sorted, and then both the board and
         // the score are saved.
@@ -548,9 +549,9 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
             InitLeaderboard(LeaderboardKind.Protect);
             InitDataRealUser(LeaderboardKind.Protect);
         }
+        CheckNewLeaderboardStart(LeaderboardKind.Protect);
         protectUserScore.score += amount;
         protectUserScore.deltaScore += amount;
-        CheckNewLeaderboardStart(LeaderboardKind.Protect);
 
         for (int i = 0; i < ListProtectLeaderboard.Count; i++)
         {
@@ -633,7 +634,7 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
                         }
                     }
                 }
-                SaveLoadHandler.Save(keyPre, bombardingAchievement);
+                SaveLoadHandler.Save(keyPre, BombardingAchievement);
                 break;
             case LeaderboardKind.Protect:
                 for (int i = 0; i < 20; i++)
@@ -654,7 +655,7 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
                         }
                     }
                 }
-                SaveLoadHandler.Save(keyPre, protectAchievement);
+                SaveLoadHandler.Save(keyPre, ProtectAchievement);
                 break;
         }
     }

@@ -7,8 +7,8 @@ public class RewardConverter
 {
     /// <summary>
     /// Grants amount of kind to the player. kindOfModule is the AircraftKind, WingmanKind,
-    /// DeviceKind or BoosterKind value for kinds that need one, else -1. Kinds whose handler is
-    /// not in the game yet are logged and not granted.
+    /// DeviceKind or BoosterKind value for kinds that need one, else -1. A kind no handler grants
+    /// (Chest) is logged and not granted.
     /// </summary>
     public static void ClaimReward(GameUnit kind, int kindOfModule, int amount)
     {
@@ -40,6 +40,34 @@ public class RewardConverter
 
             case GameUnit.ModuleGoldenDevice:
                 Singleton<GameUnitWrapper>.Instance.AddModuleGoldenDevice(amount);
+                break;
+
+            case GameUnit.ModuleAircraft:
+                Singleton<AircraftHandler>.Instance.PlusModuleAircraft((AircraftKind)kindOfModule, amount);
+                break;
+
+            case GameUnit.ModuleWingman:
+                Singleton<WingmanHandler>.Instance.PlusModuleWingman((WingmanKind)kindOfModule, amount);
+                break;
+
+            case GameUnit.ModuleDevice:
+                Singleton<DeviceHandler>.Instance.PlusModule((DeviceKind)kindOfModule, amount);
+                break;
+
+            case GameUnit.Boost:
+                Singleton<BoostHandler>.Instance.GetBoost((BoosterKind)kindOfModule).AddBoostNumber(amount);
+                break;
+
+            case GameUnit.CraftAircraft:
+                Singleton<AircraftHandler>.Instance.GetAircraftInfo((AircraftKind)kindOfModule).AddCraft(amount);
+                break;
+
+            case GameUnit.CraftWingman:
+                Singleton<WingmanHandler>.Instance.GetWingmanInfo((WingmanKind)kindOfModule).AddCraft(amount);
+                break;
+
+            case GameUnit.CraftDevice:
+                Singleton<DeviceHandler>.Instance.GetDeviceInfo((DeviceKind)kindOfModule).AddCraft(amount);
                 break;
 
             default:

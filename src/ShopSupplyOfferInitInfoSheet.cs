@@ -8,6 +8,8 @@ public class ShopSupplyOfferInitInfoSheet
 	public string id;
 	public int gem;
 	public int gold;
+	public int[] chests;
+	public int[] advanceTechs;
 	
 	/// <summary>
 	/// Keyed by id, the OfferKind name of a supply pack.

@@ -98,7 +98,7 @@ public class WingmanHandler : Singleton<WingmanHandler>
         {
             if (GameUnitWrapper.Instance.Money < upgradeInfo.Item2)
             {
-                OnUpgradeFail(kind, GameUnit.Money, upgradeInfo.Item2);
+                OnUpgradeFail(kind, GameUnit.Money, upgradeInfo.Item2 - GameUnitWrapper.Instance.Money);
                 return false;
             }
             GameUnitWrapper.Instance.MinusMoney(upgradeInfo.Item2);

@@ -52,7 +52,7 @@ public class XmasEventManager : Singleton<XmasEventManager>
     /// </summary>
     public void PlusBell(int amount, bool isCampaign = false)
     {
-        numberOfBell += amount;
+        numberOfBell = NumberOfBell + amount;
 
         SaveLoadHandler.Save<int>("NumberOfBellGot", numberOfBell);
         OnNumberOfBellChanged();

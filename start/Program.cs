@@ -19,6 +19,10 @@ public static class Program
         }
         PlayerLoop.Run(0.5f);
         Console.WriteLine("Scene reached: " + SceneManager.GetActiveScene().name);
+        Console.WriteLine("Money: " + GameUnitWrapper.Instance.Money + ", gems: " + GameUnitWrapper.Instance.Gem
+            + ", rank: " + PilotRankSheet.Get(UserInfoHandler.Instance.UserInfo.pilotRank).name
+            + ", aircraft: " + AircraftHandler.Instance.GetAircraftInfo(SlotHandler.Instance.GetSlot(0).aircraftHolding.Value).name);
+        Console.WriteLine("Highest level: " + (CampainLevelManager.Instance.HighestLevel + 1) + ", energy: " + GameUnitWrapper.Instance.Energy);
         return PlayerLoop.Exceptions.Count == 0 ? 0 : 1;
     }
 }

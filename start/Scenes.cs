@@ -13,6 +13,10 @@ public static class Scenes
     public static readonly Type[] HandlerScripts = new Type[]
     {
         typeof(GameUnitWrapper), typeof(UserInfoHandler),
+        typeof(AircraftHandler), typeof(WingmanHandler), typeof(DeviceHandler), typeof(SlotHandler), typeof(QuestHandler), typeof(Clock),
+        typeof(DailyGiftHandler), typeof(FakeLeaderboardHandler), typeof(XmasEventManager),
+        typeof(CampainLevelManager), typeof(BoostHandler), typeof(ProtectionLevelManager), typeof(BombardingLevelManager), typeof(GameStatistic),
+        typeof(ShopHandler), typeof(IAPController),
     };
 
     public static string DataFile => Path.Combine(AppContext.BaseDirectory, "Data", "SerializableSet.json");

@@ -1,6 +1,6 @@
 // Stand-in for BayatGames SaveGamePro: SaveGame keeps each value as a JSON file under
-// Application.persistentDataPath. Round-trips the game's save classes: public fields and
-// properties with any setter (protected ones too), lists, dictionaries with DateTime keys.
+// Application.persistentDataPath. Round-trips the game's save classes: every field, public or
+// not (so properties with protected setters too), lists, dictionaries with DateTime keys.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,21 +46,16 @@ namespace BayatGames.SaveGamePro
 		}
 	}
 
-	/// <summary>Public fields, [SerializeField] private ones, and properties with a setter of any access; no engine objects.</summary>
+	/// <summary>Every instance field, public or not (so properties with protected setters too), but no engine objects or delegates.</summary>
 	class SaveContractResolver : DefaultContractResolver
 	{
 		protected override List<MemberInfo> GetSerializableMembers(Type objectType)
 		{
 			var members = new List<MemberInfo>();
 			for (Type t = objectType; t != null && t != typeof(object); t = t.BaseType)
-			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && Storable(f.FieldType) && !f.IsDefined(typeof(NonSerializedAttribute), true))
+					if (Storable(f.FieldType) && !f.IsDefined(typeof(NonSerializedAttribute), true))
 						members.Add(f);
-				foreach (PropertyInfo p in t.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-					if (p.GetSetMethod(true) != null && p.GetIndexParameters().Length == 0 && Storable(p.PropertyType))
-						members.Add(p);
-			}
 			return members;
 		}
 
