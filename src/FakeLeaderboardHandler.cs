@@ -4,7 +4,7 @@ using System.Linq;
 using JetBrains.Annotations;
 using MoreMountains.Tools;
 using UnityEngine;
-public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
+public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
 {
     FakeUserLeaderboardAndDate bombardingFakeLeaderboard;
     FakeUserLeaderboardAndDate protectFakeLeaderboard;

@@ -23,6 +23,29 @@ public class GameStatistic : PersistentSingleton<GameStatistic>
     public List<WavePowerInfoFireBase> listWavePowerInfoFireBase = new List<WavePowerInfoFireBase>();
 
     /// <summary>
+    /// What is being tried in the "TryEquipment" scene, and its kind as an int; kept until the
+    /// upgrade screen has opened on it.
+    /// </summary>
+    public TryEquipment equipmentKind;
+    public int kindOfModuleToTry;
+
+    /// <summary>
+    /// Records the item to try and returns the scene that tries it.
+    /// </summary>
+    public string TryEquipment(TryEquipment kind, int kindOfModule)
+    {
+        equipmentKind = kind;
+        kindOfModuleToTry = kindOfModule;
+        return "TryEquipment";
+    }
+
+    public void ResetTryEquipmentStats()
+    {
+        equipmentKind = global::TryEquipment.None;
+        kindOfModuleToTry = 0;
+    }
+
+    /// <summary>
     /// The money picked up during the level, which a loss pays and a win adds to its reward.
     /// </summary>
     public int MoneyCollect()

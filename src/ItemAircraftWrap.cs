@@ -159,7 +159,7 @@ public class ItemAircraftWrap : MonoBehaviour
 				funcOpenNewSkillToPopupMini();
 			});
 		}
-		if (this.uiSelectAircraftManager.CheckPreviewAttackKind(id) == PreivewSpreadAttack.AttackKind.Focus)
+		if (this.uiSelectAircraftManager.CheckPreviewAttackKind(id) == PreivewSpreadAttack.PreviewAttackKind.Focus)
 		{
 			this.uiSelectAircraftManager.txtPreviewAttack.SetText("Focus Attack");
 		}
@@ -169,7 +169,7 @@ public class ItemAircraftWrap : MonoBehaviour
 		}
 		this.uiSelectAircraftManager.btnPreviewAttack.onClick.AddListener(delegate()
 		{
-			if (this.uiSelectAircraftManager.CheckPreviewAttackKind(id) == PreivewSpreadAttack.AttackKind.Focus)
+			if (this.uiSelectAircraftManager.CheckPreviewAttackKind(id) == PreivewSpreadAttack.PreviewAttackKind.Focus)
 			{
 				this.uiSelectAircraftManager.uiSlotUpgrade.txtTitlePreview.SetText("Focus Attack");
 				this.uiSelectAircraftManager.uiSlotUpgrade.txtDescriptionPreview.SetText("Focus Attack type attacks slow but deal high damage per shot and suitable for taking down high HP enemies");

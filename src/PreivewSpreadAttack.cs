@@ -4,7 +4,7 @@ using UnityEngine;
 /// The static fields must be set before this object awakes. The kind enums index the prefab arrays,
 /// which must follow enum order. Device spawns nothing.
 /// </summary>
-public class PreivewSpreadAttack : MonoBehaviour
+public partial class PreivewSpreadAttack : MonoBehaviour
 {
     public enum TypePreview
     {

@@ -6,6 +6,8 @@ using System;
 public class SupplyAdsMechanimSheet
 {
 	public int chapter;
+	public int gold;
+	public int gem;
 	
 	/// <summary>
 	/// Keyed by chapter.

@@ -134,7 +134,6 @@ public class UICommunityFollow : Popup
         btnShareFB.onClick.AddListener(() =>
         {
             SocialManager.Instance.FBShare();
-            Singleton<GameUnitWrapper>.Instance.AddMoney(rewards[4]);
         });
 
         for (int i = 0; i < btnClaimFriends.Length; i++)

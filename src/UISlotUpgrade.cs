@@ -258,7 +258,7 @@ public class UISlotUpgrade : MonoBehaviour
 
     #region Handle Notify
 
-    public void SlotNotify(List<int> obj)
+    public void SlotNotify(List<int> obj = null)
     {
         if (slotInfo == null)
         {

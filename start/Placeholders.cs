@@ -66,7 +66,8 @@ public static class Placeholders
         }
         if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
         {
-            var go = new GameObject(type.Name);
+            // The scripts' objects sit in a canvas, as UI graphics need: a RectTransform.
+            var go = new GameObject(type.Name, typeof(RectTransform));
             go.SetActive(false);
             if (owner != null) go.transform.SetParent(owner.transform, false);
             Component c = go.AddComponent(type);

@@ -17,12 +17,20 @@ public static class Program
             Console.WriteLine("Still in LoadingData after the frame limit.");
             return 1;
         }
-        PlayerLoop.Run(0.5f);
+        // The menu builds its panels over about a second.
+        PlayerLoop.Run(2f);
         Console.WriteLine("Scene reached: " + SceneManager.GetActiveScene().name);
         Console.WriteLine("Money: " + GameUnitWrapper.Instance.Money + ", gems: " + GameUnitWrapper.Instance.Gem
             + ", rank: " + PilotRankSheet.Get(UserInfoHandler.Instance.UserInfo.pilotRank).name
             + ", aircraft: " + AircraftHandler.Instance.GetAircraftInfo(SlotHandler.Instance.GetSlot(0).aircraftHolding.Value).name);
         Console.WriteLine("Highest level: " + (CampainLevelManager.Instance.HighestLevel + 1) + ", energy: " + GameUnitWrapper.Instance.Energy);
+        if (SceneManager.GetActiveScene().name == "Menu")
+        {
+            FixedUITopManager top = UnityEngine.Object.FindObjectOfType<FixedUITopManager>();
+            Console.WriteLine("Top bar: energy " + top.txtEnergy.text + ", gold " + top.txtGold.text + ", gems " + top.txtGem.text);
+            Console.WriteLine("Screen: " + ZUIManager.Instance.CurActiveMenu.name + ", menu page: " + (TypeContentUIMenu)UIMenuManager.Instance.scrollSnap.actualIndex
+                + ", popup: " + (ZUIManager.Instance.CurActivePopup != null ? ZUIManager.Instance.CurActivePopup.name : "none"));
+        }
         return PlayerLoop.Exceptions.Count == 0 ? 0 : 1;
     }
 }

@@ -16,7 +16,8 @@ public static class Scenes
         typeof(AircraftHandler), typeof(WingmanHandler), typeof(DeviceHandler), typeof(SlotHandler), typeof(QuestHandler), typeof(Clock),
         typeof(DailyGiftHandler), typeof(FakeLeaderboardHandler), typeof(XmasEventManager),
         typeof(CampainLevelManager), typeof(BoostHandler), typeof(ProtectionLevelManager), typeof(BombardingLevelManager), typeof(GameStatistic),
-        typeof(ShopHandler), typeof(IAPController),
+        typeof(ShopHandler), typeof(IAPController), typeof(IronSourceManager), typeof(SupplyAdsController),
+        typeof(SettingHandler), typeof(SocialManager),
     };
 
     public static string DataFile => Path.Combine(AppContext.BaseDirectory, "Data", "SerializableSet.json");
@@ -26,7 +27,7 @@ public static class Scenes
         SceneManager.Register("LoadingData", BuildLoadingData);
         // The intro's scripts are not in the files: an empty scene.
         SceneManager.Register("Introduce", () => { });
-        SceneManager.Register("Menu", () => { });
+        SceneManager.Register("Menu", MenuScene.Build);
     }
 
     /// <summary>

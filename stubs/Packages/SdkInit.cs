@@ -14,7 +14,7 @@ namespace EasyMobile
 	}
 }
 
-public class IronSource
+public partial class IronSource
 {
 	public static readonly IronSource Agent = new IronSource();
 	public void validateIntegration() { Debug.Log("IronSource: integration validated (stand-in, no ads)"); }
@@ -22,7 +22,7 @@ public class IronSource
 
 namespace Facebook.Unity
 {
-	public static class FB
+	public static partial class FB
 	{
 		public static bool IsInitialized { get; private set; }
 		/// <summary>Never signed in on this machine, unless a test signs in.</summary>

@@ -38,6 +38,11 @@ namespace UnityEngine
 			map[source.transform] = copy.transform;
 			Transform t = copy.transform, s = source.transform;
 			t.localPosition = s.localPosition; t.localScale = s.localScale; t.localRotation = s.localRotation;
+			if (s is RectTransform sr && t is RectTransform tr)
+			{
+				tr.anchoredPosition3D = sr.anchoredPosition3D; tr.sizeDelta = sr.sizeDelta; tr.pivot = sr.pivot;
+				tr.anchorMin = sr.anchorMin; tr.anchorMax = sr.anchorMax;
+			}
 			foreach (Component c in source.components.Skip(1))
 			{
 				if (c.destroyed) continue;
@@ -82,6 +87,8 @@ namespace UnityEngine
 					var newList = (IList)Activator.CreateInstance(list.GetType());
 					foreach (object item in list) newList.Add(Remap(item, map));
 					return newList;
+				// Each copy gets its own event; listeners added by code are not copied, as in Unity.
+				case Events.UnityEventBase e: return Activator.CreateInstance(e.GetType());
 				default: return value;
 			}
 		}

@@ -216,7 +216,11 @@ namespace UnityEngine
 	}
 
 	public class Texture : Object { public int width, height; }
-	public class Texture2D : Texture { }
+	public class Texture2D : Texture
+	{
+		public Texture2D() { }
+		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { this.width = width; this.height = height; }
+	}
 	public class Sprite : Object { public Texture2D texture; public Rect rect; }
 	public class Material : Object { }
 

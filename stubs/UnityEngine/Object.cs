@@ -210,6 +210,8 @@ namespace UnityEngine
 		public GameObject gameObject => owner;
 		public Transform transform => owner?.transform;
 		public string tag { get => owner.tag; set => owner.tag = value; }
+		/// <summary>A component's name is its GameObject's, as in Unity.</summary>
+		public new string name { get => owner != null ? owner.name : base.name; set { if (owner != null) owner.name = value; else base.name = value; } }
 
 		internal void Attach(GameObject go) { owner = go; }
 
@@ -369,7 +371,9 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 anchoredPosition { get; set; }
-		public Vector3 anchoredPosition3D { get; set; }
+		float anchoredZ;
+		/// <summary>anchoredPosition with a z, as in Unity: setting either moves the other.</summary>
+		public Vector3 anchoredPosition3D { get => new Vector3(anchoredPosition.x, anchoredPosition.y, anchoredZ); set { anchoredPosition = value; anchoredZ = value.z; } }
 		public Vector2 sizeDelta { get; set; }
 		public Vector2 anchorMin { get; set; }
 		public Vector2 anchorMax { get; set; }

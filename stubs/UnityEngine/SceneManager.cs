@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.SceneManagement): scenes are not files here; the host
 // registers, per scene name, the code that creates that scene's objects. Loading a scene destroys
 // the objects of the old one (not those under DontDestroyOnLoad) and runs the new one's builder.
+// An additive load runs the builder beside the active scene; UnloadSceneAsync destroys its objects.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,12 +26,13 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		static readonly List<KeyValuePair<string, Action>> builders = new List<KeyValuePair<string, Action>>();
-		static readonly List<(string name, AsyncOperation op)> pending = new List<(string, AsyncOperation)>();
-		static Scene active;
+		static readonly List<(string name, AsyncOperation op, LoadSceneMode mode)> pending = new List<(string, AsyncOperation, LoadSceneMode)>();
+		static readonly List<Scene> additive = new List<Scene>();
+		static Scene active, creating;
 		static int nextHandle = 2;
 
 		internal static readonly Scene DontDestroyOnLoadScene = new Scene { handle = 1, name = "DontDestroyOnLoad", buildIndex = -1 };
-		internal static Scene CreatingScene => active;
+		internal static Scene CreatingScene => creating.IsValid() ? creating : active;
 
 		public static event Action<Scene, LoadSceneMode> sceneLoaded = (s, m) => { };
 		public static event Action<Scene> sceneUnloaded = s => { };
@@ -52,8 +54,19 @@ namespace UnityEngine.SceneManagement
 			int index = builders.FindIndex(b => b.Key == sceneName);
 			if (index < 0) throw new ArgumentException("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
 			Scene old = active;
+			if (mode == LoadSceneMode.Additive)
+			{
+				// Added beside the active scene, which stays active; its objects belong to it.
+				Scene added = new Scene { handle = nextHandle++, name = sceneName, buildIndex = index };
+				additive.Add(added);
+				creating = added;
+				try { builders[index].Value(); } finally { creating = default(Scene); }
+				sceneLoaded(added, mode);
+				return;
+			}
 			if (mode == LoadSceneMode.Single)
 			{
+				additive.Clear();
 				foreach (GameObject go in PlayerLoop.AllGameObjects().ToList())
 					if (go.transform.parent == null && go.scene != DontDestroyOnLoadScene) PlayerLoop.DestroyNow(go);
 				if (old.IsValid()) sceneUnloaded(old);
@@ -72,7 +85,22 @@ namespace UnityEngine.SceneManagement
 		{
 			if (!builders.Exists(b => b.Key == sceneName)) return null;
 			var op = new AsyncOperation();
-			pending.Add((sceneName, op));
+			pending.Add((sceneName, op, mode));
+			return op;
+		}
+
+		/// <summary>Destroys the objects of the added scene of that name at once; null if none is loaded.</summary>
+		public static AsyncOperation UnloadSceneAsync(string sceneName)
+		{
+			int i = additive.FindIndex(a => a.name == sceneName);
+			if (i < 0) return null;
+			Scene scene = additive[i];
+			additive.RemoveAt(i);
+			foreach (GameObject go in PlayerLoop.AllGameObjects().ToList())
+				if (go.transform.parent == null && go.scene == scene) PlayerLoop.DestroyNow(go);
+			sceneUnloaded(scene);
+			var op = new AsyncOperation();
+			op.Complete();
 			return op;
 		}
 
@@ -80,12 +108,12 @@ namespace UnityEngine.SceneManagement
 
 		internal static void EndOfFrame()
 		{
-			foreach (var (name, op) in pending.ToList())
+			foreach (var (name, op, mode) in pending.ToList())
 			{
 				if (op.progress < 0.9f) { op.progress = 0.9f; continue; }
 				if (!op.allowSceneActivation) continue;
-				pending.Remove((name, op));
-				LoadScene(name);
+				pending.Remove((name, op, mode));
+				LoadScene(name, mode);
 				op.Complete();
 			}
 		}
@@ -93,6 +121,7 @@ namespace UnityEngine.SceneManagement
 		internal static void Reset()
 		{
 			pending.Clear();
+			additive.Clear();
 			active = default(Scene);
 		}
 	}

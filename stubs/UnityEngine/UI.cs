@@ -33,9 +33,28 @@ namespace UnityEngine.UI
 		public void SetNativeSize() { }
 	}
 
+	public class RawImage : MaskableGraphic
+	{
+		public Texture texture;
+	}
+
 	public class Selectable : EventSystems.UIBehaviour
 	{
 		public bool interactable = true;
+		[SerializeField] Graphic m_TargetGraphic;
+
+		/// <summary>The graphic it tints; unset, the object's own, else the Image a UI button is made with.</summary>
+		public Graphic targetGraphic
+		{
+			get
+			{
+				if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>() ?? gameObject.AddComponent<Image>();
+				return m_TargetGraphic;
+			}
+			set => m_TargetGraphic = value;
+		}
+
+		public Image image { get => targetGraphic as Image; set => m_TargetGraphic = value; }
 	}
 
 	public class Button : Selectable
@@ -65,6 +84,7 @@ namespace UnityEngine.UI
 	{
 		public RectTransform content;
 		public float horizontalNormalizedPosition, verticalNormalizedPosition;
+		public Vector2 normalizedPosition { get => new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; } }
 	}
 }
 
@@ -75,6 +95,9 @@ namespace TMPro
 		public string text = "";
 		public void SetText(string sourceText) { text = sourceText; }
 		public void SetText(string format, float arg0) { text = string.Format(format.Replace("{0}", "{0:0.##}"), arg0); }
+		public void SetText(string format, float arg0, float arg1) { text = string.Format(format.Replace("{0}", "{0:0.##}").Replace("{1}", "{1:0.##}"), arg0, arg1); }
+		/// <summary>Nothing is laid out: about half an em (36) per character.</summary>
+		public float preferredWidth => text.Length * 18f;
 	}
 
 	public class TextMeshProUGUI : TMP_Text { }

@@ -1,0 +1,332 @@
+using System;
+using System.Linq;
+using ScrollSnapExtension;
+using SuperScrollView;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The "Menu" scene as the Unity scene and its prefabs would hold it: the ZUI menus (home, upgrade,
+/// chapters) and the popups the scripts open by name, the top bar, the sprites of ResourceChapter,
+/// and UIMenuManager with the panel prefabs it builds the menu from. Arrays that the scripts index
+/// get the length the scene would give them; everything else is a blank placeholder.
+/// </summary>
+public static class MenuScene
+{
+    public static void Build()
+    {
+        BuildResources();
+
+        Transform canvas = new GameObject("Canvas", typeof(RectTransform)).transform;
+        ZUIManager zui = Placeholders.Create("ZUIManager", canvas, typeof(ZUIManager)).GetComponent<ZUIManager>();
+        // In scene order, as ZUIManager lists them: home, upgrade, chapters.
+        Menu home = Hidden<Menu>("UIMainMenu", canvas);
+        Menu upgrade = Hidden<Menu>("UISlotUpgrade", canvas);
+        Menu chapters = Hidden<Menu>("UISelectChapterManager", canvas);
+        upgrade.PreviousMenu = home;
+        chapters.PreviousMenu = home;
+        zui.CurActiveMenu = home;
+        home.gameObject.SetActive(true);
+
+        // The popups the scripts open by name.
+        Hidden<Popup>("Popup_UIPanelOpenShopContainer", canvas);
+        Hidden<Popup>("UI-Ranking", canvas);
+        Hidden<Popup>("UI-Leaderboard", canvas);
+        Hidden<Popup>("UI_Setting_Custom", canvas, p =>
+        {
+            SettingManager settings = p.gameObject.AddComponent<SettingManager>();
+            // Two control schemes; music and sound from 0 to 10, a light a step.
+            settings.controlScheme = Many<RectTransform>(2, p.transform);
+            settings.MusicOn = Many<RectTransform>(10, p.transform);
+            settings.SoundOn = Many<RectTransform>(10, p.transform);
+            settings.music = Child<Slider>(p.transform, s => s.maxValue = 10);
+            settings.sound = Child<Slider>(p.transform, s => s.maxValue = 10);
+            settings.sensivity = Child<Slider>(p.transform, s => s.maxValue = 10);
+        });
+        Hidden<UICommunityFollow>("UI-CommunityFollow", canvas, c =>
+        {
+            // Fanpage, group, Instagram, Twitter, share, then the 1, 5, 10 and 20 friends milestones.
+            c.rewards = new[] { 500, 500, 500, 500, 1000, 5, 10, 20, 50 };
+            c.txtRewards = Many<TextMeshProUGUI>(9, c.transform);
+            c.txtClaimFriends = Many<TextMeshProUGUI>(4, c.transform);
+            c.btnClaimFriends = Many<Button>(4, c.transform);
+        });
+        Hidden<UIProfiler>("UI-Profiler", canvas, p =>
+        {
+            p.iconSlotAircrafts = Many<Image>(4, p.transform);
+            p.ooxIconAvatars = Many<RectTransform>(ResourceChapter.Instance.spriteAvatarPilots.Length, p.transform);
+            p.uIAchievementInfos = Enumerable.Range(0, 3).Select(i => new UIProfiler.UIAchievementInfo { txtValueAchievements = Many<TextMeshProUGUI>(3, p.transform) }).ToArray();
+        });
+        Placeholders.Create("PopupBounce", canvas, typeof(PopupBounce));
+        Placeholders.Create("NavigationTabMenu", home.transform, typeof(NavigationTabMenu)).GetComponent<NavigationTabMenu>().redDots = Many<GameObject>(2, home.transform);
+
+        // The top bar, over every menu; its premium icon is found by name.
+        GameObject topBar = new GameObject("FixedUITop", typeof(RectTransform));
+        topBar.SetActive(false);
+        topBar.transform.SetParent(canvas, false);
+        Placeholders.Create("icon", Placeholders.Create("groupEnergys", topBar.transform).transform, typeof(Image));
+        Placeholders.Fill(topBar.AddComponent<FixedUITopManager>(), 0);
+        topBar.SetActive(true);
+
+        GameObject menuObject = new GameObject("UIMenuManager");
+        menuObject.SetActive(false);
+        UIMenuManager menu = menuObject.AddComponent<UIMenuManager>();
+        menu.scrollRectMenu = Placeholders.Create("ScrollMenu", home.transform, typeof(ScrollRect)).GetComponent<ScrollRect>();
+        // The menu opens on home, the middle page.
+        menu.scrollSnap = Placeholders.Create("ScrollSnapMenu", home.transform, typeof(ScrollSnapMenu)).GetComponent<ScrollSnapMenu>();
+        menu.scrollSnap.startingIndex = (int)TypeContentUIMenu.Home;
+        menu.rootParentUIShop = Page("PageShop", menu.scrollRectMenu.transform);
+        menu.rootParentUIQuest = Page("PageQuest", menu.scrollRectMenu.transform);
+        menu.rootParentUIAircraftField = Page("PageHome", menu.scrollRectMenu.transform);
+        menu.rootParentUIEvent = Page("PageEvent", menu.scrollRectMenu.transform);
+        menu.rootParentUINotifyNews = Page("NotifyNews", canvas);
+        menu.rootParentHUD = Page("HUD", canvas);
+        menu.rootParentUIUpgrade = (RectTransform)upgrade.transform;
+        menu.rootParentUISelectChapter = (RectTransform)chapters.transform;
+        menu.popupQuitGame = Hidden<Popup>("PopupQuitGame", canvas);
+        menu.masterAudioMenu = PlayerLoop.CreatePrefab("MasterAudio_Menu");
+        menu.playlistMenu = PlayerLoop.CreatePrefab("PlaylistController_Menu");
+
+        menu.uiTutorialSystemObject = Prefab<TutorialSystem>("UITutorialSystem", t =>
+        {
+            // Steps a tutorial: the wingman and the device ones, the second aircraft, the shop.
+            t.tutorials = new[] { 8, 8, 7, 1 }.Select(n => new TutorialSystem.StepTutorial
+            {
+                steps = Enumerable.Range(0, n).Select(i => new TutorialSystem.UITutorial()).ToArray()
+            }).ToArray();
+            t.handleClickObjects = Many<GameObject>(2, t.transform);
+        });
+        menu.UIOfferManagerObject = Prefab<UIOfferManager>("UIOfferManager", o =>
+        {
+            // The purchase summary: the starter pack's and the Christmas offer's backgrounds, six boxes.
+            o.backgroundPurchaseCompletes = Many<RectTransform>(2, o.transform);
+            o.boxItemPurchaseCompletes = Enumerable.Range(0, 6).Select(i => Row<UIOfferManager.BoxItemPurchaseComplete>(o.transform, b => { })).ToArray();
+        });
+        menu.UIAnimationSpawnItemUIObject = Prefab<AnimationSpawnItemUI>("UIAnimationSpawnItemUI", a => { });
+        menu.UINotificationManagerObject = Prefab<NotificationManager>("UINotificationManager", n => { });
+        menu.uiShop = Prefab<PanelShop>("UIShop", s =>
+        {
+            // Four tabs (offers, containers, gems, gold), four offers, two gold packs.
+            s.btnOpenTabShop = Many<Button>(4, s.transform);
+            s.shopTabs = Many<GameObject>(4, s.transform);
+            s.redDotNotifyTabShops = Many<GameObject>(4, s.transform);
+            s.uiOffers = Enumerable.Range(0, 4).Select(i => Row<PanelShop.UIOffer>(s.transform, o => { })).ToArray();
+            s.txtValueShopGoldNormals = Many<TextMeshProUGUI>(2, s.transform);
+            s.txtPriceShopGoldNormals = Many<TextMeshProUGUI>(2, s.transform);
+            s.btnBuyGold = Many<Button>(2, s.transform);
+        });
+        menu.uiQuestManager = Prefab<UIQuestManager>("UIQuestManager", q =>
+        {
+            q.itemAdsQuest = QuestRow(q, ItemQuest.TypeQuest.AdsQuest);
+            q.itemDailyGiftQuest = QuestRow(q, ItemQuest.TypeQuest.DailyGiftQuest);
+            q.itemQuestClone = QuestRow(q, ItemQuest.TypeQuest.InfoQuest);
+        });
+        menu.uiProfiler = Prefab<UIBarProfiler>("UIBarProfiler", p => { });
+        menu.uiAircraftField = Prefab<AircraftField>("UIAircraftField", f =>
+        {
+            f.slotFields = Many<SlotAircraftField>(4, f.transform);
+            f.slotAircrafts = Many<RectTransform>(Enum.GetNames(typeof(AircraftKind)).Length, f.transform);
+            f.slotWingmans = Many<RectTransform>(Enum.GetNames(typeof(WingmanKind)).Length, f.transform);
+        });
+        menu.uiEventManager = Prefab<UIEventManager>("UIEventManager", e => { });
+        menu.uiUpgrade = Prefab<UISlotUpgrade>("UISlotUpgrade", UpgradeScreen);
+        menu.uiChapterManager = Prefab<UIChapterManager>("UIChapterManager", c =>
+        {
+            c.redDotNotifys = Many<GameObject>(2, c.transform);
+            c.itemChapters = new[] { Child<ItemChapterWrap>(c.transform, w =>
+            {
+                w.chapterManager = c;
+                w.uiSelectLevels = Enumerable.Range(0, 10).Select(i => Row<ItemChapterWrap.UISelectLevel>(w.transform, l => l.stars = Many<RectTransform>(3, w.transform))).ToArray();
+            }) };
+            c.itemChapters[0].uiLineRender.Points = new Vector2[10];
+        });
+        menu.uiNotifyNews = Prefab<UINotifyNews>("UINotifyNews", NotifyNews);
+        Placeholders.Fill(menu, 0);
+        menuObject.SetActive(true);
+    }
+
+    /// <summary>The login news popups, hidden, with the children they find by name or place.</summary>
+    static void NotifyNews(UINotifyNews news)
+    {
+        news.panelChristmasEvent = Hidden<Popup>("PanelChristmasEvent", news.transform, p => Child<Button>(p.transform).name = "btnOpenEvent");
+        news.panelPremiumPack = Hidden<Popup>("PanelPremiumPack", news.transform, p =>
+        {
+            p.gameObject.AddComponent<Animator>();
+            Transform rewards = Page("GroupReward", p.transform);
+            for (int i = 0; i < 3; i++)
+            {
+                Transform box = Page("Box (" + i + ")", rewards);
+                Child<Image>(box).name = "icon";
+                Child<TextMeshProUGUI>(box).name = "txtAmount";
+            }
+        });
+        news.popupNotifyOfferStarterPack = Hidden<Popup>("PopupNotifyOfferStarterPack", news.transform, p => Child<Button>(p.transform).name = "btnOpenOfferShop");
+        news.popupNotifySupplyArrived = Hidden<Popup>("PopupNotifySupplyArrived", news.transform, p =>
+        {
+            foreach (string text in new[] { "txtAmountGold", "txtAmountGem", "txtCountDown" }) Child<TextMeshProUGUI>(p.transform).name = text;
+            Child<Button>(p.transform).name = "btnWatchAds";
+        });
+        // Children 6, 7 and 8 show the bronze, gold and silver prizes; 9 is the button.
+        news.popupNotifyLeaderboard = Hidden<Popup>("PopupNotifyLeaderboard", news.transform, p =>
+        {
+            for (int i = 0; i < 6; i++) Page("Child" + i, p.transform);
+            Many<TextMeshProUGUI>(3, p.transform);
+            Child<Button>(p.transform);
+        });
+    }
+
+    /// <summary>A quest row: four reward icons, each a button under its own slot.</summary>
+    static ItemQuest QuestRow(UIQuestManager quests, ItemQuest.TypeQuest type)
+    {
+        return Child<ItemQuest>(quests.transform, i =>
+        {
+            i.typeQuest = type;
+            i.uiQuestManager = quests;
+            i.iconRewards = Enumerable.Range(0, 4).Select(k => Child<Image>(Page("Reward" + k, i.transform), img => img.gameObject.AddComponent<Button>())).ToArray();
+            i.iconModule = Many<GameObject>(4, i.transform);
+            i.txtValueRewards = Many<TextMeshProUGUI>(4, i.transform);
+        });
+    }
+
+    /// <summary>
+    /// The upgrade screen: 16 children first (9 the slot tabs, 13-15 the locks of slots 1-3), then
+    /// the aircraft, wingman and device tabs.
+    /// </summary>
+    static void UpgradeScreen(UISlotUpgrade screen)
+    {
+        for (int i = 0; i < 16; i++) Page("Child" + i, screen.transform);
+        Placeholders.Fill(screen.transform.GetChild(9).gameObject.AddComponent<GroupNavTabSelect>(), 1);
+        screen.uiSelectAircraftManager = Tab<UISelectAircraftManager, ItemAircraftWrap, ItemSlotAircraft>(screen, "uiListViewDetailAircrafts", "uiSelectAircraftManager", typeof(AircraftKind));
+        screen.uiSelectWingmanManager = Tab<UISelectWingmanManager, ItemWingmanWrap, ItemSlotWingman>(screen, "uiListViewDetailWingmans", "uiSelectWingmanManager", typeof(WingmanKind));
+        screen.uiSelectDeviceManager = Tab<UISelectDeviceManager, ItemDeviceWrap, ItemSlotDevice>(screen, "uiListViewDetailDevices", "uiSelectDeviceManager", typeof(DeviceKind));
+        screen.uiSelectDeviceManager.txtValueInfos = Many<TextMeshProUGUI>(4, screen.transform);
+        screen.particleUpgrade = Child<ParticleSystem>(screen.transform);
+        screen.particleUsePlane = Child<ParticleSystem>(screen.transform);
+        screen.upgradeTabs = new[] { screen.uiSelectAircraftManager.gameObject, screen.uiSelectWingmanManager.gameObject, screen.uiSelectDeviceManager.gameObject };
+        screen.btnOpenTabUpgrades = Many<Button>(3, screen.transform);
+        screen.redDotNotify = Many<GameObject>(3, screen.transform);
+    }
+
+    /// <summary>An upgrade tab: one detail wrap (Awake clones it three times) and the list's row prefab.</summary>
+    static TTab Tab<TTab, TWrap, TCell>(UISlotUpgrade screen, string wraps, string managerField, Type kinds)
+        where TTab : ScrollLoopManager where TWrap : Component where TCell : ScrollLoopSubItem
+    {
+        return Child<TTab>(screen.transform, tab =>
+        {
+            Placeholders.Set(tab, "uiSlotUpgrade", screen);
+            TWrap wrap = Child<TWrap>(tab.transform, w =>
+            {
+                Placeholders.Set(w, managerField, tab);
+                Placeholders.Set(w, "spinePlane", Many<RectTransform>(Enum.GetNames(kinds).Length, w.transform));
+            });
+            // The carousel's middle page is the first wrap.
+            wrap.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(750, 0, 0);
+            Placeholders.Set(tab, wraps, new[] { wrap });
+            ScrollLoopItem row = Child<ScrollLoopItem>(tab.transform);
+            row.name = tab.namePrefabItem;
+            row.mItemList.Add(Child<TCell>(row.transform));
+            tab.mLoopListView = Child<LoopListView2>(tab.transform);
+            tab.mLoopListView.mItemPrefabDataList.Add(new ItemPrefabConfData { mItemPrefab = row.gameObject });
+            Placeholders.Set(tab, "imgNewUpgradeSkills", Many<Button>(4, tab.transform));
+            Placeholders.Set(tab, "iconLockSkills", Many<RectTransform>(3, tab.transform));
+            Placeholders.Set(tab, "scrollSnap", Child<ScrollSnapWrap>(tab.transform, s => s.countElementChilds = 3));
+        });
+    }
+
+    /// <summary>The sprites, one a rank, kind, avatar or chapter, as the scene's ResourceChapter holds them.</summary>
+    static void BuildResources()
+    {
+        GameObject go = new GameObject("ResourceChapter");
+        go.SetActive(false);
+        ResourceChapter resources = go.AddComponent<ResourceChapter>();
+        resources.sprIconRankUnlockAircraft = Sprites(PilotRankSheet.GetDictionary().Count);
+        resources.iconAircraftKinds = Sprites(Enum.GetNames(typeof(AircraftKind)).Length);
+        resources.iconWingManKinds = Sprites(Enum.GetNames(typeof(WingmanKind)).Length);
+        resources.iconDeviceKinds = Sprites(Enum.GetNames(typeof(DeviceKind)).Length);
+        resources.iconBoostKinds = Sprites(Enum.GetNames(typeof(BoosterKind)).Length);
+        resources.sprIconContainer = Sprites(Enum.GetNames(typeof(ChestKind)).Length);
+        resources.spriteAvatarPilots = Sprites(10);
+        resources.spriteNewUpgradeSkills = Sprites(8);
+        resources.spriteNewUpgradeSkillLocks = Sprites(8);
+        resources.spriteIconBells = Sprites(3);
+        resources.chapterDatas = ChapterInitSheet.GetDictionary().Select(c => new ResourceChapter.ChapterData()).ToArray();
+        Placeholders.Fill(resources, 0);
+        go.SetActive(true);
+    }
+
+    static Sprite[] Sprites(int count)
+    {
+        return Enumerable.Range(0, count).Select(i => new Sprite()).ToArray();
+    }
+
+    static RectTransform Page(string name, Transform parent)
+    {
+        GameObject page = new GameObject(name, typeof(RectTransform));
+        page.transform.SetParent(parent, false);
+        return (RectTransform)page.transform;
+    }
+
+    /// <summary>A prefab asset holding the script, set up by setup(), the rest filled.</summary>
+    static RectTransform Prefab<T>(string name, Action<T> setup) where T : Component
+    {
+        GameObject prefab = PlayerLoop.CreatePrefab(name, typeof(RectTransform), typeof(T));
+        T script = prefab.GetComponent<T>();
+        setup(script);
+        Placeholders.Fill(script, 0);
+        return (RectTransform)prefab.transform;
+    }
+
+    /// <summary>A scene object that starts hidden (a menu or popup not open yet), set up, filled.</summary>
+    static T Hidden<T>(string name, Transform parent, Action<T> setup = null) where T : Component
+    {
+        GameObject go = new GameObject(name, typeof(RectTransform));
+        go.SetActive(false);
+        go.transform.SetParent(parent, false);
+        T script = go.AddComponent<T>();
+        setup?.Invoke(script);
+        foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Transform))) Placeholders.Fill(c, 0);
+        return script;
+    }
+
+    /// <summary>A child object holding the script, set up by setup(), the rest filled.</summary>
+    static T Child<T>(Transform parent, Action<T> setup = null) where T : Component
+    {
+        return (T)Child(parent, typeof(T), c => setup?.Invoke((T)c));
+    }
+
+    static Component Child(Transform parent, Type type, Action<Component> setup = null)
+    {
+        GameObject go = new GameObject(type.Name, typeof(RectTransform));
+        go.SetActive(false);
+        go.transform.SetParent(parent, false);
+        Component script = go.AddComponent(type);
+        setup?.Invoke(script);
+        Placeholders.Fill(script, 1);
+        go.SetActive(true);
+        return script;
+    }
+
+    /// <summary>A serializable row of a script's array, set up, its objects each a child of its own holder.</summary>
+    static T Row<T>(Transform parent, Action<T> setup) where T : new()
+    {
+        T row = new T();
+        setup(row);
+        Transform holder = Page(typeof(T).Name, parent);
+        foreach (var f in typeof(T).GetFields().Where(f => f.GetValue(row) == null && typeof(Component).IsAssignableFrom(f.FieldType)))
+            f.SetValue(row, f.FieldType == typeof(RectTransform) ? Page(f.Name, holder) : Child(holder, f.FieldType));
+        Placeholders.Fill(row, 1);
+        return row;
+    }
+
+    /// <summary>count blank objects of the type under parent, as an array the scene would fill.</summary>
+    static T[] Many<T>(int count, Transform parent) where T : UnityEngine.Object
+    {
+        return Enumerable.Range(0, count).Select(i =>
+        {
+            if (typeof(T) == typeof(GameObject)) return (T)(UnityEngine.Object)Page(typeof(T).Name + i, parent).gameObject;
+            if (typeof(T) == typeof(RectTransform)) return (T)(UnityEngine.Object)Page(typeof(T).Name + i, parent);
+            return (T)(UnityEngine.Object)Child(parent, typeof(T));
+        }).ToArray();
+    }
+}
