@@ -15,8 +15,12 @@ public class LoadingDataTests : Game
         foreach (var field in typeof(SerializableSet).GetFields())
         {
             Array rows = (Array)field.GetValue(asset);
-            var table = (System.Collections.IDictionary)field.FieldType.GetElementType().GetMethod("GetDictionary").Invoke(null, null);
+            Type sheet = field.FieldType.GetElementType();
+            var table = (System.Collections.IDictionary)sheet.GetMethod("GetDictionary").Invoke(null, null);
             Assert.True(rows.Length == table.Count, field.Name);
+            int i = 0;
+            foreach (object key in table.Keys)
+                Assert.Equal(JsonUtility.ToJson(rows.GetValue(i++)), JsonUtility.ToJson(sheet.GetMethod("Get").Invoke(null, new[] { key })));
         }
 
         Assert.Equal("Menu", Launch());
