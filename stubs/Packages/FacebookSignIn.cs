@@ -1,40 +1,9 @@
-// Stand-ins, for the outside code that U1's files call and no other stand-in holds:
-// - Uni Bullet Hell's UbhTransformExtention (FindInChildren, also as an extension of Transform);
-// - SRDebugger's SRDebug (the debug panel: nothing is shown);
-// - the global PersistentSingleton<T> of the Unity helpers the project imported (as MoreMountains');
-// - the Facebook SDK's sign-in, Graph API and share calls. Nobody is signed in: a sign-in fails,
-//   a share is cancelled and the Graph API answers an error, unless a test sets FB.IsLoggedIn;
-//   then the Graph API answers FB.GraphAnswer and a share goes through.
+// Stand-in for the Facebook SDK's sign-in, Graph API and share calls. Nobody is signed in: a
+// sign-in fails, a share is cancelled and the Graph API answers an error, unless a test sets
+// FB.IsLoggedIn; then the Graph API answers FB.GraphAnswer and a share goes through.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-
-public static class UbhTransformExtention
-{
-    /// <summary>The first descendant with this name, depth first; null if none.</summary>
-    public static Transform FindInChildren(this Transform self, string name)
-    {
-        for (int i = 0; i < self.childCount; i++)
-        {
-            Transform child = self.GetChild(i);
-            if (child.name == name) return child;
-            Transform found = child.FindInChildren(name);
-            if (found != null) return found;
-        }
-        return null;
-    }
-}
-
-public class SRDebug
-{
-    public static readonly SRDebug Instance = new SRDebug();
-    public static void Init() { }
-    public void ShowDebugPanel(bool requireEntryCode) { Debug.Log("SRDebugger: debug panel (stand-in, not shown)"); }
-}
-
-public class PersistentSingleton<T> : MoreMountains.Tools.PersistentSingleton<T> where T : Component
-{
-}
 
 namespace Facebook.Unity
 {
