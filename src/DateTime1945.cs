@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 /// <summary>
 /// The game's clock: every date the game saves or compares is read here.
@@ -21,9 +20,6 @@ public static class DateTime1945
     /// </summary>
     public static bool IsDatesInSameWeek(DateTime date1, DateTime date2)
     {
-        Calendar calendar = CultureInfo.InvariantCulture.Calendar;
-        DateTime d1 = date1.Date.AddDays(-(((int)calendar.GetDayOfWeek(date1) + 6) % 7));
-        DateTime d2 = date2.Date.AddDays(-(((int)calendar.GetDayOfWeek(date2) + 6) % 7));
-        return d1 == d2;
+        return date1.StartOfWeek(DayOfWeek.Monday) == date2.StartOfWeek(DayOfWeek.Monday);
     }
 }

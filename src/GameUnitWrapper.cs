@@ -58,6 +58,20 @@ public class GameUnitWrapper : Singleton<GameUnitWrapper>
         SaveLoadHandler.Save<int>(unit.ToString(), value);
     }
 
+    /// <summary>
+    /// Takes amount through add when owned covers it; false and nothing changed when it does not.
+    /// </summary>
+    private static bool Spend(int owned, int amount, Action<int> add)
+    {
+        if (amount > owned)
+        {
+            return false;
+        }
+
+        add(-amount);
+        return true;
+    }
+
     public void AddMoney(int amount)
     {
         money += amount;
@@ -71,13 +85,7 @@ public class GameUnitWrapper : Singleton<GameUnitWrapper>
     /// </summary>
     public bool MinusMoney(int amount)
     {
-        if (amount > money)
-        {
-            return false;
-        }
-
-        AddMoney(-amount);
-        return true;
+        return Spend(money, amount, AddMoney);
     }
 
     public void AddGem(int amount)
@@ -92,13 +100,7 @@ public class GameUnitWrapper : Singleton<GameUnitWrapper>
     /// </summary>
     public bool MinusGem(int amount)
     {
-        if (amount > gem)
-        {
-            return false;
-        }
-
-        AddGem(-amount);
-        return true;
+        return Spend(gem, amount, AddGem);
     }
 
     public void AddEnergy(int amount)
@@ -132,34 +134,16 @@ public class GameUnitWrapper : Singleton<GameUnitWrapper>
     /// </summary>
     public bool MinusModuleGoldenAircraft(int amount)
     {
-        if (amount > moduleGoldenAircraft)
-        {
-            return false;
-        }
-
-        AddModuleGoldenAircraft(-amount);
-        return true;
+        return Spend(moduleGoldenAircraft, amount, AddModuleGoldenAircraft);
     }
 
     public bool MinusModuleGoldenWingman(int amount)
     {
-        if (amount > moduleGoldenWingman)
-        {
-            return false;
-        }
-
-        AddModuleGoldenWingman(-amount);
-        return true;
+        return Spend(moduleGoldenWingman, amount, AddModuleGoldenWingman);
     }
 
     public bool MinusModuleGoldenDevice(int amount)
     {
-        if (amount > moduleGoldenDevice)
-        {
-            return false;
-        }
-
-        AddModuleGoldenDevice(-amount);
-        return true;
+        return Spend(moduleGoldenDevice, amount, AddModuleGoldenDevice);
     }
 }

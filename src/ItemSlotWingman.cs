@@ -34,11 +34,6 @@ public class ItemSlotWingman : ScrollLoopSubItem
     {
         base.SetItemData(itemIndex);
 
-        if (uiSelectWingmanManager.indexSelectWingman == itemIndex)
-        {
-            uiSelectWingmanManager.itemSelected = this;
-        }
-
         if (!uiSelectWingmanManager.lstItemSlotWingman.Contains(this))
         {
             uiSelectWingmanManager.lstItemSlotWingman.Add(this);
@@ -59,7 +54,6 @@ public class ItemSlotWingman : ScrollLoopSubItem
         btnOpenDetailWingman.onClick.AddListener(delegate
         {
             uiSelectWingmanManager.OnClickSelectWingman(itemIndex);
-            uiSelectWingmanManager.itemSelected = this;
         });
     }
 

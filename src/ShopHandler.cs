@@ -16,7 +16,7 @@ public class ShopHandler : Singleton<ShopHandler>
     /// <summary>
     /// The container row opened by watching an ad, once per ads container each day.
     /// </summary>
-    public const int INDEX_COMBO_ADS = 3;
+    const int INDEX_COMBO_ADS = 3;
     const int NUMBER_OF_ADS_CONTAINER = 3;
 
     private Dictionary<OfferKind, OfferInfo> offers = new Dictionary<OfferKind, OfferInfo>();
@@ -70,7 +70,7 @@ public class ShopHandler : Singleton<ShopHandler>
         if (dailyInfo == null || dailyInfo.currentDate.Date != DateTime1945.Now.Date)
         {
             int rank = Singleton<UserInfoHandler>.Instance.UserInfo.pilotRank;
-            dailyInfo = new ShopDailyInfo(DateTime1945.Now, 0,
+            dailyInfo = new ShopDailyInfo(DateTime1945.Now,
                 ShopWrapper.GetListItemModuleAircraft(rank),
                 ShopWrapper.GetListItemModuleWingman(rank),
                 ShopWrapper.GetListItemModuleDevice(rank));
@@ -285,7 +285,7 @@ public class ShopHandler : Singleton<ShopHandler>
         foreach (int kind in kinds)
         {
             ItemRewardData reward = new ItemRewardData(chosen.kind, UnityEngine.Random.Range(chosen.min, chosen.max + 1), kind);
-            ClaimReward(reward);
+            RewardConverter.ClaimReward(reward.kind, reward.kindOfModule, reward.amount);
             rewards.Add(reward);
         }
 
@@ -305,37 +305,6 @@ public class ShopHandler : Singleton<ShopHandler>
         }
 
         return result;
-    }
-
-    private void ClaimReward(ItemRewardData reward)
-    {
-        switch (reward.kind)
-        {
-            case GameUnit.ModuleAircraft:
-                Singleton<AircraftHandler>.Instance.PlusModuleAircraft((AircraftKind)reward.kindOfModule, reward.amount);
-                break;
-            case GameUnit.ModuleWingman:
-                Singleton<WingmanHandler>.Instance.PlusModuleWingman((WingmanKind)reward.kindOfModule, reward.amount);
-                break;
-            case GameUnit.ModuleDevice:
-                Singleton<DeviceHandler>.Instance.PlusModule((DeviceKind)reward.kindOfModule, reward.amount);
-                break;
-            case GameUnit.Boost:
-                Singleton<BoostHandler>.Instance.GetBoost((BoosterKind)reward.kindOfModule).AddBoostNumber(reward.amount);
-                break;
-            case GameUnit.CraftAircraft:
-                Singleton<AircraftHandler>.Instance.GetAircraftInfo((AircraftKind)reward.kindOfModule).AddCraft(reward.amount);
-                break;
-            case GameUnit.CraftWingman:
-                Singleton<WingmanHandler>.Instance.GetWingmanInfo((WingmanKind)reward.kindOfModule).AddCraft(reward.amount);
-                break;
-            case GameUnit.CraftDevice:
-                Singleton<DeviceHandler>.Instance.GetDeviceInfo((DeviceKind)reward.kindOfModule).AddCraft(reward.amount);
-                break;
-            default:
-                RewardConverter.ClaimReward(reward.kind, reward.kindOfModule, reward.amount);
-                break;
-        }
     }
 }
 
@@ -368,12 +337,12 @@ public class OfferInfo
 
     public string GetPrice()
     {
-        return Singleton<IAPController>.Instance.GetLocalizePrice(ShopOfferInitInfoSheet.Get(kind.ToString()).productID);
+        return SubscriptionOfferWrapper.GetPrice(kind);
     }
 
     public string GetSalePrice()
     {
-        return Singleton<IAPController>.Instance.GetLocalizePrice(ShopOfferInitInfoSheet.Get(kind.ToString()).productIDSale);
+        return SubscriptionOfferWrapper.GetSalePrice(kind);
     }
 }
 
@@ -388,11 +357,10 @@ public class ShopDailyInfo
     public Dictionary<WingmanKind, ItemModule> moduleWingman;
     public Dictionary<DeviceKind, ItemModule> moduleDevice;
 
-    public ShopDailyInfo(DateTime currentDate, int currentShopAdsIndex, Dictionary<AircraftKind, ItemModule> moduleAircraft,
+    public ShopDailyInfo(DateTime currentDate, Dictionary<AircraftKind, ItemModule> moduleAircraft,
         Dictionary<WingmanKind, ItemModule> moduleWingman, Dictionary<DeviceKind, ItemModule> moduleDevice)
     {
         this.currentDate = currentDate;
-        this.currentShopAdsIndex = currentShopAdsIndex;
         this.moduleAircraft = moduleAircraft;
         this.moduleWingman = moduleWingman;
         this.moduleDevice = moduleDevice;

@@ -74,11 +74,10 @@ public class SupplyOfferImp
 
     public int currentIndexOfGem;
 
-    public SupplyOfferImp(DateTime currentDate, int currentIndexOfGem, bool boughtOnCurrentDate = false)
+    public SupplyOfferImp(DateTime currentDate, int currentIndexOfGem)
     {
         this.currentDate = currentDate;
         this.currentIndexOfGem = currentIndexOfGem;
-        this.boughtOnCurrentDate = boughtOnCurrentDate;
     }
 
     private ShopSupplyOfferInitInfoSheet Sheet

@@ -16,9 +16,6 @@ public class UISelectWingmanManager : ScrollLoopManager
     [HideInInspector]
     public ItemWingmanWrap[] itemCraftWrap;
 
-    [HideInInspector]
-    public ItemSlotWingman itemSelected;
-
     public UISlotUpgrade uiSlotUpgrade;
 
     public ScrollSnapExtension.ScrollSnapWrap scrollSnap;

@@ -38,7 +38,6 @@ public class UserInfoHandler : Singleton<UserInfoHandler>
     protected override void Awake()
     {
         base.Awake();
-        userInfo = UserInfoDataWrapper.GetUserInfo();
         tempHonorPoint = SaveLoadHandler.Exist(KEY_TEMP_HONOR_POINT) ? SaveLoadHandler.Load<int>(KEY_TEMP_HONOR_POINT) : 0;
 
         // Static event; the handler is removed in OnDestroy so a destroyed instance is not called.

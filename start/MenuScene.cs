@@ -59,6 +59,7 @@ public static class MenuScene
             p.uIAchievementInfos = Enumerable.Range(0, 3).Select(i => new UIProfiler.UIAchievementInfo { txtValueAchievements = Many<TextMeshProUGUI>(3, p.transform) }).ToArray();
         });
         Placeholders.Create("PopupBounce", canvas, typeof(PopupBounce));
+        Placeholders.Create("LoadingManager", canvas, typeof(LoadingManager));
         Placeholders.Create("NavigationTabMenu", home.transform, typeof(NavigationTabMenu)).GetComponent<NavigationTabMenu>().redDots = Many<GameObject>(2, home.transform);
 
         // The top bar, over every menu; its premium icon is found by name.
@@ -220,9 +221,11 @@ public static class MenuScene
                 Placeholders.Set(w, managerField, tab);
                 Placeholders.Set(w, "spinePlane", Many<RectTransform>(Enum.GetNames(kinds).Length, w.transform));
             });
-            // The carousel's middle page is the first wrap.
-            wrap.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(750, 0, 0);
+            // A page is 750 wide: the carousel shows its page at x 750, the wraps' middle.
+            wrap.GetComponent<RectTransform>().sizeDelta = new Vector2(750, 0);
             Placeholders.Set(tab, wraps, new[] { wrap });
+            RectTransform pages = Page("ItemWraps", tab.transform);
+            Placeholders.Set(tab, "rootItemWrapTransform", pages);
             ScrollLoopItem row = Child<ScrollLoopItem>(tab.transform);
             row.name = tab.namePrefabItem;
             row.mItemList.Add(Child<TCell>(row.transform));
@@ -230,7 +233,7 @@ public static class MenuScene
             tab.mLoopListView.mItemPrefabDataList.Add(new ItemPrefabConfData { mItemPrefab = row.gameObject });
             Placeholders.Set(tab, "imgNewUpgradeSkills", Many<Button>(4, tab.transform));
             Placeholders.Set(tab, "iconLockSkills", Many<RectTransform>(3, tab.transform));
-            Placeholders.Set(tab, "scrollSnap", Child<ScrollSnapWrap>(tab.transform, s => s.countElementChilds = 3));
+            Placeholders.Set(tab, "scrollSnap", Child<ScrollSnapWrap>(tab.transform, s => { s.countElementChilds = 3; s.content = pages; }));
         });
     }
 
@@ -292,19 +295,7 @@ public static class MenuScene
     /// <summary>A child object holding the script, set up by setup(), the rest filled.</summary>
     static T Child<T>(Transform parent, Action<T> setup = null) where T : Component
     {
-        return (T)Child(parent, typeof(T), c => setup?.Invoke((T)c));
-    }
-
-    static Component Child(Transform parent, Type type, Action<Component> setup = null)
-    {
-        GameObject go = new GameObject(type.Name, typeof(RectTransform));
-        go.SetActive(false);
-        go.transform.SetParent(parent, false);
-        Component script = go.AddComponent(type);
-        setup?.Invoke(script);
-        Placeholders.Fill(script, 1);
-        go.SetActive(true);
-        return script;
+        return (T)Placeholders.Child(parent, typeof(T), 1, c => setup?.Invoke((T)c));
     }
 
     /// <summary>A serializable row of a script's array, set up, its objects each a child of its own holder.</summary>
@@ -314,7 +305,7 @@ public static class MenuScene
         setup(row);
         Transform holder = Page(typeof(T).Name, parent);
         foreach (var f in typeof(T).GetFields().Where(f => f.GetValue(row) == null && typeof(Component).IsAssignableFrom(f.FieldType)))
-            f.SetValue(row, f.FieldType == typeof(RectTransform) ? Page(f.Name, holder) : Child(holder, f.FieldType));
+            f.SetValue(row, f.FieldType == typeof(RectTransform) ? Page(f.Name, holder) : Placeholders.Child(holder, f.FieldType, 1));
         Placeholders.Fill(row, 1);
         return row;
     }
@@ -326,7 +317,7 @@ public static class MenuScene
         {
             if (typeof(T) == typeof(GameObject)) return (T)(UnityEngine.Object)Page(typeof(T).Name + i, parent).gameObject;
             if (typeof(T) == typeof(RectTransform)) return (T)(UnityEngine.Object)Page(typeof(T).Name + i, parent);
-            return (T)(UnityEngine.Object)Child(parent, typeof(T));
+            return (T)(UnityEngine.Object)Placeholders.Child(parent, typeof(T), 1);
         }).ToArray();
     }
 }

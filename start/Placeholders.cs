@@ -51,6 +51,20 @@ public static class Placeholders
         }
     }
 
+    /// <summary>A child object holding a script of the type, set up by setup(), filled, then made active (so awoken).</summary>
+    public static Component Child(Transform parent, Type type, int depth, Action<Component> setup = null)
+    {
+        // The scripts' objects sit in a canvas, as UI graphics need: a RectTransform.
+        var go = new GameObject(type.Name, typeof(RectTransform));
+        go.SetActive(false);
+        go.transform.SetParent(parent, false);
+        Component script = go.AddComponent(type);
+        setup?.Invoke(script);
+        Fill(script, depth);
+        go.SetActive(true);
+        return script;
+    }
+
     static object Blank(Type type, Component owner, int depth)
     {
         if (type == typeof(string)) return "";
@@ -64,17 +78,7 @@ public static class Placeholders
             if (owner != null) go.transform.SetParent(owner.transform, false);
             return type == typeof(GameObject) ? (object)go : go.transform;
         }
-        if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
-        {
-            // The scripts' objects sit in a canvas, as UI graphics need: a RectTransform.
-            var go = new GameObject(type.Name, typeof(RectTransform));
-            go.SetActive(false);
-            if (owner != null) go.transform.SetParent(owner.transform, false);
-            Component c = go.AddComponent(type);
-            Fill(c, depth + 1);
-            go.SetActive(true);
-            return c;
-        }
+        if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return Child(owner?.transform, type, depth + 1);
         if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract) return ScriptableObject.CreateInstance(type);
         if (typeof(UnityEngine.Object).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null) return Activator.CreateInstance(type);
         if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(type))

@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 public static class Scenes
 {
     /// <summary>The handler scripts that GameMasterController creates, one blank prefab each.</summary>
-    public static readonly Type[] HandlerScripts = new Type[]
+    static readonly Type[] HandlerScripts = new Type[]
     {
         typeof(GameUnitWrapper), typeof(UserInfoHandler),
         typeof(AircraftHandler), typeof(WingmanHandler), typeof(DeviceHandler), typeof(SlotHandler), typeof(QuestHandler), typeof(Clock),
@@ -20,9 +20,9 @@ public static class Scenes
         typeof(SettingHandler), typeof(SocialManager),
     };
 
-    public static string DataFile => Path.Combine(AppContext.BaseDirectory, "Data", "SerializableSet.json");
+    static string DataFile => Path.Combine(AppContext.BaseDirectory, "Data", "SerializableSet.json");
 
-    public static void Register()
+    static void Register()
     {
         SceneManager.Register("LoadingData", BuildLoadingData);
         // The intro's scripts are not in the files: an empty scene.
@@ -76,8 +76,8 @@ public static class Scenes
     }
 
     /// <summary>Runs the frame loop until a scene other than LoadingData is active.</summary>
-    public static bool RunToNextScene(int maxFrames = 2000)
+    public static bool RunToNextScene()
     {
-        return PlayerLoop.RunUntil(() => SceneManager.GetActiveScene().name != "LoadingData", maxFrames);
+        return PlayerLoop.RunUntil(() => SceneManager.GetActiveScene().name != "LoadingData", 2000);
     }
 }

@@ -8,11 +8,6 @@ public class CampaignTests : Game
 
     static CampainLevelManager Campaign => CampainLevelManager.Instance;
 
-    static void Win(int level, DifficultKind difficult)
-    {
-        Campaign.CompleteLevel(LevelKind.CampainNormal, difficult, level);
-    }
-
     [Fact]
     public void CompletingALevelRecordsItPaysAndUnlocksTheNextReadBackOnRelaunch()
     {
@@ -23,7 +18,7 @@ public class CampaignTests : Game
         Assert.True(Campaign.CheckCanPlayLevel(0, DifficultKind.Easy));
 
         Win(0, DifficultKind.Easy);
-        Assert.Equal(550, GameUnitWrapper.Instance.Money);
+        Assert.Equal(550, Units.Money);
         Assert.Equal(11, SaveLoadHandler.Load<int>("TempHonorPoint"));
         Assert.Equal(1, AircraftHandler.Instance.GetAircraftInfo(AircraftKind.BoeingP26Peashooter).moduleNumber);
         Assert.Equal(1, Campaign.HighestLevel);
@@ -63,12 +58,12 @@ public class CampaignTests : Game
         Assert.Equal(LevelStateData.Passed, Campaign.GetCampainChapter(0).state);
         Assert.True(Campaign.GetCampainChapter(0).IsPassedAllLevel());
         Assert.Equal(1, Campaign.GetCampainChapter(1).NumberOfUnlockedLevel());
-        Assert.Equal(30 + 5, GameUnitWrapper.Instance.Energy);
+        Assert.Equal(30 + 5, Units.Energy);
 
         Launch();
         Assert.Equal(1, Campaign.HighestChapter);
         Assert.Equal(10, Campaign.HighestLevel);
-        Assert.Equal(35, GameUnitWrapper.Instance.Energy);
+        Assert.Equal(35, Units.Energy);
     }
 
     [Fact]
@@ -86,7 +81,7 @@ public class CampaignTests : Game
             Assert.False(Campaign.CheckCanPlayLevel(0, DifficultKind.Medium));
             // The level's start (gameplay, not in the menus) spends what the check asked.
             while (Campaign.CheckCanPlayLevel(0, DifficultKind.Easy))
-                GameUnitWrapper.Instance.AddEnergy(-EnergyWrapper.GetEnergyToPlay(0, DifficultKind.Easy));
+                Units.AddEnergy(-EnergyWrapper.GetEnergyToPlay(0, DifficultKind.Easy));
         }
         finally
         {
@@ -94,22 +89,22 @@ public class CampaignTests : Game
         }
 
         Assert.Equal(new[] { "NotUnlockLevel", "NotUnlockDifficult", "NotEnoughEnergy" }, reasons);
-        Assert.Equal(0, GameUnitWrapper.Instance.Energy);
+        Assert.Equal(0, Units.Energy);
         Launch();
-        Assert.Equal(0, GameUnitWrapper.Instance.Energy);
+        Assert.Equal(0, Units.Energy);
     }
 
     [Fact]
     public void UnderThePremiumSubscriptionEnergyIsUnlimitedAndMoneyPaysThirtyPercentMore()
     {
         Launch();
-        GameUnitWrapper.Instance.AddEnergy(-GameUnitWrapper.Instance.Energy);
+        Units.AddEnergy(-Units.Energy);
         Assert.False(Campaign.CheckCanPlayLevel(0, DifficultKind.Easy));
 
         SubscriptionOfferWrapper.BuySubscriptionOffer(Premium);
         Assert.True(Campaign.CheckCanPlayLevel(0, DifficultKind.Easy));
         Win(0, DifficultKind.Easy);
-        Assert.Equal(550 + 165, GameUnitWrapper.Instance.Money);
+        Assert.Equal(550 + 165, Units.Money);
     }
 
     [Fact]
@@ -118,7 +113,7 @@ public class CampaignTests : Game
         Launch();
         GameStatistic.Instance.moneyCollectNumber = 40;
         Win(0, DifficultKind.Easy);
-        Assert.Equal(550 + 40, GameUnitWrapper.Instance.Money);
+        Assert.Equal(550 + 40, Units.Money);
         Assert.Empty(Campaign.rewardToShow.moduleWingman);
 
         Win(0, DifficultKind.Medium);
@@ -134,7 +129,7 @@ public class CampaignTests : Game
         Assert.Equal(2, Campaign.GetLevelInfo(0, DifficultKind.Easy).Item1.numberOfStar);
 
         Campaign.Lose(LevelKind.CampainNormal, DifficultKind.Hard, 0);
-        Assert.Equal(550 + 880 + 4 * 40, GameUnitWrapper.Instance.Money);
+        Assert.Equal(550 + 880 + 4 * 40, Units.Money);
     }
 
     [Fact]
@@ -195,15 +190,15 @@ public class CampaignTests : Game
         protection.SetRemainHp(6000);
         Assert.Equal(1, protection.GetDatumPoint());
         protection.ClaimReward();
-        Assert.Equal(4000, GameUnitWrapper.Instance.Money);
-        Assert.Equal(2, GameUnitWrapper.Instance.ModuleGoldenAircraft);
-        Assert.Equal(0, GameUnitWrapper.Instance.ModuleGoldenWingman);
+        Assert.Equal(4000, Units.Money);
+        Assert.Equal(2, Units.ModuleGoldenAircraft);
+        Assert.Equal(0, Units.ModuleGoldenWingman);
 
         protection.SetDifficult(0);
         protection.SetRemainHp(4600);
         protection.ClaimReward();
-        Assert.Equal(4000 + 2000, GameUnitWrapper.Instance.Money);
-        Assert.Equal(1, GameUnitWrapper.Instance.ModuleGoldenWingman);
+        Assert.Equal(4000 + 2000, Units.Money);
+        Assert.Equal(1, Units.ModuleGoldenWingman);
 
         Launch();
         ProtectionLevelManager.Instance.CheckBombarding();

@@ -12,97 +12,18 @@ using Xunit;
 /// </summary>
 public class EquipmentScreenTests : Game
 {
-    static GameUnitWrapper Units => GameUnitWrapper.Instance;
-
-    static T[] Make<T>(int count, Transform parent = null) where T : Component
+    /// <summary>The menu's upgrade screen, opened on the current slot.</summary>
+    static UISlotUpgrade OpenUpgradeScreen()
     {
-        return Enumerable.Range(0, count).Select(i =>
-        {
-            var go = new GameObject(typeof(T).Name + i);
-            go.transform.SetParent(parent, false);
-            return typeof(T) == typeof(RectTransform) ? go.AddComponent<RectTransform>() as T : go.AddComponent<T>();
-        }).ToArray();
+        ZUIManager.Instance.OpenMenu("UISlotUpgrade");
+        return UIMenuManager.Instance.uiUpgrade.GetComponent<UISlotUpgrade>();
     }
 
-    static Sprite[] Sprites(int count) => Enumerable.Range(0, count).Select(i => new Sprite()).ToArray();
-
-    static ResourceChapter Store()
+    /// <summary>A later launch reaches the menu, which builds its panels over about a second.</summary>
+    void LaunchMenu()
     {
-        var store = Placeholders.Create("ResourceChapter", null, typeof(ResourceChapter)).GetComponent<ResourceChapter>();
-        store.iconAircraftKinds = Sprites(25);
-        store.iconWingManKinds = Sprites(17);
-        store.iconDeviceKinds = Sprites(9);
-        store.spriteNewUpgradeSkills = Sprites(8);
-        store.spriteNewUpgradeSkillLocks = Sprites(8);
-        store.sprIconRankUnlockAircraft = Sprites(20);
-        return store;
-    }
-
-    /// <summary>A tab: its manager, one detail wrap (Awake clones it three times) and the list's row prefab.</summary>
-    static T Tab<T>(UISlotUpgrade screen, string wraps, Type wrapType, string managerField, Type cellType, int kinds) where T : ScrollLoopManager
-    {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        go.transform.SetParent(screen.transform, false);
-        T tab = go.AddComponent<T>();
-        Placeholders.Set(tab, "uiSlotUpgrade", screen);
-
-        var wrapObject = new GameObject("Item Wrap");
-        wrapObject.SetActive(false);
-        wrapObject.AddComponent<RectTransform>();
-        Component wrap = wrapObject.AddComponent(wrapType);
-        Placeholders.Set(wrap, managerField, tab);
-        Placeholders.Set(wrap, "spinePlane", Make<RectTransform>(kinds, wrapObject.transform));
-        Placeholders.Fill(wrap, 1);
-        wrapObject.SetActive(true);
-        Array wrapArray = Array.CreateInstance(wrapType, 1);
-        wrapArray.SetValue(wrap, 0);
-        Placeholders.Set(tab, wraps, wrapArray);
-
-        var row = new GameObject("Item");
-        row.SetActive(false);
-        var cell = (ScrollLoopSubItem)row.AddComponent(cellType);
-        Placeholders.Fill(cell, 1);
-        row.AddComponent<ScrollLoopItem>().mItemList.Add(cell);
-
-        Placeholders.Fill(tab, 1);
-        Placeholders.Set(tab, "imgNewUpgradeSkills", Make<Button>(4, go.transform));
-        Placeholders.Set(tab, "iconLockSkills", Make<RectTransform>(3, go.transform));
-        tab.mLoopListView.mItemPrefabDataList.Add(new ItemPrefabConfData { mItemPrefab = row });
-        ((ScrollSnapExtension.ScrollSnapWrap)tab.GetType().GetField("scrollSnap").GetValue(tab)).countElementChilds = 3;
-        go.SetActive(true);
-        return tab;
-    }
-
-    /// <summary>The "UISlotUpgrade" menu: 16 children first (9 the slot tabs, 13-15 the locks of slots 1-3), then the tabs.</summary>
-    static UISlotUpgrade UpgradeScreen()
-    {
-        Store();
-        Placeholders.Create("PopupBounce", null, typeof(PopupBounce));
-        var menu = new GameObject("UISlotUpgrade").AddComponent<Menu>();
-        var go = new GameObject("Upgrade");
-        go.SetActive(false);
-        go.transform.SetParent(menu.transform, false);
-        for (int i = 0; i < 16; i++) new GameObject("Child" + i).transform.SetParent(go.transform, false);
-        Placeholders.Fill(go.transform.GetChild(9).gameObject.AddComponent<GroupNavTabSelect>(), 1);
-        UISlotUpgrade screen = go.AddComponent<UISlotUpgrade>();
-        screen.uiSelectAircraftManager = Tab<UISelectAircraftManager>(screen, "uiListViewDetailAircrafts", typeof(ItemAircraftWrap), "uiSelectAircraftManager", typeof(ItemSlotAircraft), 25);
-        screen.uiSelectWingmanManager = Tab<UISelectWingmanManager>(screen, "uiListViewDetailWingmans", typeof(ItemWingmanWrap), "uiSelectWingmanManager", typeof(ItemSlotWingman), 17);
-        screen.uiSelectDeviceManager = Tab<UISelectDeviceManager>(screen, "uiListViewDetailDevices", typeof(ItemDeviceWrap), "uiSelectDeviceManager", typeof(ItemSlotDevice), 9);
-        screen.uiSelectDeviceManager.txtValueInfos = Make<RectTransform>(4, go.transform).Select(r => r.gameObject.AddComponent<TextMeshProUGUI>()).ToArray();
-        screen.particleUpgrade = Make<RectTransform>(1, go.transform)[0].gameObject.AddComponent<ParticleSystem>();
-        screen.particleUsePlane = Make<RectTransform>(1, go.transform)[0].gameObject.AddComponent<ParticleSystem>();
-        screen.upgradeTabs = new[] { screen.uiSelectAircraftManager.gameObject, screen.uiSelectWingmanManager.gameObject, screen.uiSelectDeviceManager.gameObject };
-        screen.btnOpenTabUpgrades = Make<Button>(3, go.transform);
-        screen.redDotNotify = Make<RectTransform>(3, go.transform).Select(r => r.gameObject).ToArray();
-        Placeholders.Fill(screen, 0);
-        go.SetActive(true);
-        // The carousel's middle page (x 750) is the first of the three wraps.
-        foreach (Component wrap in new Component[] { screen.uiSelectAircraftManager.uiListViewDetailAircrafts[0], screen.uiSelectWingmanManager.uiListViewDetailWingmans[0], screen.uiSelectDeviceManager.uiListViewDetailDevices[0] })
-            wrap.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(750, 0, 0);
-        PlayerLoop.Run(0.6f);
-        ZUIManager.Instance.OpenMenu(menu);
-        return screen;
+        Assert.Equal("Menu", Launch());
+        PlayerLoop.Run(2f);
     }
 
     static Sprite RowIcon(ScrollLoopSubItem row) => ((Image)row.GetType().GetField("imgIconSlot").GetValue(row)).sprite;
@@ -111,7 +32,8 @@ public class EquipmentScreenTests : Game
     public void SelectAircraftScreenListsTheSortedAircraftWithTheSlotsOwnFirst()
     {
         Launch();
-        UISelectAircraftManager tab = UpgradeScreen().uiSelectAircraftManager;
+        LaunchMenu();
+        UISelectAircraftManager tab = OpenUpgradeScreen().uiSelectAircraftManager;
 
         var sorted = AircraftHandler.Instance.GetListAfterSort().Select(a => a.id).ToArray();
         Assert.Equal(AircraftKind.BoeingP26Peashooter, sorted[0]);
@@ -129,7 +51,8 @@ public class EquipmentScreenTests : Game
     public void TappingUpgradeSpendsMoneyAndShowsTheNextLevel()
     {
         Launch();
-        UISelectAircraftManager tab = UpgradeScreen().uiSelectAircraftManager;
+        LaunchMenu();
+        UISelectAircraftManager tab = OpenUpgradeScreen().uiSelectAircraftManager;
         Assert.Equal("upgrade <sprite=2> 500", tab.txtValueUpgrade.text);
         Assert.Equal("220<color=#C9F47C>+22</color>", tab.txtValueInfo1.text);
 
@@ -147,7 +70,8 @@ public class EquipmentScreenTests : Game
     public void UpgradeWithoutEnoughGoldSpendsNothingAndOffersTheGemShop()
     {
         Launch();
-        UISlotUpgrade screen = UpgradeScreen();
+        LaunchMenu();
+        UISlotUpgrade screen = OpenUpgradeScreen();
         Units.AddMoney(300);
         screen.uiSelectAircraftManager.btnUpgrade.onClick.Invoke();
         Assert.Equal(300, Units.Money);
@@ -162,7 +86,8 @@ public class EquipmentScreenTests : Game
     {
         Launch();
         UserInfoHandler.Instance.AddHonorPoint(100);
-        UISelectAircraftManager tab = UpgradeScreen().uiSelectAircraftManager;
+        LaunchMenu();
+        UISelectAircraftManager tab = OpenUpgradeScreen().uiSelectAircraftManager;
         int row = tab.listAircraftInfoCache.FindIndex(a => a.state == EquipmentState.Unlocked);
         AircraftInfo aircraft = tab.listAircraftInfoCache[row];
         tab.lstItemSlotAircraft[row].btnOpenDetailAircraft.onClick.Invoke();
@@ -188,11 +113,12 @@ public class EquipmentScreenTests : Game
     public void TappingASkillIconShowsItsInfoAndTheOtherIconsSwitchTheInfo()
     {
         Launch();
+        LaunchMenu();
         var popup = Placeholders.Create("UI-PopupInfoMini", null, typeof(Popup), typeof(UIPopupInfoMini)).GetComponent<UIPopupInfoMini>();
-        popup.popupMinis = Make<RectTransform>(8, popup.transform).Select(r => r.gameObject).ToArray();
-        popup.btnOpenNewSkills = Make<Button>(4, popup.transform);
+        popup.popupMinis = Screens.Objects(8);
+        popup.btnOpenNewSkills = Screens.Blanks<Button>(4);
         popup.gameObject.SetActive(false);
-        UISelectAircraftManager tab = UpgradeScreen().uiSelectAircraftManager;
+        UISelectAircraftManager tab = OpenUpgradeScreen().uiSelectAircraftManager;
 
         tab.imgNewUpgradeSkills[1].onClick.Invoke();
         Assert.True(popup.gameObject.activeSelf);
@@ -207,8 +133,9 @@ public class EquipmentScreenTests : Game
     public void WingmanAndDeviceTabsOpenOnTheirListsAndATriedDeviceIsShownFirst()
     {
         Launch();
+        LaunchMenu();
         GameStatistic.Instance.TryEquipment(TryEquipment.TryDevice, (int)DeviceKind.B52);
-        UISlotUpgrade screen = UpgradeScreen();
+        UISlotUpgrade screen = OpenUpgradeScreen();
         Assert.True(screen.upgradeTabs[2].activeSelf);
         Assert.False(screen.upgradeTabs[0].activeSelf);
         Assert.Equal(DeviceHandler.Instance.GetDeviceInfo(DeviceKind.B52).name, screen.uiSelectDeviceManager.txtNameDevice.text);
@@ -222,27 +149,14 @@ public class EquipmentScreenTests : Game
         Assert.Empty(PlayerLoop.Exceptions);
     }
 
-    static AircraftField SquadField()
-    {
-        Store();
-        Placeholders.Create("LoadingManager", null, typeof(LoadingManager));
-        var go = new GameObject("AircraftField");
-        go.SetActive(false);
-        go.transform.SetParent(new GameObject("Menu").transform, false);
-        AircraftField field = go.AddComponent<AircraftField>();
-        field.slotFields = Enumerable.Range(0, 4).Select(i => Placeholders.Create("Slot" + i, go.transform, typeof(SlotAircraftField)).GetComponent<SlotAircraftField>()).ToArray();
-        field.slotAircrafts = Make<RectTransform>(25, go.transform);
-        field.slotWingmans = Make<RectTransform>(17, go.transform);
-        Placeholders.Fill(field, 0);
-        go.SetActive(true);
-        return field;
-    }
+    static AircraftField SquadField => UIMenuManager.Instance.uiAircraftField.GetComponent<AircraftField>();
 
     [Fact]
     public void SquadFieldShowsTheSlotsAircraftAndSellsTheNextSlotForGems()
     {
         Launch();
-        AircraftField field = SquadField();
+        LaunchMenu();
+        AircraftField field = SquadField;
         RectTransform p26 = field.slotAircrafts[(int)AircraftKind.BoeingP26Peashooter];
         Assert.Same(field.slotFields[0].transform, p26.parent);
         Assert.True(p26.gameObject.activeSelf);
@@ -267,13 +181,14 @@ public class EquipmentScreenTests : Game
     public void TappingAnOpenSlotOpensTheUpgradeScreenOnThatSlot()
     {
         Launch();
-        AircraftField field = SquadField();
-        var menu = new GameObject("UISlotUpgrade").AddComponent<Menu>();
+        LaunchMenu();
+        ZUIManager.Instance.OpenMenu("UIMainMenu");
+        AircraftField field = SquadField;
         Units.AddGem(100);
         Assert.True(SlotHandler.Instance.BuySlot(1));
         field.slotFields[1].btnSelectSlot.onClick.Invoke();
         PlayerLoop.Run(0.1f);
-        Assert.Same(menu, ZUIManager.Instance.CurActiveMenu);
+        Assert.Equal("UISlotUpgrade", ZUIManager.Instance.CurActiveMenu.name);
         Assert.Equal(1, SlotHandler.Instance.CurrentSlot);
         Assert.Empty(PlayerLoop.Exceptions);
     }

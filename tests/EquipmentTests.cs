@@ -5,8 +5,6 @@ using Xunit;
 
 public class EquipmentTests : Game
 {
-    static GameUnitWrapper Units => GameUnitWrapper.Instance;
-
     [Fact]
     public void BoughtAndUpgradedItemsAreReadBackAndAKindWithoutSaveGetsAFreshOne()
     {

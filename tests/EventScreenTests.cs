@@ -8,8 +8,6 @@ using Object = UnityEngine.Object;
 
 public class EventScreenTests : Game
 {
-    static GameUnitWrapper Units => GameUnitWrapper.Instance;
-
     [Fact]
     public void DailyGiftScreenClaimsTodaysGiftShowsItAndMarksTheDayDone()
     {
@@ -124,12 +122,12 @@ public class QuestScreenTests : Game
         ItemQuest row = quests.itemQuests[0];
         Assert.Equal("Claim", row.txtDesAction.text);
 
-        int count = handler.lstQuest.Count, money = GameUnitWrapper.Instance.Money;
+        int count = handler.lstQuest.Count, money = Units.Money;
         row.btnAction.onClick.Invoke();
         row.btnAction.onClick.Invoke();
         PlayerLoop.Run(2.5f);
         Assert.Equal(count - 1, handler.lstQuest.Count);
-        Assert.Equal(money + quest.MoneyReward, GameUnitWrapper.Instance.Money);
+        Assert.Equal(money + quest.MoneyReward, Units.Money);
         Assert.False(row.gameObject.activeSelf);
         Assert.Equal(count - 1, quests.itemQuests.Count);
         Assert.True(quests.flagClaimQuest);
@@ -139,22 +137,15 @@ public class QuestScreenTests : Game
     public void AdsQuestPaysFourGemsOnlyForAVideoWatched()
     {
         UIQuestManager quests = OpenQuests();
-        int gems = GameUnitWrapper.Instance.Gem;
+        int gems = Units.Gem;
         quests.itemAdsQuest.btnAction.onClick.Invoke();
         PlayerLoop.Run(1f);
-        Assert.Equal(gems, GameUnitWrapper.Instance.Gem);
+        Assert.Equal(gems, Units.Gem);
 
-        try
-        {
-            IronSource.Agent.SetRewardedVideoAvailableForTest(true);
-            quests.itemAdsQuest.btnAction.onClick.Invoke();
-            PlayerLoop.Run(1f);
-            Assert.Equal(gems + 4, GameUnitWrapper.Instance.Gem);
-            Assert.Equal("Left: 4", quests.txtWatchingVideoCounter.text);
-        }
-        finally
-        {
-            IronSource.Agent.SetRewardedVideoAvailableForTest(false);
-        }
+        IronSource.Agent.SetRewardedVideoAvailableForTest(true);
+        quests.itemAdsQuest.btnAction.onClick.Invoke();
+        PlayerLoop.Run(1f);
+        Assert.Equal(gems + 4, Units.Gem);
+        Assert.Equal("Left: 4", quests.txtWatchingVideoCounter.text);
     }
 }

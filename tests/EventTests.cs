@@ -12,13 +12,6 @@ public class EventTests : Game
 
     static DailyGiftHandler Gift => Object.FindObjectOfType<DailyGiftHandler>();
 
-    static void Rewrite<T>(string key, Action<T> change)
-    {
-        T value = SaveLoadHandler.Load<T>(key);
-        change(value);
-        SaveLoadHandler.Save(key, value);
-    }
-
     /// <summary>A launch with the menu's sprite store in place, as the leaderboard screen has it.</summary>
     void LaunchToLeaderboard()
     {
@@ -34,9 +27,9 @@ public class EventTests : Game
         Assert.True(Gift.IsCanClaim());
         ItemRewardData first = Gift.GetListDailyReward()[Gift.GetCurrentDate()];
         Assert.Equal(GameUnit.Money, first.kind);
-        int money = GameUnitWrapper.Instance.Money;
+        int money = Units.Money;
         Gift.ClaimReward(first);
-        Assert.Equal(money + 2000, GameUnitWrapper.Instance.Money);
+        Assert.Equal(money + 2000, Units.Money);
         Assert.False(Gift.IsCanClaim());
 
         Launch();
@@ -108,9 +101,9 @@ public class EventTests : Game
 
         List<Tuple<LeaderboardKind, LeaderboardMedal>> medals = null;
         FakeLeaderboardHandler.Instance.OnHasReward += m => medals = m;
-        int gems = GameUnitWrapper.Instance.Gem;
+        int gems = Units.Gem;
         FakeLeaderboardHandler.Instance.ClaimReward();
-        Assert.Equal(gems + 100, GameUnitWrapper.Instance.Gem);
+        Assert.Equal(gems + 100, Units.Gem);
         Assert.Equal(Tuple.Create(LeaderboardKind.Protect, LeaderboardMedal.Gold), Assert.Single(medals));
 
         LaunchToLeaderboard();
@@ -139,11 +132,11 @@ public class EventTests : Game
         xmas.PlusBell(100);
         Assert.Equal(1350, xmas.NumberOfBell);
         Assert.Equal(0, xmas.GetRewardDatumPointClaimed());
-        int golden = GameUnitWrapper.Instance.ModuleGoldenAircraft;
+        int golden = Units.ModuleGoldenAircraft;
         while (xmas.IsGetNewDatum())
             xmas.ClaimReward(xmas.GetRewardIdCanGet()[0]);
         Assert.Equal(4, xmas.GetRewardDatumPointClaimed());
-        Assert.Equal(golden + 3, GameUnitWrapper.Instance.ModuleGoldenAircraft);
+        Assert.Equal(golden + 3, Units.ModuleGoldenAircraft);
         Assert.Empty(xmas.GetRewardIdCanGet());
     }
 

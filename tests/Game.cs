@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -10,6 +11,8 @@ using Xunit;
 public abstract class Game : IDisposable
 {
     protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "program-tests-" + Guid.NewGuid().ToString("N"));
+
+    protected static GameUnitWrapper Units => GameUnitWrapper.Instance;
 
     protected Game()
     {
@@ -27,9 +30,26 @@ public abstract class Game : IDisposable
         return SceneManager.GetActiveScene().name;
     }
 
+    /// <summary>A campaign level won, as the level's end reports it.</summary>
+    protected static void Win(int level, DifficultKind difficult)
+    {
+        CampainLevelManager.Instance.CompleteLevel(LevelKind.CampainNormal, difficult, level);
+    }
+
+    /// <summary>Changes a saved value (a date moved back, as if time had passed) and saves it again.</summary>
+    protected static void Rewrite<T>(string key, Action<T> change)
+    {
+        T value = SaveLoadHandler.Load<T>(key);
+        change(value);
+        SaveLoadHandler.Save(key, value);
+    }
+
+    /// <summary>The player ends; a video or a sign-in that a test made available ends with it.</summary>
     public void Dispose()
     {
         PlayerLoop.Reset();
+        IronSource.Agent.SetRewardedVideoAvailableForTest(false);
+        FB.IsLoggedIn = false;
         Directory.Delete(dataPath, true);
     }
 }

@@ -11,7 +11,6 @@ using Xunit;
 /// </summary>
 public class MenuScreenTests : Game
 {
-    static GameUnitWrapper Units => GameUnitWrapper.Instance;
     static UIMenuManager Menu => UIMenuManager.Instance;
     static UIBarProfiler Bar => Menu.rootParentUIAircraftField.GetComponentInChildren<UIBarProfiler>(true);
     static FixedUITopManager TopBar => Object.FindObjectOfType<FixedUITopManager>();
@@ -56,7 +55,7 @@ public class MenuScreenTests : Game
     {
         Launch();
         for (int i = 0; i < 3; i++)
-            CampainLevelManager.Instance.CompleteLevel(LevelKind.CampainNormal, DifficultKind.Easy, i);
+            Win(i, DifficultKind.Easy);
         LaunchMenu();
         Assert.Equal("UIMainMenu", ZUIManager.Instance.CurActiveMenu.name);
         Menu.scrollSnap.SnapToIndex((int)TypeContentUIMenu.Shop);
@@ -115,29 +114,22 @@ public class MenuScreenTests : Game
 
         FB.IsLoggedIn = true;
         FB.GraphAnswer = "{\"name\":\"Ace\",\"picture\":{\"data\":{\"url\":\"\"}},\"friends\":{\"data\":[{\"name\":\"Bo\"}]}}";
-        try
-        {
-            SocialManager.Instance.FBLogIn();
-            Assert.Equal("Hi, Ace\nYou have 1 friends play game", community.txtNotify.text);
-            community.btnShareFB.onClick.Invoke();
-            community.btnShareFB.onClick.Invoke();
-            Assert.Equal(community.rewards[0] + community.rewards[4], Units.Money);
+        SocialManager.Instance.FBLogIn();
+        Assert.Equal("Hi, Ace\nYou have 1 friends play game", community.txtNotify.text);
+        community.btnShareFB.onClick.Invoke();
+        community.btnShareFB.onClick.Invoke();
+        Assert.Equal(community.rewards[0] + community.rewards[4], Units.Money);
 
-            community.btnClaimFriends[0].onClick.Invoke();
-            community.btnClaimFriends[0].onClick.Invoke();
-            // Five friends are needed for the second milestone.
-            community.btnClaimFriends[1].onClick.Invoke();
-            Assert.Equal(community.rewards[5], Units.Gem);
-            Assert.Equal("Done", community.txtClaimFriends[0].text);
-            Assert.Equal("Claim", community.txtClaimFriends[1].text);
-            // The reward icons fly to their counters and go back to the pool.
-            PlayerLoop.Run(3f);
-            Assert.Empty(PlayerLoop.Exceptions);
-        }
-        finally
-        {
-            FB.IsLoggedIn = false;
-        }
+        community.btnClaimFriends[0].onClick.Invoke();
+        community.btnClaimFriends[0].onClick.Invoke();
+        // Five friends are needed for the second milestone.
+        community.btnClaimFriends[1].onClick.Invoke();
+        Assert.Equal(community.rewards[5], Units.Gem);
+        Assert.Equal("Done", community.txtClaimFriends[0].text);
+        Assert.Equal("Claim", community.txtClaimFriends[1].text);
+        // The reward icons fly to their counters and go back to the pool.
+        PlayerLoop.Run(3f);
+        Assert.Empty(PlayerLoop.Exceptions);
     }
 
     [Fact]
@@ -162,7 +154,7 @@ public class MenuScreenTests : Game
     {
         Launch();
         for (int i = 0; CampainLevelManager.Instance.GetCampainChapter(0).NumberOfUnlockedLevel() < 3; i++)
-            CampainLevelManager.Instance.CompleteLevel(LevelKind.CampainNormal, DifficultKind.Easy, i);
+            Win(i, DifficultKind.Easy);
         AutoNextMenu.keyMenu = 1;
     }
 
@@ -200,7 +192,7 @@ public class MenuScreenTests : Game
     {
         Launch();
         for (int i = 0; CampainLevelManager.Instance.GetCampainChapter(0).NumberOfUnlockedLevel() < 8; i++)
-            CampainLevelManager.Instance.CompleteLevel(LevelKind.CampainNormal, DifficultKind.Easy, i);
+            Win(i, DifficultKind.Easy);
         AutoNextMenu.keyMenu = 1;
         IronSource.Agent.SetRewardedVideoAvailableForTest(true);
         LaunchMenu();
@@ -209,45 +201,31 @@ public class MenuScreenTests : Game
     [Fact]
     public void ArrivedSuppliesShowTheChapterRewardAndWatchingTheVideoPaysIt()
     {
-        try
-        {
-            ReturnWithSupplies();
-            Popup supplies = Menu.uiNotifyNews.GetComponent<UINotifyNews>().popupNotifySupplyArrived;
-            Assert.True(supplies.gameObject.activeSelf);
-            Assert.Equal("1000", supplies.transform.FindInChildren("txtAmountGold").GetComponent<TMPro.TextMeshProUGUI>().text);
+        ReturnWithSupplies();
+        Popup supplies = Menu.uiNotifyNews.GetComponent<UINotifyNews>().popupNotifySupplyArrived;
+        Assert.True(supplies.gameObject.activeSelf);
+        Assert.Equal("1000", supplies.transform.FindInChildren("txtAmountGold").GetComponent<TMPro.TextMeshProUGUI>().text);
 
-            int money = Units.Money, gems = Units.Gem;
-            supplies.transform.FindInChildren("btnWatchAds").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            Assert.Equal((money + 1000, gems + 5), (Units.Money, Units.Gem));
-            Assert.False(supplies.gameObject.activeSelf);
-            Assert.False(SupplyAdsController.Instance.IsShowSupplyAds());
-            PlayerLoop.Run(7f);
-            Assert.Empty(PlayerLoop.Exceptions);
-        }
-        finally
-        {
-            IronSource.Agent.SetRewardedVideoAvailableForTest(false);
-        }
+        int money = Units.Money, gems = Units.Gem;
+        supplies.transform.FindInChildren("btnWatchAds").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Assert.Equal((money + 1000, gems + 5), (Units.Money, Units.Gem));
+        Assert.False(supplies.gameObject.activeSelf);
+        Assert.False(SupplyAdsController.Instance.IsShowSupplyAds());
+        PlayerLoop.Run(7f);
+        Assert.Empty(PlayerLoop.Exceptions);
     }
 
     [Fact]
     public void UnwatchedSuppliesCloseAfterTheirCountdownAndWaitForLater()
     {
-        try
-        {
-            ReturnWithSupplies();
-            Popup supplies = Menu.uiNotifyNews.GetComponent<UINotifyNews>().popupNotifySupplyArrived;
-            Assert.True(supplies.gameObject.activeSelf);
-            int money = Units.Money;
-            PlayerLoop.Run(6.5f);
-            Assert.False(supplies.gameObject.activeSelf);
-            Assert.Equal(money, Units.Money);
-            Assert.False(SupplyAdsController.Instance.IsShowSupplyAds());
-        }
-        finally
-        {
-            IronSource.Agent.SetRewardedVideoAvailableForTest(false);
-        }
+        ReturnWithSupplies();
+        Popup supplies = Menu.uiNotifyNews.GetComponent<UINotifyNews>().popupNotifySupplyArrived;
+        Assert.True(supplies.gameObject.activeSelf);
+        int money = Units.Money;
+        PlayerLoop.Run(6.5f);
+        Assert.False(supplies.gameObject.activeSelf);
+        Assert.Equal(money, Units.Money);
+        Assert.False(SupplyAdsController.Instance.IsShowSupplyAds());
     }
 
     [Fact]

@@ -15,17 +15,17 @@ public class QuestTests : Game
             quests.ResetQuest(0);
         }
 
-        GameUnitWrapper.Instance.AddMoney(500);
+        Units.AddMoney(500);
         Assert.True(AircraftHandler.Instance.Upgrade(AircraftKind.BoeingP26Peashooter));
         QuestInfo done = quests.lstQuest[0];
         Assert.Equal("UpgradeAircraft", done.Name);
         Assert.True(done.IsCompleteQuest());
         Assert.False(quests.lstQuest[1].IsCompleteQuest());
 
-        int energy = GameUnitWrapper.Instance.Energy;
+        int energy = Units.Energy;
         quests.Claim(0);
-        Assert.Equal(QuestSheet.Get(1).gold[0], GameUnitWrapper.Instance.Money);
-        Assert.Equal(energy + QuestSheet.Get(1).energy[0], GameUnitWrapper.Instance.Energy);
+        Assert.Equal(QuestSheet.Get(1).gold[0], Units.Money);
+        Assert.Equal(energy + QuestSheet.Get(1).energy[0], Units.Energy);
         Assert.Equal(QuestSheet.Get(1).honor[0], UserInfoHandler.Instance.UserInfo.honorPoint);
         Assert.Equal(7, quests.lstQuest.Count);
 
@@ -51,7 +51,7 @@ public class QuestTests : Game
 
         QuestInfo quest = quests.lstQuest.First(q => q.Name == "UpgradeWingman");
         var module = quest.ModuleAircraftReward.Single();
-        GameUnitWrapper.Instance.AddMoney(400);
+        Units.AddMoney(400);
         Assert.True(WingmanHandler.Instance.Upgrade(WingmanKind.P47Thunderbolt));
 
         Launch();

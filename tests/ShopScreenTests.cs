@@ -7,8 +7,6 @@ using Xunit;
 
 public class ShopScreenTests : Game
 {
-    static GameUnitWrapper Units => GameUnitWrapper.Instance;
-
     /// <summary>The menu's shop panel with its four tabs, on the tab tapped.</summary>
     PanelShop OpenShopTab(int tab)
     {

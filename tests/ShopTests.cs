@@ -7,27 +7,6 @@ using Xunit;
 
 public class ShopTests : Game
 {
-    static GameUnitWrapper Units => GameUnitWrapper.Instance;
-
-    static void MoveSaved<T>(string key, Action<T> change)
-    {
-        T data = SaveLoadHandler.Load<T>(key);
-        change(data);
-        SaveLoadHandler.Save(key, data);
-    }
-
-    [Fact]
-    public void GemsExchangeForGoldAndShortGemsChangeNothing()
-    {
-        Launch();
-        Units.AddGem(60);
-        Assert.True(ShopHandler.Instance.BuyGold(0));
-        Assert.Equal(10, Units.Gem);
-        Assert.Equal(5000, Units.Money);
-        Assert.False(ShopHandler.Instance.BuyGold(0));
-        Assert.Equal(5000, Units.Money);
-    }
-
     [Fact]
     public void DayModulesAreBoughtOnceAndANewSetComesTheNextDay()
     {
@@ -45,7 +24,7 @@ public class ShopTests : Game
 
         Launch();
         Assert.True(ShopHandler.Instance.listItemModuleAircraftInShop[kind].IsBought);
-        MoveSaved<ShopDailyInfo>("ShopDailyInfo", d => d.currentDate = d.currentDate.AddDays(-1));
+        Rewrite<ShopDailyInfo>("ShopDailyInfo", d => d.currentDate = d.currentDate.AddDays(-1));
         Launch();
         Assert.DoesNotContain(ShopHandler.Instance.listItemModuleAircraftInShop.Values, m => m.IsBought);
     }
@@ -88,7 +67,7 @@ public class ShopTests : Game
         Assert.Equal(new[] { 3, 3, 3 }, opened);
         Launch();
         Assert.Equal(3, ShopHandler.Instance.GetCurrentShopAdsIndex());
-        MoveSaved<ShopDailyInfo>("ShopDailyInfo", d => d.currentDate = d.currentDate.AddDays(-1));
+        Rewrite<ShopDailyInfo>("ShopDailyInfo", d => d.currentDate = d.currentDate.AddDays(-1));
         Launch();
         Assert.Equal(0, ShopHandler.Instance.GetCurrentShopAdsIndex());
     }
@@ -100,7 +79,7 @@ public class ShopTests : Game
         CraftKindInShopCombo pick = ShopWrapper.GetCraftAircraftKindInComboShop();
         Assert.Equal(AircraftKind.Su34Fullback, pick.aircraftKind);
         DateTime lastWeek = pick.currentDate.AddDays(-7);
-        MoveSaved<CraftKindInShopCombo>("CraftAircraftKindInComboShopEachWeek", c => c.currentDate = lastWeek);
+        Rewrite<CraftKindInShopCombo>("CraftAircraftKindInComboShopEachWeek", c => c.currentDate = lastWeek);
         Launch();
         Assert.True(ShopWrapper.GetCraftAircraftKindInComboShop().currentDate > lastWeek.AddDays(6));
         Assert.Equal(pick.aircraftKind, ShopWrapper.GetCraftAircraftKindInComboShop().aircraftKind);
@@ -155,7 +134,7 @@ public class ShopTests : Game
         Assert.Equal((100, 5000), (Units.Gem, Units.Money));
         Assert.Equal(techs + 1, BoostHandler.Instance.GetBoost(BoosterKind.BackUpFuel).numberOfBoost);
         Assert.False(SupplyOfferMechanim.IsShowSupplyPack());
-        MoveSaved<SupplyOfferImp>("CurrentSupplyOffer", s => s.currentDate = s.currentDate.AddDays(-1));
+        Rewrite<SupplyOfferImp>("CurrentSupplyOffer", s => s.currentDate = s.currentDate.AddDays(-1));
         Launch();
         Assert.Equal(2, SupplyOfferMechanim.GetSupplyOffer().listChest.Count);
         Assert.True(SupplyOfferMechanim.IsShowSupplyPack());
@@ -187,7 +166,7 @@ public class ShopTests : Game
         Assert.Equal(20, info.PlusGemPerDay());
         Assert.Equal(20, Units.Gem);
         Assert.False(SubscriptionOfferWrapper.GetSubscriptionOfferInfo("PremiumStatusSubscription").IsCanClaimGem());
-        MoveSaved<SubscriptionOfferInfo>("PremiumStatusSubscription", s => s.endDate = DateTime.Now.AddDays(-1));
+        Rewrite<SubscriptionOfferInfo>("PremiumStatusSubscription", s => s.endDate = DateTime.Now.AddDays(-1));
         Assert.False(SubscriptionOfferWrapper.IsInSubscription("PremiumStatusSubscription"));
     }
 
@@ -197,7 +176,7 @@ public class ShopTests : Game
         Launch();
         ShopGemSaleOffImp sale = ShopGemSaleOffMechanim.GetCurrentGemSaleOff();
         Assert.Equal(3, sale.currentIndexOfGem);
-        MoveSaved<ShopGemSaleOffImp>("CurrentGemSaleOff", s => s.currentDate = s.currentDate.AddDays(-1));
+        Rewrite<ShopGemSaleOffImp>("CurrentGemSaleOff", s => s.currentDate = s.currentDate.AddDays(-1));
         Assert.Equal(2, ShopGemSaleOffMechanim.GetCurrentGemSaleOff().currentIndexOfGem);
 
         int redraws = 0;

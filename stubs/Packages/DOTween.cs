@@ -18,8 +18,7 @@ namespace DG.Tweening
 	public delegate T DOGetter<out T>();
 	public delegate void DOSetter<in T>(T pNewValue);
 
-	public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack }
-	public enum LoopType { Restart, Yoyo }
+	public enum Ease { Linear, OutQuad, OutBack }
 
 	public interface IDOTweenInit
 	{
@@ -28,10 +27,8 @@ namespace DG.Tweening
 
 	public abstract class Tween
 	{
-		internal object id, target;
+		internal object target;
 		internal float delay, duration, elapsedDelay, position;
-		internal int loops = 1, completedLoops;
-		internal LoopType loopType;
 		internal Ease ease = Ease.OutQuad;
 		internal AnimationCurve easeCurve;
 		internal bool isSpeedBased, isRelative, isIndependentUpdate, isPlaying = true, initialized, started, complete, killed;
@@ -58,27 +55,16 @@ namespace DG.Tweening
 			if (!initialized) { initialized = true; Startup(); }
 			if (!started) { started = true; onStart?.Invoke(); }
 			position += dt;
-			while (!killed)
-			{
-				if (position < duration) { Render(position); return; }
-				completedLoops++;
-				onStepComplete?.Invoke();
-				if (loops >= 0 && completedLoops >= loops) { Finish(); return; }
-				position = duration > 0f ? position - duration : 0f;
-				if (duration <= 0f) { Render(0f); return; }
-			}
+			if (position < duration) { Render(position); return; }
+			onStepComplete?.Invoke();
+			Finish();
 		}
 
-		internal void Render(float at)
-		{
-			float t = duration > 0f ? at / duration : 1f;
-			if (loopType == LoopType.Yoyo && completedLoops % 2 == 1) t = 1f - t;
-			Apply(Eases.Evaluate(this, t));
-		}
+		internal void Render(float at) { Apply(Eases.Evaluate(this, duration > 0f ? at / duration : 1f)); }
 
 		internal void Finish()
 		{
-			Apply(Eases.Evaluate(this, loopType == LoopType.Yoyo && loops % 2 == 0 ? 0f : 1f));
+			Apply(Eases.Evaluate(this, 1f));
 			complete = killed = true;
 			onComplete?.Invoke();
 		}
@@ -86,7 +72,6 @@ namespace DG.Tweening
 		internal void Rewind(bool includeDelay)
 		{
 			position = 0f;
-			completedLoops = 0;
 			complete = false;
 			if (includeDelay) elapsedDelay = 0f;
 			if (initialized) Render(0f);
@@ -180,21 +165,7 @@ namespace DG.Tweening
 			switch (tween.ease)
 			{
 				case Ease.Linear: return t;
-				case Ease.InSine: return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-				case Ease.OutSine: return Mathf.Sin(t * Mathf.PI / 2f);
-				case Ease.InOutSine: return -(Mathf.Cos(Mathf.PI * t) - 1f) / 2f;
-				case Ease.InQuad: return t * t;
-				case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
-				case Ease.InCubic: return t * t * t;
-				case Ease.OutCubic: return 1f - (1f - t) * (1f - t) * (1f - t);
-				case Ease.InOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - 4f * (1f - t) * (1f - t) * (1f - t);
-				case Ease.InBack: return t * t * ((Overshoot + 1f) * t - Overshoot);
 				case Ease.OutBack: { float u = t - 1f; return u * u * ((Overshoot + 1f) * u + Overshoot) + 1f; }
-				case Ease.InOutBack:
-				{
-					float s = Overshoot * 1.525f;
-					return t < 0.5f ? 2f * t * t * ((s + 1f) * 2f * t - s) : 1f + 2f * (t - 1f) * (t - 1f) * ((s + 1f) * 2f * (t - 1f) + s);
-				}
 				default: return 1f - (1f - t) * (1f - t);
 			}
 		}
@@ -203,7 +174,6 @@ namespace DG.Tweening
 	public static class DOTween
 	{
 		internal static readonly List<Tween> tweens = new List<Tween>();
-		static GameObject host;
 
 		class Init_ : IDOTweenInit
 		{
@@ -220,19 +190,15 @@ namespace DG.Tweening
 			return Add(new TweenerCore<float>(() => startValue, setter, endValue, duration, (a, b, t) => a + (b - a) * t, (a, b) => a + b, (a, b) => Math.Abs(b - a)));
 		}
 
-		/// <summary>Restarts the live tweens with this id or target; returns how many.</summary>
-		public static int Restart(object targetOrId, bool includeDelay = true, float changeDelayTo = -1f)
+		/// <summary>Restarts the live tweens of this target (nothing sets an id here, so an id finds none); returns how many.</summary>
+		public static int Restart(object targetOrId, bool includeDelay = true)
 		{
 			List<Tween> found = Find(targetOrId);
-			foreach (Tween t in found)
-			{
-				if (changeDelayTo >= 0f) t.delay = changeDelayTo;
-				t.Rewind(includeDelay);
-			}
+			foreach (Tween t in found) t.Rewind(includeDelay);
 			return found.Count;
 		}
 
-		/// <summary>Plays the paused live tweens with this id or target; returns how many.</summary>
+		/// <summary>Plays the paused live tweens of this target (an id finds none); returns how many.</summary>
 		public static int Play(object targetOrId)
 		{
 			List<Tween> found = Find(targetOrId).Where(t => !t.isPlaying && !t.complete).ToList();
@@ -242,21 +208,12 @@ namespace DG.Tweening
 
 		static List<Tween> Find(object targetOrId)
 		{
-			return tweens.Where(t => !t.killed && (Equals(t.id, targetOrId) || ReferenceEquals(t.target, targetOrId))).ToList();
+			return tweens.Where(t => !t.killed && ReferenceEquals(t.target, targetOrId)).ToList();
 		}
 
 		internal static T Add<T>(T tween) where T : Tween
 		{
-			// The host object goes with the player: when PlayerLoop.Reset has destroyed it, the old
-			// tweens are dropped and the update is hooked on the new frame loop.
-			if (host == null)
-			{
-				tweens.Clear();
-				host = new GameObject("[DOTween]");
-				UnityEngine.Object.DontDestroyOnLoad(host);
-				PlayerLoop.OnFrame -= Update;
-				PlayerLoop.OnFrame += Update;
-			}
+			if (PlayerLoop.HookFrame(Update)) tweens.Clear();
 			tweens.Add(tween);
 			return tween;
 		}
@@ -292,12 +249,8 @@ namespace DG.Tweening
 		public static T SetDelay<T>(this T t, float delay) where T : Tween { if (!t.started) t.delay = delay; return t; }
 		public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; t.easeCurve = null; return t; }
 		public static T SetEase<T>(this T t, AnimationCurve animCurve) where T : Tween { t.easeCurve = animCurve; return t; }
-		public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween { t.loops = loops == 0 ? 1 : loops; t.loopType = loopType; return t; }
-		/// <summary>true: the tween runs on real time, ignoring Time.timeScale.</summary>
-		public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.isIndependentUpdate = isIndependentUpdate; return t; }
 		public static T SetSpeedBased<T>(this T t, bool isSpeedBased = true) where T : Tween { t.isSpeedBased = isSpeedBased; return t; }
 		public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween { t.isRelative = isRelative; return t; }
-		public static T SetId<T>(this T t, object objectId) where T : Tween { t.id = objectId; return t; }
 		public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
 
@@ -318,18 +271,6 @@ namespace DG.Tweening
 			if (t == null || t.killed || t.initialized) return;
 			t.initialized = true;
 			t.Startup();
-		}
-
-		/// <summary>Stops the tween; with complete, first sets its end value and fires OnComplete.</summary>
-		public static void Kill(this Tween t, bool complete = false)
-		{
-			if (t == null || t.killed) return;
-			if (complete && !t.complete)
-			{
-				if (!t.initialized) { t.initialized = true; t.Startup(); }
-				t.Finish();
-			}
-			t.killed = true;
 		}
 	}
 

@@ -34,8 +34,8 @@ namespace EasyMobile
 			PurchaseCompleted(new IAPProduct(productId));
 		}
 
-		public static GooglePlayReceipt GetGooglePlayReceipt(string productId) { return paid.Contains(productId) ? new GooglePlayReceipt(productId) : null; }
-		public static AppleInAppPurchaseReceipt GetAppleIAPReceipt(string productId) { return paid.Contains(productId) ? new AppleInAppPurchaseReceipt(productId) : null; }
+		public static GooglePlayReceipt GetGooglePlayReceipt(string productId) { return paid.Contains(productId) ? new GooglePlayReceipt() : null; }
+		public static AppleInAppPurchaseReceipt GetAppleIAPReceipt(string productId) { return paid.Contains(productId) ? new AppleInAppPurchaseReceipt() : null; }
 
 		/// <summary>No store: no localized data.</summary>
 		public static ProductMetadata GetProductLocalizedData(string productId) { return null; }
@@ -54,15 +54,6 @@ namespace UnityEngine.Purchasing
 
 namespace UnityEngine.Purchasing.Security
 {
-	public class GooglePlayReceipt
-	{
-		public string productID { get; }
-		public GooglePlayReceipt(string productID) { this.productID = productID; }
-	}
-
-	public class AppleInAppPurchaseReceipt
-	{
-		public string productID { get; }
-		public AppleInAppPurchaseReceipt(string productID) { this.productID = productID; }
-	}
+	public class GooglePlayReceipt { }
+	public class AppleInAppPurchaseReceipt { }
 }

@@ -14,20 +14,10 @@ namespace MEC
 		class Routine { public IEnumerator<float> steps; public int frame; }
 
 		static readonly List<Routine> coroutines = new List<Routine>();
-		static GameObject host;
 
 		public static CoroutineHandle RunCoroutine(IEnumerator<float> coroutine)
 		{
-			// The host object goes with the player: when PlayerLoop.Reset has destroyed it, the old
-			// coroutines are dropped and the update is hooked on the new frame loop.
-			if (host == null)
-			{
-				coroutines.Clear();
-				host = new GameObject("Timing Controller");
-				Object.DontDestroyOnLoad(host);
-				PlayerLoop.OnFrame -= Update;
-				PlayerLoop.OnFrame += Update;
-			}
+			if (PlayerLoop.HookFrame(Update)) coroutines.Clear();
 			if (Step(coroutine)) coroutines.Add(new Routine { steps = coroutine, frame = Time.frameCount });
 			return new CoroutineHandle();
 		}

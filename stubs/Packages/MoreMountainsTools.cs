@@ -30,7 +30,6 @@ namespace MoreMountains.Tools
 	public class PersistentSingleton<T> : MonoBehaviour where T : Component
 	{
 		protected static T _instance;
-		protected bool _enabled;
 
 		public static T Instance => _instance == null ? (_instance = Instances.FindOrCreate<T>()) : _instance;
 
@@ -40,7 +39,6 @@ namespace MoreMountains.Tools
 			{
 				_instance = this as T;
 				DontDestroyOnLoad(transform.gameObject);
-				_enabled = true;
 			}
 			else if (this != _instance)
 			{

@@ -1,10 +1,9 @@
-// Stand-ins for packages that the scripts import but whose members no script in the build calls
-// yet: Sirenix Odin (OdinInspector, Serialization), RDG's Vibration, MoreMountains.NiceVibrations. Each
-// namespace holds what the scripts use of it, and nothing more.
+// Stand-ins for packages that the scripts import but call nothing of: Sirenix Odin (OdinInspector,
+// Serialization), RDG's Vibration, MoreMountains.NiceVibrations. Each namespace holds the attributes
+// the scripts put on their members, else one of the package's types, empty.
 namespace Sirenix.OdinInspector
 {
-	[System.AttributeUsage(System.AttributeTargets.All)]
-	public sealed class ButtonAttribute : System.Attribute { public ButtonAttribute() { } public ButtonAttribute(string name) { } }
+	[System.AttributeUsage(System.AttributeTargets.All)] public sealed class ButtonAttribute : System.Attribute { }
 	[System.AttributeUsage(System.AttributeTargets.All)] public sealed class ToggleGroupAttribute : System.Attribute { public ToggleGroupAttribute(string toggleMemberName, string groupTitle = null) { } }
 	[System.AttributeUsage(System.AttributeTargets.All)] public sealed class LabelTextAttribute : System.Attribute { public LabelTextAttribute(string text) { } }
 	[System.AttributeUsage(System.AttributeTargets.All)] public sealed class DisplayAsStringAttribute : System.Attribute { }
@@ -25,5 +24,5 @@ namespace RDG
 
 namespace MoreMountains.NiceVibrations
 {
-	public enum HapticTypes { Selection, Success, Warning, Failure, LightImpact, MediumImpact, HeavyImpact }
+	public static class MMVibrationManager { }
 }

@@ -7,7 +7,7 @@ namespace Com.TheFallenGames.OSA.Core
 
 namespace Com.TheFallenGames.OSA.CustomParams
 {
-	public class BaseParamsWithPrefab : Core.BaseParams { }
+	public class BaseParamsWithPrefab { }
 }
 
 namespace Com.TheFallenGames.OSA.DataHelpers

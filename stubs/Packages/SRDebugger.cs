@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class SRDebug
 {
-    public static readonly SRDebug Instance = new SRDebug();
-    public static void Init() { }
-    public void ShowDebugPanel(bool requireEntryCode) { Debug.Log("SRDebugger: debug panel (stand-in, not shown)"); }
+	public static readonly SRDebug Instance = new SRDebug();
+	public static void Init() { }
+	public void ShowDebugPanel(bool requireEntryCode) { Debug.Log("SRDebugger: debug panel (stand-in, not shown)"); }
 }

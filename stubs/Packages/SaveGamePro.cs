@@ -26,11 +26,9 @@ namespace BayatGames.SaveGamePro
 
 		public static void Save<T>(string identifier, T value) { File.WriteAllText(PathOf(identifier), JsonConvert.SerializeObject(value, typeof(T), settings)); }
 
-		public static T Load<T>(string identifier) { return Load(identifier, default(T)); }
-
-		public static T Load<T>(string identifier, T defaultValue)
+		public static T Load<T>(string identifier)
 		{
-			return Exists(identifier) ? JsonConvert.DeserializeObject<T>(File.ReadAllText(PathOf(identifier)), settings) : defaultValue;
+			return Exists(identifier) ? JsonConvert.DeserializeObject<T>(File.ReadAllText(PathOf(identifier)), settings) : default(T);
 		}
 
 		public static bool Exists(string identifier) { return File.Exists(PathOf(identifier)); }
@@ -38,11 +36,6 @@ namespace BayatGames.SaveGamePro
 		public static void Delete(string identifier)
 		{
 			if (Exists(identifier)) File.Delete(PathOf(identifier));
-		}
-
-		public static void DeleteAll()
-		{
-			foreach (string file in Directory.GetFiles(Application.persistentDataPath, "*.json")) File.Delete(file);
 		}
 	}
 

@@ -40,7 +40,6 @@ namespace ScrollSnapExtension
 		public int CurrentIndex => countElementChilds > 0 ? ((actualIndex % countElementChilds) + countElementChilds) % countElementChilds : 0;
 
 		public void SetupSnap() { actualIndex = startingIndex; Layout(); }
-		public void SnapToIndex(int index) { actualIndex = index; Layout(); }
 		public void SnapToNext() { actualIndex++; Layout(); }
 		public void UpdateLerp() { }
 

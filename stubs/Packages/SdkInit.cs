@@ -24,10 +24,9 @@ namespace Facebook.Unity
 {
 	public static partial class FB
 	{
-		public static bool IsInitialized { get; private set; }
 		/// <summary>Never signed in on this machine, unless a test signs in.</summary>
 		public static bool IsLoggedIn { get; set; }
-		public static void Init(Action onInitComplete = null) { IsInitialized = true; onInitComplete?.Invoke(); }
+		public static void Init(Action onInitComplete = null) { onInitComplete?.Invoke(); }
 		/// <summary>App events are printed, nothing is sent.</summary>
 		public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null) { Debug.Log("Facebook event " + logEvent + ": " + string.Join(", ", parameters ?? new Dictionary<string, object>())); }
 	}

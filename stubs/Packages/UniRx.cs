@@ -135,20 +135,10 @@ namespace UniRx
 		}
 
 		static readonly List<Subscription> subscriptions = new List<Subscription>();
-		static GameObject host;
 
 		internal static IDisposable Add(Func<bool> step)
 		{
-			// The host object goes with the player: when PlayerLoop.Reset has destroyed it, the old
-			// subscriptions are dropped and the update is hooked on the new frame loop.
-			if (host == null)
-			{
-				subscriptions.Clear();
-				host = new GameObject("MainThreadDispatcher");
-				UnityEngine.Object.DontDestroyOnLoad(host);
-				PlayerLoop.OnFrame -= Update;
-				PlayerLoop.OnFrame += Update;
-			}
+			if (PlayerLoop.HookFrame(Update)) subscriptions.Clear();
 			var s = new Subscription { step = step };
 			subscriptions.Add(s);
 			return s;

@@ -115,11 +115,18 @@ public class ZUIManager : MonoBehaviour
 
 	List<Popup> Stack => ZUIPopupStack.Instance.mAllStack[0];
 
+	/// <summary>The element of that name; null, with an error logged, if there is none.</summary>
+	static T Named<T>(T[] all, string name) where T : UIElement
+	{
+		T found = all.FirstOrDefault(e => e != null && e.gameObject.name == name);
+		if (found == null) Debug.LogError("ZUI: no " + typeof(T).Name.ToLower() + " named " + name);
+		return found;
+	}
+
 	public void OpenMenu(string name)
 	{
-		Menu menu = AllMenus.FirstOrDefault(m => m != null && m.gameObject.name == name);
-		if (menu == null) { Debug.LogError("ZUI: no menu named " + name); return; }
-		OpenMenu(menu);
+		Menu menu = Named(AllMenus, name);
+		if (menu != null) OpenMenu(menu);
 	}
 
 	/// <summary>Closes the current menu (the last one opened through here) and opens this one.</summary>
@@ -134,9 +141,8 @@ public class ZUIManager : MonoBehaviour
 
 	public void OpenPopup(string name)
 	{
-		Popup popup = AllPopups.FirstOrDefault(p => p != null && p.gameObject.name == name);
-		if (popup == null) { Debug.LogError("ZUI: no popup named " + name); return; }
-		OpenPopup(popup);
+		Popup popup = Named(AllPopups, name);
+		if (popup != null) OpenPopup(popup);
 	}
 
 	/// <summary>Puts the popup on top of the stack, makes it CurActivePopup and opens it.</summary>
@@ -150,9 +156,8 @@ public class ZUIManager : MonoBehaviour
 
 	public void ClosePopup(string name)
 	{
-		Popup popup = AllPopups.FirstOrDefault(p => p != null && p.gameObject.name == name);
-		if (popup == null) { Debug.LogError("ZUI: no popup named " + name); return; }
-		ClosePopup(popup);
+		Popup popup = Named(AllPopups, name);
+		if (popup != null) ClosePopup(popup);
 	}
 
 	/// <summary>Closes the popup if it is open or shown; one already closed is left alone.</summary>

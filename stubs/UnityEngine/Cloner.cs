@@ -32,17 +32,12 @@ namespace UnityEngine
 		{
 			var copy = new GameObject(source.name, source.transform is RectTransform);
 			copy.tag = source.tag;
-			copy.layer = source.layer;
 			if (!source.activeSelf) copy.SetActive(false);
 			map[source] = copy;
 			map[source.transform] = copy.transform;
 			Transform t = copy.transform, s = source.transform;
-			t.localPosition = s.localPosition; t.localScale = s.localScale; t.localRotation = s.localRotation;
-			if (s is RectTransform sr && t is RectTransform tr)
-			{
-				tr.anchoredPosition3D = sr.anchoredPosition3D; tr.sizeDelta = sr.sizeDelta; tr.pivot = sr.pivot;
-				tr.anchorMin = sr.anchorMin; tr.anchorMax = sr.anchorMax;
-			}
+			t.localPosition = s.localPosition; t.localScale = s.localScale;
+			if (s is RectTransform sr && t is RectTransform tr) { tr.anchoredPosition3D = sr.anchoredPosition3D; tr.sizeDelta = sr.sizeDelta; }
 			foreach (Component c in source.components.Skip(1))
 			{
 				if (c.destroyed) continue;

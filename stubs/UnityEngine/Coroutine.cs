@@ -14,7 +14,6 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
@@ -31,28 +30,12 @@ namespace UnityEngine
 		public override bool keepWaiting => Time.realtimeSinceStartup < until;
 	}
 
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting => !predicate();
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting => predicate();
-	}
-
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
-		public event Action<AsyncOperation> completed = _ => { };
-		internal void Complete() { isDone = true; progress = 1f; completed(this); }
+		internal void Complete() { isDone = true; progress = 1f; }
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -61,13 +44,11 @@ namespace UnityEngine
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		object waiting;
 		float waitUntil;
-		internal IEnumerator Routine { get; }
 		internal bool Finished { get; private set; }
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			Routine = routine;
 			stack.Push(routine);
 		}
 
@@ -146,7 +127,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeSinceLevelLoad => time;
 		public static float realtimeSinceStartup => unscaledTime;
 

@@ -3,8 +3,8 @@
 // the OnGUI buttons are never pressed. The screen is a 750 x 1334 portrait phone's.
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Escape = 27, Space = 32 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { None = 0, Escape = 27 }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{

@@ -14,7 +14,6 @@ namespace UnityEngine
 	{
 		internal bool destroyed;
 		public string name { get; set; }
-		public HideFlags hideFlags { get; set; }
 
 		public Object() { name = GetType().Name; }
 
@@ -36,15 +35,12 @@ namespace UnityEngine
 		public override int GetHashCode() { return GetInstanceID(); }
 		public override string ToString() { return name; }
 
-		public static void Destroy(Object obj, float t = 0f)
+		public static void Destroy(Object obj)
 		{
 			if (obj == null) return;
-			if (t > 0f) { PlayerLoop.After(t, () => Destroy(obj)); return; }
 			if (obj is GameObject g && g.isPrefab) return;
 			PlayerLoop.DestroyNow(obj);
 		}
-
-		public static void DestroyImmediate(Object obj) { Destroy(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -72,10 +68,7 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Cloner.Clone(original, parent); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return Place((T)Cloner.Clone(original, null), position, rotation); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return Place((T)Cloner.Clone(original, parent), position, rotation); }
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null); }
 
 		static T Place<T>(T obj, Vector3 position, Quaternion rotation) where T : Object
 		{
@@ -85,17 +78,12 @@ namespace UnityEngine
 		}
 	}
 
-	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
-
 	public class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
 		bool activeSelfValue = true;
 		internal Scene scene;
 		public string tag = "Untagged";
-		public int layer;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name, params Type[] components)
 		{
@@ -121,7 +109,6 @@ namespace UnityEngine
 		public Transform transform => (Transform)components[0];
 		public bool activeSelf => activeSelfValue;
 		public bool activeInHierarchy => !destroyed && !isPrefab && activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public Scene sceneOf => scene;
 
 		public void SetActive(bool value)
 		{
@@ -164,7 +151,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
 		public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
-		public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
 
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 
@@ -182,26 +168,6 @@ namespace UnityEngine
 			foreach (Transform child in t.children.ToList()) Collect(child, includeInactive, list);
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
-		}
-
-		public bool CompareTag(string value) { return tag == value; }
-
-		public void SendMessage(string methodName, object value = null)
-		{
-			foreach (Component c in components.ToList()) Messages.Send(c, methodName, value);
-		}
-
-		public static GameObject Find(string name) { return PlayerLoop.AllGameObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name); }
-		public static GameObject FindWithTag(string tag) { return PlayerLoop.AllGameObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return PlayerLoop.AllGameObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray(); }
 	}
 
 	public class Component : Object
@@ -209,21 +175,15 @@ namespace UnityEngine
 		GameObject owner;
 		public GameObject gameObject => owner;
 		public Transform transform => owner?.transform;
-		public string tag { get => owner.tag; set => owner.tag = value; }
 		/// <summary>A component's name is its GameObject's, as in Unity.</summary>
 		public new string name { get => owner != null ? owner.name : base.name; set { if (owner != null) owner.name = value; else base.name = value; } }
 
 		internal void Attach(GameObject go) { owner = go; }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-		public bool TryGetComponent<T>(out T component) { return owner.TryGetComponent(out component); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
 		public bool CompareTag(string value) { return owner.tag == value; }
-		public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -248,9 +208,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal readonly List<PlayerLoop.Timer> invokes = new List<PlayerLoop.Timer>();
-
-		public bool useGUILayout { get; set; }
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -260,35 +217,8 @@ namespace UnityEngine
 			return co;
 		}
 
-		public Coroutine StartCoroutine(string methodName)
-		{
-			var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			return StartCoroutine((IEnumerator)m.Invoke(this, null));
-		}
-
 		public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
-		public void StopCoroutine(IEnumerator routine) { foreach (var co in coroutines.Where(c => c.Routine == routine).ToList()) co.Stop(); }
-		public void StopCoroutine(string methodName) { }
 		public void StopAllCoroutines() { foreach (var co in coroutines.ToList()) co.Stop(); }
-
-		public void Invoke(string methodName, float time)
-		{
-			invokes.Add(PlayerLoop.After(time, () => Messages.Send(this, methodName), this, methodName));
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			var timer = PlayerLoop.After(time, () => Messages.Send(this, methodName), this, methodName);
-			timer.repeat = repeatRate;
-			invokes.Add(timer);
-		}
-
-		public void CancelInvoke() { foreach (var t in invokes) t.cancelled = true; invokes.Clear(); }
-		public void CancelInvoke(string methodName) { foreach (var t in invokes.Where(t => t.method == methodName)) t.cancelled = true; invokes.RemoveAll(t => t.method == methodName); }
-		public bool IsInvoking(string methodName) { return invokes.Any(t => t.method == methodName && !t.cancelled); }
-		public bool IsInvoking() { return invokes.Any(t => !t.cancelled); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -298,14 +228,7 @@ namespace UnityEngine
 		public Vector3 position { get; set; }
 		public Vector3 localPosition { get; set; }
 		public Vector3 localScale { get; set; } = Vector3.one;
-		public Vector3 eulerAngles { get; set; }
-		public Vector3 localEulerAngles { get; set; }
 		public Quaternion rotation { get; set; } = Quaternion.identity;
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
-		public Vector3 lossyScale => localScale;
-		public Vector3 up => Vector3.up;
-		public Vector3 right => Vector3.right;
-		public Vector3 forward => Vector3.forward;
 
 		public Transform parent { get => parentValue; set => SetParent(value); }
 		public Transform root => parentValue == null ? this : parentValue.root;
@@ -342,28 +265,6 @@ namespace UnityEngine
 			parentValue.children.Insert(Math.Max(0, Math.Min(index, parentValue.children.Count)), this);
 		}
 
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public bool IsChildOf(Transform other) { for (Transform t = this; t != null; t = t.parentValue) if (t == other) return true; return false; }
-
-		public Transform Find(string path)
-		{
-			Transform current = this;
-			foreach (string part in path.Split('/'))
-			{
-				current = current.children.FirstOrDefault(c => c.name == part);
-				if (current == null) return null;
-			}
-			return current;
-		}
-
-		public void DetachChildren() { foreach (Transform c in children.ToList()) c.SetParent(null); }
-		public void Translate(Vector3 translation) { position += translation; }
-		public void Rotate(Vector3 eulers) { eulerAngles += eulers; }
-		public void LookAt(Transform target) { }
-		public void SetPositionAndRotation(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
-		public Vector3 TransformPoint(Vector3 p) { return position + p; }
-		public Vector3 InverseTransformPoint(Vector3 p) { return p - position; }
 
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
@@ -375,19 +276,9 @@ namespace UnityEngine
 		/// <summary>anchoredPosition with a z, as in Unity: setting either moves the other.</summary>
 		public Vector3 anchoredPosition3D { get => new Vector3(anchoredPosition.x, anchoredPosition.y, anchoredZ); set { anchoredPosition = value; anchoredZ = value.z; } }
 		public Vector2 sizeDelta { get; set; }
-		public Vector2 anchorMin { get; set; }
-		public Vector2 anchorMax { get; set; }
-		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 offsetMin { get; set; }
-		public Vector2 offsetMax { get; set; }
-		public Rect rect => new Rect(0, 0, sizeDelta.x, sizeDelta.y);
-
-		public enum Axis { Horizontal, Vertical }
-		public void SetSizeWithCurrentAnchors(Axis axis, float size) { sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size); }
-		public void GetWorldCorners(Vector3[] corners) { }
 	}
 
-	/// <summary>Unity's reflective message sending: calls a method by name, public or not.</summary>
+	/// <summary>Unity's reflective message sending: calls a parameterless method by name, public or not.</summary>
 	internal static class Messages
 	{
 		static readonly Dictionary<(Type, string), MethodInfo> cache = new Dictionary<(Type, string), MethodInfo>();
@@ -397,24 +288,17 @@ namespace UnityEngine
 			if (cache.TryGetValue((type, name), out MethodInfo m)) return m;
 			for (Type t = type; t != null && m == null; t = t.BaseType)
 				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
+					.FirstOrDefault(x => x.Name == name && x.GetParameters().Length == 0);
 			cache[(type, name)] = m;
 			return m;
 		}
 
-		internal static object Send(Component c, string name, object value = null)
+		internal static void Send(Component c, string name)
 		{
 			MethodInfo m = Find(c.GetType(), name);
-			if (m == null) return null;
-			try
-			{
-				return m.Invoke(c, m.GetParameters().Length == 1 ? new[] { value } : null);
-			}
-			catch (TargetInvocationException e)
-			{
-				Debug.LogException(e.InnerException);
-				return null;
-			}
+			if (m == null) return;
+			try { m.Invoke(c, null); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 		}
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): the player's frame loop, which the host drives with
-// PlayerLoop.Frame. Each frame: Start for new behaviours, Update, coroutines and timers,
-// LateUpdate, then the end-of-frame work (WaitForEndOfFrame, scene activation, tweens).
+// PlayerLoop.Frame. Each frame: Start for new behaviours, Update, coroutines, the packages' frame
+// work (tweens, observers, MEC), LateUpdate, then the end-of-frame work (WaitForEndOfFrame, scene
+// activation).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,18 +12,8 @@ namespace UnityEngine
 {
 	public static class PlayerLoop
 	{
-		internal class Timer
-		{
-			public float at;
-			public float repeat = -1f;
-			public bool realtime, cancelled;
-			public Action action;
-			public MonoBehaviour owner;
-			public string method;
-		}
-
 		static readonly List<GameObject> gameObjects = new List<GameObject>();
-		static readonly List<Timer> timers = new List<Timer>();
+		static readonly List<Action> hooked = new List<Action>();
 
 		/// <summary>Work that runs once a frame after Update (tweens, observers, MEC, scene loads).</summary>
 		public static event Action OnFrame = () => { };
@@ -35,11 +26,14 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go) { gameObjects.Add(go); }
 
-		internal static Timer After(float seconds, Action action, MonoBehaviour owner = null, string method = null, bool realtime = false)
+		/// <summary>Hooks a package's work on OnFrame once a player (Reset unhooks it); true when newly
+		/// hooked, so that the package drops what it kept from the player before.</summary>
+		internal static bool HookFrame(Action update)
 		{
-			var t = new Timer { at = (realtime ? Time.realtimeSinceStartup : Time.time) + seconds, action = action, owner = owner, method = method, realtime = realtime };
-			timers.Add(t);
-			return t;
+			if (hooked.Contains(update)) return false;
+			hooked.Add(update);
+			OnFrame += update;
+			return true;
 		}
 
 		/// <summary>A prefab asset: outside the scene, never awoken or updated; Instantiate makes live copies.</summary>
@@ -50,10 +44,10 @@ namespace UnityEngine
 			return prefab;
 		}
 
-		/// <summary>Runs one frame of deltaTime seconds (scaled by Time.timeScale for game time).</summary>
-		public static void Frame(float deltaTime = 1f / 60f)
+		/// <summary>Runs one frame, a sixtieth of a second (scaled by Time.timeScale for game time).</summary>
+		public static void Frame()
 		{
-			Time.Advance(deltaTime);
+			Time.Advance(1f / 60f);
 			foreach (Behaviour b in Behaviours())
 			{
 				if (b.started || !b.awoken || !b.isActiveAndEnabled) continue;
@@ -65,7 +59,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour m in Behaviours().OfType<MonoBehaviour>())
 				foreach (Coroutine co in m.coroutines.ToList())
 					if (m.isActiveAndEnabled) co.Tick(false);
-			RunTimers();
 			Guard(() => OnFrame());
 			foreach (Behaviour b in Behaviours())
 				if (b.started && b.isActiveAndEnabled) Messages.Send(b, "LateUpdate");
@@ -78,27 +71,27 @@ namespace UnityEngine
 		}
 
 		/// <summary>Runs frames until done() holds or maxFrames have passed; returns whether it holds.</summary>
-		public static bool RunUntil(Func<bool> done, int maxFrames = 10000, float deltaTime = 1f / 60f)
+		public static bool RunUntil(Func<bool> done, int maxFrames)
 		{
-			for (int i = 0; i < maxFrames && !done(); i++) Frame(deltaTime);
+			for (int i = 0; i < maxFrames && !done(); i++) Frame();
 			return done();
 		}
 
-		/// <summary>Runs frames covering the given seconds of game time.</summary>
-		public static void Run(float seconds, float deltaTime = 1f / 60f)
+		/// <summary>Runs frames covering the given seconds of real time (game time stands still at a timeScale of 0).</summary>
+		public static void Run(float seconds)
 		{
-			float end = Time.time + seconds;
-			while (Time.time < end) Frame(deltaTime);
+			float end = Time.realtimeSinceStartup + seconds;
+			while (Time.realtimeSinceStartup < end) Frame();
 		}
 
-		/// <summary>Destroys every object, DontDestroyOnLoad ones too, and clears time, timers and static engine state: a fresh player.</summary>
+		/// <summary>Destroys every object, DontDestroyOnLoad ones too, and clears time and static engine state: a fresh player.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in gameObjects.ToList()) if (go.transform.parent == null) DestroyNow(go);
 			gameObjects.Clear();
-			timers.Clear();
 			Exceptions.Clear();
 			OnFrame = () => { };
+			hooked.Clear();
 			OnEndOfFrame = () => { };
 			Time.Reset();
 			SceneManager.Reset();
@@ -113,20 +106,6 @@ namespace UnityEngine
 					foreach (Component c in go.components.ToList())
 						if (c is Behaviour b && !b.destroyed) list.Add(b);
 			return list;
-		}
-
-		static void RunTimers()
-		{
-			foreach (Timer t in timers.ToList())
-			{
-				if (t.cancelled) { timers.Remove(t); continue; }
-				if (t.owner != null && !t.owner.isActiveAndEnabled && t.owner.destroyed) { timers.Remove(t); continue; }
-				float now = t.realtime ? Time.realtimeSinceStartup : Time.time;
-				if (now < t.at) continue;
-				if (t.repeat > 0f) t.at += t.repeat; else timers.Remove(t);
-				if (t.owner != null) t.owner.invokes.Remove(t);
-				Guard(t.action);
-			}
 		}
 
 		internal static void Guard(Action action)
@@ -200,7 +179,7 @@ namespace UnityEngine
 			if (c is Behaviour b && b.awoken)
 			{
 				if (active && b.enabled) Messages.Send(b, "OnDisable");
-				if (b is MonoBehaviour m) { m.StopAllCoroutines(); m.CancelInvoke(); }
+				if (b is MonoBehaviour m) m.StopAllCoroutines();
 				Messages.Send(b, "OnDestroy");
 			}
 			c.destroyed = true;

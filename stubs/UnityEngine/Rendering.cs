@@ -30,15 +30,12 @@ namespace UnityEngine
 	public struct Keyframe
 	{
 		public float time, value;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
 	[Serializable]
 	public class AnimationCurve
 	{
-		public Keyframe[] keys;
-		public AnimationCurve() { keys = new Keyframe[0]; }
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+		public Keyframe[] keys = new Keyframe[0];
 
 		/// <summary>0 without keys; the first or last key's value outside them.</summary>
 		public float Evaluate(float time)

@@ -12,8 +12,6 @@ namespace UnityEngine.SceneManagement
 	{
 		internal int handle;
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
-		public bool isLoaded => handle != 0;
 		public bool IsValid() { return handle != 0; }
 		public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
 		public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
@@ -25,65 +23,44 @@ namespace UnityEngine.SceneManagement
 
 	public static class SceneManager
 	{
-		static readonly List<KeyValuePair<string, Action>> builders = new List<KeyValuePair<string, Action>>();
+		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static readonly List<(string name, AsyncOperation op, LoadSceneMode mode)> pending = new List<(string, AsyncOperation, LoadSceneMode)>();
 		static readonly List<Scene> additive = new List<Scene>();
 		static Scene active, creating;
 		static int nextHandle = 2;
 
-		internal static readonly Scene DontDestroyOnLoadScene = new Scene { handle = 1, name = "DontDestroyOnLoad", buildIndex = -1 };
+		internal static readonly Scene DontDestroyOnLoadScene = new Scene { handle = 1, name = "DontDestroyOnLoad" };
 		internal static Scene CreatingScene => creating.IsValid() ? creating : active;
 
-		public static event Action<Scene, LoadSceneMode> sceneLoaded = (s, m) => { };
-		public static event Action<Scene> sceneUnloaded = s => { };
-		public static event Action<Scene, Scene> activeSceneChanged = (a, b) => { };
-
-		public static int sceneCountInBuildSettings => builders.Count;
-
 		/// <summary>The host's part: what creates the objects of the scene of this name.</summary>
-		public static void Register(string name, Action build)
-		{
-			builders.RemoveAll(b => b.Key == name);
-			builders.Add(new KeyValuePair<string, Action>(name, build));
-		}
+		public static void Register(string name, Action build) { builders[name] = build; }
 
 		public static Scene GetActiveScene() { return active; }
 
 		public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
 		{
-			int index = builders.FindIndex(b => b.Key == sceneName);
-			if (index < 0) throw new ArgumentException("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
-			Scene old = active;
+			if (!builders.TryGetValue(sceneName, out Action build)) throw new ArgumentException("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
 			if (mode == LoadSceneMode.Additive)
 			{
 				// Added beside the active scene, which stays active; its objects belong to it.
-				Scene added = new Scene { handle = nextHandle++, name = sceneName, buildIndex = index };
+				Scene added = new Scene { handle = nextHandle++, name = sceneName };
 				additive.Add(added);
 				creating = added;
-				try { builders[index].Value(); } finally { creating = default(Scene); }
-				sceneLoaded(added, mode);
+				try { build(); } finally { creating = default(Scene); }
 				return;
 			}
-			if (mode == LoadSceneMode.Single)
-			{
-				additive.Clear();
-				foreach (GameObject go in PlayerLoop.AllGameObjects().ToList())
-					if (go.transform.parent == null && go.scene != DontDestroyOnLoadScene) PlayerLoop.DestroyNow(go);
-				if (old.IsValid()) sceneUnloaded(old);
-			}
-			active = new Scene { handle = nextHandle++, name = sceneName, buildIndex = index };
-			builders[index].Value();
-			activeSceneChanged(old, active);
-			sceneLoaded(active, mode);
+			additive.Clear();
+			foreach (GameObject go in PlayerLoop.AllGameObjects().ToList())
+				if (go.transform.parent == null && go.scene != DontDestroyOnLoadScene) PlayerLoop.DestroyNow(go);
+			active = new Scene { handle = nextHandle++, name = sceneName };
+			build();
 		}
-
-		public static void LoadScene(int sceneBuildIndex) { LoadScene(builders[sceneBuildIndex].Key); }
 
 		/// <summary>Progress reaches 0.9 on the next frame; the scene is activated at the end of the
 		/// first frame after that in which allowSceneActivation is true.</summary>
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
 		{
-			if (!builders.Exists(b => b.Key == sceneName)) return null;
+			if (!builders.ContainsKey(sceneName)) return null;
 			var op = new AsyncOperation();
 			pending.Add((sceneName, op, mode));
 			return op;
@@ -98,13 +75,10 @@ namespace UnityEngine.SceneManagement
 			additive.RemoveAt(i);
 			foreach (GameObject go in PlayerLoop.AllGameObjects().ToList())
 				if (go.transform.parent == null && go.scene == scene) PlayerLoop.DestroyNow(go);
-			sceneUnloaded(scene);
 			var op = new AsyncOperation();
 			op.Complete();
 			return op;
 		}
-
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(builders[sceneBuildIndex].Key); }
 
 		internal static void EndOfFrame()
 		{
