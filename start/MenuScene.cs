@@ -12,7 +12,7 @@ using UnityEngine.UI;
 /// and UIMenuManager with the panel prefabs it builds the menu from. Arrays that the scripts index
 /// get the length the scene would give them; everything else is a blank placeholder.
 /// </summary>
-public static class MenuScene
+public static partial class MenuScene
 {
     public static void Build()
     {
@@ -58,6 +58,10 @@ public static class MenuScene
             p.ooxIconAvatars = Many<RectTransform>(ResourceChapter.Instance.spriteAvatarPilots.Length, p.transform);
             p.uIAchievementInfos = Enumerable.Range(0, 3).Select(i => new UIProfiler.UIAchievementInfo { txtValueAchievements = Many<TextMeshProUGUI>(3, p.transform) }).ToArray();
         });
+        ShopObjects(canvas, home);
+        CampaignObjects(canvas, home);
+        EventObjects(canvas, home);
+        UpgradeObjects(canvas, home);
         Placeholders.Create("PopupBounce", canvas, typeof(PopupBounce));
         Placeholders.Create("LoadingManager", canvas, typeof(LoadingManager));
         Placeholders.Create("NavigationTabMenu", home.transform, typeof(NavigationTabMenu)).GetComponent<NavigationTabMenu>().redDots = Many<GameObject>(2, home.transform);
@@ -89,59 +93,17 @@ public static class MenuScene
         menu.masterAudioMenu = PlayerLoop.CreatePrefab("MasterAudio_Menu");
         menu.playlistMenu = PlayerLoop.CreatePrefab("PlaylistController_Menu");
 
-        menu.uiTutorialSystemObject = Prefab<TutorialSystem>("UITutorialSystem", t =>
-        {
-            // Steps a tutorial: the wingman and the device ones, the second aircraft, the shop.
-            t.tutorials = new[] { 8, 8, 7, 1 }.Select(n => new TutorialSystem.StepTutorial
-            {
-                steps = Enumerable.Range(0, n).Select(i => new TutorialSystem.UITutorial()).ToArray()
-            }).ToArray();
-            t.handleClickObjects = Many<GameObject>(2, t.transform);
-        });
-        menu.UIOfferManagerObject = Prefab<UIOfferManager>("UIOfferManager", o =>
-        {
-            // The purchase summary: the starter pack's and the Christmas offer's backgrounds, six boxes.
-            o.backgroundPurchaseCompletes = Many<RectTransform>(2, o.transform);
-            o.boxItemPurchaseCompletes = Enumerable.Range(0, 6).Select(i => Row<UIOfferManager.BoxItemPurchaseComplete>(o.transform, b => { })).ToArray();
-        });
+        menu.uiTutorialSystemObject = Prefab<TutorialSystem>("UITutorialSystem", Tutorial);
+        menu.UIOfferManagerObject = Prefab<UIOfferManager>("UIOfferManager", OfferManager);
         menu.UIAnimationSpawnItemUIObject = Prefab<AnimationSpawnItemUI>("UIAnimationSpawnItemUI", a => { });
-        menu.UINotificationManagerObject = Prefab<NotificationManager>("UINotificationManager", n => { });
-        menu.uiShop = Prefab<PanelShop>("UIShop", s =>
-        {
-            // Four tabs (offers, containers, gems, gold), four offers, two gold packs.
-            s.btnOpenTabShop = Many<Button>(4, s.transform);
-            s.shopTabs = Many<GameObject>(4, s.transform);
-            s.redDotNotifyTabShops = Many<GameObject>(4, s.transform);
-            s.uiOffers = Enumerable.Range(0, 4).Select(i => Row<PanelShop.UIOffer>(s.transform, o => { })).ToArray();
-            s.txtValueShopGoldNormals = Many<TextMeshProUGUI>(2, s.transform);
-            s.txtPriceShopGoldNormals = Many<TextMeshProUGUI>(2, s.transform);
-            s.btnBuyGold = Many<Button>(2, s.transform);
-        });
-        menu.uiQuestManager = Prefab<UIQuestManager>("UIQuestManager", q =>
-        {
-            q.itemAdsQuest = QuestRow(q, ItemQuest.TypeQuest.AdsQuest);
-            q.itemDailyGiftQuest = QuestRow(q, ItemQuest.TypeQuest.DailyGiftQuest);
-            q.itemQuestClone = QuestRow(q, ItemQuest.TypeQuest.InfoQuest);
-        });
+        menu.UINotificationManagerObject = Prefab<NotificationManager>("UINotificationManager", Notifications);
+        menu.uiShop = Prefab<PanelShop>("UIShop", Shop);
+        menu.uiQuestManager = Prefab<UIQuestManager>("UIQuestManager", QuestManager);
         menu.uiProfiler = Prefab<UIBarProfiler>("UIBarProfiler", p => { });
-        menu.uiAircraftField = Prefab<AircraftField>("UIAircraftField", f =>
-        {
-            f.slotFields = Many<SlotAircraftField>(4, f.transform);
-            f.slotAircrafts = Many<RectTransform>(Enum.GetNames(typeof(AircraftKind)).Length, f.transform);
-            f.slotWingmans = Many<RectTransform>(Enum.GetNames(typeof(WingmanKind)).Length, f.transform);
-        });
-        menu.uiEventManager = Prefab<UIEventManager>("UIEventManager", e => { });
+        menu.uiAircraftField = Prefab<AircraftField>("UIAircraftField", AircraftField);
+        menu.uiEventManager = Prefab<UIEventManager>("UIEventManager", EventManager);
         menu.uiUpgrade = Prefab<UISlotUpgrade>("UISlotUpgrade", UpgradeScreen);
-        menu.uiChapterManager = Prefab<UIChapterManager>("UIChapterManager", c =>
-        {
-            c.redDotNotifys = Many<GameObject>(2, c.transform);
-            c.itemChapters = new[] { Child<ItemChapterWrap>(c.transform, w =>
-            {
-                w.chapterManager = c;
-                w.uiSelectLevels = Enumerable.Range(0, 10).Select(i => Row<ItemChapterWrap.UISelectLevel>(w.transform, l => l.stars = Many<RectTransform>(3, w.transform))).ToArray();
-            }) };
-            c.itemChapters[0].uiLineRender.Points = new Vector2[10];
-        });
+        menu.uiChapterManager = Prefab<UIChapterManager>("UIChapterManager", Chapters);
         menu.uiNotifyNews = Prefab<UINotifyNews>("UINotifyNews", NotifyNews);
         Placeholders.Fill(menu, 0);
         menuObject.SetActive(true);
@@ -174,66 +136,6 @@ public static class MenuScene
             for (int i = 0; i < 6; i++) Page("Child" + i, p.transform);
             Many<TextMeshProUGUI>(3, p.transform);
             Child<Button>(p.transform);
-        });
-    }
-
-    /// <summary>A quest row: four reward icons, each a button under its own slot.</summary>
-    static ItemQuest QuestRow(UIQuestManager quests, ItemQuest.TypeQuest type)
-    {
-        return Child<ItemQuest>(quests.transform, i =>
-        {
-            i.typeQuest = type;
-            i.uiQuestManager = quests;
-            i.iconRewards = Enumerable.Range(0, 4).Select(k => Child<Image>(Page("Reward" + k, i.transform), img => img.gameObject.AddComponent<Button>())).ToArray();
-            i.iconModule = Many<GameObject>(4, i.transform);
-            i.txtValueRewards = Many<TextMeshProUGUI>(4, i.transform);
-        });
-    }
-
-    /// <summary>
-    /// The upgrade screen: 16 children first (9 the slot tabs, 13-15 the locks of slots 1-3), then
-    /// the aircraft, wingman and device tabs.
-    /// </summary>
-    static void UpgradeScreen(UISlotUpgrade screen)
-    {
-        for (int i = 0; i < 16; i++) Page("Child" + i, screen.transform);
-        Placeholders.Fill(screen.transform.GetChild(9).gameObject.AddComponent<GroupNavTabSelect>(), 1);
-        screen.uiSelectAircraftManager = Tab<UISelectAircraftManager, ItemAircraftWrap, ItemSlotAircraft>(screen, "uiListViewDetailAircrafts", "uiSelectAircraftManager", typeof(AircraftKind));
-        screen.uiSelectWingmanManager = Tab<UISelectWingmanManager, ItemWingmanWrap, ItemSlotWingman>(screen, "uiListViewDetailWingmans", "uiSelectWingmanManager", typeof(WingmanKind));
-        screen.uiSelectDeviceManager = Tab<UISelectDeviceManager, ItemDeviceWrap, ItemSlotDevice>(screen, "uiListViewDetailDevices", "uiSelectDeviceManager", typeof(DeviceKind));
-        screen.uiSelectDeviceManager.txtValueInfos = Many<TextMeshProUGUI>(4, screen.transform);
-        screen.particleUpgrade = Child<ParticleSystem>(screen.transform);
-        screen.particleUsePlane = Child<ParticleSystem>(screen.transform);
-        screen.upgradeTabs = new[] { screen.uiSelectAircraftManager.gameObject, screen.uiSelectWingmanManager.gameObject, screen.uiSelectDeviceManager.gameObject };
-        screen.btnOpenTabUpgrades = Many<Button>(3, screen.transform);
-        screen.redDotNotify = Many<GameObject>(3, screen.transform);
-    }
-
-    /// <summary>An upgrade tab: one detail wrap (Awake clones it three times) and the list's row prefab.</summary>
-    static TTab Tab<TTab, TWrap, TCell>(UISlotUpgrade screen, string wraps, string managerField, Type kinds)
-        where TTab : ScrollLoopManager where TWrap : Component where TCell : ScrollLoopSubItem
-    {
-        return Child<TTab>(screen.transform, tab =>
-        {
-            Placeholders.Set(tab, "uiSlotUpgrade", screen);
-            TWrap wrap = Child<TWrap>(tab.transform, w =>
-            {
-                Placeholders.Set(w, managerField, tab);
-                Placeholders.Set(w, "spinePlane", Many<RectTransform>(Enum.GetNames(kinds).Length, w.transform));
-            });
-            // A page is 750 wide: the carousel shows its page at x 750, the wraps' middle.
-            wrap.GetComponent<RectTransform>().sizeDelta = new Vector2(750, 0);
-            Placeholders.Set(tab, wraps, new[] { wrap });
-            RectTransform pages = Page("ItemWraps", tab.transform);
-            Placeholders.Set(tab, "rootItemWrapTransform", pages);
-            ScrollLoopItem row = Child<ScrollLoopItem>(tab.transform);
-            row.name = tab.namePrefabItem;
-            row.mItemList.Add(Child<TCell>(row.transform));
-            tab.mLoopListView = Child<LoopListView2>(tab.transform);
-            tab.mLoopListView.mItemPrefabDataList.Add(new ItemPrefabConfData { mItemPrefab = row.gameObject });
-            Placeholders.Set(tab, "imgNewUpgradeSkills", Many<Button>(4, tab.transform));
-            Placeholders.Set(tab, "iconLockSkills", Many<RectTransform>(3, tab.transform));
-            Placeholders.Set(tab, "scrollSnap", Child<ScrollSnapWrap>(tab.transform, s => { s.countElementChilds = 3; s.content = pages; }));
         });
     }
 

@@ -28,6 +28,8 @@ public static class Scenes
         // The intro's scripts are not in the files: an empty scene.
         SceneManager.Register("Introduce", () => { });
         SceneManager.Register("Menu", MenuScene.Build);
+        LevelScenes.Register();
+        PreviewScene.Register();
     }
 
     /// <summary>
