@@ -30,7 +30,9 @@ public static partial class MenuScene
         home.gameObject.SetActive(true);
 
         // The popups the scripts open by name.
-        Hidden<Popup>("Popup_UIPanelOpenShopContainer", canvas);
+        Hidden<Popup>("Popup_UIPanelOpenShopContainer", canvas, p => p.gameObject.AddComponent<PopupReceiveRewardContainer>());
+        Hidden<Popup>("UI-PanelShop", canvas, p => Shop(p.gameObject.AddComponent<PanelShop>()));
+        Hidden<Popup>("UI-PopupInfoMini", canvas, PopupInfoMini);
         Hidden<Popup>("UI-Ranking", canvas);
         Hidden<Popup>("UI-Leaderboard", canvas);
         Hidden<Popup>("UI_Setting_Custom", canvas, p =>
@@ -107,6 +109,48 @@ public static partial class MenuScene
         menu.uiNotifyNews = Prefab<UINotifyNews>("UINotifyNews", NotifyNews);
         Placeholders.Fill(menu, 0);
         menuObject.SetActive(true);
+        // A debug build's scene also holds the cheat.
+        if (DebugBuild) Placeholders.Create("Cheat", canvas, typeof(Cheat));
+    }
+
+    /// <summary>Set by the start's debug-build argument.</summary>
+    public static bool DebugBuild;
+
+    /// <summary>
+    /// The mini popups, each panel hidden, with its own fields and a close button: 0 and 1 an item's info,
+    /// 2-5 the random modules and booster, 6 the new rank (4 slot icons; damage, HP, name), 7 a new
+    /// skill (its 4 buttons).
+    /// </summary>
+    static void PopupInfoMini(Popup popup)
+    {
+        UIPopupInfoMini mini = popup.gameObject.AddComponent<UIPopupInfoMini>();
+        mini.popupMinis = Many<GameObject>(8, popup.transform);
+        foreach (GameObject panel in mini.popupMinis)
+        {
+            Child<Button>(panel.transform).onClick.AddListener(() => mini.ClosePopup(panel));
+            panel.SetActive(false);
+        }
+        Transform info1 = mini.popupMinis[0].transform, info2 = mini.popupMinis[1].transform;
+        mini.imgIconPopupMini1 = Child<Image>(info1);
+        mini.txtTitlePopupMini1 = Child<TextMeshProUGUI>(info1);
+        mini.txtDescriptionPopupMini1 = Child<TextMeshProUGUI>(info1);
+        mini.imgIconPopupMini2 = Child<Image>(info2);
+        mini.txtTitlePopupMini2 = Child<TextMeshProUGUI>(info2);
+        mini.txtDescriptionPopupMini2 = Child<TextMeshProUGUI>(info2);
+        mini.btnOpenShop = Child<Button>(info2);
+        Transform rank = mini.popupMinis[6].transform;
+        mini.iconNewRank = Child<Image>(rank);
+        mini.iconUnlockSlotPlaneNewRanks = Many<RectTransform>(4, rank);
+        mini.txtValueNewRanks = Many<TextMeshProUGUI>(3, rank);
+        Transform skill = mini.popupMinis[7].transform;
+        mini.navNewSkill = Page("navNewSkill", skill).gameObject;
+        mini.rectPanelPopupInfoNewSkillUpgrade = Page("PanelInfoNewSkill", skill);
+        mini.bgOverlayNewSkill = Page("bgOverlayNewSkill", skill).gameObject;
+        mini.btnOpenNewSkills = Many<Button>(4, skill);
+        mini.iconNewSkill = Child<Image>(mini.rectPanelPopupInfoNewSkillUpgrade);
+        mini.sliderStarUnlockAt = Child<Slider>(mini.rectPanelPopupInfoNewSkillUpgrade, s => s.maxValue = 7);
+        mini.txtNameNewSkill = Child<TextMeshProUGUI>(mini.rectPanelPopupInfoNewSkillUpgrade);
+        mini.txtDescriptionNewSkill = Child<TextMeshProUGUI>(mini.rectPanelPopupInfoNewSkillUpgrade);
     }
 
     /// <summary>The login news popups, hidden, with the children they find by name or place.</summary>

@@ -10,6 +10,7 @@ public static class Program
 {
     public static int Main(string[] args)
     {
+        MenuScene.DebugBuild = Array.IndexOf(args, "--debug-build") >= 0;
         Console.WriteLine("Saved data: " + Application.persistentDataPath);
         Scenes.Boot();
         if (!Scenes.RunToNextScene())

@@ -114,13 +114,10 @@ public class EquipmentScreenTests : Game
     {
         Launch();
         LaunchMenu();
-        var popup = Placeholders.Create("UI-PopupInfoMini", null, typeof(Popup), typeof(UIPopupInfoMini)).GetComponent<UIPopupInfoMini>();
-        popup.popupMinis = Screens.Objects(8);
-        popup.btnOpenNewSkills = Screens.Blanks<Button>(4);
-        popup.gameObject.SetActive(false);
         UISelectAircraftManager tab = OpenUpgradeScreen().uiSelectAircraftManager;
 
         tab.imgNewUpgradeSkills[1].onClick.Invoke();
+        var popup = (UIPopupInfoMini)UIPopupInfoMini.Instance;
         Assert.True(popup.gameObject.activeSelf);
         Assert.True(popup.popupMinis[7].activeSelf);
         Assert.Equal("Missile Weapon", popup.txtNameNewSkill.text);

@@ -30,10 +30,7 @@ public class ShopScreenTests : Game
     /// <summary>The menu's container popup, as its prefab holds the script.</summary>
     static PopupReceiveRewardContainer ContainerPopup()
     {
-        Popup containers = ZUIManager.Instance.AllPopups.Single(p => p.name == "Popup_UIPanelOpenShopContainer");
-        PopupReceiveRewardContainer popup = containers.gameObject.AddComponent<PopupReceiveRewardContainer>();
-        Placeholders.Fill(popup, 0);
-        return popup;
+        return ZUIManager.Instance.AllPopups.Single(p => p.name == "Popup_UIPanelOpenShopContainer").GetComponent<PopupReceiveRewardContainer>();
     }
 
     [Fact]
