@@ -41,7 +41,7 @@ public class BoostHandler : Singleton<BoostHandler>
             InitData();
         }
 
-        if ((int)kind < 0 || (int)kind > listBoost.Count)
+        if ((int)kind < 0 || (int)kind >= listBoost.Count)
         {
             Debug.LogError("There is no Boost you wanna get");
             return null;

@@ -524,7 +524,7 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
     #region Button
     public void NextChapter()
     {
-        if (currentChapter == totalNumberOfChapter)
+        if (currentChapter == totalNumberOfChapter - 1)
             return;
 
         currentChapter++;
@@ -533,7 +533,7 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
 
     public void PreChapter()
     {
-        if (currentChapter == 1)
+        if (currentChapter == 0)
             return;
 
         currentChapter--;

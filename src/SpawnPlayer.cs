@@ -9,5 +9,13 @@ namespace SkyGameKit
     public class SpawnPlayer : Singleton<SpawnPlayer>
     {
         public event Action<int> OnSwitchPlayer = (int slot) => { };
+
+        /// <summary>
+        /// The aircraft of this squad slot flies now.
+        /// </summary>
+        public void SwitchPlayer(int slot)
+        {
+            OnSwitchPlayer(slot);
+        }
     }
 }

@@ -1,89 +1,171 @@
 using System.Linq;
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
+/// <summary>
+/// The chapter map, the level popup, the game modes' popup, the level scenes and the results
+/// screen, as the start's scenes hold them.
+/// </summary>
 public class CampaignScreenTests : Game
 {
-    [Fact]
-    public void ChapterScreenShowsTheLevelsAndTappingTheCurrentOneOpensItAndTheModeSelect()
+    static UIChapterManager Chapters => Object.FindObjectOfType<UIChapterManager>();
+    /// <summary>The chapter wrap shown, in the middle slot.</summary>
+    static ItemChapterWrap Map => Chapters.itemChapters.Single(w => ((RectTransform)w.transform).anchoredPosition.x == 1620);
+    static UISelectModeGameManager LevelPopup => ZUIManager.Instance.CurActivePopup.GetComponent<UISelectModeGameManager>();
+    static string Scene => SceneManager.GetActiveScene().name;
+
+    /// <summary>A later launch reaches the menu, on the chapter map while fewer than 4 levels are open.</summary>
+    void LaunchMenu()
     {
-        Screens.Menu(Launch);
-        Screens.Create<Popup>(p => { }, false).name = "UIRoot_SelectModeGameManager";
-        ItemChapterWrap wrap = null;
-        UIChapterManager chapters = Screens.Create<UIChapterManager>(c =>
-        {
-            c.redDotNotifys = Screens.Objects(2);
-            c.itemChapters = new[] { wrap = Screens.Create<ItemChapterWrap>(w =>
-            {
-                w.chapterManager = c;
-                w.uiSelectLevels = Enumerable.Range(0, 10).Select(i => Screens.Row<ItemChapterWrap.UISelectLevel>(l => l.stars = Screens.Blanks<RectTransform>(3))).ToArray();
-            }) };
-        });
-        wrap.uiLineRender.Points = new Vector2[10];
-        PlayerLoop.Frame();
+        Assert.Equal("Menu", Launch());
+        PlayerLoop.Run(2f);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
 
-        Assert.Equal("Pacific Storm", chapters.txtNameChapter.text);
-        Assert.Equal("1", wrap.uiSelectLevels[0].textNumberLevel.text);
-        Assert.True(wrap.uiSelectLevels[0].iconLevelRunning.gameObject.activeSelf);
-        Assert.Equal(ResourceChapter.Instance.sprLockLevel, wrap.uiSelectLevels[1].iconLevelNormal.sprite);
-        Assert.True(chapters.redDotNotifys[0].activeSelf);
+    /// <summary>The results screen's button, back to the Menu.</summary>
+    static void Continue()
+    {
+        PlayerLoop.Run(4f);
+        Object.FindObjectOfType<EndGame>().transform.FindInChildren("btnNextChapter").GetComponent<Button>().onClick.Invoke();
+        PlayerLoop.Run(2f);
+        Assert.Equal("Menu", Scene);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
 
-        wrap.uiSelectLevels[0].btnSelectLevel.onClick.Invoke();
-        Assert.Equal(0, GameStatistic.Instance.currentlevel);
-        Assert.Equal("UIRoot_SelectModeGameManager", ZUIManager.Instance.CurActivePopup.name);
+    static UIModeGame OpenMode(int index)
+    {
+        Chapters.btnNavGameModes[index].onClick.Invoke();
+        return ZUIManager.Instance.CurActivePopup.transform.FindInChildren("Panel").GetComponent<UIModeGame>();
     }
 
     [Fact]
-    public void BombardingModeShowsItsTurnsAndPlaySpendsOneAndLoadsTheMode()
+    public void ALevelPlayedFromTheMapSpendsEnergyAndItsBoostAndItsWinAndLossShowTheirResultsAndAreKept()
     {
-        Screens.Menu(Launch);
-        SceneManager.Register("Bombarding", () => { });
-        Placeholders.Create("LoadingManager", null, typeof(LoadingManager));
-        int rows = BombardingLevelManager.Instance.SetDifficult(0).numberOfBase.Length;
-        UIModeGame mode = Screens.Create<UIModeGame>(m =>
-        {
-            m.sprArtWorks = new Sprite[4];
-            m.toggleDifficultys = Screens.Blanks<Toggle>(3);
-            m.iconRankDifficultys = Screens.Blanks<Image>(3);
-            m.itemRewardGameModes = Enumerable.Range(0, rows).Select(i => Screens.Row<UIModeGame.ItemReward>(r => r.imgIcon = Screens.Blanks<Image>(1, typeof(Button))[0])).ToArray();
-        });
+        Launch();
+        LaunchMenu();
+        BoostInfo fuel = BoostHandler.Instance.GetBoost(BoosterKind.BackUpFuel);
+        fuel.AddBoostNumber(1);
 
-        mode.SetupUIGameMode(UIModeGame.GameModeKind.Bombarding);
-        int turns = BombardingLevelManager.Instance.GetTurnRemain();
-        Assert.Equal($"play {turns}/5", mode.txtCountTurnPlayGame.text);
-        Assert.Equal("Building Destroyed", mode.txtDescriptionReward.text);
-        var data = BombardingLevelManager.Instance.SetDifficult(0);
-        Assert.Equal(data.reward[0].amount.ToString(), mode.itemRewardGameModes[0].txtAmount.text);
+        Map.uiSelectLevels[0].btnSelectLevel.onClick.Invoke();
+        Assert.Equal("UIRoot_SelectModeGameManager", ZUIManager.Instance.CurActivePopup.name);
+        Assert.Equal("Level 1 - Chapter 1", LevelPopup.txtNameLevel.text);
+        Assert.Equal("550", LevelPopup.itemRewards[0].txtAmount.text);
+        LevelPopup.btnBoosts[(int)BoosterKind.BackUpFuel].onClick.Invoke();
+        LevelPopup.btnPlayGame.onClick.Invoke();
+        PlayerLoop.Run(0.1f);
+        Assert.Equal("Level", Scene);
+        Assert.Equal(30 - 5, Units.Energy);
+        Assert.Equal(0, fuel.numberOfBoost);
 
+        LevelScenes.End(true, 40);
+        Continue();
+        Assert.Equal(550 + 40, Units.Money);
+        Assert.Equal("UISelectChapterManager", ZUIManager.Instance.CurActiveMenu.name);
+        Assert.True(Map.uiSelectLevels[0].stars[0].gameObject.activeSelf);
+        Assert.True(Map.uiSelectLevels[1].iconLevelRunning.gameObject.activeSelf);
+
+        Map.uiSelectLevels[1].btnSelectLevel.onClick.Invoke();
+        LevelPopup.btnPlayGame.onClick.Invoke();
+        PlayerLoop.Run(0.1f);
+        LevelScenes.End(false, 30);
+        PlayerLoop.Run(4f);
+        EndGame end = Object.FindObjectOfType<EndGame>();
+        Assert.Equal("30", end.uiGruopSlotRewards1[0].txtAmountItem.text);
+        Continue();
+
+        LaunchMenu();
+        Assert.Equal(550 + 40 + 30, Units.Money);
+        Assert.Equal(30 - 5 - 5, Units.Energy);
+        Assert.True(Map.uiSelectLevels[0].stars[0].gameObject.activeSelf);
+        Assert.False(Map.uiSelectLevels[1].stars[0].gameObject.activeSelf);
+        Assert.True(Map.uiSelectLevels[1].iconLevelRunning.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TooLittleEnergyOrALockedLevelOrDifficultyIsRefusedAndShowsWhy()
+    {
+        Launch();
+        LaunchMenu();
+        Map.uiSelectLevels[1].btnSelectLevel.onClick.Invoke();
+        LevelPopup.btnPlayGame.onClick.Invoke();
+        Assert.Equal("NotUnlockLevel", LevelPopup.txtNotify.text);
+        ZUIManager.Instance.Back();
+
+        Map.uiSelectLevels[0].btnSelectLevel.onClick.Invoke();
+        UISelectModeGameManager popup = LevelPopup;
+        Units.AddEnergy(4 - Units.Energy);
+        popup.btnPlayGame.onClick.Invoke();
+        Assert.Equal("UI-ShopEnergy", ZUIManager.Instance.CurActivePopup.name);
+        ZUIManager.Instance.Back();
+
+        popup.toggleDifficultys[1].isOn = true;
+        popup.btnPlayGame.onClick.Invoke();
+        Assert.Equal("NotUnlockDifficult", popup.txtNotify.text);
+        PlayerLoop.Run(0.5f);
+        Assert.Equal("Menu", Scene);
+        Assert.Equal(4, Units.Energy);
+    }
+
+    [Fact]
+    public void EachGameModePlaysFromItsPopupToItsResultsSpendingATurn()
+    {
+        Launch();
+        LaunchMenu();
+        UIModeGame mode = OpenMode(0);
+        Assert.Equal("play 5/5", mode.txtCountTurnPlayGame.text);
         mode.btnPlayGame.onClick.Invoke();
         PlayerLoop.Run(0.1f);
-        Assert.Equal(turns - 1, BombardingLevelManager.Instance.GetTurnRemain());
-        Assert.Equal("Bombarding", SceneManager.GetActiveScene().name);
+        Assert.Equal("Bombarding", Scene);
+        Assert.Equal(4, BombardingLevelManager.Instance.GetTurnRemain());
+        LevelScenes.End(true, 20, score: 7);
+        PlayerLoop.Run(4f);
+        Assert.Equal("7", Object.FindObjectOfType<EndGame>().txtScore.text);
+        Assert.Equal(7, FakeLeaderboardHandler.Instance.ListBombardingLeaderboard.Single(u => u.isUser).score);
+        Continue();
+        Assert.Equal(20, Units.Money);
+
+        mode = OpenMode(1);
+        mode.btnPlayGame.onClick.Invoke();
+        PlayerLoop.Run(0.1f);
+        Assert.Equal("Protect", Scene);
+        Assert.Equal(4, ProtectionLevelManager.Instance.GetTurnRemain());
+        LevelScenes.End(true, 0, hpKept: 4600);
+        Continue();
+        Assert.Equal(20 + 2000, Units.Money);
+        Assert.Equal(1, Units.ModuleGoldenWingman);
     }
 
     [Fact]
-    public void ResultsScreenOfAWinCountsUpTheScoreAndShowsTheLevelsMoney()
+    public void TheChapterMapSwipesThroughEveryChapterAndBack()
     {
-        Screens.Menu(Launch);
-        Win(0, DifficultKind.Easy);
-        GameObject victory = new GameObject("Victory");
-        Placeholders.Create("Skeleton", victory.transform, typeof(SkeletonAnimation));
-        EndGame.win = true;
-        EndGame.score = 120;
-        EndGame end = Screens.Create<EndGame>(e =>
+        Launch();
+        LaunchMenu();
+        var names = new System.Collections.Generic.List<string> { Chapters.txtNameChapter.text };
+        for (int i = 1; i <= 4; i++)
         {
-            e.uiVictoryAnim = victory;
-            e.uiGruopSlotRewards = Enumerable.Range(0, 8).Select(i => Screens.Row<EndGame.UIGroupSlotReward>()).ToArray();
-            e.uiGruopSlotRewards1 = Enumerable.Range(0, 2).Select(i => Screens.Row<EndGame.UIGroupSlotReward1>()).ToArray();
-        });
+            Chapters.scrollWrap.SnapToNext();
+            PlayerLoop.Frame();
+            Assert.Equal(i % 4, Map.tempIndexChapter);
+            Assert.Equal(i % 4, CampainLevelManager.Instance.CurrentChapter);
+            names.Add(Chapters.txtNameChapter.text);
+        }
+        Assert.Empty(PlayerLoop.Exceptions);
+        Assert.Equal(4, names.Distinct().Count());
+        Assert.Equal(names[0], names[4]);
+    }
 
-        PlayerLoop.Frame();
-        PlayerLoop.Run(4f);
-        Assert.Equal("120", end.txtScore.text);
-        Assert.True(end.uiGruopSlotRewards1[0].slotItemObject.activeSelf);
-        Assert.Equal(CampainLevelManager.Instance.rewardToShow.money.ToString(), end.uiGruopSlotRewards1[0].txtAmountItem.text);
+    [Fact]
+    public void AGameModesRedDotShowsOnlyWhileItHasTurns()
+    {
+        Launch();
+        LaunchMenu();
+        Assert.True(Chapters.redDotNotifys[0].activeSelf);
+        while (BombardingLevelManager.Instance.CheckCanPlay()) BombardingLevelManager.Instance.PlayBombarding();
+
+        LaunchMenu();
+        Assert.False(Chapters.redDotNotifys[0].activeSelf);
+        Assert.True(Chapters.redDotNotifys[1].activeSelf);
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for ScrollSnapExtension (ScrollSnapMenu, ScrollSnapWrap): a paged scroll view that
 // snaps to a page. Nothing glides here: a snap sets the page at once, and UpdateLerp, the
 // per-frame glide, has nothing to do. ScrollSnapWrap also lays its pages out as the wrap-around
-// does, the shown page in the middle slot.
+// does, the shown page in the middle slot, and raises its snap event.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -28,7 +28,8 @@ namespace ScrollSnapExtension
 	/// startingIndex) and CurrentIndex is the page shown, among the active children of content
 	/// (the scene sets it; unset, the ScrollRect's content on this object, else this object). The
 	/// shown page sits in the middle slot at x = one page width (its width, else the screen's),
-	/// the one before it at 0 and the ones after it further right.
+	/// the one before it at 0 and the ones after it further right. onSnap is raised once the pages
+	/// are laid out, at each snap.
 	/// </summary>
 	public class ScrollSnapWrap : MonoBehaviour
 	{
@@ -36,11 +37,12 @@ namespace ScrollSnapExtension
 		public int startingIndex;
 		public int actualIndex;
 		public RectTransform content;
+		public UnityEngine.Events.UnityEvent onSnap = new UnityEngine.Events.UnityEvent();
 
 		public int CurrentIndex => countElementChilds > 0 ? ((actualIndex % countElementChilds) + countElementChilds) % countElementChilds : 0;
 
-		public void SetupSnap() { actualIndex = startingIndex; Layout(); }
-		public void SnapToNext() { actualIndex++; Layout(); }
+		public void SetupSnap() { actualIndex = startingIndex; Layout(); onSnap.Invoke(); }
+		public void SnapToNext() { actualIndex++; Layout(); onSnap.Invoke(); }
 		public void UpdateLerp() { }
 
 		void Layout()

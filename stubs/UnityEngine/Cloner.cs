@@ -82,8 +82,9 @@ namespace UnityEngine
 					var newList = (IList)Activator.CreateInstance(list.GetType());
 					foreach (object item in list) newList.Add(Remap(item, map));
 					return newList;
-				// Each copy gets its own event; listeners added by code are not copied, as in Unity.
-				case Events.UnityEventBase e: return Activator.CreateInstance(e.GetType());
+				// Each copy gets its own event; listeners added by code are not copied, as in Unity, and
+				// the persistent calls are, aimed into the copy.
+				case Events.UnityEventBase e: return e.CopyFor(o => (Object)Remap(o, map));
 				default: return value;
 			}
 		}

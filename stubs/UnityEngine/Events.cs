@@ -1,5 +1,8 @@
-// Stand-in for the Unity engine (UnityEngine.Events): UnityEvent and UnityAction.
+// Stand-in for the Unity engine (UnityEngine.Events): UnityEvent and UnityAction, and the editor's
+// UnityEventTools (UnityEditor.Events), with which a scene or prefab saves a persistent call.
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -8,7 +11,25 @@ namespace UnityEngine.Events
 
 	public abstract class UnityEventBase
 	{
+		/// <summary>The calls saved with the scene or prefab: a copy made by Instantiate keeps them, aimed into the copy.</summary>
+		internal readonly List<(Object target, MethodInfo method)> persistentCalls = new List<(Object, MethodInfo)>();
 		public abstract void RemoveAllListeners();
+
+		internal UnityEventBase CopyFor(Func<Object, Object> remap)
+		{
+			var copy = (UnityEventBase)Activator.CreateInstance(GetType());
+			foreach (var (target, method) in persistentCalls) copy.persistentCalls.Add((remap(target), method));
+			return copy;
+		}
+
+		protected void InvokePersistent(object[] args)
+		{
+			foreach (var (target, method) in persistentCalls.ToArray())
+			{
+				try { method.Invoke(target, method.GetParameters().Length == 0 ? null : args); }
+				catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+			}
+		}
 	}
 
 	public class UnityEvent : UnityEventBase
@@ -16,7 +37,7 @@ namespace UnityEngine.Events
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) { listeners.Add(call); }
 		public override void RemoveAllListeners() { listeners.Clear(); }
-		public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
+		public void Invoke() { InvokePersistent(null); foreach (UnityAction call in listeners.ToArray()) call(); }
 	}
 
 	public class UnityEvent<T0> : UnityEventBase
@@ -24,6 +45,18 @@ namespace UnityEngine.Events
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
 		public override void RemoveAllListeners() { listeners.Clear(); }
-		public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0); }
+		public void Invoke(T0 arg0) { InvokePersistent(new object[] { arg0 }); foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0); }
+	}
+}
+
+namespace UnityEditor.Events
+{
+	using UnityEngine.Events;
+
+	public static class UnityEventTools
+	{
+		/// <summary>Saves a call of a method of a scene or prefab object with the event.</summary>
+		public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method)); }
+		public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method)); }
 	}
 }
