@@ -79,7 +79,7 @@ public class CampaignTests : Game
         {
             Assert.False(Campaign.CheckCanPlayLevel(1, DifficultKind.Easy));
             Assert.False(Campaign.CheckCanPlayLevel(0, DifficultKind.Medium));
-            // The level's start (gameplay, not in the menus) spends what the check asked.
+            // The level popup's play spends what the check asked.
             while (Campaign.CheckCanPlayLevel(0, DifficultKind.Easy))
                 Units.AddEnergy(-EnergyWrapper.GetEnergyToPlay(0, DifficultKind.Easy));
         }
@@ -229,5 +229,22 @@ public class CampaignTests : Game
         ProtectionLevelManager.Instance.CheckBombarding();
         Assert.Equal(5, BombardingLevelManager.Instance.GetTurnRemain());
         Assert.Equal(5, ProtectionLevelManager.Instance.GetTurnRemain());
+    }
+
+    [Fact]
+    public void ChaptersStepBackToTheFirstAndNoFurtherThanTheLast()
+    {
+        Launch();
+        for (int i = 0; i < 5; i++) Campaign.NextChapter();
+        Assert.Equal(3, Campaign.CurrentChapter);
+        for (int i = 0; i < 5; i++) Campaign.PreChapter();
+        Assert.Equal(0, Campaign.CurrentChapter);
+    }
+
+    [Fact]
+    public void ABoostKindPastTheLastIsRefused()
+    {
+        Launch();
+        Assert.Null(BoostHandler.Instance.GetBoost((BoosterKind)Enum.GetNames(typeof(BoosterKind)).Length));
     }
 }
