@@ -168,4 +168,29 @@ public class CampaignScreenTests : Game
         Assert.False(Chapters.redDotNotifys[0].activeSelf);
         Assert.True(Chapters.redDotNotifys[1].activeSelf);
     }
+
+    [Fact]
+    public void ATriedDeviceFliesInTheTryAndTheTryReturnsToTheUpgradeScreen()
+    {
+        Launch();
+        for (int i = 0; i < 3; i++) Win(i, DifficultKind.Easy);
+        LaunchMenu();
+        ZUIManager.Instance.OpenMenu("UISlotUpgrade");
+        UISelectDeviceManager devices = UIMenuManager.Instance.uiUpgrade.GetComponent<UISlotUpgrade>().uiSelectDeviceManager;
+        devices.uiSlotUpgrade.btnOpenTabUpgrades[2].onClick.Invoke();
+        devices.lstItemSlotDevice[devices.listDeviceInfoCache.FindIndex(d => d.state != EquipmentState.Bought)].btnOpenDetailDevice.onClick.Invoke();
+        devices.btnTryItNow.onClick.Invoke();
+        PlayerLoop.Run(0.1f);
+        Assert.Equal("TryEquipment", Scene);
+        DeviceController device = Object.FindObjectOfType<DeviceController>();
+        Assert.Same(device.iconDeviceInGames[GameStatistic.Instance.kindOfModuleToTry], device.imgButtonDevice.sprite);
+        string tried = DeviceHandler.Instance.GetDeviceInfo((DeviceKind)GameStatistic.Instance.kindOfModuleToTry).name;
+
+        LevelScenes.End(true, 0);
+        PlayerLoop.Run(2f);
+        Assert.Equal("Menu", Scene);
+        Assert.Equal("UISlotUpgrade", ZUIManager.Instance.CurActiveMenu.name);
+        Assert.Equal(tried, UIMenuManager.Instance.uiUpgrade.GetComponent<UISlotUpgrade>().uiSelectDeviceManager.txtNameDevice.text);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
 }
