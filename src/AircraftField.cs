@@ -30,6 +30,8 @@ public class AircraftField : Singleton<AircraftField>
     public Popup popupNextSlot;
     public TextMeshProUGUI txtDescriptionNextSlot;
 
+    private int numberOfUnlockedSlot;
+
     /// <summary>
     /// The field is shown again whenever the player comes back to the menu, so the slots are set
     /// up anew each time from what they hold now.
@@ -39,8 +41,21 @@ public class AircraftField : Singleton<AircraftField>
         SetupSlotFields();
     }
 
+    /// <summary>
+    /// A slot that opens while the field is shown (bought here, or by a promotion) is drawn open
+    /// on the next frame.
+    /// </summary>
+    void Update()
+    {
+        if (numberOfUnlockedSlot != Singleton<SlotHandler>.Instance.GetNumberOfUnlockedSlot())
+        {
+            SetupSlotFields();
+        }
+    }
+
     private void SetupSlotFields()
     {
+        numberOfUnlockedSlot = Singleton<SlotHandler>.Instance.GetNumberOfUnlockedSlot();
         for (int i = 0; i < slotFields.Length; i++)
         {
             slotFields[i].RemovePlane();

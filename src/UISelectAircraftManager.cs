@@ -319,7 +319,7 @@ public class UISelectAircraftManager : ScrollLoopManager
 
     /// <summary>
     /// Each state shows at most one panel: rank unlock, craft, event, buy or use. Selected hides
-    /// all five. A state not listed leaves the panels as they were.
+    /// all five. A state not listed leaves the panels as they were. Lock hides the try button too.
     /// </summary>
     public void CheckStatePlane(StatePlaneUpgrade statePlaneUpgrade)
     {
@@ -327,6 +327,7 @@ public class UISelectAircraftManager : ScrollLoopManager
         {
             case StatePlaneUpgrade.Lock:
                 btnRankUnlockAircaft.gameObject.SetActive(true);
+                btnTryItNow.gameObject.SetActive(false);
                 groupCraftAircraft.gameObject.SetActive(false);
                 groupBuyAircraft.gameObject.SetActive(false);
                 btnUseAircraft.gameObject.SetActive(false);

@@ -266,6 +266,11 @@ public class UISelectDeviceManager : ScrollLoopManager
     public void CheckStatePlane(StatePlaneUpgrade statePlaneUpgrade)
     {
         btnRankUnlockDevice.gameObject.SetActive(statePlaneUpgrade == StatePlaneUpgrade.Lock);
+        // A locked item can't be tried.
+        if (statePlaneUpgrade == StatePlaneUpgrade.Lock)
+        {
+            btnTryItNow.gameObject.SetActive(false);
+        }
         groupCraftDevice.gameObject.SetActive(statePlaneUpgrade == StatePlaneUpgrade.Craft);
         btnOpenLockEvent.gameObject.SetActive(statePlaneUpgrade == StatePlaneUpgrade.Event);
         groupBuyDevice.gameObject.SetActive(statePlaneUpgrade == StatePlaneUpgrade.Sell);

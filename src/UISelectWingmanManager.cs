@@ -262,6 +262,11 @@ public class UISelectWingmanManager : ScrollLoopManager
     public void CheckStatePlane(StatePlaneUpgrade statePlaneUpgrade)
     {
         btnRankUnlockWingman.gameObject.SetActive(statePlaneUpgrade == StatePlaneUpgrade.Lock);
+        // A locked item can't be tried.
+        if (statePlaneUpgrade == StatePlaneUpgrade.Lock)
+        {
+            btnTryItNow.gameObject.SetActive(false);
+        }
         groupCraftWingman.gameObject.SetActive(statePlaneUpgrade == StatePlaneUpgrade.Craft);
         btnOpenLockEvent.gameObject.SetActive(statePlaneUpgrade == StatePlaneUpgrade.Event);
         groupBuyWingman.gameObject.SetActive(statePlaneUpgrade == StatePlaneUpgrade.Sell);

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using ScrollSnapExtension;
+using Spine.Unity;
 using SuperScrollView;
 using TMPro;
 using UnityEngine;
@@ -9,40 +11,92 @@ using UnityEngine.UI;
 /// <summary>The Menu scene's upgrade screen and squad field.</summary>
 public static partial class MenuScene
 {
-    /// <summary>The squad field on the home page: four slots, a plane a kind.</summary>
+    /// <summary>
+    /// The squad field on the home page: four slots, and a plane and a wingman a kind, hidden in
+    /// the store until a slot holds them; each plane is a Spine graphic that plays its intro.
+    /// </summary>
     static void AircraftField(AircraftField f)
     {
         f.slotFields = Many<SlotAircraftField>(4, f.transform);
-        f.slotAircrafts = Many<RectTransform>(Enum.GetNames(typeof(AircraftKind)).Length, f.transform);
-        f.slotWingmans = Many<RectTransform>(Enum.GetNames(typeof(WingmanKind)).Length, f.transform);
+        f.slotStorePlane = Page("slotStorePlane", f.transform);
+        f.slotAircrafts = Stored(typeof(AircraftKind), f.slotStorePlane, typeof(SkeletonGraphic), typeof(AutoNextStatePlaneAircraftField));
+        f.slotWingmans = Stored(typeof(WingmanKind), f.slotStorePlane);
+    }
+
+    /// <summary>A hidden object a kind, named after it, holding these scripts.</summary>
+    static RectTransform[] Stored(Type kinds, Transform store, params Type[] scripts)
+    {
+        return Enum.GetNames(kinds).Select(name =>
+        {
+            RectTransform icon = Page(name, store);
+            icon.gameObject.SetActive(false);
+            foreach (Type t in scripts) icon.gameObject.AddComponent(t);
+            return icon;
+        }).ToArray();
     }
 
     /// <summary>
     /// The upgrade screen: 16 children first (9 the slot tabs, 13-15 the locks of slots 1-3), then
-    /// the aircraft, wingman and device tabs.
+    /// the aircraft, wingman and device tabs, their tab row and the attack preview's popup.
     /// </summary>
     static void UpgradeScreen(UISlotUpgrade screen)
     {
         for (int i = 0; i < 16; i++) Page("Child" + i, screen.transform);
-        Placeholders.Fill(screen.transform.GetChild(9).gameObject.AddComponent<GroupNavTabSelect>(), 1);
-        screen.uiSelectAircraftManager = Tab<UISelectAircraftManager, ItemAircraftWrap, ItemSlotAircraft>(screen, "uiListViewDetailAircrafts", "uiSelectAircraftManager", typeof(AircraftKind));
-        screen.uiSelectWingmanManager = Tab<UISelectWingmanManager, ItemWingmanWrap, ItemSlotWingman>(screen, "uiListViewDetailWingmans", "uiSelectWingmanManager", typeof(WingmanKind));
-        screen.uiSelectDeviceManager = Tab<UISelectDeviceManager, ItemDeviceWrap, ItemSlotDevice>(screen, "uiListViewDetailDevices", "uiSelectDeviceManager", typeof(DeviceKind));
+        GroupNavTabSelect slotTabs = screen.transform.GetChild(9).gameObject.AddComponent<GroupNavTabSelect>();
+        NavTabs(slotTabs, 4);
+        for (int i = 0; i < 4; i++) Call(slotTabs.btnOpenNavTab[i], screen, nameof(UISlotUpgrade.OnClickOpenSlot), i);
+        // Levels: 11 an aircraft's rank, 6 a wingman's, 4 a device's.
+        screen.uiSelectAircraftManager = Tab<UISelectAircraftManager, ItemAircraftWrap, ItemSlotAircraft>(screen, "uiListViewDetailAircrafts", "uiSelectAircraftManager", typeof(AircraftKind), 11, GameUnitToUpgradeAircraftSheet.GetDictionary().Count);
+        screen.uiSelectWingmanManager = Tab<UISelectWingmanManager, ItemWingmanWrap, ItemSlotWingman>(screen, "uiListViewDetailWingmans", "uiSelectWingmanManager", typeof(WingmanKind), 6, GameUnitToUpgradeWingmanSheet.GetDictionary().Count);
+        screen.uiSelectDeviceManager = Tab<UISelectDeviceManager, ItemDeviceWrap, ItemSlotDevice>(screen, "uiListViewDetailDevices", "uiSelectDeviceManager", typeof(DeviceKind), 4, GameUnitToUpgradeDeviceSheet.GetDictionary().Count);
         screen.uiSelectDeviceManager.txtValueInfos = Many<TextMeshProUGUI>(4, screen.transform);
         screen.particleUpgrade = Child<ParticleSystem>(screen.transform);
         screen.particleUsePlane = Child<ParticleSystem>(screen.transform);
         screen.upgradeTabs = new[] { screen.uiSelectAircraftManager.gameObject, screen.uiSelectWingmanManager.gameObject, screen.uiSelectDeviceManager.gameObject };
-        screen.btnOpenTabUpgrades = Many<Button>(3, screen.transform);
+        // The tab row's buttons are the screen's tab buttons.
+        screen.groupNavTabSelect = Child<GroupNavTabSelect>(screen.transform, nav => NavTabs(nav, 3));
+        screen.btnOpenTabUpgrades = screen.groupNavTabSelect.btnOpenNavTab;
         screen.redDotNotify = Many<GameObject>(3, screen.transform);
+        // Its close button ends the preview and goes back to the screen.
+        screen.popupPreviewSpreadAttack = Hidden<Popup>("PopupPreviewSpreadAttack", screen.transform, p => Child<Button>(p.transform, close =>
+        {
+            Call(close, screen, nameof(UISlotUpgrade.ClosePreviewSpreadAttack));
+            Call(close, screen, nameof(UISlotUpgrade.Back));
+        }));
     }
 
-    /// <summary>An upgrade tab: one detail wrap (Awake clones it three times) and the list's row prefab.</summary>
-    static TTab Tab<TTab, TWrap, TCell>(UISlotUpgrade screen, string wraps, string managerField, Type kinds)
+    /// <summary>A row of tabs: a button a tab, each holding its active and inactive image and its text.</summary>
+    static void NavTabs(GroupNavTabSelect nav, int count)
+    {
+        nav.btnOpenNavTab = Many<Button>(count, nav.transform);
+        nav.imgTabActive = nav.btnOpenNavTab.Select(b => Child<Image>(b.transform).gameObject).ToArray();
+        nav.imgTabDeactive = nav.btnOpenNavTab.Select(b => Child<Image>(b.transform).gameObject).ToArray();
+        nav.textTab = nav.btnOpenNavTab.Select(b => Child<TextMeshProUGUI>(b.transform)).ToArray();
+        nav.colorTextActive = Color.white;
+        nav.colorTextDeactive = new Color(0.5f, 0.5f, 0.5f);
+    }
+
+    /// <summary>A persistent call of the button, to the target's public method (with its int argument, if it takes one).</summary>
+    static void Call(Button button, Component target, string method, int argument = 0)
+    {
+        PersistentCall call = button.gameObject.AddComponent<PersistentCall>();
+        call.target = target;
+        call.method = method;
+        call.argument = argument;
+    }
+
+    /// <summary>
+    /// An upgrade tab: one detail wrap (Awake clones it three times), the list's row prefab, and the
+    /// bars of the item's rank (stars, up to the last level's) and of its level within the rank.
+    /// </summary>
+    static TTab Tab<TTab, TWrap, TCell>(UISlotUpgrade screen, string wraps, string managerField, Type kinds, int levelsPerRank, int levels)
         where TTab : ScrollLoopManager where TWrap : Component where TCell : ScrollLoopSubItem
     {
         return Child<TTab>(screen.transform, tab =>
         {
             Placeholders.Set(tab, "uiSlotUpgrade", screen);
+            Placeholders.Set(tab, "sliderBarStar", Child<Slider>(tab.transform, s => s.maxValue = (levels - 1) / levelsPerRank + 1));
+            Placeholders.Set(tab, "sliderBarLevel", Child<Slider>(tab.transform, s => s.maxValue = levelsPerRank - 1));
             TWrap wrap = Child<TWrap>(tab.transform, w =>
             {
                 Placeholders.Set(w, managerField, tab);
@@ -67,5 +121,24 @@ public static partial class MenuScene
     /// <summary>The upgrade screen's popups.</summary>
     static void UpgradeObjects(Transform canvas, Menu home)
     {
+        Hidden<Popup>("UI-Promote", canvas, p => p.gameObject.AddComponent<UIPromote>());
+    }
+}
+
+/// <summary>
+/// A button's persistent call, as a prefab saves it: Instantiate copies it with the prefab (a copy's
+/// onClick starts empty), and it is added to the button when awoken.
+/// </summary>
+public class PersistentCall : MonoBehaviour
+{
+    public Component target;
+    public string method;
+    public int argument;
+
+    void Awake()
+    {
+        MethodInfo call = target.GetType().GetMethod(method);
+        object[] arguments = call.GetParameters().Length == 0 ? null : new object[] { argument };
+        GetComponent<Button>().onClick.AddListener(() => call.Invoke(target, arguments));
     }
 }
