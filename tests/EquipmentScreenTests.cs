@@ -114,18 +114,125 @@ public class EquipmentScreenTests : Game
     {
         Launch();
         LaunchMenu();
-        var popup = Placeholders.Create("UI-PopupInfoMini", null, typeof(Popup), typeof(UIPopupInfoMini)).GetComponent<UIPopupInfoMini>();
-        popup.popupMinis = Screens.Objects(8);
-        popup.btnOpenNewSkills = Screens.Blanks<Button>(4);
-        popup.gameObject.SetActive(false);
         UISelectAircraftManager tab = OpenUpgradeScreen().uiSelectAircraftManager;
 
         tab.imgNewUpgradeSkills[1].onClick.Invoke();
-        Assert.True(popup.gameObject.activeSelf);
+        var popup = ZUIManager.Instance.CurActivePopup.GetComponent<UIPopupInfoMini>();
+        Assert.Equal("UI-PopupInfoMini", popup.name);
         Assert.True(popup.popupMinis[7].activeSelf);
         Assert.Equal("Missile Weapon", popup.txtNameNewSkill.text);
         popup.btnOpenNewSkills[3].onClick.Invoke();
         Assert.Equal("Composite Armor", popup.txtNameNewSkill.text);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void ALockedAircraftShowsItsRankLockWithNoBuyUseOrTryButtonAndUnlocksOnPromotion()
+    {
+        Launch();
+        LaunchMenu();
+        UISelectAircraftManager tab = OpenUpgradeScreen().uiSelectAircraftManager;
+        int row = tab.listAircraftInfoCache.FindIndex(a => a.id == AircraftKind.GrummanF3F);
+        Assert.Equal(1f, tab.lstItemSlotAircraft[row].imgEffectIconSlot.toneLevel);
+        tab.lstItemSlotAircraft[row].btnOpenDetailAircraft.onClick.Invoke();
+        Assert.True(tab.btnRankUnlockAircaft.gameObject.activeSelf);
+        Assert.False(tab.groupBuyAircraft.gameObject.activeSelf);
+        Assert.False(tab.btnUseAircraft.gameObject.activeSelf);
+        Assert.False(tab.btnTryItNow.gameObject.activeSelf);
+
+        // Rank 1, the F3F's, reached while the screen is closed.
+        ZUIManager.Instance.OpenMenu("UIMainMenu");
+        UserInfoHandler.Instance.AddHonorPoint(100);
+        tab = OpenUpgradeScreen().uiSelectAircraftManager;
+        row = tab.listAircraftInfoCache.FindIndex(a => a.id == AircraftKind.GrummanF3F);
+        tab.lstItemSlotAircraft[row].btnOpenDetailAircraft.onClick.Invoke();
+        Assert.False(tab.btnRankUnlockAircaft.gameObject.activeSelf);
+        Assert.True(tab.groupBuyAircraft.gameObject.activeSelf);
+        Assert.True(tab.btnTryItNow.gameObject.activeSelf);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void PromotingWithModulesTakesAnAircraftPastLevel10AndAWingmanPastLevel5()
+    {
+        Launch();
+        LaunchMenu();
+        UISlotUpgrade screen = OpenUpgradeScreen();
+        UISelectAircraftManager tab = screen.uiSelectAircraftManager;
+        Units.AddMoney(27500);
+        for (int i = 0; i < 10; i++) tab.btnUpgrade.onClick.Invoke();
+        Assert.Equal("promote <sprite=8> 30", tab.txtValueUpgrade.text);
+        Assert.Equal(10f, tab.sliderBarLevel.value);
+
+        tab.btnUpgrade.onClick.Invoke();
+        UIPromote promote = ZUIManager.Instance.CurActivePopup.GetComponent<UIPromote>();
+        Assert.False(tab.gameObject.activeSelf);
+        Assert.Equal("0/30", promote.txtValueModule.text);
+        promote.btnPromote.onClick.Invoke();
+        Assert.True(promote.gameObject.activeSelf);
+        Units.AddModuleGoldenAircraft(30);
+        promote.btnPromote.onClick.Invoke();
+        Assert.Equal(11, AircraftHandler.Instance.GetAircraftInfo(AircraftKind.BoeingP26Peashooter).GetLevel());
+        Assert.False(promote.gameObject.activeSelf);
+        Assert.True(tab.gameObject.activeSelf);
+        Assert.Equal(2f, tab.sliderBarStar.value);
+
+        WingmanHandler.Instance.Buy(WingmanKind.P47Thunderbolt);
+        Units.AddMoney(6000);
+        Units.AddModuleGoldenWingman(20);
+        screen.btnOpenTabUpgrades[1].onClick.Invoke();
+        UISelectWingmanManager wingmen = screen.uiSelectWingmanManager;
+        for (int i = 0; i < 6; i++) wingmen.btnUpgrade.onClick.Invoke();
+        Assert.Same(promote, ZUIManager.Instance.CurActivePopup.GetComponent<UIPromote>());
+        promote.btnPromote.onClick.Invoke();
+        Assert.Equal(6, WingmanHandler.Instance.GetWingmanInfo(WingmanKind.P47Thunderbolt).GetLevel());
+        Assert.True(wingmen.gameObject.activeSelf);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void TheAttackPreviewLoadsItsSceneWithTheAircraftAndClosesBackToTheScreen()
+    {
+        Launch();
+        LaunchMenu();
+        UISlotUpgrade screen = OpenUpgradeScreen();
+        screen.uiSelectAircraftManager.btnPreviewAttack.onClick.Invoke();
+        PlayerLoop.Run(0.5f);
+        var preview = UnityEngine.Object.FindObjectOfType<PreivewSpreadAttack>();
+        Assert.Equal("PreviewBoeingP26Peashooter(Clone)", preview.transform.GetChild(0).name);
+        Assert.Equal("Spread Attack", screen.txtTitlePreview.text);
+
+        screen.popupPreviewSpreadAttack.GetComponentInChildren<Button>().onClick.Invoke();
+        Assert.True(preview == null);
+        Assert.False(screen.popupPreviewSpreadAttack.gameObject.activeSelf);
+        Assert.Equal("UISlotUpgrade", ZUIManager.Instance.CurActiveMenu.name);
+        screen.Back();
+        Assert.Equal("UIMainMenu", ZUIManager.Instance.CurActiveMenu.name);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void TheTabRowsShowTheOpenTabAndASlotTabOpensItsSlot()
+    {
+        Launch();
+        LaunchMenu();
+        UISlotUpgrade screen = OpenUpgradeScreen();
+        PlayerLoop.Frame();
+        GroupNavTabSelect tabs = screen.groupNavTabSelect;
+        Assert.True(tabs.imgTabActive[0].activeSelf);
+        screen.btnOpenTabUpgrades[2].onClick.Invoke();
+        Assert.True(tabs.imgTabActive[2].activeSelf);
+        Assert.False(tabs.imgTabActive[0].activeSelf);
+        Assert.True(screen.upgradeTabs[2].activeSelf);
+
+        GroupNavTabSelect slots = screen.transform.GetChild(9).GetComponent<GroupNavTabSelect>();
+        Assert.True(slots.imgTabActive[0].activeSelf);
+        slots.btnOpenNavTab[1].onClick.Invoke();
+        Assert.Equal(1, SlotHandler.Instance.CurrentSlot);
+        Assert.True(slots.imgTabActive[1].activeSelf);
+        Assert.False(slots.imgTabDeactive[1].activeSelf);
+        Assert.False(slots.imgTabActive[0].activeSelf);
+        Assert.True(screen.transform.GetChild(13).gameObject.activeSelf);
         Assert.Empty(PlayerLoop.Exceptions);
     }
 
@@ -156,10 +263,12 @@ public class EquipmentScreenTests : Game
     {
         Launch();
         LaunchMenu();
+        ZUIManager.Instance.OpenMenu("UIMainMenu");
         AircraftField field = SquadField;
         RectTransform p26 = field.slotAircrafts[(int)AircraftKind.BoeingP26Peashooter];
         Assert.Same(field.slotFields[0].transform, p26.parent);
         Assert.True(p26.gameObject.activeSelf);
+        Assert.NotNull(p26.GetComponent<AutoNextStatePlaneAircraftField>());
 
         field.slotFields[2].btnSelectSlot.onClick.Invoke();
         Assert.Equal("You need to Unlock slot 2 first !", field.txtDescriptionNextSlot.text);
@@ -172,6 +281,9 @@ public class EquipmentScreenTests : Game
         Assert.True(SlotHandler.Instance.GetSlot(1).isUnlocked);
         Assert.Equal(50, Units.Gem);
         Assert.False(field.popupBuySlotAircraft.gameObject.activeSelf);
+        PlayerLoop.Frame();
+        Assert.Same(field.sprSlotUnlock, field.slotFields[1].btnSelectSlot.image.sprite);
+        Assert.False(field.slotFields[1].iconLockSlot.activeSelf);
         PlayerLoop.Run(2.5f);
         Assert.Empty(PlayerLoop.Exceptions);
         Assert.False(field.particleUnlockSlotField.gameObject.activeSelf);
