@@ -44,8 +44,9 @@ public static partial class MenuScene
         for (int i = 0; i < 16; i++) Page("Child" + i, screen.transform);
         GroupNavTabSelect slotTabs = screen.transform.GetChild(9).gameObject.AddComponent<GroupNavTabSelect>();
         NavTabs(slotTabs, 4);
+        // A slot's tab opens that slot.
         for (int i = 0; i < 4; i++) Call(slotTabs.btnOpenNavTab[i], screen, nameof(UISlotUpgrade.OnClickOpenSlot), i);
-        // Levels: 11 an aircraft's rank, 6 a wingman's, 4 a device's.
+        // A rank has 11 levels of an aircraft, 6 of a wingman, 4 of a device; the cost tables' rows are the levels.
         screen.uiSelectAircraftManager = Tab<UISelectAircraftManager, ItemAircraftWrap, ItemSlotAircraft>(screen, "uiListViewDetailAircrafts", "uiSelectAircraftManager", typeof(AircraftKind), 11, GameUnitToUpgradeAircraftSheet.GetDictionary().Count);
         screen.uiSelectWingmanManager = Tab<UISelectWingmanManager, ItemWingmanWrap, ItemSlotWingman>(screen, "uiListViewDetailWingmans", "uiSelectWingmanManager", typeof(WingmanKind), 6, GameUnitToUpgradeWingmanSheet.GetDictionary().Count);
         screen.uiSelectDeviceManager = Tab<UISelectDeviceManager, ItemDeviceWrap, ItemSlotDevice>(screen, "uiListViewDetailDevices", "uiSelectDeviceManager", typeof(DeviceKind), 4, GameUnitToUpgradeDeviceSheet.GetDictionary().Count);
