@@ -12,21 +12,21 @@ namespace UnityEngine.Events
 	public abstract class UnityEventBase
 	{
 		/// <summary>The calls saved with the scene or prefab: a copy made by Instantiate keeps them, aimed into the copy.</summary>
-		internal readonly List<(Object target, MethodInfo method)> persistentCalls = new List<(Object, MethodInfo)>();
+		internal readonly List<(Object target, MethodInfo method, object[] arguments)> persistentCalls = new List<(Object, MethodInfo, object[])>();
 		public abstract void RemoveAllListeners();
 
 		internal UnityEventBase CopyFor(Func<Object, Object> remap)
 		{
 			var copy = (UnityEventBase)Activator.CreateInstance(GetType());
-			foreach (var (target, method) in persistentCalls) copy.persistentCalls.Add((remap(target), method));
+			foreach (var (target, method, arguments) in persistentCalls) copy.persistentCalls.Add((remap(target), method, arguments));
 			return copy;
 		}
 
 		protected void InvokePersistent(object[] args)
 		{
-			foreach (var (target, method) in persistentCalls.ToArray())
+			foreach (var (target, method, arguments) in persistentCalls.ToArray())
 			{
-				try { method.Invoke(target, method.GetParameters().Length == 0 ? null : args); }
+				try { method.Invoke(target, method.GetParameters().Length == 0 ? null : arguments ?? args); }
 				catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
 			}
 		}
@@ -56,7 +56,9 @@ namespace UnityEditor.Events
 	public static class UnityEventTools
 	{
 		/// <summary>Saves a call of a method of a scene or prefab object with the event.</summary>
-		public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method)); }
-		public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method)); }
+		public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, null)); }
+		public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, null)); }
+		/// <summary>Saves a call with the int argument set in the scene.</summary>
+		public static void AddIntPersistentListener(UnityEventBase unityEvent, UnityAction<int> call, int argument) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, new object[] { argument })); }
 	}
 }
