@@ -5,14 +5,20 @@ using System;
 /// </summary>
 public static class DateTime1945
 {
+    /// <summary>
+    /// How far the device's clock is set from the true time: zero, but where a test sets the
+    /// device's date, as a player could.
+    /// </summary>
+    public static TimeSpan DeviceClockOffset;
+
     public static DateTime Now
     {
-        get { return DateTime.Now; }
+        get { return DateTime.Now + DeviceClockOffset; }
     }
 
     public static DateTime UTCNow
     {
-        get { return DateTime.UtcNow; }
+        get { return DateTime.UtcNow + DeviceClockOffset; }
     }
 
     /// <summary>

@@ -33,7 +33,7 @@ public class SocialManager : Singleton<SocialManager>
     public event Action OnFacebookShareSuccessed = () => { };
 
     /// <summary>
-    /// Friends who play the game, as the Graph API last answered after a sign-in.
+    /// Friends who play the game, as the Graph API last answered while signed in.
     /// </summary>
     private int numberOfFriends;
 
@@ -79,15 +79,20 @@ public class SocialManager : Singleton<SocialManager>
                 return;
             }
 
-            FB.API(QUERY_FRIENDS, HttpMethod.GET, friendsResult =>
-            {
-                if (string.IsNullOrEmpty(friendsResult.Error))
-                {
-                    numberOfFriends = JsonReader.Deserialize<FBUser>(friendsResult.RawResult).friends.data.Count;
-                }
+            ReadNumberOfFriends(() => OnFacebookLoginSuccessed.Invoke());
+        });
+    }
 
-                OnFacebookLoginSuccessed.Invoke();
-            });
+    void ReadNumberOfFriends(Action done)
+    {
+        FB.API(QUERY_FRIENDS, HttpMethod.GET, friendsResult =>
+        {
+            if (string.IsNullOrEmpty(friendsResult.Error))
+            {
+                numberOfFriends = JsonReader.Deserialize<FBUser>(friendsResult.RawResult).friends.data.Count;
+            }
+
+            done();
         });
     }
 
@@ -105,8 +110,17 @@ public class SocialManager : Singleton<SocialManager>
         });
     }
 
+    /// <summary>
+    /// Read again whenever the player is signed in, so a sign-in kept from an earlier launch counts
+    /// too.
+    /// </summary>
     public int FBGetNumberOfFriends()
     {
+        if (FB.IsLoggedIn)
+        {
+            ReadNumberOfFriends(() => { });
+        }
+
         return numberOfFriends;
     }
 }

@@ -77,11 +77,11 @@ public class UserInfo
     }
 
     /// <summary>
-    /// Reads the row for pilotRank + 1, so the sheet needs a row past the current rank.
+    /// The next rank's requirement; at the top rank, which has no next one, its own.
     /// </summary>
     public int TargetHonor()
     {
-        return PilotRankSheet.Get(pilotRank + 1).requiredHonor;
+        return PilotRankSheet.Get(System.Math.Min(pilotRank + 1, GameDataInfo.GetUserMaxRank())).requiredHonor;
     }
 
     public void Save()

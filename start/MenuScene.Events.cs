@@ -1,36 +1,55 @@
 using System;
 using System.Linq;
+using DG.Tweening;
 using ScrollSnapExtension;
 using SuperScrollView;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
-/// <summary>The Menu scene's quest page, event page and quest banner.</summary>
+/// <summary>The Menu scene's quest page, event page, quest banner and the daily gift's, leaderboards' and Christmas event's popups.</summary>
 public static partial class MenuScene
 {
-    /// <summary>The quest page's prefab: the ads row, the gift row and the template row.</summary>
+    /// <summary>
+    /// The quest page's prefab: under its content, the ads row, the gift row and the hidden
+    /// template row; the gift handler is the one the daily gift popup shares.
+    /// </summary>
     static void QuestManager(UIQuestManager q)
     {
+        q.dailyGiftHandler = Object.FindObjectOfType<DailyGiftHandler>();
+        q.contentItemQuest = Page("Content", q.transform);
         q.itemAdsQuest = QuestRow(q, ItemQuest.TypeQuest.AdsQuest);
         q.itemDailyGiftQuest = QuestRow(q, ItemQuest.TypeQuest.DailyGiftQuest);
         q.itemQuestClone = QuestRow(q, ItemQuest.TypeQuest.InfoQuest);
+        q.itemQuestClone.gameObject.SetActive(false);
     }
 
-    /// <summary>The event page's prefab.</summary>
+    /// <summary>The event page's prefab: its box button opens the Christmas event popup.</summary>
     static void EventManager(UIEventManager events)
     {
+        events.btnBoxEventChristmas = Child<Button>(events.transform);
+        PersistentCall.Add(events.gameObject, go => go.GetComponent<UIEventManager>().btnBoxEventChristmas.onClick.AddListener(() => ZUIManager.Instance.OpenPopup("UI-EventChristmas")));
     }
 
-    /// <summary>The quest banner's prefab.</summary>
+    /// <summary>The quest banner's prefab: its push-down tween, played by id, ends in CompleteTween.</summary>
     static void Notifications(NotificationManager notifications)
     {
+        notifications.questNotificationObject = Child<QuestNotification>(notifications.transform, banner =>
+        {
+            DOTweenAnimation tween = banner.gameObject.AddComponent<DOTweenAnimation>();
+            tween.id = "PushDownNotify";
+            tween.duration = 2f;
+            tween.autoPlay = false;
+            tween.autoKill = false;
+        });
+        PersistentCall.Add(notifications.gameObject, go => go.GetComponentInChildren<DOTweenAnimation>().onComplete.AddListener(go.GetComponent<NotificationManager>().CompleteTween));
     }
 
-    /// <summary>A quest row: four reward icons, each a button under its own slot.</summary>
+    /// <summary>A quest row under the page's content: four reward icons, each a button under its own slot.</summary>
     static ItemQuest QuestRow(UIQuestManager quests, ItemQuest.TypeQuest type)
     {
-        return Child<ItemQuest>(quests.transform, i =>
+        return Child<ItemQuest>(quests.contentItemQuest, i =>
         {
             i.typeQuest = type;
             i.uiQuestManager = quests;
@@ -43,5 +62,71 @@ public static partial class MenuScene
     /// <summary>The daily gift's, leaderboards' and Christmas event's popups.</summary>
     static void EventObjects(Transform canvas, Menu home)
     {
+        UIDailyGift gift = Hidden<UIDailyGift>("UI-DailyGift", canvas, d =>
+        {
+            d.dailyGiftHandler = Object.FindObjectOfType<DailyGiftHandler>();
+            d.itemClone = Child<ItemDailyGift>(d.transform, i => i.uiDailyGift = d);
+            d.itemClone.gameObject.SetActive(false);
+            d.lstContentClone = Page("Content", d.transform);
+            d.popupShowReward = Hidden<Popup>("PopupShowReward", d.transform);
+        });
+        // Unset in the scene: the container popup is cached when a chest first opens it.
+        Object.Destroy(gift.popupReward.gameObject);
+        gift.popupReward = null;
+        Leaderboards(canvas);
+        Hidden<EventChristmas>("UI-EventChristmas", canvas, e =>
+        {
+            // Five ways to bells: the campaign, two game modes, the quests and the shop.
+            e.btnGoMissions = Many<Button>(5, e.transform);
+            e.itemRewards = Enumerable.Range(0, 12).Select(i => Row<EventChristmas.ItemReward>(e.transform, r => r.imgIcon = Child<Image>(Page("Reward" + i, e.transform), img => img.gameObject.AddComponent<Button>()))).ToArray();
+            e.sliderProgressEvents = Enumerable.Range(0, 3).Select(i => Child<Slider>(e.transform, s => s.maxValue = 8)).ToArray();
+            e.rectIconBells = Many<RectTransform>(3, e.transform);
+            e.popupReceivedReward = Page("PopupReceivedReward", e.transform);
+            e.popupReceivedReward.gameObject.SetActive(false);
+        });
+    }
+
+    /// <summary>
+    /// "UI-Leaderboard": the prizes and the player's place, by LeaderboardKind, and the rules; its
+    /// board popup lists the 20 pilots of a board from its row prefab.
+    /// </summary>
+    static void Leaderboards(Transform canvas)
+    {
+        Popup global = Hidden<Popup>("UI-GlobalLeaderboard", canvas, p => p.gameObject.AddComponent<UIGlobalLeaderboard>());
+        UIGlobalLeaderboard board = global.GetComponent<UIGlobalLeaderboard>();
+        board.sprIconSTTs = Sprites(3);
+        board.sprIconLeaderboardUpOrDowns = Sprites(2);
+        board.totalItemCount = 20;
+        ItemGlobalLeaderboard row = Child<ItemGlobalLeaderboard>(board.transform);
+        row.name = board.namePrefabItem;
+        board.mLoopListView = Child<LoopListView2>(board.transform);
+        board.mLoopListView.mItemPrefabDataList.Add(new ItemPrefabConfData { mItemPrefab = row.gameObject });
+
+        Hidden<UILeaderboard>("UI-Leaderboard", canvas, l =>
+        {
+            l.popupGlobalLeaderboard = global;
+            l.popupLeaderboardRules = Hidden<Popup>("PopupLeaderboardRules", l.transform);
+            l.txtAmountPrizes = Many<TextMeshProUGUI>(3, l.transform);
+            l.statisLeaderboardUsers = Enumerable.Range(0, 3).Select(i => Row<UILeaderboard.StatisLeaderboardUser>(l.transform, r => { })).ToArray();
+        });
+    }
+}
+
+/// <summary>
+/// A persistent call that a prefab saves on one of its events (a button's onClick, a tween's
+/// onComplete): a copy's events start empty here, so each copy wires it again as it wakes.
+/// </summary>
+public class PersistentCall : MonoBehaviour
+{
+    public Action<GameObject> wire;
+
+    public static void Add(GameObject prefab, Action<GameObject> wire)
+    {
+        prefab.AddComponent<PersistentCall>().wire = wire;
+    }
+
+    void Awake()
+    {
+        wire(gameObject);
     }
 }

@@ -32,7 +32,6 @@ public static partial class MenuScene
         // The popups the scripts open by name.
         Hidden<Popup>("Popup_UIPanelOpenShopContainer", canvas);
         Hidden<Popup>("UI-Ranking", canvas);
-        Hidden<Popup>("UI-Leaderboard", canvas);
         Hidden<Popup>("UI_Setting_Custom", canvas, p =>
         {
             SettingManager settings = p.gameObject.AddComponent<SettingManager>();

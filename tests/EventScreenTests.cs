@@ -1,90 +1,195 @@
+using System;
 using System.Linq;
-using SuperScrollView;
-using TMPro;
+using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
+/// <summary>
+/// The daily gift, leaderboards, Christmas event, quest page and banner, ranks and friends as the
+/// start's "Menu" scene holds them.
+/// </summary>
 public class EventScreenTests : Game
 {
-    [Fact]
-    public void DailyGiftScreenClaimsTodaysGiftShowsItAndMarksTheDayDone()
+    static UIMenuManager Menu => UIMenuManager.Instance;
+    static UIQuestManager Quests => Menu.rootParentUIQuest.GetComponentInChildren<UIQuestManager>(true);
+    static UIBarProfiler Bar => Menu.rootParentUIAircraftField.GetComponentInChildren<UIBarProfiler>(true);
+
+    /// <summary>A later launch reaches the menu, which builds its panels over about a second.</summary>
+    void LaunchMenu()
     {
-        Screens.Menu(Launch);
-        UIDailyGift gift = Screens.Create<UIDailyGift>(d =>
-        {
-            d.dailyGiftHandler = Object.FindObjectOfType<DailyGiftHandler>();
-            d.itemClone = Screens.Create<ItemDailyGift>(i => i.uiDailyGift = d, false);
-        });
+        Assert.Equal("Menu", Launch());
+        PlayerLoop.Run(2f);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    static UIDailyGift OpenDailyGift()
+    {
+        Quests.itemDailyGiftQuest.btnAction.onClick.Invoke();
+        var gift = (UIDailyGift)ZUIManager.Instance.CurActivePopup;
         PlayerLoop.Frame();
-        ItemDailyGift today = gift.lstContentClone.GetComponentsInChildren<ItemDailyGift>().First(i => i.dayItem == 0);
+        return gift;
+    }
+
+    static ItemDailyGift Day(UIDailyGift gift, int day)
+    {
+        return gift.lstContentClone.GetComponentsInChildren<ItemDailyGift>().Single(i => i.dayItem == day);
+    }
+
+    [Fact]
+    public void DailyGiftIsClaimedFromTheQuestPageOnceADay()
+    {
+        Launch();
+        LaunchMenu();
+        UIDailyGift gift = OpenDailyGift();
         Assert.Equal(28, gift.lstContentClone.childCount);
-        Assert.True(today.iconReadyClaim.activeSelf);
-
         int money = Units.Money;
-        today.btnClaimReward.onClick.Invoke();
+        Day(gift, 0).btnClaimReward.onClick.Invoke();
         Assert.Equal(money + 2000, Units.Money);
-        Assert.Equal(gift.popupShowReward, ZUIManager.Instance.CurActivePopup);
         Assert.Equal("2000", gift.txtAmountReward.text);
-
         gift.ClosePopupShowReward();
-        Assert.True(today.iconComplete.activeSelf);
-        Assert.False(gift.dailyGiftHandler.IsCanClaim());
+        Assert.True(Day(gift, 0).iconComplete.activeSelf);
+
+        LaunchMenu();
+        gift = OpenDailyGift();
+        Assert.False(Day(gift, 1).iconReadyClaim.activeSelf);
+
+        DateTime1945.DeviceClockOffset = TimeSpan.FromDays(1);
+        LaunchMenu();
+        gift = OpenDailyGift();
+        Day(gift, 1).btnClaimReward.onClick.Invoke();
+        Assert.Equal(gift.popupShowReward, ZUIManager.Instance.CurActivePopup);
+        Assert.Equal(2, SaveLoadHandler.Load<DailyRewardDate>("DailyRewardDate").currentDate);
     }
 
     [Fact]
-    public void LeaderboardScreenShowsThePlayersRanksAndTheChosenBoard()
+    public void WeeksEndNoticeOpensTheLeaderboardWhichPaysTheMedalAndListsTheRivals()
     {
-        Screens.Menu(Launch);
-        GameObject row = PlayerLoop.CreatePrefab("Item", typeof(RectTransform), typeof(ItemGlobalLeaderboard));
-        Placeholders.Fill(row.GetComponent<ItemGlobalLeaderboard>(), 0);
-        UIGlobalLeaderboard global = Screens.Create<UIGlobalLeaderboard>(g =>
-        {
-            g.sprIconSTTs = new Sprite[3];
-            g.sprIconLeaderboardUpOrDowns = new Sprite[2];
-            g.totalItemCount = 20;
-            g.mLoopListView = Screens.Create<LoopListView2>(v => v.mItemPrefabDataList.Add(new ItemPrefabConfData { mItemPrefab = row }));
-        }, false);
-        UILeaderboard board = Screens.Create<UILeaderboard>(l =>
-        {
-            l.popupGlobalLeaderboard = global.gameObject.AddComponent<Popup>();
-            l.statisLeaderboardUsers = Enumerable.Range(0, 3).Select(i => Screens.Row<UILeaderboard.StatisLeaderboardUser>()).ToArray();
-        }, false);
-
-        ZUIManager.Instance.OpenPopup(board);
-        var rank = FakeLeaderboardHandler.Instance.GetRankOfUserInLeaderboard(LeaderboardKind.Protect);
-        Assert.Equal(rank.Item1.ToString(), board.statisLeaderboardUsers[2].txtCurrentRank.text);
-        Assert.Equal(rank.Item1 < 4, board.statisLeaderboardUsers[2].imgIconTop3.gameObject.activeSelf);
-
-        board.OnClickGetListLeaderboard((int)LeaderboardKind.Bombarding);
-        Assert.Equal(FakeLeaderboardHandler.Instance.ListBombardingLeaderboard, global.datas);
-        Assert.True(global.gameObject.activeSelf);
-        ItemGlobalLeaderboard first = global.mLoopListView.GetComponentsInChildren<ItemGlobalLeaderboard>().First();
-        Assert.Equal(global.datas[0].name, first.txtNamePilot.text);
-        Assert.Equal(global.datas[0].isUser, first.objectBGIsUser.activeSelf);
-    }
-
-    [Fact]
-    public void ChristmasEventScreenShowsTheBellsAndFillsTheFirstSlider()
-    {
-        Screens.Menu(Launch);
-        EventChristmas xmas = Screens.Create<EventChristmas>(e =>
-        {
-            e.btnGoMissions = Screens.Blanks<Button>(5);
-            e.itemRewards = Enumerable.Range(0, 12).Select(i => Screens.Row<EventChristmas.ItemReward>(r => r.imgIcon = Screens.Blanks<Image>(1, typeof(Button))[0])).ToArray();
-            e.sliderProgressEvents = Screens.Blanks<Slider>(3);
-            foreach (Slider slider in e.sliderProgressEvents) slider.maxValue = 8;
-            e.rectIconBells = Screens.Blanks<RectTransform>(3);
-        });
+        // The notice waits for campaign level 6.
+        Launch();
+        for (int i = 0; i < 6; i++)
+            Win(i, DifficultKind.Easy);
+        AutoNextMenu.keyMenu = 1;
+        LaunchMenu();
+        FakeLeaderboardHandler.Instance.UpdateProtectUserScore(5000);
+        DateTime1945.DeviceClockOffset = TimeSpan.FromDays(7);
+        AutoNextMenu.keyMenu = 1;
+        LaunchMenu();
+        Popup notice = Menu.uiNotifyNews.GetComponent<UINotifyNews>().popupNotifyLeaderboard;
+        int gems = Units.Gem;
+        notice.transform.GetChild(9).GetComponent<Button>().onClick.Invoke();
+        var board = (UILeaderboard)ZUIManager.Instance.CurActivePopup;
         PlayerLoop.Frame();
-        Assert.Equal("BELLS: 0", xmas.txtCurrentNumberBell.text);
+        Assert.Equal(gems + 100, Units.Gem);
+        Assert.Equal(1, FakeLeaderboardHandler.Instance.ProtectAchievement.numberOfGoldAchievement);
+        Assert.Equal("100 <sprite=3>", board.txtAmountPrizes[0].text);
 
-        int first = XmasEventInfoWrapper.GetPointEachDatum()[3];
-        XmasEventManager.Instance.PlusBell(first / 2);
-        Assert.Equal($"BELLS: {first / 2}", xmas.txtCurrentNumberBell.text);
-        Assert.Equal((first / 2) / (float)first * 7 + 1.5f, xmas.sliderProgressEvents[0].value, 3);
-        Assert.Equal(0, xmas.sliderProgressEvents[1].value);
+        board.OnClickGetListLeaderboard((int)LeaderboardKind.Protect);
+        ItemGlobalLeaderboard[] rows = board.popupGlobalLeaderboard.GetComponentsInChildren<ItemGlobalLeaderboard>();
+        Assert.Equal(20, rows.Length);
+        ItemGlobalLeaderboard rival = rows.First(r => !r.objectBGIsUser.activeSelf);
+        rival.OpenProfiler();
+        var profile = (UIProfiler)ZUIManager.Instance.CurActivePopup;
+        Assert.Equal(rival.txtNamePilot.text, profile.txtName.text);
+    }
+
+    [Fact]
+    public void InTheEventsWindowTheBoxOpensTheChristmasPopupWhereTiersAreClaimedInOrderOnce()
+    {
+        DateTime1945.DeviceClockOffset = new DateTime(2018, 12, 20, 12, 0, 0) - DateTime.Now;
+        Launch();
+        LaunchMenu();
+        UIEventManager events = Menu.rootParentUIEvent.GetComponentInChildren<UIEventManager>(true);
+        Assert.NotEqual("End", events.txtInfoBoxEventChristmas.text);
+        XmasEventManager.Instance.PlusBell(1250);
+        int golden = Units.ModuleGoldenAircraft;
+
+        events.btnBoxEventChristmas.onClick.Invoke();
+        var xmas = (EventChristmas)ZUIManager.Instance.CurActivePopup;
+        PlayerLoop.Frame();
+        Assert.Equal("BELLS: 1250", xmas.txtCurrentNumberBell.text);
+        Assert.Equal("1200", xmas.itemRewards[4].txtProgressTarget.text);
+        Assert.Equal(0, XmasEventManager.Instance.GetRewardDatumPointClaimed());
+        while (xmas.popupReceivedReward.gameObject.activeSelf)
+            xmas.btnClaimRReward.onClick.Invoke();
+        Assert.Equal(4, XmasEventManager.Instance.GetRewardDatumPointClaimed());
+        Assert.Equal(golden + 3, Units.ModuleGoldenAircraft);
+        Assert.True(xmas.itemRewards[4].iconClaimedReward.activeSelf);
+        Assert.False(xmas.itemRewards[5].iconClaimedReward.activeSelf);
+
+        xmas.Close();
+        events.btnBoxEventChristmas.onClick.Invoke();
+        Assert.False(xmas.popupReceivedReward.gameObject.activeSelf);
+        Assert.Equal(golden + 3, Units.ModuleGoldenAircraft);
+    }
+
+    [Fact]
+    public void QuestPageHoldsItsRowsInItsContentAndSendsAClaimedGiftsRowLast()
+    {
+        Launch();
+        LaunchMenu();
+        Transform content = Quests.contentItemQuest;
+        Assert.False(Quests.itemQuestClone.gameObject.activeSelf);
+        Assert.Equal(Quests.itemQuests.Count + 3, content.childCount);
+        Assert.Equal(1, Quests.itemDailyGiftQuest.transform.GetSiblingIndex());
+
+        DailyGiftHandler gifts = Object.FindObjectOfType<DailyGiftHandler>();
+        gifts.ClaimReward(gifts.GetListDailyReward()[0]);
+        LaunchMenu();
+        Assert.Equal(Quests.contentItemQuest.childCount - 1, Quests.itemDailyGiftQuest.transform.GetSiblingIndex());
+    }
+
+    [Fact]
+    public void TheBannerAnnouncesEachProgressedQuestInTurn()
+    {
+        Launch();
+        QuestHandler.cacheDoTheQuest.Clear();
+        LaunchMenu();
+        QuestInfo[] progressed = QuestHandler.Instance.lstQuest.Take(3).ToArray();
+        foreach (QuestInfo quest in progressed)
+            QuestHandler.Instance.DoTheQuest(quest.Name, 1);
+
+        QuestNotification banner = NotificationManager.Instance.questNotificationObject;
+        foreach (QuestInfo quest in progressed)
+        {
+            Assert.Equal(quest.Name, banner.txtDescription.text);
+            PlayerLoop.Run(2.1f);
+        }
+        Assert.Empty(QuestHandler.cacheDoTheQuest);
+    }
+
+    [Fact]
+    public void ThePilotRisesToTheTopRankWhichTheProfileBarShows()
+    {
+        Launch();
+        int top = PilotRankSheet.GetDictionary().Count - 1;
+        UserInfoHandler.Instance.AddHonorPoint(PilotRankSheet.Get(top).requiredHonor + 500);
+        Assert.Equal(21, UserInfoHandler.Instance.UserInfo.pilotRank);
+
+        LaunchMenu();
+        Assert.Equal(ResourceChapter.Instance.sprIconRankUnlockAircraft[top], Bar.iconCurrentRank.sprite);
+        Assert.False(Bar.iconNextRank.enabled);
+        Assert.Equal($"{PilotRankSheet.Get(top).requiredHonor + 500}/{PilotRankSheet.Get(top).requiredHonor}", Bar.txtValueRank.text);
+    }
+
+    [Fact]
+    public void FriendsOfAPlayerStillSignedInFromAnEarlierLaunchPayTheirMilestone()
+    {
+        Launch();
+        FB.IsLoggedIn = true;
+        string friends = string.Join(",", Enumerable.Repeat("{\"name\":\"Bo\"}", 12));
+        FB.GraphAnswer = "{\"name\":\"Ace\",\"picture\":{\"data\":{\"url\":\"\"}},\"friends\":{\"data\":[" + friends + "]}}";
+        LaunchMenu();
+        Bar.OpenUIFacebook();
+        var community = (UICommunityFollow)ZUIManager.Instance.CurActivePopup;
+        PlayerLoop.Frame();
+        int gems = Units.Gem;
+        community.btnClaimFriends[2].onClick.Invoke();
+        community.btnClaimFriends[3].onClick.Invoke();
+        Assert.Equal(gems + community.rewards[7], Units.Gem);
+        Assert.Equal("Done", community.txtClaimFriends[2].text);
+        Assert.Equal("Claim", community.txtClaimFriends[3].text);
     }
 }
 
@@ -92,22 +197,10 @@ public class QuestScreenTests : Game
 {
     UIQuestManager OpenQuests()
     {
-        Screens.Menu(Launch);
-        UIQuestManager quests = Screens.Create<UIQuestManager>(q =>
-        {
-            q.dailyGiftHandler = Object.FindObjectOfType<DailyGiftHandler>();
-            q.itemAdsQuest = Screens.Create<ItemQuest>(i => { i.typeQuest = ItemQuest.TypeQuest.AdsQuest; i.uiQuestManager = q; });
-            q.itemDailyGiftQuest = Screens.Create<ItemQuest>(i => { i.typeQuest = ItemQuest.TypeQuest.DailyGiftQuest; i.uiQuestManager = q; });
-            q.itemQuestClone = Screens.Create<ItemQuest>(i =>
-            {
-                i.uiQuestManager = q;
-                i.iconRewards = Screens.Blanks<Image>(4, typeof(Button));
-                i.iconModule = Screens.Objects(4);
-                i.txtValueRewards = Screens.Blanks<TextMeshProUGUI>(4);
-            }, false);
-        });
-        PlayerLoop.Frame();
-        return quests;
+        Launch();
+        Assert.Equal("Menu", Launch());
+        PlayerLoop.Run(2f);
+        return UIMenuManager.Instance.rootParentUIQuest.GetComponentInChildren<UIQuestManager>(true);
     }
 
     [Fact]

@@ -44,12 +44,13 @@ public abstract class Game : IDisposable
         SaveLoadHandler.Save(key, value);
     }
 
-    /// <summary>The player ends; a video or a sign-in that a test made available ends with it.</summary>
+    /// <summary>The player ends; a video, a sign-in or a device date that a test set ends with it.</summary>
     public void Dispose()
     {
         PlayerLoop.Reset();
         IronSource.Agent.SetRewardedVideoAvailableForTest(false);
         FB.IsLoggedIn = false;
+        DateTime1945.DeviceClockOffset = TimeSpan.Zero;
         Directory.Delete(dataPath, true);
     }
 }

@@ -4,12 +4,15 @@
 // read when a tween starts, after its delay; the end value is set on completion, then OnComplete
 // fires and the tween is killed. A tween whose target object was destroyed is killed silently. A
 // Sequence takes appended tweens until it starts to play; after that an appended tween plays on its
-// own. Shakes and punches wave around the start value and end on it.
+// own. Shakes and punches wave around the start value and end on it. A tween given an id (as DOTween
+// Pro's DOTweenAnimation, the tween component a prefab holds, gives its own) is found by that id;
+// one not auto-killed stays after its end, to be restarted.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace DG.Tweening
@@ -27,11 +30,11 @@ namespace DG.Tweening
 
 	public abstract class Tween
 	{
-		internal object target;
+		internal object target, id;
 		internal float delay, duration, elapsedDelay, position;
 		internal Ease ease = Ease.OutQuad;
 		internal AnimationCurve easeCurve;
-		internal bool isSpeedBased, isRelative, isIndependentUpdate, isPlaying = true, initialized, started, complete, killed;
+		internal bool isSpeedBased, isRelative, isIndependentUpdate, isPlaying = true, autoKill = true, initialized, started, complete, killed;
 		internal Sequence parent;
 		internal TweenCallback onStart, onComplete, onStepComplete;
 
@@ -65,7 +68,8 @@ namespace DG.Tweening
 		internal void Finish()
 		{
 			Apply(Eases.Evaluate(this, 1f));
-			complete = killed = true;
+			complete = true;
+			killed = autoKill;
 			onComplete?.Invoke();
 		}
 
@@ -190,7 +194,7 @@ namespace DG.Tweening
 			return Add(new TweenerCore<float>(() => startValue, setter, endValue, duration, (a, b, t) => a + (b - a) * t, (a, b) => a + b, (a, b) => Math.Abs(b - a)));
 		}
 
-		/// <summary>Restarts the live tweens of this target (nothing sets an id here, so an id finds none); returns how many.</summary>
+		/// <summary>Restarts the live tweens of this target or id, ended ones too; returns how many.</summary>
 		public static int Restart(object targetOrId, bool includeDelay = true)
 		{
 			List<Tween> found = Find(targetOrId);
@@ -198,7 +202,7 @@ namespace DG.Tweening
 			return found.Count;
 		}
 
-		/// <summary>Plays the paused live tweens of this target (an id finds none); returns how many.</summary>
+		/// <summary>Plays the paused live tweens of this target or id; returns how many.</summary>
 		public static int Play(object targetOrId)
 		{
 			List<Tween> found = Find(targetOrId).Where(t => !t.isPlaying && !t.complete).ToList();
@@ -208,7 +212,7 @@ namespace DG.Tweening
 
 		static List<Tween> Find(object targetOrId)
 		{
-			return tweens.Where(t => !t.killed && ReferenceEquals(t.target, targetOrId)).ToList();
+			return tweens.Where(t => !t.killed && !t.TargetDestroyed && (ReferenceEquals(t.target, targetOrId) || t.id != null && t.id.Equals(targetOrId))).ToList();
 		}
 
 		internal static T Add<T>(T tween) where T : Tween
@@ -223,8 +227,8 @@ namespace DG.Tweening
 			foreach (Tween t in tweens.ToList())
 			{
 				if (t.killed || t.parent != null) { tweens.Remove(t); continue; }
-				if (!t.isPlaying) continue;
 				if (t.TargetDestroyed) { t.killed = true; tweens.Remove(t); continue; }
+				if (!t.isPlaying || t.complete) continue;
 				PlayerLoop.Guard(() => t.Advance(t.isIndependentUpdate ? Time.unscaledDeltaTime : Time.deltaTime));
 				if (t.killed) tweens.Remove(t);
 			}
@@ -337,6 +341,11 @@ namespace DG.Tweening
 			return Number(target, () => target.anchoredPosition.y, y => target.anchoredPosition = new Vector2(target.anchoredPosition.x, y), endValue, duration);
 		}
 
+		public static Tweener DOAnchorPos3D(this RectTransform target, Vector3 endValue, float duration, bool snapping = false)
+		{
+			return Vector(target, () => target.anchoredPosition3D, v => target.anchoredPosition3D = v, endValue, duration);
+		}
+
 		public static Tweener DOAnchorPos3DX(this RectTransform target, float endValue, float duration, bool snapping = false)
 		{
 			return Number(target, () => target.anchoredPosition3D.x, x => target.anchoredPosition3D = new Vector3(x, target.anchoredPosition3D.y, target.anchoredPosition3D.z), endValue, duration);
@@ -363,6 +372,29 @@ namespace DG.Tweening
 			t.target = target;
 			t.ease = Ease.Linear;
 			return DOTween.Add(t);
+		}
+	}
+
+	/// <summary>
+	/// DOTween Pro's tween component: made as it wakes, moving its RectTransform's anchored position
+	/// to endValueV3, under its id; paused unless autoPlay, kept after its end unless autoKill, and
+	/// raising onComplete (the prefab's persistent calls) at each end.
+	/// </summary>
+	public class DOTweenAnimation : MonoBehaviour
+	{
+		public string id = "";
+		public float duration = 1f;
+		public Vector3 endValueV3;
+		public bool autoPlay = true;
+		public bool autoKill = true;
+		public UnityEvent onComplete = new UnityEvent();
+
+		void Awake()
+		{
+			Tween tween = ((RectTransform)transform).DOAnchorPos3D(endValueV3, duration).OnComplete(onComplete.Invoke);
+			tween.id = id;
+			tween.isPlaying = autoPlay;
+			tween.autoKill = autoKill;
 		}
 	}
 }
