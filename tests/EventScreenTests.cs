@@ -110,6 +110,7 @@ public class EventScreenTests : Game
         PlayerLoop.Frame();
         Assert.Equal("BELLS: 1250", xmas.txtCurrentNumberBell.text);
         Assert.Equal("1200", xmas.itemRewards[4].txtProgressTarget.text);
+        Assert.Equal(8, xmas.sliderProgressEvents[0].value);
         Assert.Equal(0, XmasEventManager.Instance.GetRewardDatumPointClaimed());
         while (xmas.popupReceivedReward.gameObject.activeSelf)
             xmas.btnClaimRReward.onClick.Invoke();

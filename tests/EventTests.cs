@@ -12,11 +12,10 @@ public class EventTests : Game
 
     static DailyGiftHandler Gift => Object.FindObjectOfType<DailyGiftHandler>();
 
-    /// <summary>A launch with the menu's sprite store in place, as the leaderboard screen has it.</summary>
+    /// <summary>A later launch, to the menu whose sprite store the leaderboard reads, and the leaderboard opened.</summary>
     void LaunchToLeaderboard()
     {
-        Launch();
-        Placeholders.Create("ResourceChapter", null, typeof(ResourceChapter));
+        Assert.Equal("Menu", Launch());
         FakeLeaderboardHandler.Instance.OpenLeaderboard();
     }
 
@@ -63,6 +62,7 @@ public class EventTests : Game
     [Fact]
     public void LeaderboardRivalsComeFromTheRankBandsAndAdvanceOnceADay()
     {
+        Launch();
         LaunchToLeaderboard();
         List<FakeUserLeaderboardInfo> board = FakeLeaderboardHandler.Instance.ListBombardingLeaderboard;
         Assert.Equal(20, board.Count);
@@ -89,6 +89,7 @@ public class EventTests : Game
     [Fact]
     public void WeekEndGivesTheMedalAndItsGemsAndStartsANewWeek()
     {
+        Launch();
         LaunchToLeaderboard();
         FakeLeaderboardHandler.Instance.UpdateProtectUserScore(5000);
         foreach (string key in new[] { KeyBombarding, KeyProtect })
