@@ -70,11 +70,12 @@ public static partial class MenuScene
             d.lstContentClone = Page("Content", d.transform);
             d.popupShowReward = Hidden<Popup>("PopupShowReward", d.transform);
         });
-        // Unset in the scene: the container popup is cached when a chest first opens it.
-        Object.Destroy(gift.popupReward.gameObject);
-        gift.popupReward = null;
+        // Unset in the scene: a cell is selected by its claim, the container popup is cached when
+        // a chest first opens it.
+        Unset(ref gift.itemDailyGiftSelected);
+        Unset(ref gift.popupReward);
         Leaderboards(canvas);
-        Hidden<EventChristmas>("UI-EventChristmas", canvas, e =>
+        EventChristmas xmas = Hidden<EventChristmas>("UI-EventChristmas", canvas, e =>
         {
             // Five ways to bells: the campaign, two game modes, the quests and the shop.
             e.btnGoMissions = Many<Button>(5, e.transform);
@@ -84,6 +85,14 @@ public static partial class MenuScene
             e.popupReceivedReward = Page("PopupReceivedReward", e.transform);
             e.popupReceivedReward.gameObject.SetActive(false);
         });
+        Unset(ref xmas.uiEventManager);
+    }
+
+    /// <summary>A reference the scene leaves unset: the blank object made for it goes.</summary>
+    static void Unset<T>(ref T reference) where T : Component
+    {
+        Object.Destroy(reference.gameObject);
+        reference = null;
     }
 
     /// <summary>
