@@ -34,7 +34,6 @@ public static partial class MenuScene
         Hidden<Popup>("UI-PanelShop", canvas, p => Shop(p.gameObject.AddComponent<PanelShop>()));
         Hidden<Popup>("UI-PopupInfoMini", canvas, PopupInfoMini);
         Hidden<Popup>("UI-Ranking", canvas);
-        Hidden<Popup>("UI-Leaderboard", canvas);
         Hidden<Popup>("UI_Setting_Custom", canvas, p =>
         {
             SettingManager settings = p.gameObject.AddComponent<SettingManager>();
