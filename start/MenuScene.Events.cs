@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using DG.Tweening;
+using UnityEditor.Events;
 using ScrollSnapExtension;
 using SuperScrollView;
 using TMPro;
@@ -29,7 +30,7 @@ public static partial class MenuScene
     static void EventManager(UIEventManager events)
     {
         events.btnBoxEventChristmas = Child<Button>(events.transform);
-        PersistentCall.Add(events.gameObject, go => go.GetComponent<UIEventManager>().btnBoxEventChristmas.onClick.AddListener(() => ZUIManager.Instance.OpenPopup("UI-EventChristmas")));
+        UnityEventTools.AddStringPersistentListener(events.btnBoxEventChristmas.onClick, ZUIManager.Instance.OpenPopup, "UI-EventChristmas");
     }
 
     /// <summary>The quest banner's prefab: its push-down tween, played by id, ends in CompleteTween.</summary>
@@ -42,8 +43,8 @@ public static partial class MenuScene
             tween.duration = 2f;
             tween.autoPlay = false;
             tween.autoKill = false;
+            UnityEventTools.AddPersistentListener(tween.onComplete, notifications.CompleteTween);
         });
-        PersistentCall.Add(notifications.gameObject, go => go.GetComponentInChildren<DOTweenAnimation>().onComplete.AddListener(go.GetComponent<NotificationManager>().CompleteTween));
     }
 
     /// <summary>A quest row under the page's content: four reward icons, each a button under its own slot.</summary>
@@ -118,24 +119,5 @@ public static partial class MenuScene
             l.txtAmountPrizes = Many<TextMeshProUGUI>(3, l.transform);
             l.statisLeaderboardUsers = Enumerable.Range(0, 3).Select(i => Row<UILeaderboard.StatisLeaderboardUser>(l.transform, r => { })).ToArray();
         });
-    }
-}
-
-/// <summary>
-/// A persistent call that a prefab saves on one of its events (a button's onClick, a tween's
-/// onComplete): a copy's events start empty here, so each copy wires it again as it wakes.
-/// </summary>
-public class PersistentCall : MonoBehaviour
-{
-    public Action<GameObject> wire;
-
-    public static void Add(GameObject prefab, Action<GameObject> wire)
-    {
-        prefab.AddComponent<PersistentCall>().wire = wire;
-    }
-
-    void Awake()
-    {
-        wire(gameObject);
     }
 }

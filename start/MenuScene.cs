@@ -96,7 +96,8 @@ public static partial class MenuScene
 
         menu.uiTutorialSystemObject = Prefab<TutorialSystem>("UITutorialSystem", Tutorial);
         menu.UIOfferManagerObject = Prefab<UIOfferManager>("UIOfferManager", OfferManager);
-        menu.UIAnimationSpawnItemUIObject = Prefab<AnimationSpawnItemUI>("UIAnimationSpawnItemUI", a => { });
+        // The amount label shows its text in its first child.
+        menu.UIAnimationSpawnItemUIObject = Prefab<AnimationSpawnItemUI>("UIAnimationSpawnItemUI", a => Child<TextMeshProUGUI>((a.itemAmount = Page("itemAmount", a.transform).gameObject).transform));
         menu.UINotificationManagerObject = Prefab<NotificationManager>("UINotificationManager", Notifications);
         menu.uiShop = Prefab<PanelShop>("UIShop", Shop);
         menu.uiQuestManager = Prefab<UIQuestManager>("UIQuestManager", QuestManager);

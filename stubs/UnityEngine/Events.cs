@@ -58,7 +58,8 @@ namespace UnityEditor.Events
 		/// <summary>Saves a call of a method of a scene or prefab object with the event.</summary>
 		public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, null)); }
 		public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, null)); }
-		/// <summary>Saves a call with the int argument set in the scene.</summary>
+		/// <summary>Saves a call with the argument set in the scene.</summary>
 		public static void AddIntPersistentListener(UnityEventBase unityEvent, UnityAction<int> call, int argument) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, new object[] { argument })); }
+		public static void AddStringPersistentListener(UnityEventBase unityEvent, UnityAction<string> call, string argument) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, new object[] { argument })); }
 	}
 }
