@@ -1,6 +1,7 @@
 /// <summary>
-/// In the order of SerializableSet's aircraft sheets and AircraftInfoInitSheet's idByInteger.
-/// AircraftHandler indexes by the int value and saves each aircraft under its name.
+/// In the order of AircraftInfoInitSheet's idByInteger: the Christmas event's aircraft last (the offer
+/// shows icon 24), the starter pack's Hellcat at 5. AircraftHandler indexes by the int value and saves
+/// each aircraft under its name.
 /// </summary>
 public enum AircraftKind
 {
@@ -24,9 +25,9 @@ public enum AircraftKind
     P51Mustang,
     P61BlackWidow,
     XP55Ascender,
-    BeechcraftModel17Staggerwing,
     P82TwinMustang,
     deHavillandVampire,
     Su34Fullback,
-    KF88WhiteTiger
+    KF88WhiteTiger,
+    BeechcraftModel17Staggerwing
 }

@@ -1,11 +1,12 @@
 /// <summary>
-/// In the order of WingmanInfoInitSheet's idByInteger. WingmanHandler indexes by the int value and
+/// In the order of WingmanInfoInitSheet's idByInteger: the Christmas event's wingman last (the offer
+/// shows icon 16), the starter pack's XF5F Skyrocket at 4. WingmanHandler indexes by the int value and
 /// saves each wingman under its name.
 /// </summary>
 public enum WingmanKind
 {
     P47Thunderbolt,
-    RyanST,
+    XFY1Pogo,
     FokkerDrI,
     SopwithCamel,
     XF5FSkyrocket,
@@ -20,5 +21,5 @@ public enum WingmanKind
     HawkerHurricane,
     SupermarineSpitfire,
     YakovlevYak3,
-    XFY1Pogo
+    RyanST
 }

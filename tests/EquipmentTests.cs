@@ -135,7 +135,7 @@ public class EquipmentTests : Game
         Assert.Equal(2, AircraftHandler.Instance.GetIndexOfAircraftOnListAfterSort((int)AircraftKind.MartinB10));
 
         SlotHandler.Instance.EquipWingman(0, WingmanKind.BellP39Airacobra);
-        Assert.Equal(new[] { 12, 0, 1, 4, 8, 16 }, WingmanHandler.Instance.GetListAfterSort().Select(w => (int)w.id).ToArray());
+        Assert.Equal(new[] { 12, 0, 16, 1, 4, 8 }, WingmanHandler.Instance.GetListAfterSort().Select(w => (int)w.id).ToArray());
         Assert.Equal(new[] { 0, 2, 5, 7, 8 }, DeviceHandler.Instance.GetListAfterSort().Select(d => (int)d.id).ToArray());
     }
 
