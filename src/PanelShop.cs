@@ -525,6 +525,41 @@ public class PanelShop : MonoBehaviour
         }
     }
     
+    /// <summary>
+    /// The container popup's buy button: the row's container for its gems, then opened in the
+    /// container popup. Too few gems only opens the not-enough popup.
+    /// </summary>
+    public void BuyContainerSupply(int index)
+    {
+        if (!ShopHandler.Instance.BuyCombo(index))
+        {
+            OpenPopupNotEnough(GameUnit.Gem, -1);
+            return;
+        }
+        OpenContainerInPopup(index);
+    }
+
+    /// <summary>
+    /// btnWatchClaimContainerInPopup: after a rewarded video, the day's ads container (row 3).
+    /// </summary>
+    public void WatchClaimContainerAds()
+    {
+        IronSourceManager.Instance.ShowRewardedAds(() =>
+        {
+            if (ShopHandler.Instance.BuyComboAds())
+            {
+                btnWatchClaimContainerInPopup.SetActive(false);
+                OpenContainerInPopup(3);
+            }
+        });
+    }
+
+    private void OpenContainerInPopup(int index)
+    {
+        ZUIManager.Instance.OpenPopup("Popup_UIPanelOpenShopContainer");
+        ZUIManager.Instance.CurActivePopup.GetComponent<PopupReceiveRewardContainer>().ForceOpenShop(index, 1);
+    }
+
     private void OnResetShopAds()
     {
         CheckAdsContainersState();

@@ -13,10 +13,6 @@ public class ShopHandler : Singleton<ShopHandler>
 {
     const string KEY_SHOP_DAILY = "ShopDailyInfo";
 
-    /// <summary>
-    /// The container row opened by watching an ad, once per ads container each day.
-    /// </summary>
-    const int INDEX_COMBO_ADS = 3;
     const int NUMBER_OF_ADS_CONTAINER = 3;
 
     private Dictionary<OfferKind, OfferInfo> offers = new Dictionary<OfferKind, OfferInfo>();
@@ -198,31 +194,28 @@ public class ShopHandler : Singleton<ShopHandler>
     }
 
     /// <summary>
-    /// Opens the container for its gems; null and nothing changed when gems are short.
+    /// Pays the container's gems; false and nothing changed when gems are short. The container
+    /// popup then opens it.
     /// </summary>
-    public List<ItemRewardData> BuyCombo(int index)
+    public bool BuyCombo(int index)
     {
-        if (!Singleton<GameUnitWrapper>.Instance.MinusGem(GetListComboInShop()[index].GemToBuy))
-        {
-            return null;
-        }
-
-        return OpenCombo(index);
+        return Singleton<GameUnitWrapper>.Instance.MinusGem(GetListComboInShop()[index].GemToBuy);
     }
 
     /// <summary>
-    /// Opens the day's next ads container once its ad was watched; null when all are done.
+    /// Takes the day's next ads container once its ad was watched; false when all are done. The
+    /// container popup then opens it: row 3, the ads container row.
     /// </summary>
-    public List<ItemRewardData> BuyComboAds()
+    public bool BuyComboAds()
     {
         if (GetDailyInfo().currentShopAdsIndex >= NUMBER_OF_ADS_CONTAINER)
         {
-            return null;
+            return false;
         }
 
         dailyInfo.currentShopAdsIndex++;
         SaveLoadHandler.Save(KEY_SHOP_DAILY, dailyInfo);
-        return OpenCombo(INDEX_COMBO_ADS);
+        return true;
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
-using System;
 using System.Linq;
+using System.Reflection;
 using ScrollSnapExtension;
-using SuperScrollView;
+using Spine.Unity;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,29 +9,186 @@ using UnityEngine.UI;
 /// <summary>The Menu scene's shop page and offers.</summary>
 public static partial class MenuScene
 {
-    /// <summary>The shop page's prefab.</summary>
+    /// <summary>The shop's prefab, on the shop page or in a popup: its tabs, their rows and their popups.</summary>
     static void Shop(PanelShop s)
     {
-        // Four tabs (offers, containers, gems, gold), four offers, two gold packs.
+        // Four tabs, in the code's order: offer, container, module, gem and gold.
         s.btnOpenTabShop = Many<Button>(4, s.transform);
         s.shopTabs = Many<GameObject>(4, s.transform);
         s.redDotNotifyTabShops = Many<GameObject>(4, s.transform);
-        s.uiOffers = Enumerable.Range(0, 4).Select(i => Row<PanelShop.UIOffer>(s.transform, o => { })).ToArray();
-        s.txtValueShopGoldNormals = Many<TextMeshProUGUI>(2, s.transform);
-        s.txtPriceShopGoldNormals = Many<TextMeshProUGUI>(2, s.transform);
-        s.btnBuyGold = Many<Button>(2, s.transform);
+        Transform offers = s.shopTabs[0].transform, containers = s.shopTabs[1].transform, modules = s.shopTabs[2].transform, money = s.shopTabs[3].transform;
+
+        s.popupNotEnough = Hidden<Popup>("PopupNotEnough", s.transform, p =>
+        {
+            s.txtTitlePopupNotEnough = Child<TextMeshProUGUI>(p.transform);
+            s.txtDescriptionPopupNotEnough = Child<TextMeshProUGUI>(p.transform);
+            s.btnOpenShopNot = Child<Button>(p.transform);
+        });
+
+        // The starter pack, the Christmas offer (with its end time), the premium status, the supply pack.
+        s.uiOffers = new[] { "StarterPack", "ChristmasEvent", "PremiumPack", "SupplyPack" }.Select(n => Row<PanelShop.UIOffer>(offers, o => o.nameOffer = n)).ToArray();
+        Child<XmasSetOfferEndTime>(s.uiOffers[1].btnPriceOffer.transform.parent, e => Placeholders.Set(e, "countDown", Child<ClockCountDownToTargetDay>(e.transform)));
+
+        // Three gem containers, each with its popup and buy button; three ads containers a day and their popup.
+        s.btnOpenPopupContainerSupplys = Many<Button>(3, containers);
+        s.txtPriceContainerSupplys = Many<TextMeshProUGUI>(3, containers);
+        s.txtPricePopupContainerSupplys = new TextMeshProUGUI[3];
+        s.popupContainerSupplys = Enumerable.Range(0, 3).Select(i => Hidden<Popup>("PopupContainerSupply" + i, s.transform, p =>
+        {
+            s.txtPricePopupContainerSupplys[i] = Child<TextMeshProUGUI>(p.transform);
+            Call(Child<Button>(p.transform), s, nameof(PanelShop.BuyContainerSupply), i);
+        })).ToArray();
+        s.containerSupplyAds = Enumerable.Range(0, 3).Select(i =>
+        {
+            PanelShop.ContainerSupplyAds row = Row<PanelShop.ContainerSupplyAds>(containers, r => { });
+            Placeholders.Set(row.clockContainer, "txtTimer", row.txtTimerContainerSupplyAds);
+            return row;
+        }).ToArray();
+        s.popupContainerAds = Hidden<Popup>("PopupContainerAds", s.transform, p =>
+        {
+            Button claim = Child<Button>(p.transform);
+            Call(claim, s, nameof(PanelShop.WatchClaimContainerAds));
+            s.btnWatchClaimContainerInPopup = claim.gameObject;
+        });
+
+        // The day's modules: numberOfModuleKindEachDay (2) of each kind; an icon's button shows its info.
+        s.txtTimerModule = Child<TextMeshProUGUI>(modules);
+        s.clockTimerModule = Child<ClockCountToNextDay>(modules, c => Placeholders.Set(c, "txtTimer", s.txtTimerModule));
+        s.itemShopAircraftModules = ShopModules(modules);
+        s.itemShopWingmanModules = ShopModules(modules);
+        s.itemShopDeiviceModules = ShopModules(modules);
+
+        // ShopGems' six packs (each with its sale icon) and ShopGolds' four.
+        s.txtValueShopGemNormals = Many<TextMeshProUGUI>(6, money);
+        s.txtPriceShopGemNormals = Many<TextMeshProUGUI>(6, money);
+        s.btnBuyGems = Many<Button>(6, money);
+        s.iconSaleGems = Many<GameObject>(6, money);
+        s.txtValueShopGoldNormals = Many<TextMeshProUGUI>(4, money);
+        s.txtPriceShopGoldNormals = Many<TextMeshProUGUI>(4, money);
+        s.btnBuyGold = Many<Button>(4, money);
     }
 
-    /// <summary>The offers' popups and the purchase summary.</summary>
+    static ItemShopModule[] ShopModules(Transform tab)
+    {
+        return Enumerable.Range(0, 2).Select(i => Child<ItemShopModule>(tab, m => m.imgIconItem = Child<Image>(m.transform, icon => icon.gameObject.AddComponent<Button>()))).ToArray();
+    }
+
+    /// <summary>The offers' popups, with the children they find by name or place, and the purchase summary.</summary>
     static void OfferManager(UIOfferManager o)
     {
+        o.popupOfferStarterPack = Hidden<Popup>("PopupOfferStarterPack", o.transform, OfferPrice);
+        o.popupOfferPremium = Hidden<Popup>("PopupOfferPremium", o.transform, OfferPrice);
+        // The supply pack's spine box is child 3 and its contents' text child 8.
+        o.popupOfferSupplyPack = Hidden<Popup>("PopupOfferSupplyPack", o.transform, p =>
+        {
+            OfferPrice(p);
+            Child<SkeletonGraphic>(p.transform);
+            // Three container kinds and four techs, each an icon then its count.
+            foreach ((string group, int count) in new[] { ("GroupIconContainer", 3), ("GroupIconAdTech", 4) })
+            {
+                Transform icons = Page(group, p.transform);
+                for (int i = 0; i < count; i++) IconAndText(Page("Icon" + i, icons), "Icon", "txtAmount");
+            }
+            Page("BG-OverlaySupplyPack", p.transform);
+            Child<TextMeshProUGUI>(p.transform).name = "txtTitlePack";
+            Child<TextMeshProUGUI>(p.transform).name = "txtDescriptionPack";
+            Page("bgCountDownPack", p.transform);
+        });
+        // Three packs, bells or the event's aircraft, wingman and device, each with its buy button.
+        o.popupOfferChristmas = Hidden<Popup>("PopupOfferChristmas", o.transform, p =>
+        {
+            for (int i = 1; i <= 3; i++)
+            {
+                IconAndText(Page("PackBell" + i, p.transform), "IconItem", "txtAmount");
+                Child<TextMeshProUGUI>(Child<Button>(p.transform, b => b.name = "btnBuyBell" + i).transform).name = "txtPrice";
+            }
+        });
+
         // The purchase summary: the starter pack's and the Christmas offer's backgrounds, six boxes.
-        o.backgroundPurchaseCompletes = Many<RectTransform>(2, o.transform);
-        o.boxItemPurchaseCompletes = Enumerable.Range(0, 6).Select(i => Row<UIOfferManager.BoxItemPurchaseComplete>(o.transform, b => { })).ToArray();
+        o.popupShowPurchaseComplete = Hidden<Popup>("PopupShowPurchaseComplete", o.transform, p =>
+        {
+            o.btnClosePopupShowPurchaseComplete = Child<Button>(p.transform);
+            o.backgroundPurchaseCompletes = Many<RectTransform>(2, p.transform);
+            o.boxItemPurchaseCompletes = Enumerable.Range(0, 6).Select(i => Row<UIOfferManager.BoxItemPurchaseComplete>(p.transform, b => { })).ToArray();
+        });
     }
 
-    /// <summary>The shop's and offers' objects in the scene.</summary>
+    /// <summary>An offer popup's prices and buy button, found by name.</summary>
+    static void OfferPrice(Popup p)
+    {
+        Child<TextMeshProUGUI>(p.transform).name = "txtPriceOriginal";
+        Child<TextMeshProUGUI>(p.transform).name = "txtPriceSale";
+        Child<Button>(p.transform).name = "btnBuyOffer";
+    }
+
+    static void IconAndText(Transform holder, string icon, string text)
+    {
+        Child<Image>(holder).name = icon;
+        Child<TextMeshProUGUI>(holder).name = text;
+    }
+
+    /// <summary>The home menu's offer icons and the offer book.</summary>
     static void ShopObjects(Transform canvas, Menu home)
     {
+        // Three pages of the four offers' icons; Awake copies the first page for the other two.
+        Child<IconOfferMenu>(home.transform, m =>
+        {
+            m.rootSliderWrap = Page("SliderWrap", m.transform);
+            m.itemWrapPack = Page("ItemWrapPack", m.rootSliderWrap);
+            RectTransform[] packs = Enumerable.Range(0, 4).Select(i => Page("Pack" + i, m.itemWrapPack)).ToArray();
+            for (int i = 0; i < packs.Length; i++) Call(packs[i].gameObject.AddComponent<Button>(), m, nameof(IconOfferMenu.OnClickShowPack), i);
+            m.rectStoreItems = Enumerable.Range(0, 3).Select(i => new IconOfferMenu.RectStoreItem { rectPacks = i == 0 ? packs : new RectTransform[0] }).ToArray();
+            m.scrollWrap = m.gameObject.AddComponent<ScrollSnapWrap>();
+            m.scrollWrap.content = m.rootSliderWrap;
+        });
+
+        // The offer book: four pages, turned by its buttons; a home button opens it.
+        UIBookOfferIAP book = Hidden<UIBookOfferIAP>("UI-BookOfferIAP", canvas, b =>
+        {
+            b.orderBack = Page("OrderBack", b.transform);
+            b.orderFront = Page("OrderFront", b.transform);
+            b.lstAnimatorBookOffer = Many<Animator>(4, b.orderFront).ToList();
+            Call(Child<Button>(b.transform), b, nameof(UIBookOfferIAP.NextPage));
+            Call(Child<Button>(b.transform), b, nameof(UIBookOfferIAP.PrevPage));
+            Call(Child<Button>(b.transform), b, nameof(UIBookOfferIAP.ClosePopup));
+        });
+        Call(Child<Button>(home.transform, b => b.name = "btnOpenBookOffer"), ZUIManager.Instance, nameof(ZUIManager.OpenPopup), book);
+    }
+
+    /// <summary>A persistent call of the button, to the target's public method, with its argument if it takes one.</summary>
+    static void Call(Button button, Component target, string method, object argument = null)
+    {
+        ShopButtonCall call = button.gameObject.AddComponent<ShopButtonCall>();
+        call.target = target;
+        call.method = method;
+        if (argument is UnityEngine.Object o) call.objectArgument = o;
+        else if (argument != null) call.intArgument = (int)argument;
+    }
+}
+
+/// <summary>
+/// A button's persistent call, as a scene or prefab saves it: Instantiate copies it with the button
+/// (a copy's onClick starts empty), and it is added to the button when awoken.
+/// </summary>
+public class ShopButtonCall : MonoBehaviour
+{
+    public Component target;
+    public string method;
+    public int intArgument;
+    public UnityEngine.Object objectArgument;
+
+    void Awake()
+    {
+        GetComponent<Button>().onClick.AddListener(() =>
+        {
+            MethodInfo call = target.GetType().GetMethods().First(m => m.Name == method && Takes(m.GetParameters()));
+            call.Invoke(target, call.GetParameters().Length == 0 ? null : new[] { objectArgument != null ? objectArgument : (object)intArgument });
+        });
+    }
+
+    bool Takes(ParameterInfo[] parameters)
+    {
+        if (parameters.Length == 0) return true;
+        return parameters.Length == 1 && (objectArgument != null ? parameters[0].ParameterType.IsInstanceOfType(objectArgument) : parameters[0].ParameterType == typeof(int));
     }
 }

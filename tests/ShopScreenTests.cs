@@ -7,46 +7,53 @@ using Xunit;
 
 public class ShopScreenTests : Game
 {
-    /// <summary>The menu's shop panel with its four tabs, on the tab tapped.</summary>
+    static PanelShop Shop => UIMenuManager.Instance.uiShop.GetComponent<PanelShop>();
+
+    bool played;
+
+    /// <summary>
+    /// The Menu scene's shop page, on the tab tapped. The first launch wins three levels, so the
+    /// menu opens on home (with the gold they paid spent), where the shop is the next page.
+    /// </summary>
     PanelShop OpenShopTab(int tab)
     {
-        Screens.Menu(Launch);
-        PanelShop shop = Screens.Create<PanelShop>(s =>
+        if (!played)
         {
-            s.btnOpenTabShop = Screens.Blanks<Button>(4);
-            s.shopTabs = Screens.Objects(4);
-            s.redDotNotifyTabShops = Screens.Objects(4);
-            s.uiOffers = Enumerable.Range(0, 4).Select(i => Screens.Row<PanelShop.UIOffer>(o => o.btnPriceOffer = Screens.Blanks<Button>(1)[0])).ToArray();
-            s.txtValueShopGoldNormals = Screens.Blanks<TextMeshProUGUI>(2);
-            s.txtPriceShopGoldNormals = Screens.Blanks<TextMeshProUGUI>(2);
-            s.btnBuyGold = Screens.Blanks<Button>(2);
-        });
+            Launch();
+            for (int i = 0; i < 3; i++)
+                Win(i, DifficultKind.Easy);
+            Units.MinusMoney(Units.Money);
+            played = true;
+        }
+        Assert.Equal("Menu", Launch());
+        PlayerLoop.Run(2f);
+        UIMenuManager.Instance.scrollSnap.SnapToIndex((int)TypeContentUIMenu.Shop);
+        Shop.btnOpenTabShop[tab].onClick.Invoke();
         PlayerLoop.Frame();
-        shop.btnOpenTabShop[tab].onClick.Invoke();
-        PlayerLoop.Frame();
-        return shop;
+        Assert.Empty(PlayerLoop.Exceptions);
+        return Shop;
     }
 
-    /// <summary>The menu's container popup, as its prefab holds the script.</summary>
     static PopupReceiveRewardContainer ContainerPopup()
     {
-        Popup containers = ZUIManager.Instance.AllPopups.Single(p => p.name == "Popup_UIPanelOpenShopContainer");
-        PopupReceiveRewardContainer popup = containers.gameObject.AddComponent<PopupReceiveRewardContainer>();
-        Placeholders.Fill(popup, 0);
-        return popup;
+        Assert.Equal("Popup_UIPanelOpenShopContainer", ZUIManager.Instance.CurActivePopup.name);
+        return ZUIManager.Instance.CurActivePopup.GetComponent<PopupReceiveRewardContainer>();
     }
 
     [Fact]
-    public void GoldPackTappedExchangesGemsForGoldAndShortGemsOpenTheNotEnoughPopup()
+    public void GemAndGoldTabShowsItsPacksAndGoldBoughtForGemsIsKept()
     {
         PanelShop shop = OpenShopTab(3);
-        Assert.Equal("5000", shop.txtValueShopGoldNormals[0].text);
-        Assert.Equal("50 <sprite=3>", shop.txtPriceShopGoldNormals[0].text);
+        Assert.Equal(ShopGemSheet.GetDictionary().Values.Select(g => g.gems.ToString()), shop.txtValueShopGemNormals.Select(t => t.text));
+        Assert.All(shop.txtPriceShopGemNormals, t => Assert.NotEmpty(t.text));
+        Assert.Equal(new[] { "5000", "50 <sprite=3>" }, new[] { shop.txtValueShopGoldNormals[0].text, shop.txtPriceShopGoldNormals[0].text });
+        Assert.Equal(4, shop.txtValueShopGoldNormals.Count(t => t.text != ""));
         Units.AddGem(60);
 
         shop.btnBuyGold[0].onClick.Invoke();
         Assert.Equal((10, 5000), (Units.Gem, Units.Money));
-
+        shop = OpenShopTab(3);
+        Assert.Equal((10, 5000), (Units.Gem, Units.Money));
         shop.btnBuyGold[0].onClick.Invoke();
         Assert.Equal((10, 5000), (Units.Gem, Units.Money));
         Assert.Equal(shop.popupNotEnough, ZUIManager.Instance.CurActivePopup);
@@ -54,58 +61,146 @@ public class ShopScreenTests : Game
     }
 
     [Fact]
-    public void StarterPackIsSoldOnceTheStoreCompletesItAndItsContainersOpenAfterTheSummary()
+    public void ModuleRowIsSoldOnceForGoldAndStaysSoldAfterARelaunch()
     {
-        PanelShop shop = OpenShopTab(0);
-        Popup offer = Screens.Create<Popup>(p => { }, false);
-        foreach (string name in new[] { "txtPriceOriginal", "txtPriceSale" }) Placeholders.Create(name, offer.transform, typeof(TextMeshProUGUI));
-        Button buy = Placeholders.Create("btnBuyOffer", offer.transform, typeof(Button)).GetComponent<Button>();
-        UIOfferManager offers = Screens.Create<UIOfferManager>(o =>
-        {
-            o.popupOfferStarterPack = offer;
-            o.backgroundPurchaseCompletes = Screens.Blanks<RectTransform>(2);
-            o.boxItemPurchaseCompletes = Enumerable.Range(0, 6).Select(i => Screens.Row<UIOfferManager.BoxItemPurchaseComplete>(b => b.imgIcon = Screens.Blanks<Image>(1)[0])).ToArray();
-        });
-        PopupReceiveRewardContainer popup = ContainerPopup();
-        GameObject containers = popup.gameObject;
+        PanelShop shop = OpenShopTab(2);
+        ItemShopModule row = shop.itemShopAircraftModules[0];
+        var (kind, module) = ShopHandler.Instance.listItemModuleAircraftInShop.First();
+        Assert.Equal(module.GoldToBuy + " <sprite=2>", row.txtPrice.text);
+        Assert.All(shop.itemShopWingmanModules.Concat(shop.itemShopDeiviceModules), m => Assert.EndsWith("<sprite=2>", m.txtPrice.text));
+        row.btnBuyItem.onClick.Invoke();
+        Assert.Equal("Not enough gold", shop.txtTitlePopupNotEnough.text);
+        Assert.False(module.IsBought);
 
-        shop.uiOffers[0].btnOpenPopup.onClick.Invoke();
-        Assert.Equal(offer, ZUIManager.Instance.CurActivePopup);
-        buy.onClick.Invoke();
-        Assert.Equal(OfferPackageState.Unlock, ShopHandler.Instance.GetOfferInfo(OfferKind.StarterPack).state);
-
-        InAppPurchasing.CompletePurchaseForTest("package_starter_pack");
-        PlayerLoop.Run(0.5f);
-        Assert.False(offer.gameObject.activeSelf);
-        Assert.False(shop.uiOffers[0].btnPriceOffer.transform.parent.gameObject.activeSelf);
-        Assert.Equal("10000", offers.boxItemPurchaseCompletes[4].txtAmount.text);
-        Assert.False(ZUIManager.Instance.EscIsBack);
-
-        offers.btnClosePopupShowPurchaseComplete.onClick.Invoke();
-        Assert.Equal(containers, ZUIManager.Instance.CurActivePopup.gameObject);
-        Assert.Equal("Bronze Container", popup.txtNameContainer.text);
-        Assert.Equal("x2", popup.txtAmountContainer.text);
-        popup.btnOpenContainer.onClick.Invoke();
-        Assert.StartsWith("+", popup.txtRewards.text);
-        popup.btnOpenContainer.onClick.Invoke();
-        Assert.Equal("x0", popup.txtAmountContainer.text);
-        popup.btnOpenContainer.onClick.Invoke();
-        Assert.False(containers.activeSelf);
+        Units.AddMoney(module.GoldToBuy);
+        int before = AircraftHandler.Instance.GetAircraftInfo(kind).moduleNumber;
+        row.btnBuyItem.onClick.Invoke();
+        Assert.Equal((0, "Sold"), (Units.Money, row.txtPrice.text));
+        Assert.Equal(before + module.NumberOfModule, AircraftHandler.Instance.GetAircraftInfo(kind).moduleNumber);
+        shop = OpenShopTab(2);
+        Assert.Equal("Sold", shop.itemShopAircraftModules[0].txtPrice.text);
+        Assert.False(shop.itemShopAircraftModules[0].btnBuyItem.interactable);
     }
 
     [Fact]
-    public void ContainersQueuedAfterTheFirstKindFollowInTheirOrder()
+    public void ContainerBoughtForGemsOpensInTheContainerPopupAndShortGemsChangeNothing()
     {
-        Screens.Menu(Launch);
-        PopupReceiveRewardContainer popup = ContainerPopup();
-        ZUIManager.Instance.OpenPopup(popup.GetComponent<Popup>());
-        popup.ForceOpenShop(0, 1);
-        popup.AddStoreNextIndexContainer(4, 2);
+        PanelShop shop = OpenShopTab(1);
+        Assert.Equal("100 <sprite=3>", shop.txtPriceContainerSupplys[0].text);
+        shop.btnOpenPopupContainerSupplys[0].onClick.Invoke();
+        Popup popup = shop.popupContainerSupplys[0];
+        Assert.Equal(popup, ZUIManager.Instance.CurActivePopup);
+        Assert.Equal("100 <sprite=3>", shop.txtPricePopupContainerSupplys[0].text);
+        Button buy = popup.GetComponentInChildren<Button>();
+        buy.onClick.Invoke();
+        Assert.Equal(shop.popupNotEnough, ZUIManager.Instance.CurActivePopup);
+        Assert.Equal(0, Units.Gem);
 
-        popup.btnOpenContainer.onClick.Invoke();
-        Assert.Equal(("Chapter Container", "x2"), (popup.txtNameContainer.text, popup.txtAmountContainer.text));
-        popup.ForceOpenShop(1, 1);
-        popup.btnOpenContainer.onClick.Invoke();
-        Assert.Equal(("Silver Container", "x0"), (popup.txtNameContainer.text, popup.txtAmountContainer.text));
+        shop.btnOpenShopNot.onClick.Invoke();
+        Units.AddGem(150);
+        buy.onClick.Invoke();
+        PopupReceiveRewardContainer containers = ContainerPopup();
+        Assert.Equal(("Bronze Container", "x1", 50), (containers.txtNameContainer.text, containers.txtAmountContainer.text, Units.Gem));
+        containers.btnOpenContainer.onClick.Invoke();
+        Assert.StartsWith("+", containers.txtRewards.text);
+        containers.btnOpenContainer.onClick.Invoke();
+        Assert.Equal(popup, ZUIManager.Instance.CurActivePopup);
+        OpenShopTab(1);
+        Assert.Equal(50, Units.Gem);
+    }
+
+    [Fact]
+    public void AdsContainerIsClaimedAfterAVideoAndTheNextWaits()
+    {
+        PanelShop shop = OpenShopTab(1);
+        shop.containerSupplyAds[0].btnOpenContainerSupplyAds.onClick.Invoke();
+        Assert.Equal(shop.popupContainerAds, ZUIManager.Instance.CurActivePopup);
+        Button claim = shop.btnWatchClaimContainerInPopup.GetComponent<Button>();
+        Assert.True(claim.gameObject.activeSelf);
+        claim.onClick.Invoke();
+        Assert.Equal(0, ShopHandler.Instance.GetCurrentShopAdsIndex());
+
+        IronSource.Agent.SetRewardedVideoAvailableForTest(true);
+        claim.onClick.Invoke();
+        Assert.False(claim.gameObject.activeSelf);
+        PopupReceiveRewardContainer containers = ContainerPopup();
+        Assert.Equal((ShopHandler.Instance.GetListComboInShop()[3].Name, "x1"), (containers.txtNameContainer.text, containers.txtAmountContainer.text));
+        containers.btnOpenContainer.onClick.Invoke();
+        PlayerLoop.Frame();
+        Assert.Equal("Done", shop.containerSupplyAds[0].txtTimerContainerSupplyAds.text);
+        Assert.False(shop.containerSupplyAds[1].clockContainer.IsCompleteCountDownTime());
+        OpenShopTab(1);
+        Assert.Equal(1, ShopHandler.Instance.GetCurrentShopAdsIndex());
+    }
+
+    [Fact]
+    public void StarterPackOpensWithItsPriceGrantsNothingUnpaidAndItsContainersFollowTheSummary()
+    {
+        PanelShop shop = OpenShopTab(0);
+        UIOfferManager offers = UIOfferManager.Instance;
+        shop.uiOffers[0].btnOpenPopup.onClick.Invoke();
+        Popup offer = offers.popupOfferStarterPack;
+        Assert.Equal(offer, ZUIManager.Instance.CurActivePopup);
+        Assert.Equal(shop.uiOffers[0].txtPriceSale.text, offer.transform.FindInChildren("txtPriceSale").GetComponent<TextMeshProUGUI>().text);
+        offer.transform.FindInChildren("btnBuyOffer").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal((0, 0), (Units.Gem, Units.Money));
+
+        InAppPurchasing.CompletePurchaseForTest("package_starter_pack");
+        PlayerLoop.Run(0.5f);
+        Assert.Equal((100, 10000), (Units.Gem, Units.Money));
+        Assert.False(offer.gameObject.activeSelf);
+        Assert.False(shop.uiOffers[0].btnPriceOffer.transform.parent.gameObject.activeSelf);
+        Assert.Equal("10000", offers.boxItemPurchaseCompletes[4].txtAmount.text);
+        offers.btnClosePopupShowPurchaseComplete.onClick.Invoke();
+        PopupReceiveRewardContainer containers = ContainerPopup();
+        Assert.Equal(("Bronze Container", "x2"), (containers.txtNameContainer.text, containers.txtAmountContainer.text));
+    }
+
+    [Fact]
+    public void SupplyPremiumAndChristmasOffersOpenWithTheirContents()
+    {
+        PanelShop shop = OpenShopTab(0);
+        UIOfferManager offers = UIOfferManager.Instance;
+        shop.uiOffers[3].btnOpenPopup.onClick.Invoke();
+        Popup supply = offers.popupOfferSupplyPack;
+        Assert.Equal("SUPPLY PACK I", supply.transform.FindInChildren("txtTitlePack").GetComponent<TextMeshProUGUI>().text);
+        Assert.Contains("+100", supply.transform.GetChild(8).GetComponent<TextMeshProUGUI>().text);
+        supply.transform.FindInChildren("btnBuyOffer").GetComponent<Button>().onClick.Invoke();
+        InAppPurchasing.CompletePurchaseForTest("package_supply_pack_1");
+        PlayerLoop.Run(2f);
+        Assert.Equal((offers.popupShowPurchaseComplete, 100), (ZUIManager.Instance.CurActivePopup, Units.Gem));
+        offers.btnClosePopupShowPurchaseComplete.onClick.Invoke();
+        Assert.Equal("x2", ContainerPopup().txtAmountContainer.text);
+        Assert.Equal(3, supply.transform.GetChild(3).GetSiblingIndex());
+
+        shop.uiOffers[2].btnOpenPopup.onClick.Invoke();
+        Assert.Equal(shop.uiOffers[2].txtPriceSale.text, offers.popupOfferPremium.transform.FindInChildren("txtPriceSale").GetComponent<TextMeshProUGUI>().text);
+        bool christmas = XmasEventManager.Instance.GetOffer() != null;
+        Assert.Equal(christmas, shop.uiOffers[1].btnPriceOffer.transform.parent.gameObject.activeSelf);
+        if (christmas)
+        {
+            shop.uiOffers[1].btnOpenPopup.onClick.Invoke();
+            Assert.Equal(offers.popupOfferChristmas, ZUIManager.Instance.CurActivePopup);
+            Assert.NotEmpty(offers.popupOfferChristmas.transform.FindInChildren("PackBell1").FindInChildren("txtAmount").GetComponent<TextMeshProUGUI>().text);
+        }
+    }
+
+    [Fact]
+    public void OfferIconOpensItsOfferAndTheBookOpens()
+    {
+        OpenShopTab(0);
+        IconOfferMenu icons = Object.FindObjectOfType<IconOfferMenu>();
+        Assert.All(icons.rectStoreItems, r => Assert.Equal(4, r.rectPacks.Length));
+        Assert.True(icons.rectStoreItems[2].rectPacks[0].gameObject.activeSelf);
+        icons.rectStoreItems[2].rectPacks[0].GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(UIOfferManager.Instance.popupOfferStarterPack, ZUIManager.Instance.CurActivePopup);
+
+        ZUIManager.Instance.Back();
+        ZUIManager.Instance.AllMenus.Single(m => m.name == "UIMainMenu").transform.FindInChildren("btnOpenBookOffer").GetComponent<Button>().onClick.Invoke();
+        UIBookOfferIAP book = (UIBookOfferIAP)ZUIManager.Instance.CurActivePopup;
+        PlayerLoop.Run(1f);
+        Assert.All(book.lstAnimatorBookOffer, a => Assert.True(a.gameObject.activeSelf));
+        book.NextPage();
+        Assert.Equal(1, book.currentPage);
     }
 }

@@ -30,17 +30,16 @@ public class ShopTests : Game
     }
 
     [Fact]
-    public void GemContainerGrantsOneDrawWithinTheSheetRange()
+    public void ContainerOpenedGrantsOneDrawWithinTheSheetRange()
     {
         Launch();
         ItemComboInShop combo = ShopHandler.Instance.GetListComboInShop()[0];
         Assert.Equal(3, combo.lstItemSmallChance.Count);
         Assert.Equal(combo.lstItem.Count, combo.lstItemAbove.Count + combo.lstItemBelow.Count + 3);
-        Units.AddGem(100 * 60);
         int money = 0;
         for (int i = 0; i < 60; i++)
         {
-            List<ItemRewardData> rewards = ShopHandler.Instance.BuyCombo(0);
+            List<ItemRewardData> rewards = ShopHandler.Instance.OpenCombo(0);
             Assert.Single(rewards.Select(r => r.kind).Distinct());
             ItemContainerShowInShop entry = combo.lstItem.Single(x => x.kind == rewards[0].kind);
             Assert.InRange(rewards.Count, 1, entry.numberOfKind);
@@ -49,22 +48,18 @@ public class ShopTests : Game
         }
 
         Assert.Equal(money, Units.Money);
-        Assert.Null(ShopHandler.Instance.BuyCombo(0));
     }
 
     [Fact]
     public void ThreeAdsContainersADaySavedAcrossLaunches()
     {
         Launch();
-        var opened = new List<int>();
-        ShopHandler.Instance.OnBuyComboCompleted += opened.Add;
         for (int i = 0; i < 3; i++)
         {
-            Assert.NotNull(ShopHandler.Instance.BuyComboAds());
+            Assert.True(ShopHandler.Instance.BuyComboAds());
         }
 
-        Assert.Null(ShopHandler.Instance.BuyComboAds());
-        Assert.Equal(new[] { 3, 3, 3 }, opened);
+        Assert.False(ShopHandler.Instance.BuyComboAds());
         Launch();
         Assert.Equal(3, ShopHandler.Instance.GetCurrentShopAdsIndex());
         Rewrite<ShopDailyInfo>("ShopDailyInfo", d => d.currentDate = d.currentDate.AddDays(-1));

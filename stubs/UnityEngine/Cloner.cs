@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): Object.Instantiate. Copies an object, its children
 // and their components with their field values; references into the copied tree point into the
-// copy, other references stay. Then the copy is awoken as Unity does.
+// copy, other references stay; the game's serializable classes are copied by value. Then the copy
+// is awoken as Unity does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -74,20 +75,27 @@ namespace UnityEngine
 			switch (value)
 			{
 				case Object o: return map.TryGetValue(o, out Object mapped) ? mapped : o;
-				case Array array when IsObjectType(array.GetType().GetElementType()):
+				case Array array when IsObjectType(array.GetType().GetElementType()) || IsPlainType(array.GetType().GetElementType()):
 					var newArray = (Array)array.Clone();
 					for (int i = 0; i < newArray.Length; i++) newArray.SetValue(Remap(newArray.GetValue(i), map), i);
 					return newArray;
-				case IList list when list.GetType().IsGenericType && IsObjectType(list.GetType().GetGenericArguments()[0]):
+				case IList list when list.GetType().IsGenericType && (IsObjectType(list.GetType().GetGenericArguments()[0]) || IsPlainType(list.GetType().GetGenericArguments()[0])):
 					var newList = (IList)Activator.CreateInstance(list.GetType());
 					foreach (object item in list) newList.Add(Remap(item, map));
 					return newList;
 				// Each copy gets its own event; listeners added by code are not copied, as in Unity.
 				case Events.UnityEventBase e: return Activator.CreateInstance(e.GetType());
+				// A serializable class of the game's is held by value, as Unity serializes it: each copy gets its own.
+				case object plain when IsPlainType(plain.GetType()):
+					object copy = RuntimeHelpers.GetUninitializedObject(plain.GetType());
+					foreach (FieldInfo f in plain.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+						f.SetValue(copy, Remap(f.GetValue(plain), map));
+					return copy;
 				default: return value;
 			}
 		}
 
 		static bool IsObjectType(Type t) { return typeof(Object).IsAssignableFrom(t); }
+		static bool IsPlainType(Type t) { return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(t) && !typeof(Events.UnityEventBase).IsAssignableFrom(t); }
 	}
 }
