@@ -53,7 +53,7 @@ public static partial class MenuScene
 
         // The day's modules: numberOfModuleKindEachDay (2) of each kind; an icon's button shows its info.
         s.txtTimerModule = Child<TextMeshProUGUI>(modules);
-        s.clockTimerModule = Child<ClockCountToNextDay>(modules, c => Placeholders.Set(c, "txtTimer", s.txtTimerModule));
+        s.clockTimerModule = Child<ClockCountToNextDay>(modules);
         s.itemShopAircraftModules = ShopModules(modules);
         s.itemShopWingmanModules = ShopModules(modules);
         s.itemShopDeiviceModules = ShopModules(modules);

@@ -177,6 +177,7 @@ public class ShopScreenTests : Game
         Assert.Equal(shop.uiOffers[2].txtPriceSale.text, offers.popupOfferPremium.transform.FindInChildren("txtPriceSale").GetComponent<TextMeshProUGUI>().text);
         bool christmas = XmasEventManager.Instance.GetOffer() != null;
         Assert.Equal(christmas, shop.uiOffers[1].btnPriceOffer.transform.parent.gameObject.activeSelf);
+        Assert.Equal(christmas, shop.GetComponentInChildren<XmasSetOfferEndTime>(true).gameObject.activeSelf);
         if (christmas)
         {
             shop.uiOffers[1].btnOpenPopup.onClick.Invoke();
