@@ -110,6 +110,22 @@ public class ShopScreenTests : Game
     }
 
     [Fact]
+    public void ContainersQueuedAfterTheFirstKindFollowInTheirOrder()
+    {
+        OpenShopTab(1);
+        ZUIManager.Instance.OpenPopup("Popup_UIPanelOpenShopContainer");
+        PopupReceiveRewardContainer popup = ContainerPopup();
+        popup.ForceOpenShop(0, 1);
+        popup.AddStoreNextIndexContainer(4, 2);
+
+        popup.btnOpenContainer.onClick.Invoke();
+        Assert.Equal(("Chapter Container", "x2"), (popup.txtNameContainer.text, popup.txtAmountContainer.text));
+        popup.ForceOpenShop(1, 1);
+        popup.btnOpenContainer.onClick.Invoke();
+        Assert.Equal(("Silver Container", "x0"), (popup.txtNameContainer.text, popup.txtAmountContainer.text));
+    }
+
+    [Fact]
     public void AdsContainerIsClaimedAfterAVideoAndTheNextWaits()
     {
         PanelShop shop = OpenShopTab(1);
