@@ -60,6 +60,7 @@ namespace UnityEditor.Events
 		public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, null)); }
 		/// <summary>Saves a call with the argument set in the scene.</summary>
 		public static void AddIntPersistentListener(UnityEventBase unityEvent, UnityAction<int> call, int argument) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, new object[] { argument })); }
+		public static void AddObjectPersistentListener<T>(UnityEventBase unityEvent, UnityAction<T> call, T argument) where T : UnityEngine.Object { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, new object[] { argument })); }
 		public static void AddStringPersistentListener(UnityEventBase unityEvent, UnityAction<string> call, string argument) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, new object[] { argument })); }
 	}
 }
