@@ -36,6 +36,9 @@ public static partial class MenuScene
             w.uiLineRender = Child<UILineRenderer>(w.transform, l => l.Points = new Vector2[10]);
         })).ToArray();
         UnityEventTools.AddPersistentListener(c.scrollWrap.onSnap, c.ResetDetailChapter);
+        // The nav group's shop button opens the shop popup.
+        c.groupButtonNavUIChapterManager = Page("GroupButtonNav", c.transform);
+        UnityEventTools.AddPersistentListener(Child<Button>(c.groupButtonNavUIChapterManager, b => b.name = "btnOpenShop").onClick, c.OpenPanelShop);
     }
 
     /// <summary>The level popup, the energy shop and the game modes' popup.</summary>

@@ -41,9 +41,13 @@ public class PopupScreenTests : Game
     [Fact]
     public void TheChapterScreensShopOpensTheShopPopupOnItsGemTab()
     {
+        // From level 4 the chapter screen shows its nav buttons.
         Launch();
+        for (int i = 0; i < 3; i++)
+            Win(i, DifficultKind.Easy);
         LaunchMenu();
-        Chapters.OpenPanelShop();
+        ZUIManager.Instance.OpenMenu("UISelectChapterManager");
+        Chapters.groupButtonNavUIChapterManager.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
         PanelShop shop = ZUIManager.Instance.CurActivePopup.GetComponent<PanelShop>();
         Assert.Equal("UI-PanelShop", shop.name);
         PlayerLoop.Frame();
