@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class QuestTests : Game
@@ -59,5 +60,29 @@ public class QuestTests : Game
         Assert.Equal(module, QuestHandler.Instance.lstQuest[0].ModuleAircraftReward.Single());
         QuestHandler.Instance.Claim(0);
         Assert.Equal(module.Value, AircraftHandler.Instance.GetAircraftInfo(module.Key).moduleNumber);
+    }
+
+    [Fact]
+    public void QuestPageShowsItsRowsAndRewardsOnTheLaunchAfterProgress()
+    {
+        Launch();
+        for (int i = 0; i < 3; i++)
+            Win(i, DifficultKind.Easy);
+        Assert.Equal("Menu", Launch());
+        PlayerLoop.Run(2f);
+        QuestHandler quests = QuestHandler.Instance;
+        while (!quests.lstQuest.Any(q => q.Name == "UpgradeAircraft"))
+        {
+            quests.ResetQuest(0);
+        }
+        Units.AddMoney(500);
+        Assert.True(AircraftHandler.Instance.Upgrade(AircraftKind.BoeingP26Peashooter));
+
+        Assert.Equal("Menu", Launch());
+        PlayerLoop.Run(2f);
+        Assert.Empty(PlayerLoop.Exceptions);
+        UIQuestManager page = UnityEngine.Object.FindObjectOfType<UIQuestManager>();
+        Assert.Equal(8, page.itemQuests.Count);
+        Assert.Equal(QuestHandler.Instance.lstQuest[0].MoneyReward.ToString(), page.itemQuests[0].txtValueRewards[0].text);
     }
 }

@@ -1,11 +1,13 @@
 // Stand-in for BayatGames SaveGamePro: SaveGame keeps each value as a JSON file under
 // Application.persistentDataPath. Round-trips the game's save classes: every field, public or
-// not (so properties with protected setters too), lists, dictionaries with DateTime keys.
+// not (so properties with protected setters too), lists, dictionaries with DateTime keys, and a
+// field typed object as the type of its value.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 using UnityEngine;
 
@@ -13,7 +15,7 @@ namespace BayatGames.SaveGamePro
 {
 	public static class SaveGame
 	{
-		static readonly JsonSerializerSettings settings = new JsonSerializerSettings
+		internal static readonly JsonSerializerSettings settings = new JsonSerializerSettings
 		{
 			ContractResolver = new SaveContractResolver(),
 			ObjectCreationHandling = ObjectCreationHandling.Replace,
@@ -58,7 +60,32 @@ namespace BayatGames.SaveGamePro
 		{
 			JsonProperty property = base.CreateProperty(member, memberSerialization);
 			property.Readable = property.Writable = true;
+			if (property.PropertyType == typeof(object)) property.Converter = new TypedValueConverter();
 			return property;
+		}
+	}
+
+	/// <summary>A value kept in a field typed object (a Tuple's Item2) is stored with its type, so an int loads back as an int, not an Int64.</summary>
+	class TypedValueConverter : JsonConverter
+	{
+		public override bool CanConvert(Type objectType) { return objectType == typeof(object); }
+
+		public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+		{
+			writer.WriteStartObject();
+			writer.WritePropertyName("$type");
+			writer.WriteValue(value.GetType().AssemblyQualifiedName);
+			writer.WritePropertyName("$value");
+			// A serializer of its own: the one passed in holds this value as being written and would write null.
+			JsonSerializer.Create(SaveGame.settings).Serialize(writer, value);
+			writer.WriteEndObject();
+		}
+
+		public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+		{
+			if (reader.TokenType == JsonToken.Null) return null;
+			JObject stored = JObject.Load(reader);
+			return stored["$value"].ToObject(Type.GetType((string)stored["$type"], true), serializer);
 		}
 	}
 }
