@@ -243,4 +243,34 @@ public class MenuScreenTests : Game
         Assert.Equal("UpgradeAircraft", banner.txtDescription.text);
         Assert.Equal("Completed", banner.txtValueNotification.text);
     }
+
+    /// <summary>The shop fills its offer tab at the end of the frame that opened it, before the menu's
+    /// own end-of-frame step: the notice's button finds the starter pack's offer set up.</summary>
+    [Fact]
+    public void StarterPackNoticeAtLevelSevenFindsTheShopsStarterPackOfferSetUp()
+    {
+        Launch();
+        for (int i = 0; CampainLevelManager.Instance.GetCampainChapter(0).NumberOfUnlockedLevel() < 7; i++)
+            Win(i, DifficultKind.Easy);
+        AutoNextMenu.keyMenu = 1;
+        LaunchMenu();
+        Assert.True(Menu.uiNotifyNews.GetComponent<UINotifyNews>().popupNotifyOfferStarterPack.gameObject.activeSelf);
+        Assert.NotNull(Menu.uiShop.GetComponent<PanelShop>().cacheFunctionShowPopupOffer[(int)PanelShop.RedDotNotifyTab.RedDotOffer]);
+    }
+
+    [Fact]
+    public void MiniLoadingShownForAnOpenSlotHidesHalfASecondLater()
+    {
+        Launch();
+        for (int i = 0; i < 3; i++)
+            Win(i, DifficultKind.Easy);
+        LaunchMenu();
+        GameObject loading = Object.FindObjectOfType<LoadingManager>().loadingMiniRoot;
+        Menu.uiAircraftField.GetComponent<AircraftField>().slotFields[0].btnSelectSlot.onClick.Invoke();
+        PlayerLoop.Run(0.4f);
+        Assert.True(loading.activeSelf);
+        Assert.Equal("UISlotUpgrade", ZUIManager.Instance.CurActiveMenu.name);
+        PlayerLoop.Run(0.2f);
+        Assert.False(loading.activeSelf);
+    }
 }

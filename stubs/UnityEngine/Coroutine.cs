@@ -23,11 +23,23 @@ namespace UnityEngine
 		public void Reset() { }
 	}
 
+	/// <summary>Timed from its first check, not its construction; once over it starts afresh, so one kept in advance can be yielded again.</summary>
 	public class WaitForSecondsRealtime : CustomYieldInstruction
 	{
-		readonly float until;
-		public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting => Time.realtimeSinceStartup < until;
+		readonly float time;
+		float until = -1f;
+		public WaitForSecondsRealtime(float time) { this.time = time; }
+
+		public override bool keepWaiting
+		{
+			get
+			{
+				if (until < 0f) until = Time.realtimeSinceStartup + time;
+				bool wait = Time.realtimeSinceStartup < until;
+				if (!wait) until = -1f;
+				return wait;
+			}
+		}
 	}
 
 	public class AsyncOperation : YieldInstruction
@@ -46,6 +58,9 @@ namespace UnityEngine
 		float waitUntil;
 		internal bool Finished { get; private set; }
 
+		/// <summary>The routines waiting for the end of the frame, in the order they began waiting.</summary>
+		static List<Coroutine> endOfFrame = new List<Coroutine>();
+
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
@@ -58,20 +73,33 @@ namespace UnityEngine
 			owner.coroutines.Remove(this);
 		}
 
-		/// <summary>Resumes the routine if what it waits on is over; endOfFrame is the WaitForEndOfFrame pass.</summary>
-		internal void Tick(bool endOfFrame)
+		/// <summary>Resumes the routine if what it waits on is over; the end of the frame is ResumeAtEndOfFrame's.</summary>
+		internal void Tick()
 		{
 			if (Finished) return;
 			switch (waiting)
 			{
-				case WaitForEndOfFrame _: if (!endOfFrame) return; break;
-				case WaitForSeconds _: if (endOfFrame || Time.time < waitUntil) return; break;
-				case Coroutine co: if (endOfFrame || !co.Finished) return; break;
-				case AsyncOperation op: if (endOfFrame || !op.isDone) return; break;
+				case WaitForEndOfFrame _: return;
+				case WaitForSeconds _: if (Time.time < waitUntil) return; break;
+				case Coroutine co: if (!co.Finished) return; break;
+				case AsyncOperation op: if (!op.isDone) return; break;
 				case IEnumerator _: return;
-				default: if (endOfFrame) return; break;
 			}
 			Step();
+		}
+
+		/// <summary>Resumes the routines waiting for the end of the frame in the order they began waiting;
+		/// one whose behaviour is disabled waits on.</summary>
+		internal static void ResumeAtEndOfFrame()
+		{
+			List<Coroutine> due = endOfFrame;
+			endOfFrame = new List<Coroutine>();
+			foreach (Coroutine co in due)
+			{
+				if (co.Finished) continue;
+				if (co.owner.isActiveAndEnabled) co.Step();
+				else endOfFrame.Add(co);
+			}
 		}
 
 		internal void Step()
@@ -109,6 +137,7 @@ namespace UnityEngine
 				}
 				waiting = current;
 				if (current is WaitForSeconds w) waitUntil = Time.time + w.seconds;
+				if (current is WaitForEndOfFrame) endOfFrame.Add(this);
 				return;
 			}
 		}

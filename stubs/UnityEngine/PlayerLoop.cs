@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): the player's frame loop, which the host drives with
 // PlayerLoop.Frame. Each frame: Start for new behaviours, Update, coroutines, the packages' frame
-// work (tweens, observers, MEC), LateUpdate, then the end-of-frame work (WaitForEndOfFrame, scene
-// activation).
+// work (tweens, observers, MEC), LateUpdate, then the end-of-frame work (WaitForEndOfFrame, in the
+// order the routines began waiting; scene activation).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -58,13 +58,11 @@ namespace UnityEngine
 				if (b.started && b.isActiveAndEnabled) Messages.Send(b, "Update");
 			foreach (MonoBehaviour m in Behaviours().OfType<MonoBehaviour>())
 				foreach (Coroutine co in m.coroutines.ToList())
-					if (m.isActiveAndEnabled) co.Tick(false);
+					if (m.isActiveAndEnabled) co.Tick();
 			Guard(() => OnFrame());
 			foreach (Behaviour b in Behaviours())
 				if (b.started && b.isActiveAndEnabled) Messages.Send(b, "LateUpdate");
-			foreach (MonoBehaviour m in Behaviours().OfType<MonoBehaviour>())
-				foreach (Coroutine co in m.coroutines.ToList())
-					if (m.isActiveAndEnabled) co.Tick(true);
+			Coroutine.ResumeAtEndOfFrame();
 			Guard(() => OnEndOfFrame());
 			SceneManager.EndOfFrame();
 			gameObjects.RemoveAll(g => g.destroyed);
