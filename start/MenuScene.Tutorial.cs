@@ -17,6 +17,40 @@ public static partial class MenuScene
         {
             steps = Enumerable.Range(0, n).Select(i => new TutorialSystem.UITutorial()).ToArray()
         }).ToArray();
+        // The steps that UIMenuManager gives no target are dialogs: the wingman's and the device's
+        // first steps, and the second aircraft's once the upgrade screen is closed. (That
+        // tutorial's third step targets the second aircraft's row, which the row sets.)
+        t.popups = new[] { "PopupTutorialWingman", "PopupTutorialDevice", "PopupTutorialSquad" }.Select(name => Dialog(t, name)).ToArray();
+        DialogStep(t.tutorials[0].steps[0], t.popups[0]);
+        DialogStep(t.tutorials[1].steps[0], t.popups[1]);
+        DialogStep(t.tutorials[2].steps[5], t.popups[2]);
         t.handleClickObjects = Many<GameObject>(2, t.transform);
+    }
+
+    /// <summary>A tutorial dialog, hidden, whose button closes it.</summary>
+    static Popup Dialog(TutorialSystem t, string name)
+    {
+        return Hidden<Popup>(name, t.transform, p => Child<Button>(p.transform, b => b.gameObject.AddComponent<TutorialBackButton>().tutorial = t));
+    }
+
+    /// <summary>The step opens the dialog and waits for a tap on its button.</summary>
+    static void DialogStep(TutorialSystem.UITutorial step, Popup dialog)
+    {
+        step.popup = dialog;
+        step.rectTarget = dialog.GetComponentInChildren<Button>(true);
+    }
+
+    /// <summary>
+    /// A dialog button's persistent call to TutorialSystem.BackPopup. Instantiate copies no
+    /// listener, so each copy of the button adds the call when it awakes.
+    /// </summary>
+    class TutorialBackButton : MonoBehaviour
+    {
+        public TutorialSystem tutorial;
+
+        void Awake()
+        {
+            GetComponent<Button>().onClick.AddListener(tutorial.BackPopup);
+        }
     }
 }

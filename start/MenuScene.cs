@@ -64,6 +64,7 @@ public static partial class MenuScene
         UpgradeObjects(canvas, home);
         Placeholders.Create("PopupBounce", canvas, typeof(PopupBounce));
         Placeholders.Create("LoadingManager", canvas, typeof(LoadingManager));
+        Placeholders.Create("EventSystem", null, typeof(UnityEngine.EventSystems.EventSystem));
         Placeholders.Create("NavigationTabMenu", home.transform, typeof(NavigationTabMenu)).GetComponent<NavigationTabMenu>().redDots = Many<GameObject>(2, home.transform);
 
         // The top bar, over every menu; its premium icon is found by name.

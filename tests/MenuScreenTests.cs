@@ -177,6 +177,31 @@ public class MenuScreenTests : Game
     }
 
     [Fact]
+    public void WingmanTutorialAdvancesByTapsOnItsTargetsToItsEnd()
+    {
+        ReturnFromLevelThree();
+        LaunchMenu();
+        TutorialSystem tutorial = TutorialSystem.Instance;
+        Assert.True(tutorial.popups[0].gameObject.activeSelf);
+        // A tap beside the target does nothing.
+        Input.TapForTest(Bar.gameObject);
+        PlayerLoop.Frame();
+        Assert.Equal(1, tutorial.currentStep);
+
+        // The dialog, back to home, slot 0, the wingman tab, its use button, close, play, level 3.
+        for (int tap = 0; tap < 8; tap++)
+        {
+            Input.TapForTest(tutorial.targetDynamicButtonOnUI.gameObject);
+            PlayerLoop.Run(0.5f);
+        }
+        Assert.False(tutorial.runningTutorial);
+        Assert.True(ZUIManager.Instance.EscIsBack);
+        Assert.False(tutorial.popups[0].gameObject.activeSelf);
+        Assert.Equal(WingmanKind.P47Thunderbolt, SlotHandler.Instance.GetSlot(0).wingmanHolding);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
     public void APilotWithAWingmanSkipsTheWingmanTutorial()
     {
         ReturnFromLevelThree();

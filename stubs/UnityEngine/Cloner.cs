@@ -74,20 +74,28 @@ namespace UnityEngine
 			switch (value)
 			{
 				case Object o: return map.TryGetValue(o, out Object mapped) ? mapped : o;
-				case Array array when IsObjectType(array.GetType().GetElementType()):
+				case Array array when IsObjectType(array.GetType().GetElementType()) || IsScriptData(array.GetType().GetElementType()):
 					var newArray = (Array)array.Clone();
 					for (int i = 0; i < newArray.Length; i++) newArray.SetValue(Remap(newArray.GetValue(i), map), i);
 					return newArray;
-				case IList list when list.GetType().IsGenericType && IsObjectType(list.GetType().GetGenericArguments()[0]):
+				case IList list when list.GetType().IsGenericType && (IsObjectType(list.GetType().GetGenericArguments()[0]) || IsScriptData(list.GetType().GetGenericArguments()[0])):
 					var newList = (IList)Activator.CreateInstance(list.GetType());
 					foreach (object item in list) newList.Add(Remap(item, map));
 					return newList;
 				// Each copy gets its own event; listeners added by code are not copied, as in Unity.
 				case Events.UnityEventBase e: return Activator.CreateInstance(e.GetType());
+				// A [Serializable] class of the scripts is serialized data: each copy gets its own.
+				case object data when IsScriptData(data.GetType()):
+					object copy = RuntimeHelpers.GetUninitializedObject(data.GetType());
+					for (Type type = data.GetType(); type != typeof(object); type = type.BaseType)
+						foreach (FieldInfo f in type.GetFields(Fields)) f.SetValue(copy, Remap(f.GetValue(data), map));
+					return copy;
 				default: return value;
 			}
 		}
 
 		static bool IsObjectType(Type t) { return typeof(Object).IsAssignableFrom(t); }
+
+		static bool IsScriptData(Type t) { return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !IsObjectType(t) && !typeof(Delegate).IsAssignableFrom(t) && !(t.Namespace ?? "").StartsWith("System"); }
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's event system (UnityEngine.EventSystems): EventSystem,
-// PointerEventData and RaycastResult. Nothing is drawn, so a raycast hits nothing; taps are made
-// by invoking a Button's onClick.
+// PointerEventData and RaycastResult. Nothing is drawn, so a raycast hits nothing but the object of a
+// test's Input.TapForTest; other taps are made by invoking a Button's onClick.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -29,7 +29,10 @@ namespace UnityEngine.EventSystems
 		void OnEnable() { current = this; }
 		void OnDisable() { if (current == this) current = null; }
 
-		/// <summary>Nothing is drawn, so nothing is under the pointer: raycastResults is left empty.</summary>
-		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) { }
+		/// <summary>Nothing is drawn, so nothing is under the pointer but the object a test's tap is on.</summary>
+		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+		{
+			if (Input.tapped != null) raycastResults.Add(new RaycastResult { gameObject = Input.tapped });
+		}
 	}
 }

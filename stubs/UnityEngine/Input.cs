@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): Input, Screen, SystemInfo and GUILayout, as on a
-// phone that nobody touches: no key, button or touch is ever down (but a key a test releases), and
-// the OnGUI buttons are never pressed. The screen is a 750 x 1334 portrait phone's.
+// phone that nobody touches: no key, button or touch is ever down (but a key a test releases or a
+// tap a test makes), and the OnGUI buttons are never pressed. The screen is a 750 x 1334 portrait phone's.
 namespace UnityEngine
 {
 	public enum KeyCode { None = 0, Escape = 27 }
@@ -24,7 +24,12 @@ namespace UnityEngine
 		public static void ReleaseKeyForTest(KeyCode key) { keyUp = key; PlayerLoop.OnEndOfFrame += EndKeyUp; }
 		static void EndKeyUp() { keyUp = KeyCode.None; PlayerLoop.OnEndOfFrame -= EndKeyUp; }
 		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && tapped != null; }
+		/// <summary>The object under the tap, which EventSystem's raycast hits while the tap lasts.</summary>
+		internal static GameObject tapped;
+		/// <summary>Only a test's own call taps: the left button is released over target until the end of the next frame.</summary>
+		public static void TapForTest(GameObject target) { tapped = target; PlayerLoop.OnEndOfFrame += EndTap; }
+		static void EndTap() { tapped = null; PlayerLoop.OnEndOfFrame -= EndTap; }
 	}
 
 	public struct Resolution
