@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): Input, Screen, SystemInfo and GUILayout, as on a
 // phone that nobody touches: no key, button or touch is ever down (but a key a test releases or a
-// tap a test makes), and the OnGUI buttons are never pressed. The screen is a 750 x 1334 portrait phone's.
+// tap a test makes), and the OnGUI buttons are never pressed. The screen is a 750 x 1334 portrait
+// phone's.
 namespace UnityEngine
 {
 	public enum KeyCode { None = 0, Escape = 27 }
