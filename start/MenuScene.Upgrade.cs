@@ -18,6 +18,9 @@ public static partial class MenuScene
     static void AircraftField(AircraftField f)
     {
         f.slotFields = Many<SlotAircraftField>(4, f.transform);
+        // The play button opens the chapter map.
+        f.btnPlayGame = Child<Button>(f.transform);
+        UnityEventTools.AddStringPersistentListener(f.btnPlayGame.onClick, ZUIManager.Instance.OpenMenu, "UISelectChapterManager");
         f.slotStorePlane = Page("slotStorePlane", f.transform);
         f.slotAircrafts = Stored(typeof(AircraftKind), f.slotStorePlane, typeof(SkeletonGraphic), typeof(AutoNextStatePlaneAircraftField));
         f.slotWingmans = Stored(typeof(WingmanKind), f.slotStorePlane);

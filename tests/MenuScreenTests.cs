@@ -177,6 +177,31 @@ public class MenuScreenTests : Game
     }
 
     [Fact]
+    public void WingmanTutorialAdvancesByTapsOnItsTargetsToItsEnd()
+    {
+        ReturnFromLevelThree();
+        LaunchMenu();
+        TutorialSystem tutorial = TutorialSystem.Instance;
+        Assert.True(tutorial.popups[0].gameObject.activeSelf);
+        // A tap beside the target does nothing.
+        Input.TapForTest(Bar.gameObject);
+        PlayerLoop.Frame();
+        Assert.Equal(1, tutorial.currentStep);
+
+        // The dialog, back to home, slot 0, the wingman tab, its use button, close, play, level 3.
+        for (int tap = 0; tap < 8; tap++)
+        {
+            Input.TapForTest(tutorial.targetDynamicButtonOnUI.gameObject);
+            PlayerLoop.Run(0.5f);
+        }
+        Assert.False(tutorial.runningTutorial);
+        Assert.True(ZUIManager.Instance.EscIsBack);
+        Assert.False(tutorial.popups[0].gameObject.activeSelf);
+        Assert.Equal(WingmanKind.P47Thunderbolt, SlotHandler.Instance.GetSlot(0).wingmanHolding);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
     public void APilotWithAWingmanSkipsTheWingmanTutorial()
     {
         ReturnFromLevelThree();
@@ -242,5 +267,35 @@ public class MenuScreenTests : Game
         QuestNotification banner = NotificationManager.Instance.questNotificationObject;
         Assert.Equal("UpgradeAircraft", banner.txtDescription.text);
         Assert.Equal("Completed", banner.txtValueNotification.text);
+    }
+
+    /// <summary>The shop fills its offer tab at the end of the frame that opened it, before the menu's
+    /// own end-of-frame step: the notice's button finds the starter pack's offer set up.</summary>
+    [Fact]
+    public void StarterPackNoticeAtLevelSevenFindsTheShopsStarterPackOfferSetUp()
+    {
+        Launch();
+        for (int i = 0; CampainLevelManager.Instance.GetCampainChapter(0).NumberOfUnlockedLevel() < 7; i++)
+            Win(i, DifficultKind.Easy);
+        AutoNextMenu.keyMenu = 1;
+        LaunchMenu();
+        Assert.True(Menu.uiNotifyNews.GetComponent<UINotifyNews>().popupNotifyOfferStarterPack.gameObject.activeSelf);
+        Assert.NotNull(Menu.uiShop.GetComponent<PanelShop>().cacheFunctionShowPopupOffer[(int)PanelShop.RedDotNotifyTab.RedDotOffer]);
+    }
+
+    [Fact]
+    public void MiniLoadingShownForAnOpenSlotHidesHalfASecondLater()
+    {
+        Launch();
+        for (int i = 0; i < 3; i++)
+            Win(i, DifficultKind.Easy);
+        LaunchMenu();
+        GameObject loading = Object.FindObjectOfType<LoadingManager>().loadingMiniRoot;
+        Menu.uiAircraftField.GetComponent<AircraftField>().slotFields[0].btnSelectSlot.onClick.Invoke();
+        PlayerLoop.Run(0.4f);
+        Assert.True(loading.activeSelf);
+        Assert.Equal("UISlotUpgrade", ZUIManager.Instance.CurActiveMenu.name);
+        PlayerLoop.Run(0.2f);
+        Assert.False(loading.activeSelf);
     }
 }

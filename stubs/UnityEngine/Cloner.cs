@@ -89,8 +89,8 @@ namespace UnityEngine
 				// A serializable class of the game's is held by value, as Unity serializes it: each copy gets its own.
 				case object plain when IsPlainType(plain.GetType()):
 					object copy = RuntimeHelpers.GetUninitializedObject(plain.GetType());
-					foreach (FieldInfo f in plain.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-						f.SetValue(copy, Remap(f.GetValue(plain), map));
+					for (Type type = plain.GetType(); type != typeof(object); type = type.BaseType)
+						foreach (FieldInfo f in type.GetFields(Fields)) f.SetValue(copy, Remap(f.GetValue(plain), map));
 					return copy;
 				default: return value;
 			}
