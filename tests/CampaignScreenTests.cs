@@ -16,14 +16,6 @@ public class CampaignScreenTests : Game
     static UISelectModeGameManager LevelPopup => ZUIManager.Instance.CurActivePopup.GetComponent<UISelectModeGameManager>();
     static string Scene => SceneManager.GetActiveScene().name;
 
-    /// <summary>A later launch reaches the menu, on the chapter map while fewer than 4 levels are open.</summary>
-    void LaunchMenu()
-    {
-        Assert.Equal("Menu", Launch());
-        PlayerLoop.Run(2f);
-        Assert.Empty(PlayerLoop.Exceptions);
-    }
-
     /// <summary>The results screen's button, back to the Menu.</summary>
     static void Continue()
     {

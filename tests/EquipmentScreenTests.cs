@@ -19,13 +19,6 @@ public class EquipmentScreenTests : Game
         return UIMenuManager.Instance.uiUpgrade.GetComponent<UISlotUpgrade>();
     }
 
-    /// <summary>A later launch reaches the menu, which builds its panels over about a second.</summary>
-    void LaunchMenu()
-    {
-        Assert.Equal("Menu", Launch());
-        PlayerLoop.Run(2f);
-    }
-
     static Sprite RowIcon(ScrollLoopSubItem row) => ((Image)row.GetType().GetField("imgIconSlot").GetValue(row)).sprite;
 
     [Fact]

@@ -16,14 +16,6 @@ public class EventScreenTests : Game
     static UIQuestManager Quests => Menu.rootParentUIQuest.GetComponentInChildren<UIQuestManager>(true);
     static UIBarProfiler Bar => Menu.rootParentUIAircraftField.GetComponentInChildren<UIBarProfiler>(true);
 
-    /// <summary>A later launch reaches the menu, which builds its panels over about a second.</summary>
-    void LaunchMenu()
-    {
-        Assert.Equal("Menu", Launch());
-        PlayerLoop.Run(2f);
-        Assert.Empty(PlayerLoop.Exceptions);
-    }
-
     static UIDailyGift OpenDailyGift()
     {
         Quests.itemDailyGiftQuest.btnAction.onClick.Invoke();

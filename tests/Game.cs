@@ -21,13 +21,21 @@ public abstract class Game : IDisposable
     }
 
     /// <summary>A launch of the game: LoadingData until the next scene is active.</summary>
-    protected string Launch()
+    protected static string Launch()
     {
         Scenes.Boot();
         Assert.True(Scenes.RunToNextScene());
         PlayerLoop.Frame();
         Assert.Empty(PlayerLoop.Exceptions);
         return SceneManager.GetActiveScene().name;
+    }
+
+    /// <summary>A later launch reaches the menu, which builds its panels over about a second.</summary>
+    protected static void LaunchMenu()
+    {
+        Assert.Equal("Menu", Launch());
+        PlayerLoop.Run(2f);
+        Assert.Empty(PlayerLoop.Exceptions);
     }
 
     /// <summary>A campaign level won, as the level's end reports it.</summary>

@@ -15,14 +15,6 @@ public class MenuScreenTests : Game
     static UIBarProfiler Bar => Menu.rootParentUIAircraftField.GetComponentInChildren<UIBarProfiler>(true);
     static FixedUITopManager TopBar => Object.FindObjectOfType<FixedUITopManager>();
 
-    /// <summary>A later launch reaches the menu, which builds its panels over about a second.</summary>
-    void LaunchMenu()
-    {
-        Assert.Equal("Menu", Launch());
-        PlayerLoop.Run(2f);
-        Assert.Empty(PlayerLoop.Exceptions);
-    }
-
     /// <summary>The back key, released for a frame.</summary>
     static void Back()
     {
@@ -270,17 +262,21 @@ public class MenuScreenTests : Game
     }
 
     /// <summary>The shop fills its offer tab at the end of the frame that opened it, before the menu's
-    /// own end-of-frame step: the notice's button finds the starter pack's offer set up.</summary>
+    /// own end-of-frame step: the notice's button opens the starter pack's offer.</summary>
     [Fact]
-    public void StarterPackNoticeAtLevelSevenFindsTheShopsStarterPackOfferSetUp()
+    public void StarterPackNoticeAtLevelSevenOpensTheStarterPackOffer()
     {
         Launch();
         for (int i = 0; CampainLevelManager.Instance.GetCampainChapter(0).NumberOfUnlockedLevel() < 7; i++)
             Win(i, DifficultKind.Easy);
         AutoNextMenu.keyMenu = 1;
         LaunchMenu();
-        Assert.True(Menu.uiNotifyNews.GetComponent<UINotifyNews>().popupNotifyOfferStarterPack.gameObject.activeSelf);
-        Assert.NotNull(Menu.uiShop.GetComponent<PanelShop>().cacheFunctionShowPopupOffer[(int)PanelShop.RedDotNotifyTab.RedDotOffer]);
+        Popup notice = Menu.uiNotifyNews.GetComponent<UINotifyNews>().popupNotifyOfferStarterPack;
+        Assert.True(notice.gameObject.activeSelf);
+        notice.transform.FindInChildren("btnOpenOfferShop").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Assert.False(notice.gameObject.activeSelf);
+        Assert.Equal(UIOfferManager.Instance.popupOfferStarterPack, ZUIManager.Instance.CurActivePopup);
+        Assert.Empty(PlayerLoop.Exceptions);
     }
 
     [Fact]

@@ -9,13 +9,6 @@ public class PopupScreenTests : Game
 {
     static UIChapterManager Chapters => UIMenuManager.Instance.rootParentUISelectChapter.GetComponentInChildren<UIChapterManager>(true);
 
-    void LaunchMenu()
-    {
-        Assert.Equal("Menu", Launch());
-        PlayerLoop.Run(2f);
-        Assert.Empty(PlayerLoop.Exceptions);
-    }
-
     [Fact]
     public void ARankUpFromWonLevelsShowsTheNewRankAndIsKeptAfterARelaunch()
     {
