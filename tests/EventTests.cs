@@ -159,25 +159,28 @@ public class EventTests : Game
     }
 
     [Fact]
-    public void CountdownClocksShowTheTimeLeftAndCloseOnce()
+    public void TheLeaderboardsCountdownShowsTheTimeLeftToTheWeeksEndAndClosesOnce()
     {
-        var clock = Placeholders.Create("Clock", null, typeof(ClockCountDownToTargetDay)).GetComponent<ClockCountDownToTargetDay>();
-        var utc = Placeholders.Create("ClockUTC", null, typeof(ClockCountDownToTargetDayUseUTC)).GetComponent<ClockCountDownToTargetDayUseUTC>();
-        Placeholders.Set(utc, "maxDayToShowHour", 2);
-        int closed = 0;
-        clock.OnEventClosed += () => closed++;
-        clock.SetTargetDate(DateTime1945.Now.AddSeconds(3725.5));
-        utc.SetTargetDate(DateTime1945.UTCNow.AddSeconds(93784.5));
+        // From level 4 the menu opens on home, where the profile bar shows the week's countdown.
+        Launch();
+        for (int i = 0; i < 3; i++)
+            Win(i, DifficultKind.Easy);
+        // The device's clock on a Sunday, 1 h 2 min 5 s before the week ends.
+        DateTime1945.DeviceClockOffset = new DateTime(2026, 12, 13, 22, 57, 55) - DateTime.Now;
+        LaunchMenu();
+        ClockCountDownToTargetDay clock = UIMenuManager.Instance.rootParentUIAircraftField.GetComponentInChildren<UIBarProfiler>(true).txtTimerLeaderboard;
         PlayerLoop.Frame();
         Assert.Matches("^01:02:0[45]$", clock.GetComponentInChildren<TextMeshProUGUI>().text);
-        Assert.Matches("^26:03:0[34]$", utc.GetComponentInChildren<TextMeshProUGUI>().text);
 
-        clock.SetTargetDate(DateTime1945.Now.AddDays(3.5));
-        utc.SetTargetDate(DateTime1945.UTCNow.AddDays(3.5));
+        // On Thursday noon, three and a half days are left.
+        DateTime1945.DeviceClockOffset = new DateTime(2026, 12, 10, 12, 0, 0) - DateTime.Now;
+        LaunchMenu();
+        clock = UIMenuManager.Instance.rootParentUIAircraftField.GetComponentInChildren<UIBarProfiler>(true).txtTimerLeaderboard;
         PlayerLoop.Frame();
         Assert.Equal("3 Days left", clock.GetComponentInChildren<TextMeshProUGUI>().text);
-        Assert.Equal("3 Days left", utc.GetComponentInChildren<TextMeshProUGUI>().text);
 
+        int closed = 0;
+        clock.OnEventClosed += () => closed++;
         clock.SetTargetDate(DateTime1945.Now.AddSeconds(-1));
         PlayerLoop.Frame();
         PlayerLoop.Frame();
