@@ -173,7 +173,7 @@ public class ShopScreenTests : Game
     }
 
     [Fact]
-    public void SupplyPremiumAndChristmasOffersOpenWithTheirContents()
+    public void SupplyAndPremiumOffersOpenWithTheirContents()
     {
         PanelShop shop = OpenShopTab(0);
         UIOfferManager offers = UIOfferManager.Instance;
@@ -194,12 +194,31 @@ public class ShopScreenTests : Game
         bool christmas = XmasEventManager.Instance.GetOffer() != null;
         Assert.Equal(christmas, shop.uiOffers[1].btnPriceOffer.transform.parent.gameObject.activeSelf);
         Assert.Equal(christmas, shop.GetComponentInChildren<XmasSetOfferEndTime>(true).gameObject.activeSelf);
-        if (christmas)
-        {
-            shop.uiOffers[1].btnOpenPopup.onClick.Invoke();
-            Assert.Equal(offers.popupOfferChristmas, ZUIManager.Instance.CurActivePopup);
-            Assert.NotEmpty(offers.popupOfferChristmas.transform.FindInChildren("PackBell1").FindInChildren("txtAmount").GetComponent<TextMeshProUGUI>().text);
-        }
+    }
+
+    /// <summary>
+    /// After the event, inside the equipment offer's window, the Christmas offer shows the icons of
+    /// the aircraft, wingman and device that its packs grant; unpaid, a pack grants nothing.
+    /// </summary>
+    [Fact]
+    public void ChristmasEquipmentOfferShowsTheItemsItsPacksGrant()
+    {
+        DateTime1945.DeviceClockOffset = new System.DateTime(2019, 1, 5, 12, 0, 0) - System.DateTime.Now;
+        PanelShop shop = OpenShopTab(0);
+        shop.uiOffers[1].btnOpenPopup.onClick.Invoke();
+        Transform offer = UIOfferManager.Instance.popupOfferChristmas.transform;
+        Assert.Equal(offer, ZUIManager.Instance.CurActivePopup.transform);
+        Sprite Icon(int pack) => offer.FindInChildren("PackBell" + pack).FindInChildren("IconItem").GetComponent<Image>().sprite;
+        Assert.Equal(ResourceChapter.Instance.iconAircraftKinds[(int)AircraftKind.BeechcraftModel17Staggerwing], Icon(1));
+        Assert.Equal(ResourceChapter.Instance.iconWingManKinds[(int)WingmanKind.RyanST], Icon(2));
+        Assert.Equal(ResourceChapter.Instance.iconDeviceKinds[(int)DeviceKind.Snowball], Icon(3));
+
+        offer.FindInChildren("btnBuyBell1").GetComponent<Button>().onClick.Invoke();
+        PlayerLoop.Run(0.5f);
+        Assert.NotEqual(EquipmentState.Bought, AircraftHandler.Instance.GetAircraftInfo(AircraftKind.BeechcraftModel17Staggerwing).state);
+        InAppPurchasing.CompletePurchaseForTest("package_xmas_aircraft");
+        PlayerLoop.Run(0.5f);
+        Assert.Equal(EquipmentState.Bought, AircraftHandler.Instance.GetAircraftInfo(AircraftKind.BeechcraftModel17Staggerwing).state);
     }
 
     [Fact]
