@@ -33,6 +33,12 @@ public static partial class MenuScene
         UnityEventTools.AddStringPersistentListener(events.btnBoxEventChristmas.onClick, ZUIManager.Instance.OpenPopup, "UI-EventChristmas");
     }
 
+    /// <summary>The profile bar's prefab: its leaderboard button opens the leaderboards.</summary>
+    static void ProfileBar(UIBarProfiler bar)
+    {
+        UnityEventTools.AddPersistentListener(Child<Button>(bar.transform).onClick, bar.OpenUILeaderboard);
+    }
+
     /// <summary>The quest banner's prefab: its push-down tween, played by id, ends in CompleteTween.</summary>
     static void Notifications(NotificationManager notifications)
     {
@@ -69,7 +75,7 @@ public static partial class MenuScene
             d.itemClone = Child<ItemDailyGift>(d.transform, i => i.uiDailyGift = d);
             d.itemClone.gameObject.SetActive(false);
             d.lstContentClone = Page("Content", d.transform);
-            d.popupShowReward = Hidden<Popup>("PopupShowReward", d.transform);
+            d.popupShowReward = Hidden<Popup>("PopupShowReward", d.transform, p => UnityEventTools.AddPersistentListener(Child<Button>(p.transform).onClick, d.ClosePopupShowReward));
         });
         // Unset in the scene: a cell is selected by its claim, the container popup is cached when
         // a chest first opens it.
@@ -109,6 +115,7 @@ public static partial class MenuScene
         board.totalItemCount = 20;
         ItemGlobalLeaderboard row = Child<ItemGlobalLeaderboard>(board.transform);
         row.name = board.namePrefabItem;
+        UnityEventTools.AddPersistentListener(row.gameObject.AddComponent<Button>().onClick, row.OpenProfiler);
         board.mLoopListView = Child<LoopListView2>(board.transform);
         board.mLoopListView.mItemPrefabDataList.Add(new ItemPrefabConfData { mItemPrefab = row.gameObject });
 
@@ -118,6 +125,10 @@ public static partial class MenuScene
             l.popupLeaderboardRules = Hidden<Popup>("PopupLeaderboardRules", l.transform);
             l.txtAmountPrizes = Many<TextMeshProUGUI>(3, l.transform);
             l.statisLeaderboardUsers = Enumerable.Range(0, 3).Select(i => Row<UILeaderboard.StatisLeaderboardUser>(l.transform, r => { })).ToArray();
+            // The bombarding and protect boards' buttons and the rules button.
+            foreach (LeaderboardKind kind in new[] { LeaderboardKind.Bombarding, LeaderboardKind.Protect })
+                UnityEventTools.AddIntPersistentListener(Child<Button>(l.transform).onClick, l.OnClickGetListLeaderboard, (int)kind);
+            UnityEventTools.AddPersistentListener(Child<Button>(l.transform).onClick, l.OnClickPopupLeaderboardRules);
         });
     }
 }

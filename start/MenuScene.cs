@@ -102,7 +102,7 @@ public static partial class MenuScene
         menu.UINotificationManagerObject = Prefab<NotificationManager>("UINotificationManager", Notifications);
         menu.uiShop = Prefab<PanelShop>("UIShop", Shop);
         menu.uiQuestManager = Prefab<UIQuestManager>("UIQuestManager", QuestManager);
-        menu.uiProfiler = Prefab<UIBarProfiler>("UIBarProfiler", p => { });
+        menu.uiProfiler = Prefab<UIBarProfiler>("UIBarProfiler", ProfileBar);
         menu.uiAircraftField = Prefab<AircraftField>("UIAircraftField", AircraftField);
         menu.uiEventManager = Prefab<UIEventManager>("UIEventManager", EventManager);
         menu.uiUpgrade = Prefab<UISlotUpgrade>("UISlotUpgrade", UpgradeScreen);
