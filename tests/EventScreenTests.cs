@@ -40,7 +40,7 @@ public class EventScreenTests : Game
         Day(gift, 0).btnClaimReward.onClick.Invoke();
         Assert.Equal(money + 2000, Units.Money);
         Assert.Equal("2000", gift.txtAmountReward.text);
-        gift.ClosePopupShowReward();
+        gift.popupShowReward.GetComponentInChildren<Button>().onClick.Invoke();
         Assert.True(Day(gift, 0).iconComplete.activeSelf);
 
         LaunchMenu();
@@ -81,7 +81,7 @@ public class EventScreenTests : Game
         ItemGlobalLeaderboard[] rows = board.popupGlobalLeaderboard.GetComponentsInChildren<ItemGlobalLeaderboard>();
         Assert.Equal(20, rows.Length);
         ItemGlobalLeaderboard rival = rows.First(r => !r.objectBGIsUser.activeSelf);
-        rival.OpenProfiler();
+        rival.GetComponent<Button>().onClick.Invoke();
         var profile = (UIProfiler)ZUIManager.Instance.CurActivePopup;
         Assert.Equal(rival.txtNamePilot.text, profile.txtName.text);
     }
@@ -164,6 +164,9 @@ public class EventScreenTests : Game
         Assert.Equal(ResourceChapter.Instance.sprIconRankUnlockAircraft[top], Bar.iconCurrentRank.sprite);
         Assert.False(Bar.iconNextRank.enabled);
         Assert.Equal($"{PilotRankSheet.Get(top).requiredHonor + 500}/{PilotRankSheet.Get(top).requiredHonor}", Bar.txtValueRank.text);
+        // Its rivals come from the top rank bands.
+        FakeLeaderboardHandler.Instance.OpenLeaderboard();
+        Assert.DoesNotContain(FakeLeaderboardHandler.Instance.ListBombardingLeaderboard, u => u.pilotRank < 6);
     }
 
     [Fact]
