@@ -21,6 +21,8 @@ public static partial class MenuScene
         // The play button opens the chapter map.
         f.btnPlayGame = Child<Button>(f.transform);
         UnityEventTools.AddStringPersistentListener(f.btnPlayGame.onClick, ZUIManager.Instance.OpenMenu, "UISelectChapterManager");
+        f.popupBuySlotAircraft = Hidden<Popup>("PopupBuySlotAircraft", f.transform);
+        f.popupNextSlot = Hidden<Popup>("PopupNextSlot", f.transform);
         f.slotStorePlane = Page("slotStorePlane", f.transform);
         f.slotAircrafts = Stored(typeof(AircraftKind), f.slotStorePlane, typeof(SkeletonGraphic), typeof(AutoNextStatePlaneAircraftField));
         f.slotWingmans = Stored(typeof(WingmanKind), f.slotStorePlane);
@@ -61,6 +63,8 @@ public static partial class MenuScene
         screen.groupNavTabSelect = Child<GroupNavTabSelect>(screen.transform, nav => NavTabs(nav, 3));
         screen.btnOpenTabUpgrades = screen.groupNavTabSelect.btnOpenNavTab;
         screen.redDotNotify = Many<GameObject>(3, screen.transform);
+        // The not-enough popup, hidden, with its shop button.
+        screen.popNotEnoughMoney = Hidden<Popup>("PopNotEnoughMoney", screen.transform, p => screen.btnOpenShopMoney = Child<Button>(p.transform));
         // Its close button ends the preview and goes back to the screen.
         screen.popupPreviewSpreadAttack = Hidden<Popup>("PopupPreviewSpreadAttack", screen.transform, p => Child<Button>(p.transform, close =>
         {

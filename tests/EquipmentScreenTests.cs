@@ -66,12 +66,18 @@ public class EquipmentScreenTests : Game
         LaunchMenu();
         UISlotUpgrade screen = OpenUpgradeScreen();
         Units.AddMoney(300);
+        Assert.False(screen.popNotEnoughMoney.gameObject.activeSelf);
         screen.uiSelectAircraftManager.btnUpgrade.onClick.Invoke();
         Assert.Equal(300, Units.Money);
         Assert.Equal(0, AircraftHandler.Instance.GetAircraftInfo(AircraftKind.BoeingP26Peashooter).GetLevel());
         Assert.True(screen.popNotEnoughMoney.gameObject.activeSelf);
         Assert.Equal("Not enough gold", screen.txtTitlePopupMoney.text);
         Assert.Equal("220<color=#C9F47C>+22</color>", screen.uiSelectAircraftManager.txtValueInfo1.text);
+
+        screen.btnOpenShopMoney.onClick.Invoke();
+        Assert.False(screen.popNotEnoughMoney.gameObject.activeSelf);
+        Assert.Equal("UI-PanelShop", ZUIManager.Instance.CurActivePopup.name);
+        Assert.Equal("UISlotUpgrade", ZUIManager.Instance.CurActiveMenu.name);
     }
 
     [Fact]
