@@ -82,13 +82,13 @@ public static class LevelScenes
         return prefab;
     }
 
-    /// <summary>A reward slot, its objects under one holder.</summary>
+    /// <summary>A reward slot, its objects under its slotItemObject, so that they hide with it.</summary>
     static T Slot<T>(Transform parent) where T : new()
     {
         T row = new T();
         Transform holder = Placeholders.Create(typeof(T).Name, parent).transform;
         foreach (FieldInfo f in typeof(T).GetFields())
-            f.SetValue(row, f.FieldType == typeof(GameObject) ? Placeholders.Create(f.Name, holder) : (object)Placeholders.Child(holder, f.FieldType, 1));
+            f.SetValue(row, f.Name == "slotItemObject" ? holder.gameObject : f.FieldType == typeof(GameObject) ? Placeholders.Create(f.Name, holder) : (object)Placeholders.Child(holder, f.FieldType, 1));
         return row;
     }
 }

@@ -48,8 +48,11 @@ public static partial class MenuScene
         {
             UISelectModeGameManager level = p.gameObject.AddComponent<UISelectModeGameManager>();
             level.toggleDifficultys = Many<Toggle>(Enum.GetNames(typeof(DifficultKind)).Length, p.transform);
+            ToggleGroup difficulties = p.gameObject.AddComponent<ToggleGroup>();
+            foreach (Toggle toggle in level.toggleDifficultys) toggle.group = difficulties;
             level.btnBoosts = Many<Button>(Enum.GetNames(typeof(BoosterKind)).Length, p.transform);
-            level.itemRewards = Enumerable.Range(0, 6).Select(i => Row<UISelectModeGameManager.ItemReward>(p.transform, r => { })).ToArray();
+            // As many rows as a level pays rewards at most.
+            level.itemRewards = Enumerable.Range(0, 8).Select(i => Row<UISelectModeGameManager.ItemReward>(p.transform, r => { })).ToArray();
         });
         // The energy shop's script is not in the files: the popup alone.
         Hidden<Popup>("UI-ShopEnergy", canvas);
@@ -60,7 +63,11 @@ public static partial class MenuScene
                 // Bombarding, protection, special and stealth.
                 m.sprArtWorks = Sprites(4);
                 m.toggleDifficultys = Many<Toggle>(3, m.transform);
+                ToggleGroup difficulties = m.gameObject.AddComponent<ToggleGroup>();
+                foreach (Toggle toggle in m.toggleDifficultys) toggle.group = difficulties;
                 foreach (Toggle toggle in m.toggleDifficultys) UnityEventTools.AddPersistentListener(toggle.onValueChanged, m.OnSelectedDifficulty);
+                // The page's arrows scroll to the artwork and to the rewards.
+                for (int i = 0; i < 2; i++) UnityEventTools.AddIntPersistentListener(Child<Button>(m.transform).onClick, m.ScrollUIGameMode, i);
                 m.iconRankDifficultys = Many<Image>(3, m.transform);
                 m.itemRewardGameModes = Enumerable.Range(0, 3).Select(i => Row<UIModeGame.ItemReward>(m.transform, r => r.imgIcon = Child<Image>(m.transform, img => img.gameObject.AddComponent<Button>()))).ToArray();
                 Button close = Child<Button>(m.transform);

@@ -95,6 +95,8 @@ public class CampaignScreenTests : Game
         popup.toggleDifficultys[1].isOn = true;
         popup.btnPlayGame.onClick.Invoke();
         Assert.Equal("NotUnlockDifficult", popup.txtNotify.text);
+        popup.toggleDifficultys[0].isOn = true;
+        Assert.Equal(DifficultKind.Easy, CampainLevelManager.Instance.CurrentDifficult);
         PlayerLoop.Run(0.5f);
         Assert.Equal("Menu", Scene);
         Assert.Equal(4, Units.Energy);

@@ -65,8 +65,12 @@ namespace UnityEngine.UI
 		public class ToggleEvent : UnityEvent<bool> { }
 		public ToggleEvent onValueChanged = new ToggleEvent();
 		bool value;
-		public bool isOn { get => value; set { if (this.value == value) return; this.value = value; onValueChanged.Invoke(value); } }
+		/// <summary>Turned on, it turns off the other toggles of its group (those under the group's object).</summary>
+		public ToggleGroup group { get; set; }
+		public bool isOn { get => value; set { if (this.value == value) return; this.value = value; if (value && group != null) foreach (Toggle other in group.GetComponentsInChildren<Toggle>(true)) if (other != this && other.group == group) other.isOn = false; onValueChanged.Invoke(value); } }
 	}
+
+	public class ToggleGroup : EventSystems.UIBehaviour { }
 
 	public class Slider : Selectable
 	{
