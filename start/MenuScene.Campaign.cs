@@ -66,7 +66,7 @@ public static partial class MenuScene
                 ToggleGroup difficulties = m.gameObject.AddComponent<ToggleGroup>();
                 foreach (Toggle toggle in m.toggleDifficultys) toggle.group = difficulties;
                 foreach (Toggle toggle in m.toggleDifficultys) UnityEventTools.AddPersistentListener(toggle.onValueChanged, m.OnSelectedDifficulty);
-                // The page's arrows scroll to the artwork and to the rewards.
+                // The page's arrows scroll it to its start and to its end.
                 for (int i = 0; i < 2; i++) UnityEventTools.AddIntPersistentListener(Child<Button>(m.transform).onClick, m.ScrollUIGameMode, i);
                 m.iconRankDifficultys = Many<Image>(3, m.transform);
                 m.itemRewardGameModes = Enumerable.Range(0, 3).Select(i => Row<UIModeGame.ItemReward>(m.transform, r => r.imgIcon = Child<Image>(m.transform, img => img.gameObject.AddComponent<Button>()))).ToArray();
