@@ -33,10 +33,13 @@ public static partial class MenuScene
         UnityEventTools.AddStringPersistentListener(events.btnBoxEventChristmas.onClick, ZUIManager.Instance.OpenPopup, "UI-EventChristmas");
     }
 
-    /// <summary>The profile bar's prefab: its leaderboard button opens the leaderboards.</summary>
+    /// <summary>The profile bar's prefab: its buttons open the leaderboards, the settings, the community and the profile.</summary>
     static void ProfileBar(UIBarProfiler bar)
     {
         UnityEventTools.AddPersistentListener(Child<Button>(bar.transform).onClick, bar.OpenUILeaderboard);
+        UnityEventTools.AddPersistentListener(Child<Button>(bar.transform).onClick, bar.OpenUISetting);
+        UnityEventTools.AddPersistentListener(Child<Button>(bar.transform).onClick, bar.OpenUIFacebook);
+        UnityEventTools.AddPersistentListener(Child<Button>(bar.transform).onClick, bar.OpenUIProfiler);
     }
 
     /// <summary>The quest banner's prefab: its push-down tween, played by id, ends in CompleteTween.</summary>

@@ -169,8 +169,10 @@ public class EventTests : Game
         DateTime1945.DeviceClockOffset = new DateTime(2026, 12, 13, 22, 57, 55) - DateTime.Now;
         LaunchMenu();
         ClockCountDownToTargetDay clock = UIMenuManager.Instance.rootParentUIAircraftField.GetComponentInChildren<UIBarProfiler>(true).txtTimerLeaderboard;
+        // The same moment again, whatever the launch took.
+        DateTime1945.DeviceClockOffset = new DateTime(2026, 12, 13, 22, 57, 55) - DateTime.Now;
         PlayerLoop.Frame();
-        Assert.Matches("^01:02:0[0-5]$", clock.GetComponentInChildren<TextMeshProUGUI>().text);
+        Assert.Matches("^01:02:0[45]$", clock.GetComponentInChildren<TextMeshProUGUI>().text);
 
         // On Thursday noon, three and a half days are left.
         DateTime1945.DeviceClockOffset = new DateTime(2026, 12, 10, 12, 0, 0) - DateTime.Now;
