@@ -3,6 +3,7 @@ using System.Linq;
 using ScrollSnapExtension;
 using SuperScrollView;
 using TMPro;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -129,7 +130,7 @@ public static partial class MenuScene
         mini.popupMinis = Many<GameObject>(8, popup.transform);
         foreach (GameObject panel in mini.popupMinis)
         {
-            Child<Button>(panel.transform).onClick.AddListener(() => mini.ClosePopup(panel));
+            UnityEventTools.AddObjectPersistentListener(Child<Button>(panel.transform).onClick, mini.ClosePopup, panel);
             panel.SetActive(false);
         }
         Transform info1 = mini.popupMinis[0].transform, info2 = mini.popupMinis[1].transform;

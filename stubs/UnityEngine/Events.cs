@@ -56,11 +56,17 @@ namespace UnityEditor.Events
 	public static class UnityEventTools
 	{
 		/// <summary>Saves a call of a method of a scene or prefab object with the event.</summary>
-		public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, null)); }
-		public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, null)); }
+		public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) { Save(unityEvent, call, null); }
+		public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call) { Save(unityEvent, call, null); }
 		/// <summary>Saves a call with the argument set in the scene.</summary>
-		public static void AddIntPersistentListener(UnityEventBase unityEvent, UnityAction<int> call, int argument) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, new object[] { argument })); }
-		public static void AddObjectPersistentListener<T>(UnityEventBase unityEvent, UnityAction<T> call, T argument) where T : UnityEngine.Object { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, new object[] { argument })); }
-		public static void AddStringPersistentListener(UnityEventBase unityEvent, UnityAction<string> call, string argument) { unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, new object[] { argument })); }
+		public static void AddIntPersistentListener(UnityEventBase unityEvent, UnityAction<int> call, int argument) { Save(unityEvent, call, new object[] { argument }); }
+		public static void AddObjectPersistentListener<T>(UnityEventBase unityEvent, UnityAction<T> call, T argument) where T : UnityEngine.Object { Save(unityEvent, call, new object[] { argument }); }
+		public static void AddStringPersistentListener(UnityEventBase unityEvent, UnityAction<string> call, string argument) { Save(unityEvent, call, new object[] { argument }); }
+
+		/// <summary>The call's target and method, and the arguments the scene sets (null: the event's own).</summary>
+		static void Save(UnityEventBase unityEvent, System.Delegate call, object[] arguments)
+		{
+			unityEvent.persistentCalls.Add(((UnityEngine.Object)call.Target, call.Method, arguments));
+		}
 	}
 }
