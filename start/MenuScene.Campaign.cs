@@ -47,9 +47,7 @@ public static partial class MenuScene
         Hidden<Popup>("UIRoot_SelectModeGameManager", canvas, p =>
         {
             UISelectModeGameManager level = p.gameObject.AddComponent<UISelectModeGameManager>();
-            level.toggleDifficultys = Many<Toggle>(Enum.GetNames(typeof(DifficultKind)).Length, p.transform);
-            ToggleGroup difficulties = p.gameObject.AddComponent<ToggleGroup>();
-            foreach (Toggle toggle in level.toggleDifficultys) toggle.group = difficulties;
+            level.toggleDifficultys = DifficultyToggles(p.transform);
             level.btnBoosts = Many<Button>(Enum.GetNames(typeof(BoosterKind)).Length, p.transform);
             // As many rows as a level pays rewards at most.
             level.itemRewards = Enumerable.Range(0, 8).Select(i => Row<UISelectModeGameManager.ItemReward>(p.transform, r => { })).ToArray();
@@ -62,14 +60,12 @@ public static partial class MenuScene
             {
                 // Bombarding, protection, special and stealth.
                 m.sprArtWorks = Sprites(4);
-                m.toggleDifficultys = Many<Toggle>(3, m.transform);
-                ToggleGroup difficulties = m.gameObject.AddComponent<ToggleGroup>();
-                foreach (Toggle toggle in m.toggleDifficultys) toggle.group = difficulties;
+                m.toggleDifficultys = DifficultyToggles(m.transform);
                 foreach (Toggle toggle in m.toggleDifficultys) UnityEventTools.AddPersistentListener(toggle.onValueChanged, m.OnSelectedDifficulty);
                 // The page's arrows scroll it to its start and to its end.
                 for (int i = 0; i < 2; i++) UnityEventTools.AddIntPersistentListener(Child<Button>(m.transform).onClick, m.ScrollUIGameMode, i);
                 m.iconRankDifficultys = Many<Image>(3, m.transform);
-                m.itemRewardGameModes = Enumerable.Range(0, 3).Select(i => Row<UIModeGame.ItemReward>(m.transform, r => r.imgIcon = Child<Image>(m.transform, img => img.gameObject.AddComponent<Button>()))).ToArray();
+                m.itemRewardGameModes = Enumerable.Range(0, 3).Select(i => Row<UIModeGame.ItemReward>(m.transform, r => r.imgIcon = IconButton(m.transform))).ToArray();
                 Button close = Child<Button>(m.transform);
                 close.name = "btnClose";
                 UnityEventTools.AddPersistentListener(close.onClick, m.CloseModeGame);

@@ -63,7 +63,7 @@ public static partial class MenuScene
         {
             i.typeQuest = type;
             i.uiQuestManager = quests;
-            i.iconRewards = Enumerable.Range(0, 4).Select(k => Child<Image>(Page("Reward" + k, i.transform), img => img.gameObject.AddComponent<Button>())).ToArray();
+            i.iconRewards = Enumerable.Range(0, 4).Select(k => IconButton(Page("Reward" + k, i.transform))).ToArray();
             i.iconModule = Many<GameObject>(4, i.transform);
             i.txtValueRewards = Many<TextMeshProUGUI>(4, i.transform);
         });
@@ -89,7 +89,7 @@ public static partial class MenuScene
         {
             // Five ways to bells: the campaign, two game modes, the quests and the shop.
             e.btnGoMissions = Many<Button>(5, e.transform);
-            e.itemRewards = Enumerable.Range(0, 12).Select(i => Row<EventChristmas.ItemReward>(e.transform, r => r.imgIcon = Child<Image>(Page("Reward" + i, e.transform), img => img.gameObject.AddComponent<Button>()))).ToArray();
+            e.itemRewards = Enumerable.Range(0, 12).Select(i => Row<EventChristmas.ItemReward>(e.transform, r => r.imgIcon = IconButton(Page("Reward" + i, e.transform)))).ToArray();
             e.sliderProgressEvents = Enumerable.Range(0, 3).Select(i => Child<Slider>(e.transform, s => s.maxValue = 8)).ToArray();
             e.rectIconBells = Many<RectTransform>(3, e.transform);
             e.popupReceivedReward = Page("PopupReceivedReward", e.transform);

@@ -71,7 +71,7 @@ public static partial class MenuScene
 
     static ItemShopModule[] ShopModules(Transform tab)
     {
-        return Enumerable.Range(0, 2).Select(i => Child<ItemShopModule>(tab, m => m.imgIconItem = Child<Image>(m.transform, icon => icon.gameObject.AddComponent<Button>()))).ToArray();
+        return Enumerable.Range(0, 2).Select(i => Child<ItemShopModule>(tab, m => m.imgIconItem = IconButton(m.transform))).ToArray();
     }
 
     /// <summary>The offers' popups, with the children they find by name or place, and the purchase summary.</summary>

@@ -259,6 +259,21 @@ public static partial class MenuScene
         return row;
     }
 
+    /// <summary>A reward's icon, whose button shows the reward's info.</summary>
+    static Image IconButton(Transform parent)
+    {
+        return Child<Image>(parent, img => img.gameObject.AddComponent<Button>());
+    }
+
+    /// <summary>The easy, medium and hard toggles, one on at a time: a group under their parent.</summary>
+    static Toggle[] DifficultyToggles(Transform parent)
+    {
+        Toggle[] toggles = Many<Toggle>(Enum.GetNames(typeof(DifficultKind)).Length, parent);
+        ToggleGroup group = parent.gameObject.AddComponent<ToggleGroup>();
+        foreach (Toggle toggle in toggles) toggle.group = group;
+        return toggles;
+    }
+
     /// <summary>count blank objects of the type under parent, as an array the scene would fill.</summary>
     static T[] Many<T>(int count, Transform parent) where T : UnityEngine.Object
     {
