@@ -7,8 +7,8 @@ public class RewardConverter
 {
     /// <summary>
     /// Grants amount of kind to the player. kindOfModule is the AircraftKind, WingmanKind,
-    /// DeviceKind or BoosterKind value for kinds that need one, else -1. A kind no handler grants
-    /// (Chest) is logged and not granted.
+    /// DeviceKind or BoosterKind value for kinds that need one, else -1. A chest is left to the
+    /// container popup that its caller opens; a kind no handler grants is logged and not granted.
     /// </summary>
     public static void ClaimReward(GameUnit kind, int kindOfModule, int amount)
     {
@@ -68,6 +68,9 @@ public class RewardConverter
 
             case GameUnit.CraftDevice:
                 Singleton<DeviceHandler>.Instance.GetDeviceInfo((DeviceKind)kindOfModule).AddCraft(amount);
+                break;
+
+            case GameUnit.Chest:
                 break;
 
             default:

@@ -52,9 +52,9 @@ public static partial class MenuScene
         // A slot's tab opens that slot.
         for (int i = 0; i < 4; i++) UnityEventTools.AddIntPersistentListener(slotTabs.btnOpenNavTab[i].onClick, screen.OnClickOpenSlot, i);
         // A rank has 11 levels of an aircraft, 6 of a wingman, 4 of a device; the cost tables' rows are the levels.
-        screen.uiSelectAircraftManager = Tab<UISelectAircraftManager, ItemAircraftWrap, ItemSlotAircraft>(screen, "uiListViewDetailAircrafts", "uiSelectAircraftManager", typeof(AircraftKind), 11, GameUnitToUpgradeAircraftSheet.GetDictionary().Count);
-        screen.uiSelectWingmanManager = Tab<UISelectWingmanManager, ItemWingmanWrap, ItemSlotWingman>(screen, "uiListViewDetailWingmans", "uiSelectWingmanManager", typeof(WingmanKind), 6, GameUnitToUpgradeWingmanSheet.GetDictionary().Count);
-        screen.uiSelectDeviceManager = Tab<UISelectDeviceManager, ItemDeviceWrap, ItemSlotDevice>(screen, "uiListViewDetailDevices", "uiSelectDeviceManager", typeof(DeviceKind), 4, GameUnitToUpgradeDeviceSheet.GetDictionary().Count);
+        screen.uiSelectAircraftManager = Tab<UISelectAircraftManager, ItemAircraftWrap, ItemSlotAircraft>(screen, "uiListViewDetailAircrafts", "uiSelectAircraftManager", typeof(AircraftKind), 11, GameUnitToUpgradeAircraftSheet.GetDictionary().Count, tab => tab.ResetDetailAircraft);
+        screen.uiSelectWingmanManager = Tab<UISelectWingmanManager, ItemWingmanWrap, ItemSlotWingman>(screen, "uiListViewDetailWingmans", "uiSelectWingmanManager", typeof(WingmanKind), 6, GameUnitToUpgradeWingmanSheet.GetDictionary().Count, tab => tab.ResetDetailWingman);
+        screen.uiSelectDeviceManager = Tab<UISelectDeviceManager, ItemDeviceWrap, ItemSlotDevice>(screen, "uiListViewDetailDevices", "uiSelectDeviceManager", typeof(DeviceKind), 4, GameUnitToUpgradeDeviceSheet.GetDictionary().Count, tab => tab.ResetDetailDevice);
         screen.uiSelectDeviceManager.txtValueInfos = Many<TextMeshProUGUI>(4, screen.transform);
         screen.particleUpgrade = Child<ParticleSystem>(screen.transform);
         screen.particleUsePlane = Child<ParticleSystem>(screen.transform);
@@ -86,15 +86,17 @@ public static partial class MenuScene
 
     /// <summary>
     /// An upgrade tab: one detail wrap (Awake clones it three times), the list's row prefab, and the
-    /// bars of the item's rank (stars, up to the last level's) and of its level within the rank.
+    /// bars of the item's rank (stars, up to the last level's) and of its level within the rank;
+    /// the carousel's snap resets the tab's detail.
     /// </summary>
-    static TTab Tab<TTab, TWrap, TCell>(UISlotUpgrade screen, string wraps, string managerField, Type kinds, int levelsPerRank, int levels)
+    static TTab Tab<TTab, TWrap, TCell>(UISlotUpgrade screen, string wraps, string managerField, Type kinds, int levelsPerRank, int levels, Func<TTab, UnityEngine.Events.UnityAction> resetDetail)
         where TTab : ScrollLoopManager where TWrap : Component where TCell : ScrollLoopSubItem
     {
         return Child<TTab>(screen.transform, tab =>
         {
             Placeholders.Set(tab, "uiSlotUpgrade", screen);
-            Placeholders.Set(tab, "sliderBarStar", Child<Slider>(tab.transform, s => s.maxValue = (levels - 1) / levelsPerRank + 1));
+            int stars = (levels - 1) / levelsPerRank + 1;
+            Placeholders.Set(tab, "sliderBarStar", Child<Slider>(tab.transform, s => s.maxValue = stars));
             Placeholders.Set(tab, "sliderBarLevel", Child<Slider>(tab.transform, s => s.maxValue = levelsPerRank - 1));
             TWrap wrap = Child<TWrap>(tab.transform, w =>
             {
@@ -108,12 +110,18 @@ public static partial class MenuScene
             Placeholders.Set(tab, "rootItemWrapTransform", pages);
             ScrollLoopItem row = Child<ScrollLoopItem>(tab.transform);
             row.name = tab.namePrefabItem;
-            row.mItemList.Add(Child<TCell>(row.transform));
+            // The row's star bar has the tab's maximum.
+            row.mItemList.Add(Child<TCell>(row.transform, cell => Placeholders.Set(cell, "sliderStar", Child<Slider>(cell.transform, s => s.maxValue = stars))));
             tab.mLoopListView = Child<LoopListView2>(tab.transform);
             tab.mLoopListView.mItemPrefabDataList.Add(new ItemPrefabConfData { mItemPrefab = row.gameObject });
             Placeholders.Set(tab, "imgNewUpgradeSkills", Many<Button>(4, tab.transform));
             Placeholders.Set(tab, "iconLockSkills", Many<RectTransform>(3, tab.transform));
-            Placeholders.Set(tab, "scrollSnap", Child<ScrollSnapWrap>(tab.transform, s => { s.countElementChilds = 3; s.content = pages; }));
+            Placeholders.Set(tab, "scrollSnap", Child<ScrollSnapWrap>(tab.transform, s =>
+            {
+                s.countElementChilds = 3;
+                s.content = pages;
+                UnityEventTools.AddPersistentListener(s.onSnap, resetDetail(tab));
+            }));
         });
     }
 

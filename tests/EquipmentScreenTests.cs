@@ -175,6 +175,10 @@ public class EquipmentScreenTests : Game
         Assert.False(promote.gameObject.activeSelf);
         Assert.True(tab.gameObject.activeSelf);
         Assert.Equal(2f, tab.sliderBarStar.value);
+        // The list shown again draws the promoted aircraft's row with its second star, beside a rank 1 row.
+        screen.Back();
+        OpenUpgradeScreen();
+        Assert.Equal(new[] { 2f, 1f }, tab.lstItemSlotAircraft.Take(2).Select(row => row.sliderStar.value));
 
         WingmanHandler.Instance.Buy(WingmanKind.P47Thunderbolt);
         Units.AddMoney(6000);

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.UI;
@@ -53,6 +54,56 @@ public class EventScreenTests : Game
         Day(gift, 1).btnClaimReward.onClick.Invoke();
         Assert.Equal(gift.popupShowReward, ZUIManager.Instance.CurActivePopup);
         Assert.Equal(2, SaveLoadHandler.Load<DailyRewardDate>("DailyRewardDate").currentDate);
+    }
+
+    /// <summary>All that a container can give: gold, gems, golden modules, every item's modules and crafts, boosts.</summary>
+    static int Holdings()
+    {
+        var items = Enum.GetValues<AircraftKind>().Select(k => (EquipmentInfo)AircraftHandler.Instance.GetAircraftInfo(k))
+            .Concat(Enum.GetValues<WingmanKind>().Select(k => WingmanHandler.Instance.GetWingmanInfo(k)))
+            .Concat(Enum.GetValues<DeviceKind>().Select(k => DeviceHandler.Instance.GetDeviceInfo(k)));
+        return Units.Money + Units.Gem + Units.ModuleGoldenAircraft + Units.ModuleGoldenWingman + Units.ModuleGoldenDevice
+            + items.Sum(i => i.moduleNumber + i.craftNumber) + Enum.GetValues<BoosterKind>().Sum(k => BoostHandler.Instance.GetBoost(k).numberOfBoost);
+    }
+
+    /// <summary>The container popup, shown with its containers, opens them one a tap, each giving what it lists, then closes.</summary>
+    static int OpenContainers(string name, string amount, int containers)
+    {
+        var popup = ZUIManager.Instance.CurActivePopup.GetComponent<PopupReceiveRewardContainer>();
+        Assert.Equal((name, amount), (popup.txtNameContainer.text, popup.txtAmountContainer.text));
+        for (int i = 0; i < containers; i++)
+        {
+            int held = Holdings();
+            popup.btnOpenContainer.onClick.Invoke();
+            int given = Regex.Matches(popup.txtRewards.text, @"\+(\d+)").Sum(m => int.Parse(m.Groups[1].Value));
+            Assert.True(given > 0);
+            Assert.Equal(held + given, Holdings());
+        }
+        popup.btnOpenContainer.onClick.Invoke();
+        Assert.False(popup.gameObject.activeSelf);
+        return Holdings();
+    }
+
+    [Fact]
+    public void OnAChestDayTheGiftShowsTheChestAndClosingItsRewardOpensItInTheContainerPopup()
+    {
+        Launch();
+        Object.FindObjectOfType<DailyGiftHandler>().GetCurrentDate();
+        Rewrite<DailyRewardDate>("DailyRewardDate", d => d.currentDate = 6);
+        LaunchMenu();
+        UIDailyGift gift = OpenDailyGift();
+        Sprite chest = ResourceChapter.Instance.sprIconContainer[(int)ChestKind.BronzeChest];
+        Assert.Same(chest, Day(gift, 6).imgIcon.sprite);
+        Assert.NotSame(chest, Day(gift, 5).imgIcon.sprite);
+        Day(gift, 6).btnClaimReward.onClick.Invoke();
+        Assert.Same(chest, gift.imgIconReward.sprite);
+
+        gift.popupShowReward.GetComponentInChildren<Button>().onClick.Invoke();
+        int held = OpenContainers("Bronze Container", "x1", 1);
+        Assert.True(Day(gift, 6).iconComplete.activeSelf);
+        LaunchMenu();
+        Assert.Equal(held, Holdings());
+        Assert.Equal(7, SaveLoadHandler.Load<DailyRewardDate>("DailyRewardDate").currentDate);
     }
 
     [Fact]
@@ -115,6 +166,28 @@ public class EventScreenTests : Game
         events.btnBoxEventChristmas.onClick.Invoke();
         Assert.False(xmas.popupReceivedReward.gameObject.activeSelf);
         Assert.Equal(golden + 3, Units.ModuleGoldenAircraft);
+    }
+
+    [Fact]
+    public void InTheEventsWindowTheChestTierOnceReachedOpensItsContainersInTheContainerPopup()
+    {
+        DateTime1945.DeviceClockOffset = new DateTime(2018, 12, 20, 12, 0, 0) - DateTime.Now;
+        Launch();
+        LaunchMenu();
+        XmasEventManager.Instance.PlusBell(3800);
+        UIEventManager events = Menu.rootParentUIEvent.GetComponentInChildren<UIEventManager>(true);
+        events.btnBoxEventChristmas.onClick.Invoke();
+        var xmas = (EventChristmas)ZUIManager.Instance.CurActivePopup;
+        PlayerLoop.Frame();
+        Assert.Same(ResourceChapter.Instance.sprIconContainer[(int)ChestKind.BronzeChest], xmas.itemRewards[8].imgIcon.sprite);
+        while (xmas.popupReceivedReward.gameObject.activeSelf)
+            xmas.btnClaimRReward.onClick.Invoke();
+        Assert.Equal(8, XmasEventManager.Instance.GetRewardDatumPointClaimed());
+
+        int held = OpenContainers("Bronze Container", "x2", 2);
+        LaunchMenu();
+        Assert.Equal(held, Holdings());
+        Assert.Equal(8, XmasEventManager.Instance.GetRewardDatumPointClaimed());
     }
 
     [Fact]
