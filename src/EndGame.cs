@@ -311,9 +311,8 @@ public class EndGame : MonoBehaviour
                         break;
                 }
             }
-            // Sizes slot i, which is the slot the switch filled only when entry i's unit matches
-            // that slot.
-            uiGruopSlotRewards1[i].iconSlotItemObject.SetNativeSize();
+            // Sizes the slot that the switch fills for this unit: slot 1 for Gem, else slot 0.
+            uiGruopSlotRewards1[gameUnit == GameUnit.Gem ? 1 : 0].iconSlotItemObject.SetNativeSize();
         }
         coroutineSlotReward = StartCoroutine(TimingActiveSlotReward(amount));
     }

@@ -19,12 +19,12 @@ public class EventCameraShake : MonoBehaviour
 
     [Header("Events")] public bool onShakeEnable;
     private static Tween tweenShakeCamera;
+    private float cameraZ;
 
     private void Awake()
     {
-        // strenght.z is overwritten with the camera's z, which is also the z the camera returns to
-        // after the shake.
-        strenght.z = Camera.main.transform.position.z;
+        // The camera's z, which the camera returns to after the shake.
+        cameraZ = Camera.main.transform.position.z;
     }
 
     public void OnSpawned()
@@ -32,15 +32,16 @@ public class EventCameraShake : MonoBehaviour
         // A second call while a shake is running is ignored.
         if (onShakeEnable && tweenShakeCamera == null)
         {
-            tweenShakeCamera.ForceInit();
             tweenShakeCamera = Camera.main.DOShakePosition(duration, strenght, vibrato, randomness, fadeOut).SetDelay(delay)
                 .SetEase(curve)
                 .OnComplete(() =>
                 {
                     // Eases back to x = 0, y = 0, so the camera is expected to rest at the origin.
-                    Camera.main.transform.DOMove(new Vector3(0, 0, strenght.z), 0.1f);
+                    Camera.main.transform.DOMove(new Vector3(0, 0, cameraZ), 0.1f);
                     tweenShakeCamera = null;
-                });
+                })
+                .OnKill(() => tweenShakeCamera = null);
+            tweenShakeCamera.ForceInit();
         }
     }
 }

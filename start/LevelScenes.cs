@@ -39,6 +39,7 @@ public static class LevelScenes
         Placeholders.Create("SpawnPlayer", null, typeof(SpawnPlayer));
         GameObject camera = new GameObject("Main Camera");
         camera.SetActive(false);
+        camera.transform.position = camera.transform.localPosition = new Vector3(0, 0, -10);
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         DeviceController device = camera.AddComponent<DeviceController>();

@@ -75,6 +75,34 @@ public class CampaignScreenTests : Game
         Assert.True(Map.uiSelectLevels[1].iconLevelRunning.gameObject.activeSelf);
     }
 
+    /// <summary>A long shake across the view, started as the level's spawned objects start it; the camera's x halfway.</summary>
+    static float ShakeLevel(int level)
+    {
+        Map.uiSelectLevels[level].btnSelectLevel.onClick.Invoke();
+        LevelPopup.btnPlayGame.onClick.Invoke();
+        PlayerLoop.Run(0.1f);
+        EventCameraShake shake = Object.FindObjectOfType<EventCameraShake>();
+        shake.onShakeEnable = true;
+        shake.duration = 10f;
+        shake.strenght.x = shake.strenght.y = 1f;
+        shake.curve.keys = new[] { new Keyframe(), new Keyframe { time = 1f, value = 1f } };
+        shake.OnSpawned();
+        PlayerLoop.Run(0.5f);
+        Assert.Equal(-10f, Camera.main.transform.localPosition.z);
+        return Camera.main.transform.localPosition.x;
+    }
+
+    [Fact]
+    public void ACameraShakeKeepsTheCameraDepthAndOneCutShortByLeavingTheLevelLetsTheNextLevelShake()
+    {
+        Launch();
+        LaunchMenu();
+        Assert.NotEqual(0f, ShakeLevel(0));
+        LevelScenes.End(true, 40);
+        Continue();
+        Assert.NotEqual(0f, ShakeLevel(1));
+    }
+
     [Fact]
     public void TooLittleEnergyOrALockedLevelOrDifficultyIsRefusedAndShowsWhy()
     {

@@ -2,11 +2,12 @@
 // modules: tweens, sequences and delayed calls advance on the frame loop (PlayerLoop.OnFrame) by
 // Time.deltaTime, or by Time.unscaledDeltaTime when independent of the time scale. Start values are
 // read when a tween starts, after its delay; the end value is set on completion, then OnComplete
-// fires and the tween is killed. A tween whose target object was destroyed is killed silently. A
-// Sequence takes appended tweens until it starts to play; after that an appended tween plays on its
-// own. Shakes and punches wave around the start value and end on it. A tween given an id (as DOTween
-// Pro's DOTweenAnimation, the tween component a prefab holds, gives its own) is found by that id;
-// one not auto-killed stays after its end, to be restarted.
+// fires and the tween is killed, and OnKill fires. A tween whose target object was destroyed is
+// killed, and only OnKill fires. A Sequence takes appended tweens until it starts to play; after
+// that an appended tween plays on its own. Shakes and punches wave around the start value and end
+// on it. A tween given an id (as DOTween Pro's DOTweenAnimation, the tween component a prefab
+// holds, gives its own) is found by that id; one not auto-killed stays after its end, to be
+// restarted.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,7 +37,7 @@ namespace DG.Tweening
 		internal AnimationCurve easeCurve;
 		internal bool isSpeedBased, isRelative, isIndependentUpdate, isPlaying = true, autoKill = true, initialized, started, complete, killed;
 		internal Sequence parent;
-		internal TweenCallback onStart, onComplete, onStepComplete;
+		internal TweenCallback onStart, onComplete, onStepComplete, onKill;
 
 		/// <summary>Reads the start values (and, speed-based, turns the speed into a duration).</summary>
 		internal virtual void Startup() { }
@@ -227,10 +228,10 @@ namespace DG.Tweening
 			foreach (Tween t in tweens.ToList())
 			{
 				if (t.killed || t.parent != null) { tweens.Remove(t); continue; }
-				if (t.TargetDestroyed) { t.killed = true; tweens.Remove(t); continue; }
+				if (t.TargetDestroyed) { t.killed = true; tweens.Remove(t); t.onKill?.Invoke(); continue; }
 				if (!t.isPlaying || t.complete) continue;
 				PlayerLoop.Guard(() => t.Advance(t.isIndependentUpdate ? Time.unscaledDeltaTime : Time.deltaTime));
-				if (t.killed) tweens.Remove(t);
+				if (t.killed) { tweens.Remove(t); t.onKill?.Invoke(); }
 			}
 		}
 	}
@@ -257,6 +258,7 @@ namespace DG.Tweening
 		public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween { t.isRelative = isRelative; return t; }
 		public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
+		public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
 
 		/// <summary>Adds t after what the sequence holds, unless the sequence has started or t is nested elsewhere.</summary>
 		public static Sequence Append(this Sequence s, Tween t)
