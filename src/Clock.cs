@@ -82,7 +82,7 @@ public class Clock : Singleton<Clock>
         while (true)
         {
             TimeSpan dayleft = targetQuestTime - DateTime1945.Now;
-            if (dayleft.Seconds < 0)
+            if (dayleft.TotalSeconds < 0)
             {
                 ResetTimeQuest();
             }

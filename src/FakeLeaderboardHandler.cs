@@ -114,9 +114,9 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         {
             isCreateNewLeaderboard = false;
         }
-        // Both modes are reloaded together, based only on the bombarding board's start date. This
-        // lets InitLeaderboard roll over or advance each board.
-        if (bombardingFakeLeaderboard == null || (DateTime1945.Now.Subtract(bombardingFakeLeaderboard.startLeaderboardDate).TotalDays > 6))
+        // Both modes are reloaded together, based only on the bombarding board's start date and
+        // last update. This lets InitLeaderboard roll over or advance each board.
+        if (bombardingFakeLeaderboard == null || (DateTime1945.Now.Subtract(bombardingFakeLeaderboard.startLeaderboardDate).TotalDays > 6) || DateTime1945.Now.Date.Subtract(bombardingFakeLeaderboard.lastTimeUpdate).TotalDays > 0)
         {
             InitLeaderboard(LeaderboardKind.Bombarding);
             InitLeaderboard(LeaderboardKind.Protect);
@@ -516,7 +516,7 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
     {
         // The first score update can arrive before the leaderboard has been opened, so the board
         // and the achievement record are loaded here if needed.
-        if (bombardingUserScore == null)
+        if (bombardingFakeLeaderboard == null)
         {
             InitLeaderboard(LeaderboardKind.Bombarding);
             InitDataRealUser(LeaderboardKind.Bombarding);
@@ -544,7 +544,7 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
 
     public void UpdateProtectUserScore(int amount)
     {
-        if (protectUserScore == null)
+        if (protectFakeLeaderboard == null)
         {
             InitLeaderboard(LeaderboardKind.Protect);
             InitDataRealUser(LeaderboardKind.Protect);

@@ -104,7 +104,7 @@ public class UIDailyGift : Popup
             }
 
             int kata = itemDailyGiftSelected.itemRewardData.kindOfModule;
-            popupReward.ForceOpenShop(0, 1);
+            popupReward.ForceOpenShop(kata, 1);
         }
 
         currentDay = dailyGiftHandler.GetCurrentDate();

@@ -19,8 +19,8 @@ public class UILeaderboard : Popup
     public ClockCountDownToTargetDay countDown;
 
     /// <summary>
-    /// Prize amounts 100, 75 and 50 go to the first three texts in order (gold, silver, bronze).
-    /// They must stay in step with the amounts in _PoolReward and
+    /// Prize amounts 100, 75 and 50 go to each group of three texts in order (gold, silver,
+    /// bronze). They must stay in step with the amounts in _PoolReward and
     /// UINotifyNews.ShowNotifyLeaderboard.
     /// </summary>
     private void Start()
@@ -42,7 +42,7 @@ public class UILeaderboard : Popup
                     break;
             }
 
-            if (c < 3)
+            if (c < 2)
                 c++;
             else c = 0;
         }

@@ -246,7 +246,7 @@ public class XmasEventManager : Singleton<XmasEventManager>
     {
         get
         {
-            if (xmasBellGetInfo == null)
+            if (xmasBellGetInfo == null || xmasBellGetInfo.currentDate.Date != DateTime1945.Now.Date)
                 InitBellInfo();
             return xmasBellGetInfo;
         }

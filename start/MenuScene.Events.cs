@@ -126,7 +126,8 @@ public static partial class MenuScene
         {
             l.popupGlobalLeaderboard = global;
             l.popupLeaderboardRules = Hidden<Popup>("PopupLeaderboardRules", l.transform);
-            l.txtAmountPrizes = Many<TextMeshProUGUI>(3, l.transform);
+            // The gold, silver and bronze prizes of each of the two boards.
+            l.txtAmountPrizes = Many<TextMeshProUGUI>(6, l.transform);
             l.statisLeaderboardUsers = Enumerable.Range(0, 3).Select(i => Row<UILeaderboard.StatisLeaderboardUser>(l.transform, r => { })).ToArray();
             // The bombarding and protect boards' buttons and the rules button.
             foreach (LeaderboardKind kind in new[] { LeaderboardKind.Bombarding, LeaderboardKind.Protect })

@@ -126,7 +126,7 @@ public class EventScreenTests : Game
         PlayerLoop.Frame();
         Assert.Equal(gems + 100, Units.Gem);
         Assert.Equal(1, FakeLeaderboardHandler.Instance.ProtectAchievement.numberOfGoldAchievement);
-        Assert.Equal("100 <sprite=3>", board.txtAmountPrizes[0].text);
+        Assert.Equal(new[] { 100, 75, 50, 100, 75, 50 }.Select(g => g + " <sprite=3>"), board.txtAmountPrizes.Select(t => t.text));
 
         board.OnClickGetListLeaderboard((int)LeaderboardKind.Protect);
         ItemGlobalLeaderboard[] rows = board.popupGlobalLeaderboard.GetComponentsInChildren<ItemGlobalLeaderboard>();

@@ -84,6 +84,12 @@ public class EventTests : Game
 
         LaunchToLeaderboard();
         Assert.Equal(advanced, FakeLeaderboardHandler.Instance.ListBombardingLeaderboard.Where(u => !u.isUser).Sum(u => u.score));
+
+        // A later session whose first scores, before any board is shown, are a protect and then a bombarding one.
+        Launch();
+        FakeLeaderboardHandler.Instance.UpdateProtectUserScore(50);
+        FakeLeaderboardHandler.Instance.UpdateBombardingUserScore(10);
+        Assert.Equal(1010, FakeLeaderboardHandler.Instance.ListBombardingLeaderboard.Single(u => u.isUser).score);
     }
 
     [Fact]
