@@ -82,9 +82,9 @@ public class Cheat : MonoBehaviour
 
         if (point != null)
         {
-            if (point.Value.x <= Screen.width - enableAreaSize)
+            if (point.Value.x >= Screen.width - enableAreaSize)
             {
-                if (Screen.height - point.Value.y >= enableAreaSize)
+                if (Screen.height - point.Value.y <= enableAreaSize)
                 {
                     return true;
                 }

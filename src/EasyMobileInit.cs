@@ -18,7 +18,8 @@ public class EasyMobileInit : MoreMountains.Tools.Singleton<EasyMobileInit>
         {
             Application.RequestAdvertisingIdentifierAsync((advertisingId, trackingEnabled, error) =>
             {
-                SaveLoadHandler.Save("AdvertisingID", advertisingId);
+                if (!string.IsNullOrEmpty(advertisingId))
+                    SaveLoadHandler.Save("AdvertisingID", advertisingId);
             });
         }
     }

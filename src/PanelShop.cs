@@ -453,6 +453,7 @@ public class PanelShop : MonoBehaviour
             }
         });
         
+        uiOffers[indexUIOffer].btnOpenPopup.onClick.RemoveAllListeners();
         uiOffers[indexUIOffer].btnOpenPopup.onClick.AddListener((() =>
         {
             cacheFunctionShowPopupOffer[indexUIOffer]();

@@ -18,10 +18,14 @@ public class SettingManager : MonoBehaviour
 
     /// <summary>
     /// Stored values are applied before the listeners are added in this call, so restoring them
-    /// here doesn't pass through the ValueChange handlers added below.
+    /// here doesn't pass through the ValueChange handlers added below. Those of an earlier enable
+    /// are removed first.
     /// </summary>
     void OnEnable()
     {
+        music.onValueChanged.RemoveAllListeners();
+        sound.onValueChanged.RemoveAllListeners();
+        sensivity.onValueChanged.RemoveAllListeners();
         ChangeControlScheme();
         ChangeMusic();
         ChangeSound();

@@ -89,7 +89,8 @@ public class SocialManager : Singleton<SocialManager>
         {
             if (string.IsNullOrEmpty(friendsResult.Error))
             {
-                numberOfFriends = JsonReader.Deserialize<FBUser>(friendsResult.RawResult).friends.data.Count;
+                FBFriends friends = JsonReader.Deserialize<FBUser>(friendsResult.RawResult).friends;
+                numberOfFriends = friends == null ? 0 : friends.data.Count;
             }
 
             done();

@@ -30,13 +30,14 @@ public class UIBarProfiler : MonoBehaviour
 
     private void OnEnable()
     {
-        // User info is cached on the first enable only, and later enables reuse it.
+        // User info is cached on the first enable only, and later enables reuse it. The rank is
+        // drawn on every enable, as honor may have changed while the bar was hidden.
         if (userProfiler == null)
         {
             userProfiler = UserInfoHandler.Instance.UserInfo;
-            GetRank();
             UserInfoHandler.Instance.CheckUserData();
         }
+        GetRank();
 
         // Subscriptions are paired with the unsubscriptions in OnDisable, so repeated enables do
         // not stack handlers.

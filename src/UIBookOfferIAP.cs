@@ -52,7 +52,9 @@ public class UIBookOfferIAP : Popup
 			DOVirtual.DelayedCall(delayFlip, () =>
 			{
 				// The page moves behind only after delayFlip (1 s), so it stays in front while it
-				// flips.
+				// flips; a page that PrevPage has brought back meanwhile stays in front.
+				if (currentPage <= temp)
+					return;
 				lstAnimatorBookOffer[temp].transform.SetParent(orderBack);
 				lstAnimatorBookOffer[temp].transform.localScale = Vector3.one;
 			});

@@ -148,11 +148,16 @@ public class UICommunityFollow : Popup
         }
         GetStateTextBtnClaimFriendFB();
         
-        // The response arrives asynchronously and is assumed to contain friends and picture.
+        // The response arrives asynchronously. A failed request changes nothing; an answer with no
+        // friends (the friends permission not granted) counts none.
         FB.API(QUERY_DB, HttpMethod.GET, result =>
         {
+            if (!string.IsNullOrEmpty(result.Error))
+            {
+                return;
+            }
             FBUser fbUser = JsonReader.Deserialize<FBUser>(result.RawResult);
-            int numberOfFriends = fbUser.friends.data.Count;
+            int numberOfFriends = fbUser.friends == null ? 0 : fbUser.friends.data.Count;
             if (numberOfFriends > 0)
             {
                 string strName = string.Format("Hi, {0}\nYou have {1} friends play game", fbUser.name, numberOfFriends);

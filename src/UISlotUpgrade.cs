@@ -267,11 +267,11 @@ public class UISlotUpgrade : MonoBehaviour
 
         if (slotInfo != null)
         {
-            // Every dot is switched on first. Only the kinds the slot holds are then set from
+            // Every dot is switched off first. Only the kinds the slot holds are then set from
             // CheckCanUpgrade.
             for (int i = 0; i < redDotNotify.Length; i++)
             {
-                redDotNotify[i].SetActive(true);
+                redDotNotify[i].SetActive(false);
             }
 
             // redDotNotify needs at least three entries: 0 aircraft, 1 wingman, 2 device.

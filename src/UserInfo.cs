@@ -66,7 +66,7 @@ public class UserInfo
     {
         pilotRank++;
         // Raised after the increment, so listeners get the new rank.
-        OnPilotPromoted(pilotRank);
+        OnPilotPromoted?.Invoke(pilotRank);
         Save();
     }
 

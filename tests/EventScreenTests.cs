@@ -237,6 +237,11 @@ public class EventScreenTests : Game
         Assert.Equal(ResourceChapter.Instance.sprIconRankUnlockAircraft[top], Bar.iconCurrentRank.sprite);
         Assert.False(Bar.iconNextRank.enabled);
         Assert.Equal($"{PilotRankSheet.Get(top).requiredHonor + 500}/{PilotRankSheet.Get(top).requiredHonor}", Bar.txtValueRank.text);
+        // Honor won while the home menu is hidden shows when it is back.
+        ZUIManager.Instance.OpenMenu("UISlotUpgrade");
+        UserInfoHandler.Instance.AddHonorPoint(100);
+        ZUIManager.Instance.OpenMenu("UIMainMenu");
+        Assert.Equal($"{PilotRankSheet.Get(top).requiredHonor + 600}/{PilotRankSheet.Get(top).requiredHonor}", Bar.txtValueRank.text);
         // Its rivals come from the top rank bands.
         FakeLeaderboardHandler.Instance.OpenLeaderboard();
         Assert.DoesNotContain(FakeLeaderboardHandler.Instance.ListBombardingLeaderboard, u => u.pilotRank < 6);

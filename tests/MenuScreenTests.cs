@@ -105,6 +105,10 @@ public class MenuScreenTests : Game
         Assert.Equal(community.rewards[0], Units.Money);
 
         FB.IsLoggedIn = true;
+        // Signed in without the friends permission: the answer has no friends.
+        FB.GraphAnswer = "{\"name\":\"Ace\",\"picture\":{\"data\":{\"url\":\"\"}}}";
+        SocialManager.Instance.FBLogIn();
+        Assert.Equal("Hi, Ace\nShare game to invite friend play game and more", community.txtNotify.text);
         FB.GraphAnswer = "{\"name\":\"Ace\",\"picture\":{\"data\":{\"url\":\"\"}},\"friends\":{\"data\":[{\"name\":\"Bo\"}]}}";
         SocialManager.Instance.FBLogIn();
         Assert.Equal("Hi, Ace\nYou have 1 friends play game", community.txtNotify.text);

@@ -194,6 +194,15 @@ public class ShopScreenTests : Game
         bool christmas = XmasEventManager.Instance.GetOffer() != null;
         Assert.Equal(christmas, shop.uiOffers[1].btnPriceOffer.transform.parent.gameObject.activeSelf);
         Assert.Equal(christmas, shop.GetComponentInChildren<XmasSetOfferEndTime>(true).gameObject.activeSelf);
+
+        // Under a subscription the premium offer shows sold, and the tab visited again opens it once a tap.
+        SubscriptionOfferWrapper.BuySubscriptionOffer("PremiumStatusSubscription");
+        shop.btnOpenTabShop[0].onClick.Invoke();
+        PlayerLoop.Frame();
+        int opens = 0;
+        shop.cacheFunctionShowPopupOffer[2] += () => opens++;
+        shop.uiOffers[2].btnOpenPopup.onClick.Invoke();
+        Assert.Equal(("SOLD", 1), (shop.uiOffers[2].txtPriceSale.text, opens));
     }
 
     /// <summary>
