@@ -68,19 +68,19 @@ public class BombardingLevelInfo
         var aircraftKind = aircraftIndex[UnityEngine.Random.Range(0, aircraftIndex.Length)];
         ItemRewardData aircraftModuleReward = new ItemRewardData(GameUnit.ModuleAircraft, 
             BombardingLevelInfoSheet.Get(difficult).moduleAircraft,
-            (int)aircraftKind);
+            aircraftKind);
         reward.Add(aircraftModuleReward);
 
         int[] wingmanIndex = Singleton<WingmanHandler>.Instance.GetWingmanIndexThatUsingInGame();
         var wingmanKind = wingmanIndex[UnityEngine.Random.Range(0, wingmanIndex.Length)];
         ItemRewardData wingmanModuleReward = new ItemRewardData(GameUnit.ModuleWingman,
-            BombardingLevelInfoSheet.Get(difficult).moduleWingman, (int)wingmanKind);
+            BombardingLevelInfoSheet.Get(difficult).moduleWingman, wingmanKind);
         reward.Add(wingmanModuleReward);
 
         int[] deviceIndex = Singleton<DeviceHandler>.Instance.GetDeviceIndexThatUsingInGame();
         var deviceKind = deviceIndex[UnityEngine.Random.Range(0, deviceIndex.Length)];
         ItemRewardData deviceModuleReward = new ItemRewardData(GameUnit.ModuleDevice,
-            BombardingLevelInfoSheet.Get(difficult).moduleDevice, (int)deviceKind);
+            BombardingLevelInfoSheet.Get(difficult).moduleDevice, deviceKind);
         reward.Add(deviceModuleReward);
 
         ItemRewardData boostReward = new ItemRewardData(GameUnit.Boost,

@@ -126,7 +126,7 @@ public class ProtectionLevelManager : Singleton<ProtectionLevelManager>
     /// </summary>
     public int GetDatumPoint()
     {
-        int ratio = (int)((float) remainHP / (float) currentProtectionLevelInfo.hostStartHp * 100);
+        int ratio = (int)((float) remainHP / currentProtectionLevelInfo.hostStartHp * 100);
 
         for (int j = 0; j < currentProtectionLevelInfo.rationHpRemain.Length; j++)
         {
@@ -164,7 +164,7 @@ public class ProtectionLevelManager : Singleton<ProtectionLevelManager>
     {
         // Truncated HP percent times difficulty plus one: 600 of 1000 HP at difficulty 2 scores 60
         // * 3 = 180.
-        int scoreGained = (int)((float) remainHP / (float) currentProtectionLevelInfo.hostStartHp * 100) * (difficult+ 1);
+        int scoreGained = (int)((float) remainHP / currentProtectionLevelInfo.hostStartHp * 100) * (difficult+ 1);
         FakeLeaderboardHandler.Instance.UpdateProtectUserScore(scoreGained);
         return scoreGained;
     }

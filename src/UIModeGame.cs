@@ -65,9 +65,9 @@ public class UIModeGame : MonoBehaviour
         // Cleared so that setting up another mode leaves exactly one play handler instead of
         // stacking them.
         btnPlayGame.onClick.RemoveAllListeners();
-        switch ((int) gameModeKindInput)
+        switch (gameModeKindInput)
         {
-            case (int) GameModeKind.Bombarding:
+            case GameModeKind.Bombarding:
                 txtTitleModeGame.SetText("Destroy Enemy Building as many as you can");
                 txtDescriptionReward.SetText("Building Destroyed");
                 for (int i = 0; i < iconRankDifficultys.Length; i++)
@@ -94,7 +94,7 @@ public class UIModeGame : MonoBehaviour
                 txtCountTurnPlayGame.SetText("play {0}/{1}", Singleton<BombardingLevelManager>.Instance.GetTurnRemain(),
                     5);
                 break;
-            case (int) GameModeKind.Protect:
+            case GameModeKind.Protect:
                 txtTitleModeGame.SetText("Escort Supply Aircraft to our base safety");
                 txtDescriptionReward.SetText("Supply Aircraft Health");
                 for (int i = 0; i < iconRankDifficultys.Length; i++)
@@ -120,10 +120,10 @@ public class UIModeGame : MonoBehaviour
                 break;
             // Special and Stealth only wire the scene load. Title, description and rank icons keep
             // whatever the previous setup wrote.
-            case (int) GameModeKind.Special:
+            case GameModeKind.Special:
                 btnPlayGame.onClick.AddListener(() => { Singleton<LoadingManager>.Instance.LoadingSceneWithAnimation("ModeSpecial"); });
                 break;
-            case (int) GameModeKind.Stealth:
+            case GameModeKind.Stealth:
                 btnPlayGame.onClick.AddListener(() => { Singleton<LoadingManager>.Instance.LoadingSceneWithAnimation("ModeStealth"); });
                 break;
         }
@@ -162,9 +162,9 @@ public class UIModeGame : MonoBehaviour
             {
                 cacheIndexDifficulty = indexDifficulty;
 
-                switch ((int) cacheGameModeKind)
+                switch (cacheGameModeKind)
                 {
-                    case (int) GameModeKind.Bombarding:
+                    case GameModeKind.Bombarding:
                         BombardingLevelInfo dataBombarding =
                             Singleton<BombardingLevelManager>.Instance.SetDifficult(cacheIndexDifficulty);
                         // The row count comes from the level data, so itemRewardGameModes must
@@ -218,7 +218,7 @@ public class UIModeGame : MonoBehaviour
                         }
 
                         break;
-                    case (int) GameModeKind.Protect:
+                    case GameModeKind.Protect:
                         ProtectionLevelInfo dataProtect =
                             Singleton<ProtectionLevelManager>.Instance.SetDifficult(cacheIndexDifficulty);
                         for (int length = dataProtect.rationHpRemain.Length, i = 0; i < length; i++)
@@ -265,9 +265,9 @@ public class UIModeGame : MonoBehaviour
                         }
 
                         break;
-                    case (int) GameModeKind.Special:
+                    case GameModeKind.Special:
                         break;
-                    case (int) GameModeKind.Stealth:
+                    case GameModeKind.Stealth:
                         break;
                 }
 
