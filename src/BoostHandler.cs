@@ -24,8 +24,7 @@ public class BoostHandler : Singleton<BoostHandler>
         int _numberKind = Enum.GetNames(typeof(BoosterKind)).Length;
         for (int i = 0; i < _numberKind; i++)
         {
-            BoostInfo anBoost = BoostWrapper.GetBoostInfo(i);
-            listBoost.Add(anBoost);
+            listBoost.Add(BoostWrapper.GetBoostInfo(i));
         }
     }
 

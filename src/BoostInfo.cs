@@ -22,7 +22,6 @@ public class BoostWrapper
         }
         else
         {
-            boostInfo = new BoostInfo();
             boostInfo = SaveLoadHandler.Load<BoostInfo>(name);
         }
         return boostInfo;
