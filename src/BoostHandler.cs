@@ -21,8 +21,8 @@ public class BoostHandler : Singleton<BoostHandler>
     {
         listBoost = new List<BoostInfo>();
 
-        int _numberKind = Enum.GetNames(typeof(BoosterKind)).Length;
-        for (int i = 0; i < _numberKind; i++)
+        int numberOfKind = Enum.GetNames(typeof(BoosterKind)).Length;
+        for (int i = 0; i < numberOfKind; i++)
         {
             listBoost.Add(BoostWrapper.GetBoostInfo(i));
         }

@@ -153,7 +153,7 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
     void LoadLevelInfo()
     {
         string key;
-        int numberOfLastLevelInChapter = 0;
+        int lastPassedLevel = 0;
         // A missing save is created and written at once, so later launches find every key.
         for (int i = 0; i < totalNumberOfLevel; i++)
         {
@@ -180,22 +180,22 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
             
             if(totalNormalLevel[i].state == LevelStateData.Passed)
             {
-                numberOfLastLevelInChapter = i;
+                lastPassedLevel = i;
             }
 
         }
 
         // When every unlocked level is already passed, the level after the last passed one becomes
         // highest, capped at index 39. Example: 0–4 passed and none unlocked gives 5.
-        if(highestLevel < numberOfLastLevelInChapter)
+        if(highestLevel < lastPassedLevel)
         {
-            if(numberOfLastLevelInChapter >= 39)
+            if(lastPassedLevel >= 39)
             {
                 highestLevel = 39;
             }
             else
             {
-                highestLevel = numberOfLastLevelInChapter + 1;
+                highestLevel = lastPassedLevel + 1;
             }
         }
 
@@ -474,7 +474,7 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
     void LoadChapterInfo()
     {
         string key;
-        int checkCount = 0;
+        int firstLevelOfChapter = 0;
         for (int i = 0; i < totalNumberOfChapter; i++)
         {
             key = string.Format("ChapterInfo_{0}", i);
@@ -491,18 +491,18 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
 
             // Each chapter takes the next run of global levels, sized by its sheet entry. Example:
             // with 10 per chapter, chapter 1 gets levels 10–19.
-            int numberOfLevel = totalChapter[i].GetNumberOfLevel(i) + checkCount;
+            int numberOfLevel = totalChapter[i].GetNumberOfLevel(i) + firstLevelOfChapter;
             // The level list is always rebuilt from totalNormalLevel, so whatever list the save
             // held is dropped.
             totalChapter[i].ResetListLevel();
-            for (int j = checkCount; j < numberOfLevel; j++)
+            for (int j = firstLevelOfChapter; j < numberOfLevel; j++)
             {
                 totalChapter[i].AddLevelToChapter(totalNormalLevel[j]);
                 totalNormalLevel[j].chapterNumber = i;
-                totalNormalLevel[j].numberInChapter = j - checkCount;
+                totalNormalLevel[j].numberInChapter = j - firstLevelOfChapter;
             }
 
-            checkCount = numberOfLevel;
+            firstLevelOfChapter = numberOfLevel;
         }
 
         // highestLevel must already be a valid index, which LoadLevelInfo guarantees.
@@ -540,9 +540,9 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
         OnSwitchChapter(this.currentChapter);
     }
 
-    public void SetChapter(int levelNumber)
+    public void SetChapter(int chapter)
     {
-        currentChapter = levelNumber;
+        currentChapter = chapter;
     }
     #endregion
 }
