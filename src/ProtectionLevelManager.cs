@@ -22,7 +22,7 @@ public class ProtectionLevelManager : Singleton<ProtectionLevelManager>
     /// Restores today's turn count. The save holds one entry, so the loop reads its count and
     /// refills to five when its date is before today.
     /// </summary>
-    public void CheckBombarding()
+    public void CheckProtection()
     {
         if (current == null)
         {
@@ -35,8 +35,8 @@ public class ProtectionLevelManager : Singleton<ProtectionLevelManager>
 
                     if (item.Key.Date < DateTime1945.Now.Date)
                     {
-                        ResetBombarding();
-                        // Leave the loop at once: ResetBombarding saves, and Save clears and
+                        ResetProtection();
+                        // Leave the loop at once: ResetProtection saves, and Save clears and
                         // refills current while it is being enumerated.
                         break;
                     }
@@ -45,7 +45,7 @@ public class ProtectionLevelManager : Singleton<ProtectionLevelManager>
             else
             {
                 current = new Dictionary<DateTime, int>();
-                ResetBombarding();
+                ResetProtection();
             }
         }
         else
@@ -56,7 +56,7 @@ public class ProtectionLevelManager : Singleton<ProtectionLevelManager>
 
                 if (item.Key.Date < DateTime1945.Now.Date)
                 {
-                    ResetBombarding();
+                    ResetProtection();
                     break;
                 }
             }
@@ -77,7 +77,7 @@ public class ProtectionLevelManager : Singleton<ProtectionLevelManager>
         return currentProtectionLevelInfo;
     }
 
-    public void ResetBombarding()
+    public void ResetProtection()
     {
         numberOfTurn = 5;
         
@@ -94,7 +94,7 @@ public class ProtectionLevelManager : Singleton<ProtectionLevelManager>
         return numberOfTurn > 0;
     }
     
-    public void PlayBombarding()
+    public void PlayProtection()
     {
         numberOfTurn--;
 
@@ -170,7 +170,7 @@ public class ProtectionLevelManager : Singleton<ProtectionLevelManager>
     }
 
     /// <summary>
-    /// Clearing first keeps a single entry dated today, which CheckBombarding relies on.
+    /// Clearing first keeps a single entry dated today, which CheckProtection relies on.
     /// </summary>
     private void Save()
     {

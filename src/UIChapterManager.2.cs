@@ -98,13 +98,13 @@ public class UIChapterManager : MonoBehaviour
 
     void CheckRedDotNotifyModeGame()
     {
-        // CheckBombarding runs before GetTurnRemain is read. Red dots are only switched on here,
+        // Each check runs before its GetTurnRemain is read. Red dots are only switched on here,
         // never off.
         BombardingLevelManager.Instance.CheckBombarding();
         if (BombardingLevelManager.Instance.GetTurnRemain() > 0)
             redDotNotifys[0].SetActive(true);
 
-        ProtectionLevelManager.Instance.CheckBombarding();
+        ProtectionLevelManager.Instance.CheckProtection();
         if (ProtectionLevelManager.Instance.GetTurnRemain() > 0)
             redDotNotifys[1].SetActive(true);
     }

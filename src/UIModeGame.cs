@@ -105,12 +105,12 @@ public class UIModeGame : MonoBehaviour
                     iconRankDifficultys[i].SetNativeSize();
                 }
 
-                Singleton<ProtectionLevelManager>.Instance.CheckBombarding();
+                Singleton<ProtectionLevelManager>.Instance.CheckProtection();
                 btnPlayGame.onClick.AddListener(delegate
                 {
                     if (Singleton<ProtectionLevelManager>.Instance.CheckCanPlay())
                     {
-                        Singleton<ProtectionLevelManager>.Instance.PlayBombarding();
+                        Singleton<ProtectionLevelManager>.Instance.PlayProtection();
                         Singleton<LoadingManager>.Instance.LoadingSceneWithAnimation("Protect");
                     }
                 });

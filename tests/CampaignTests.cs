@@ -177,10 +177,10 @@ public class CampaignTests : Game
     {
         Launch();
         ProtectionLevelManager protection = ProtectionLevelManager.Instance;
-        protection.CheckBombarding();
+        protection.CheckProtection();
         Assert.Equal(5, protection.GetTurnRemain());
         Assert.Equal(8000, protection.SetDifficult(1).hostStartHp);
-        protection.PlayBombarding();
+        protection.PlayProtection();
         Assert.Equal(4, protection.GetTurnRemain());
         Assert.Equal(1, Campaign.CurrentChapter);
         Assert.Equal(DifficultKind.Hard, Campaign.CurrentDifficult);
@@ -201,7 +201,7 @@ public class CampaignTests : Game
         Assert.Equal(1, Units.ModuleGoldenWingman);
 
         Launch();
-        ProtectionLevelManager.Instance.CheckBombarding();
+        ProtectionLevelManager.Instance.CheckProtection();
         Assert.Equal(4, ProtectionLevelManager.Instance.GetTurnRemain());
     }
 
@@ -226,7 +226,7 @@ public class CampaignTests : Game
         SaveLoadHandler.Save("ProtectionTurnNumber", yesterday);
         Launch();
         BombardingLevelManager.Instance.CheckBombarding();
-        ProtectionLevelManager.Instance.CheckBombarding();
+        ProtectionLevelManager.Instance.CheckProtection();
         Assert.Equal(5, BombardingLevelManager.Instance.GetTurnRemain());
         Assert.Equal(5, ProtectionLevelManager.Instance.GetTurnRemain());
     }
