@@ -3,7 +3,7 @@ using System;
 
 public class ProtectionLevelInfo
 {
-    public int[] rationHpRemain;
+    public int[] ratioHpRemain;
 
     public int hostStartHp;
 
@@ -15,11 +15,11 @@ public class ProtectionLevelInfo
     /// </summary>
     public ProtectionLevelInfo(int difficult)
     {
-        rationHpRemain = new int[ProtectionLevelInfoSheet.Get(difficult).ratioHpRemain.Length];
+        ratioHpRemain = new int[ProtectionLevelInfoSheet.Get(difficult).ratioHpRemain.Length];
         hostStartHp = ProtectionLevelInfoSheet.Get(difficult).hostStartHp;
-        for (int i = 0; i < rationHpRemain.Length; i++)
+        for (int i = 0; i < ratioHpRemain.Length; i++)
         {
-            rationHpRemain[i] = ProtectionLevelInfoSheet.Get(difficult).ratioHpRemain[i];
+            ratioHpRemain[i] = ProtectionLevelInfoSheet.Get(difficult).ratioHpRemain[i];
         }
         
         reward = new List<ItemRewardData>();
@@ -30,8 +30,8 @@ public class ProtectionLevelInfo
         ItemRewardData moduleAircraft = new ItemRewardData(GameUnit.ModuleGoldenAircraft, ProtectionLevelInfoSheet.Get(difficult).goldenModuleAircraft);
         reward.Add(moduleAircraft);
         
-        ItemRewardData moduleWinman = new ItemRewardData(GameUnit.ModuleGoldenWingman, ProtectionLevelInfoSheet.Get(difficult).goldenModuleWingman);
-        reward.Add(moduleWinman);
+        ItemRewardData moduleWingman = new ItemRewardData(GameUnit.ModuleGoldenWingman, ProtectionLevelInfoSheet.Get(difficult).goldenModuleWingman);
+        reward.Add(moduleWingman);
         
         ItemRewardData moduleDevice = new ItemRewardData(GameUnit.ModuleGoldenDevice, ProtectionLevelInfoSheet.Get(difficult).goldenModuleDevice);
         reward.Add(moduleDevice);

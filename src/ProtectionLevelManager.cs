@@ -128,15 +128,15 @@ public class ProtectionLevelManager : Singleton<ProtectionLevelManager>
     {
         int ratio = (int)((float) remainHP / currentProtectionLevelInfo.hostStartHp * 100);
 
-        for (int j = 0; j < currentProtectionLevelInfo.rationHpRemain.Length; j++)
+        for (int j = 0; j < currentProtectionLevelInfo.ratioHpRemain.Length; j++)
         {
-            if (currentProtectionLevelInfo.rationHpRemain[j] > ratio)
+            if (currentProtectionLevelInfo.ratioHpRemain[j] > ratio)
             {
                 return j-1;
             }
         }
 
-        return currentProtectionLevelInfo.rationHpRemain.Length - 1;
+        return currentProtectionLevelInfo.ratioHpRemain.Length - 1;
     }
 
     public int GetStartHp()

@@ -221,11 +221,11 @@ public class UIModeGame : MonoBehaviour
                     case GameModeKind.Protect:
                         ProtectionLevelInfo dataProtect =
                             Singleton<ProtectionLevelManager>.Instance.SetDifficult(cacheIndexDifficulty);
-                        for (int length = dataProtect.rationHpRemain.Length, i = 0; i < length; i++)
+                        for (int length = dataProtect.ratioHpRemain.Length, i = 0; i < length; i++)
                         {
                             int index = i;
                             // Progress is a percentage, for example 50 is shown as "50%".
-                            itemRewardGameModes[index].txtProgress.SetText("{0}%", dataProtect.rationHpRemain[index]);
+                            itemRewardGameModes[index].txtProgress.SetText("{0}%", dataProtect.ratioHpRemain[index]);
                             itemRewardGameModes[index].txtAmount.SetText("{0}", dataProtect.reward[index].amount);
                             Singleton<EzDataBindingMenu>.Instance.SetupImageWithGameUnit(itemRewardGameModes[index].imgIcon,
                                 dataProtect.reward[index].kind);
