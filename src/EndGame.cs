@@ -70,7 +70,7 @@ public class EndGame : MonoBehaviour
     /// Number of Money/Gem rewards put into the top slots by SetupActiveSlotReward1.
     /// SetupActiveSlotReward starts from this index so those entries are not shown twice.
     /// </summary>
-    private int count = 0;
+    private int currencyRewardCount = 0;
     private void Start()
     {
         mySequence = DOTween.Sequence();
@@ -103,7 +103,7 @@ public class EndGame : MonoBehaviour
     IEnumerator Wait()
     {
         // Both reward panels read the same list. SetupActiveSlotReward1 must run first because it
-        // sets count, which is where SetupActiveSlotReward starts.
+        // sets currencyRewardCount, which is where SetupActiveSlotReward starts.
         List<System.Tuple<GameUnit, object>> levelRewardInfo = Singleton<CampainLevelManager>.Instance.rewardToShow.GetListReward();
         SetupActiveSlotReward1(levelRewardInfo);
         if (PersistentSingleton<GameStatistic>.Instance.isOpenEventNoel)
@@ -195,8 +195,8 @@ public class EndGame : MonoBehaviour
 
         int amount = listReward.Count;
         // Slot i shows list entry i, so uiGruopSlotRewards needs at least listReward.Count
-        // entries. Entries before count are skipped.
-        for (int i = count; i < amount; i++)
+        // entries. Entries before currencyRewardCount are skipped.
+        for (int i = currencyRewardCount; i < amount; i++)
         {
             var groupSlotReward = uiGruopSlotRewards[i];
             groupSlotReward.slotItemObject.SetActive(true);
@@ -219,30 +219,30 @@ public class EndGame : MonoBehaviour
 
                 case GameUnit.ModuleAircraft:
                     groupSlotReward.iconModule.SetActive(true);
-                    var infoReward = ((KeyValuePair<AircraftKind, int>)listReward[i].Item2);
+                    var aircraftReward = ((KeyValuePair<AircraftKind, int>)listReward[i].Item2);
                     // The enum value of the kind is the index into the matching icon array.
-                    groupSlotReward.iconSlotItemObject.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconAircraftKinds[(int)infoReward.Key];
-                    groupSlotReward.txtAmountItem.SetText("{0}", infoReward.Value);
+                    groupSlotReward.iconSlotItemObject.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconAircraftKinds[(int)aircraftReward.Key];
+                    groupSlotReward.txtAmountItem.SetText("{0}", aircraftReward.Value);
                     break;
 
                 case GameUnit.ModuleWingman:
                     groupSlotReward.iconModule.SetActive(true);
-                    var infoReward1 = ((KeyValuePair<WingmanKind, int>)listReward[i].Item2);
-                    groupSlotReward.iconSlotItemObject.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconWingManKinds[(int)infoReward1.Key];
-                    groupSlotReward.txtAmountItem.SetText("{0}", infoReward1.Value);
+                    var wingmanReward = ((KeyValuePair<WingmanKind, int>)listReward[i].Item2);
+                    groupSlotReward.iconSlotItemObject.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconWingManKinds[(int)wingmanReward.Key];
+                    groupSlotReward.txtAmountItem.SetText("{0}", wingmanReward.Value);
                     break;
 
                 case GameUnit.ModuleDevice:
                     groupSlotReward.iconModule.SetActive(true);
-                    var infoReward2 = ((KeyValuePair<DeviceKind, int>)listReward[i].Item2);
-                    groupSlotReward.iconSlotItemObject.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconDeviceKinds[(int)infoReward2.Key];
-                    groupSlotReward.txtAmountItem.SetText("{0}", infoReward2.Value);
+                    var deviceReward = ((KeyValuePair<DeviceKind, int>)listReward[i].Item2);
+                    groupSlotReward.iconSlotItemObject.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconDeviceKinds[(int)deviceReward.Key];
+                    groupSlotReward.txtAmountItem.SetText("{0}", deviceReward.Value);
                     break;
 
                 case GameUnit.Boost:
-                    var infoReward3 = ((KeyValuePair<BoosterKind, int>)listReward[i].Item2);
-                    groupSlotReward.iconSlotItemObject.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconBoostKinds[(int)infoReward3.Key];
-                    groupSlotReward.txtAmountItem.SetText("{0}", infoReward3.Value);
+                    var boostReward = ((KeyValuePair<BoosterKind, int>)listReward[i].Item2);
+                    groupSlotReward.iconSlotItemObject.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconBoostKinds[(int)boostReward.Key];
+                    groupSlotReward.txtAmountItem.SetText("{0}", boostReward.Value);
                     groupSlotReward.iconModule.SetActive(false);
                     break;
             }
@@ -252,7 +252,7 @@ public class EndGame : MonoBehaviour
         coroutineSlotReward = StartCoroutine(TimingActiveSlotReward(amount));
     }
 
-    public void SetupActiveSlotReward1(List<System.Tuple<GameUnit, object>> listReward1)
+    public void SetupActiveSlotReward1(List<System.Tuple<GameUnit, object>> listReward)
     {
         mySequence = DOTween.Sequence();
         for (int i = 0; i < uiGruopSlotRewards1.Length; i++)
@@ -265,10 +265,10 @@ public class EndGame : MonoBehaviour
         }
 
         // Only the first two list entries are read, and only one if the list has one. An empty
-        // list returns before count is changed or a reveal starts.
+        // list returns before currencyRewardCount is changed or a reveal starts.
         int amount = 2;
 
-        int amountList = listReward1.Count;
+        int amountList = listReward.Count;
         if (amountList == 0)
             return;
         else if (amountList == 1)
@@ -277,17 +277,17 @@ public class EndGame : MonoBehaviour
 
         for (int i = 0; i < amount; i++)
         {
-            var gameUnit = listReward1[i].Item1;
+            var gameUnit = listReward[i].Item1;
             {
                 switch (gameUnit)
                 {
                     // Money always goes to slot 0 and Gem to slot 1, whatever their position in
                     // the list.
                     case GameUnit.Money:
-                        count++;
+                        currencyRewardCount++;
                         var groupSlotReward = uiGruopSlotRewards1[0];
                         groupSlotReward.slotItemObject.SetActive(true);
-                        int moneyReward = (int)listReward1[i].Item2;
+                        int moneyReward = (int)listReward[i].Item2;
                         mySequence.Append(uiGruopSlotRewards1[0].txtAmountItem.DOText(moneyReward.ToString(), 1f));
                         groupSlotReward.iconSlotItemObject.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.sprIconMoney;
                         
@@ -303,11 +303,11 @@ public class EndGame : MonoBehaviour
                         }
                         break;
                     case GameUnit.Gem:
-                        count++;
-                        var groupSlotRewardGold = uiGruopSlotRewards1[1];
-                        groupSlotRewardGold.slotItemObject.SetActive(true);
-                        mySequence.Append(uiGruopSlotRewards1[1].txtAmountItem.DOText(((int)listReward1[i].Item2).ToString(), 1f));
-                        groupSlotRewardGold.iconSlotItemObject.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.sprIconGem;
+                        currencyRewardCount++;
+                        var groupSlotRewardGem = uiGruopSlotRewards1[1];
+                        groupSlotRewardGem.slotItemObject.SetActive(true);
+                        mySequence.Append(uiGruopSlotRewards1[1].txtAmountItem.DOText(((int)listReward[i].Item2).ToString(), 1f));
+                        groupSlotRewardGem.iconSlotItemObject.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.sprIconGem;
                         break;
                 }
             }
