@@ -143,9 +143,9 @@ public class UIChapterManager : MonoBehaviour
     {
         runTagTweenBoxChapter = false;
     }
-    void GetInfoChapter(int indexLevel)
+    void GetInfoChapter(int chapter)
     {
-        var chapterInfo = CampainLevelManager.Instance.GetCampainChapter(indexLevel);
+        var chapterInfo = CampainLevelManager.Instance.GetCampainChapter(chapter);
         txtNameChapter.SetText(chapterInfo.name);
         // Listeners are cleared first, so repeated refreshes never stack claim handlers.
         btnOpenContainer.onClick.RemoveAllListeners();
@@ -179,10 +179,10 @@ public class UIChapterManager : MonoBehaviour
                 btnOpenContainer.onClick.AddListener(() =>
                 {
                     // The steps run in order: open the reward popup, claim, save, then refresh.
-                    // The refresh reads indexChapter, not the captured indexLevel.
+                    // The refresh reads indexChapter, not the captured chapter.
                     OpenContainerSupply();
                     chapterInfo.ClaimContainerSupply();
-                    CampainLevelManager.Instance.SaveCampainChapter(indexLevel);
+                    CampainLevelManager.Instance.SaveCampainChapter(chapter);
                     GetInfoChapter(indexChapter);
                 });
 
