@@ -1,267 +1,249 @@
-using System.Collections;
-using System.Collections.Generic;
+using System;
+using DG.Tweening;
+using MoreMountains.Tools;
+using Sirenix.OdinInspector;
+using SkyGameKit;
+using Spine.Unity;
+using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
-using TMPro;
-using MoreMountains.Tools;
 
-/// <summary>
-/// Shared sprite store; the icon arrays are indexed by kind values, and chapterDatas by chapter
-/// index.
-/// </summary>
-public class ResourceChapter : PersistentHumbleSingleton<ResourceChapter>
+public class UIChapterManager : MonoBehaviour
 {
-    public Sprite sprUnlockLevel, sprLockLevel;
+    public ScrollSnapExtension.ScrollSnapWrap scrollWrap;
+    public int indexChapter;
+    public int maxCountChapter;
+    public ItemChapterWrap[] itemChapters;
 
-    [Sirenix.OdinInspector.ToggleGroup("resources", "Resources")]
-    public bool resources;
+    [Header("UI")]
+    public RectTransform groupButtonNavUIChapterManager;
 
-    [System.Serializable]
-    public class ChapterData
-    {
-        public Sprite avatarBackground;
-        /// <summary>
-        /// One anchored position per level button; SetupAnchorPosition3D needs index below its
-        /// length.
-        /// </summary>
-        public Vector3[] anchorPos3D = new Vector3[10];
+    public Button btnCloseSelectChapter;
+    public GameObject fxStarLevelObject;
+    public RectTransform targetFxUIProfiler;
+    public TMPro.TextMeshProUGUI txtValueStarChapter;
+    public Button btnOpenContainer;
+    public SkeletonGraphic skeContainer;
+    public TMPro.TextMeshProUGUI txtNameChapter;
 
-        public void SetupAnchorPosition3D(RectTransform rect, int index)
-        {
-            rect.anchoredPosition3D = anchorPos3D[index];
-        }
+    [Header("Nav Game Mode")]
+    public Button[] btnNavGameModes;
 
-        public void SetupAvatarBackground(Image image)
-        {
-            image.sprite = avatarBackground;
-            image.SetNativeSize();
-            // Scales after SetNativeSize, e.g. a 400x300 sprite ends at 1040x780.
-            image.rectTransform.sizeDelta *= 2.6f;
-        }
-    }
+    [Header("Red Dot Notify - ModeGame")]
+    public GameObject[] redDotNotifys;
 
-    [Sirenix.OdinInspector.ToggleGroup("resources")]
-    public ChapterData[] chapterDatas;
-
-    [HeaderAttribute("Resources Icon Reward")]
-    public Sprite sprIconAircraftModuleRandom;
-    public Sprite sprIconWingmanModuleRandom;
-    public Sprite sprIconDeviceModuleRandom;
-    public Sprite sprIconBoostKindRandom;
-    
-    public Sprite sprIconAircraftDefault;
-    public Sprite sprIconWingmanDefault;
-    public Sprite sprIconDeviceDefault;
-    
-    public Sprite sprIconGoldenAircraftModule;
-    public Sprite sprIconGoldenWingmanModule;
-    public Sprite sprIconGoldenDeviceModule;
-
-    public Sprite sprIconMoney;
-    public Sprite sprIconGem;
-    public Sprite sprIconHonorPoint;
-
-    public Sprite sprIconEnergy;
-    public Sprite sprIconEnergyGold;
-    
-    public Sprite[] sprIconContainer;
-
-    public Sprite[] iconAircraftKinds;
-
-    public Sprite[] iconWingManKinds;
-
-    public Sprite[] iconDeviceKinds;
-    
-    public Sprite[] iconBoostKinds;
-    [HeaderAttribute("Resources UI Unlock Rank Aircraft")]
-    public Sprite[] sprIconRankUnlockAircraft;
-
-    public Sprite spriteLockNewUpgradeSkill;
-
-    public Sprite[] spriteNewUpgradeSkills, spriteNewUpgradeSkillLocks;
-
-    public Sprite[] spriteIconBells;
-
-    public Sprite[] spriteAvatarPilots;  
-    private const string Icon_Path = "Assets/VelviBex/UI/Sprites Small/item reward/";
-    private const string Icon_Path_Boost = "Assets/VelviBex/UI/Sprites/Mission/";
-}
-
-public class ItemChapterWrap : MonoBehaviour
-{
-    public UIChapterManager chapterManager;
-
-    [Sirenix.OdinInspector.LabelText("Index Chapter")]
-    public int tempIndexChapter;
-
-    [Sirenix.OdinInspector.ToggleGroup("uiGroup","UI Group")]
-    public bool uiGroup;
-
-    [System.Serializable]
-    public class UISelectLevel
-    {
-        public RectTransform rectObjectSelect;
-        public Button btnSelectLevel;
-        public Image iconLevelNormal;
-        public Image iconLevelRunning;
-        public TextMeshProUGUI textNumberLevel;
-        public GameObject parentObjectStar;
-        public RectTransform[] stars;
-    }
-
-    [Sirenix.OdinInspector.ToggleGroup("uiGroup")]
-    public Image backgroundChapter;
-    [Sirenix.OdinInspector.ToggleGroup("uiGroup")]
-    public UILineRenderer uiLineRender;
-    [Sirenix.OdinInspector.ToggleGroup("uiGroup")]
-    public UISelectLevel[] uiSelectLevels;
-
-    public Transform uiFxLevelRunning;
-
-    private Vector3 tempPosition;
-
-    private RectTransform rectTransform;
-    /// <summary>
-    /// Anchored x of the centred wrap; the exact float compare decides whether this wrap is the
-    /// shown chapter.
-    /// </summary>
-    private float posXMiddle = 1620f;
+    private PopupReceiveRewardContainer popupReward;
+    public static Vector3 positionLevelSelected;
+    public static bool acceptFxStarLevel = false;
+    Tween tweenBoxChapter;
+    const string TAG_TWEEN_BOX_CHAPTER = "ZoomBoxChapter";
+    bool runTagTweenBoxChapter;
 
     void Awake()
     {
-        rectTransform = GetComponent<RectTransform>();
+        // ObserveEveryValueChanged polls once per frame, so the box zoom tween tagged
+        // TAG_TWEEN_BOX_CHAPTER restarts whenever the snapped chapter changes.
+        this.ObserveEveryValueChanged(x => x.scrollWrap.actualIndex)
+            .Subscribe(_ =>
+            {
+                DOTween.Restart(TAG_TWEEN_BOX_CHAPTER);
+            }).AddTo(this);
+        // Set here so the first OnEnable, which runs right after Awake, does not restart the tween
+        // a second time. Only later re-enables restart it.
+        runTagTweenBoxChapter = true;
     }
 
-    /// <summary>
-    /// The centred wrap commits its chapter to the manager and the campaign. Side wraps recompute
-    /// their chapter a frame later.
-    /// </summary>
-    public void ResetIndexWrap()
+    void Start()
     {
-        if(rectTransform.anchoredPosition3D.x == posXMiddle)
+        btnCloseSelectChapter.onClick.AddListener(() =>
         {
-            chapterManager.indexChapter = tempIndexChapter;
-            Singleton<CampainLevelManager>.Instance.SetChapter(tempIndexChapter);
-        }else
+            Back();
+        });
+
+        indexChapter = CampainLevelManager.Instance.CurrentChapter;
+        // The observer emits the current value on subscribe, so chapter info is shown at once and
+        // again on every change of indexChapter.
+        this.ObserveEveryValueChanged(x => x.indexChapter).Subscribe(a =>
         {
-            StartCoroutine(DelayResetIndexWrap());
+            GetInfoChapter(a);
+        }).AddTo(this);
+        itemChapters[0].tempIndexChapter = indexChapter;
+        itemChapters[0].SetupUI();
+        scrollWrap.SetupSnap();
+
+        if (CampainLevelManager.flagCompleteCampainLevel && acceptFxStarLevel)
+            SpawnStarCompleteLevel();
+            
+        // Both flags are cleared after the check, so the star effect plays at most once per
+        // finished level.
+        CampainLevelManager.flagCompleteCampainLevel = false;
+        acceptFxStarLevel = false;
+
+        for (int i = 0; i < btnNavGameModes.Length; i++)
+        {
+            // Each listener needs its own copy of the index; the loop variable would be shared by
+            // every closure.
+            var tempIndex = i;
+            if(tempIndex.IsIntIn(0, 1))
+                btnNavGameModes[tempIndex].interactable = true;
+            btnNavGameModes[tempIndex].onClick.AddListener(() =>
+            {
+                ZUIManager.Instance.OpenPopup("UI-GameMode");
+                ZUIManager.Instance.CurActivePopup.transform.FindInChildren("Panel").GetComponent<UIModeGame>().SetupUIGameMode((UIModeGame.GameModeKind)tempIndex);
+            });
+        }
+
+        CheckRedDotNotifyModeGame();
+    }
+
+    void CheckRedDotNotifyModeGame()
+    {
+        // Each check runs before its GetTurnRemain is read. Red dots are only switched on here,
+        // never off.
+        BombardingLevelManager.Instance.CheckBombarding();
+        if (BombardingLevelManager.Instance.GetTurnRemain() > 0)
+            redDotNotifys[0].SetActive(true);
+
+        ProtectionLevelManager.Instance.CheckProtection();
+        if (ProtectionLevelManager.Instance.GetTurnRemain() > 0)
+            redDotNotifys[1].SetActive(true);
+    }
+
+    [Button]
+    void SpawnStarCompleteLevel()
+    {
+        var fxStarLevel = Instantiate(fxStarLevelObject);
+        fxStarLevel.SetActive(true);
+        fxStarLevel.transform.localScale = Vector3.one;
+        fxStarLevel.transform.position = positionLevelSelected;
+
+        // The star rises 1 unit in 0.25 s and waits 0.85 s. It then flies at 25 units per second,
+        // so a 50-unit path takes 2 s. It is hidden at the end, not destroyed.
+        fxStarLevel.transform.DOMoveY(1, 0.25f).SetRelative().OnComplete(() =>
+        {
+            DOVirtual.DelayedCall(0.85f, () =>
+            {
+                fxStarLevel.transform.DOMove(targetFxUIProfiler.transform.position, 25f).SetSpeedBased().OnComplete(() =>
+                {
+                    fxStarLevel.SetActive(false);
+                });
+            });
+        });
+    }
+    void OnEnable()
+    {
+        if (!runTagTweenBoxChapter)
+        {
+            runTagTweenBoxChapter= true;
+            DOTween.Restart(TAG_TWEEN_BOX_CHAPTER);
+            Debug.Log("RESTART TWEEN BOX CHAPTER");
         }
     }
-
-    private IEnumerator DelayResetIndexWrap()
+    void OnDisable()
     {
-        // Waits one frame so the snap has settled positions before the left/right test.
-        yield return null;
-        if(rectTransform.anchoredPosition3D.x < posXMiddle)
-        {
-            // The left wrap shows the previous chapter and wraps around, e.g. with 5 chapters,
-            // index 0 gives 4.
-            int value = chapterManager.indexChapter - 1;
-            if(value < 0)
-            {
-                value = chapterManager.maxCountChapter - 1;
-            }
-            tempIndexChapter = value;
-        }else if(rectTransform.anchoredPosition3D.x > posXMiddle)
-        {
-            // The right wrap shows the next chapter and wraps around, e.g. index 4 of 5 gives 0.
-            int value = chapterManager.indexChapter + 1;
-            if(value >= chapterManager.maxCountChapter)
-            {
-                value = 0;
-            }
-            tempIndexChapter = value;
-        }
-        SetupUI();
+        runTagTweenBoxChapter = false;
     }
-
-    public void SetupUI()
+    void GetInfoChapter(int chapter)
     {
-        int numberOfUnlocked = Singleton<CampainLevelManager>.Instance.GetCampainChapter(tempIndexChapter).NumberOfUnlockedLevel();
-        // Count becomes the index of the current level: 3 unlocked means levels 0–1 are cleared
-        // and level 2 is current. With 0 unlocked it is -1, so every level shows locked and no
-        // level is current.
-        numberOfUnlocked--;
-        int count = uiSelectLevels.Length;
-        ResourceChapter.ChapterData chapterData = PersistentHumbleSingleton<ResourceChapter>.Instance.chapterDatas[tempIndexChapter];
-        chapterData.SetupAvatarBackground(backgroundChapter);
-        Transform tempTransfromEffectRunning = null;
-        for (int i = 0; i < count; i++)
+        var chapterInfo = CampainLevelManager.Instance.GetCampainChapter(chapter);
+        txtNameChapter.SetText(chapterInfo.name);
+        // Listeners are cleared first, so repeated refreshes never stack claim handlers.
+        btnOpenContainer.onClick.RemoveAllListeners();
+        if (chapterInfo.IsReadyOpenContainerSupply())
         {
-            // Copied per iteration because the click lambda would otherwise capture the shared
-            // loop variable.
-            int numberLevelIndex = i;
-            UISelectLevel uiLevel = uiSelectLevels[i];
-            chapterData.SetupAnchorPosition3D(uiLevel.rectObjectSelect, numberLevelIndex);
-            if(numberLevelIndex < numberOfUnlocked)
+            if (chapterInfo.IsClaimContainerSupply())
             {
-                uiLevel.btnSelectLevel.targetGraphic = uiLevel.iconLevelNormal;
-                    uiLevel.iconLevelNormal.sprite = ResourceChapter.Instance.sprUnlockLevel;
-                    uiLevel.iconLevelNormal.SetNativeSize();
-                uiLevel.iconLevelNormal.gameObject.SetActive(true);
-                uiLevel.iconLevelRunning.gameObject.SetActive(false);
-                uiLevel.parentObjectStar.SetActive(true);
-            }else if(numberLevelIndex == numberOfUnlocked)
-            {
-                uiLevel.btnSelectLevel.targetGraphic = uiLevel.iconLevelRunning;
-                uiLevel.iconLevelNormal.gameObject.SetActive(false);
-                uiLevel.iconLevelRunning.gameObject.SetActive(true);
-                tempTransfromEffectRunning = uiLevel.iconLevelRunning.transform;
-                uiLevel.parentObjectStar.SetActive(true);
+                // A claimed box shows "Complete" only at box 2. Any other claimed box keeps its
+                // earlier animation and text.
+                if(chapterInfo.GetCurrentContainerBox() == 2)
+                {
+                     skeContainer.AnimationState.SetAnimation(0, "open_idle8", false);
+                     txtValueStarChapter.SetText("Complete");
+                }
             }
             else
             {
-                uiLevel.btnSelectLevel.targetGraphic = uiLevel.iconLevelNormal;
-                uiLevel.iconLevelNormal.sprite = ResourceChapter.Instance.sprLockLevel;
-                    uiLevel.iconLevelNormal.SetNativeSize();
-                uiLevel.iconLevelNormal.gameObject.SetActive(true);
-                uiLevel.iconLevelRunning.gameObject.SetActive(false);
-                uiLevel.parentObjectStar.SetActive(false);
-            }
-            var levelInfo = Singleton<CampainLevelManager>.Instance.GetCampainChapter(tempIndexChapter).listLevelInChapter[numberLevelIndex];
-            int numberLabel = levelInfo.number;
-            uiLevel.textNumberLevel.SetText("{0}", numberLabel + 1);
-            uiLevel.btnSelectLevel.onClick.RemoveAllListeners();
-            uiLevel.btnSelectLevel.onClick.AddListener(() => 
-            {
-                int numberStarRunning = levelInfo.numberOfStar;
-                // Flags the star effect only for levels not yet at three stars.
-                if(numberStarRunning < 3)
+                switch (chapterInfo.GetCurrentContainerBox())
                 {
-                    UIChapterManager.acceptFxStarLevel = true;
+                    case 0:
+                        skeContainer.AnimationState.SetAnimation(0, "shake_idle3", true);
+                        break;
+                    case 1:
+                        skeContainer.AnimationState.SetAnimation(0, "shake_idle4", true);
+                        break;
+                    case 2:
+                        skeContainer.AnimationState.SetAnimation(0, "shake_idle5", true);
+                        break;
                 }
-                UIChapterManager.positionLevelSelected = uiLevel.rectObjectSelect.transform.position;
-                Singleton<CampainLevelManager>.Instance.OpenLevel(numberLevelIndex, tempIndexChapter);
-                ZUIManager.Instance.OpenPopup("UIRoot_SelectModeGameManager");
-            });
-            // Assumes each level has at least three star objects.
-            for (int j = 0; j < 3; j++)
-            {
-                uiLevel.stars[j].gameObject.SetActive(j < levelInfo.numberOfStar);
+
+                btnOpenContainer.onClick.AddListener(() =>
+                {
+                    // The steps run in order: open the reward popup, claim, save, then refresh.
+                    // The refresh reads indexChapter, not the captured chapter.
+                    OpenContainerSupply();
+                    chapterInfo.ClaimContainerSupply();
+                    CampainLevelManager.Instance.SaveCampainChapter(chapter);
+                    GetInfoChapter(indexChapter);
+                });
+
+                txtValueStarChapter.SetText("<sprite=12>{0}/10", chapterInfo.GetStarToOpenNextContainer());
             }
         }
-        if(tempTransfromEffectRunning != null)
+        else
         {
-            uiFxLevelRunning.gameObject.SetActive(true);
-            uiFxLevelRunning.transform.position = tempTransfromEffectRunning.position;
-        }else
-        {
-            uiFxLevelRunning.gameObject.SetActive(false); 
-        }
-        // Path points follow the anchors up to the current level. Later points repeat the last
-        // reached anchor, so the line stops there. Points needs at least count entries.
-        for (int i = 0; i < count; i++)
-        {
-            if(i <= numberOfUnlocked)
+            switch (chapterInfo.GetCurrentContainerBox())
             {
-                tempPosition = chapterData.anchorPos3D[i];
-                uiLineRender.Points[i] = tempPosition;
-            }else
-            {
-                uiLineRender.Points[i] = tempPosition; 
+                case 0:
+                    skeContainer.AnimationState.SetAnimation(0, "close_idle6", true);
+                    break;
+                case 1:
+                    skeContainer.AnimationState.SetAnimation(0, "close_idle7", true);
+                    break;
+                case 2:
+                    skeContainer.AnimationState.SetAnimation(0, "close_idle8", true);
+                    break;
             }
+            
+            txtValueStarChapter.SetText("<sprite=12>{0}/10", chapterInfo.GetStarToOpenNextContainer());
         }
-        uiLineRender.Resoloution = 1;
+    }
+
+
+    void Update()
+    {
+        scrollWrap.UpdateLerp();
+    }
+
+    [Button]
+    public void ResetDetailChapter()
+    {
+        foreach (var item in itemChapters)
+        {
+            item.ResetIndexWrap();
+        }
+    }
+
+    public void Back()
+    {
+        ZUIManager.Instance.Back();
+    }
+
+    public void OpenPanelShop()
+    {
+        ZUIManager.Instance.OpenPopup("UI-PanelShop");
+        ZUIManager.Instance.CurActivePopup.GetComponent<PanelShop>().ForceOpenTabShop(3);
+    }
+
+    public void OpenPanelShopEnergy()
+    {
+        ZUIManager.Instance.OpenPopup("UI-ShopEnergy");
+    }
+    void OpenContainerSupply()
+    {
+        ZUIManager.Instance.OpenPopup("Popup_UIPanelOpenShopContainer");
+        // The component is cached from the first open, and later opens reuse it.
+        if (popupReward == null)
+            popupReward = ZUIManager.Instance.CurActivePopup.GetComponent<PopupReceiveRewardContainer>();
+        popupReward.ForceOpenShop(4, 1);
     }
 }
