@@ -220,14 +220,12 @@ public class ItemChapterWrap : MonoBehaviour
                 uiLevel.parentObjectStar.SetActive(false);
             }
             var levelInfo = Singleton<CampainLevelManager>.Instance.GetCampainChapter(tempIndexChapter).listLevelInChapter[numberLevelIndex];
-            int numberLabel = levelInfo.number;
-            uiLevel.textNumberLevel.SetText("{0}", numberLabel + 1);
+            uiLevel.textNumberLevel.SetText("{0}", levelInfo.number + 1);
             uiLevel.btnSelectLevel.onClick.RemoveAllListeners();
             uiLevel.btnSelectLevel.onClick.AddListener(() => 
             {
-                int numberStarRunning = levelInfo.numberOfStar;
                 // Flags the star effect only for levels not yet at three stars.
-                if(numberStarRunning < 3)
+                if(levelInfo.numberOfStar < 3)
                 {
                     UIChapterManager.acceptFxStarLevel = true;
                 }
