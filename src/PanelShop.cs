@@ -69,7 +69,7 @@ public class PanelShop : MonoBehaviour
     public Button[] btnBuyGold;
     
     private List<bool> conditionApplyRedDotNotify = new List<bool>();
-    private CompositeDisposable IDisposableRedDot = new CompositeDisposable();
+    private CompositeDisposable disposableRedDot = new CompositeDisposable();
     private int maxTypeRedDotNotifyTab = 4;
 
     private void OnClickDeactiveTabRedDotNotify(RedDotNotifyTab tab)
@@ -192,7 +192,7 @@ public class PanelShop : MonoBehaviour
         conditionApplyRedDotNotify.Clear();
         // Drops the previous Count subscription first, so opening tabs again and again keeps a
         // single watcher.
-        IDisposableRedDot.Clear();
+        disposableRedDot.Clear();
         for (int i = 0; i < containerSupplyAds.Length; ++i)
         {
             var index = i;
@@ -223,7 +223,7 @@ public class PanelShop : MonoBehaviour
         // tab dots and the main menu dot refresh only when an entry is added to or removed from
         // conditionApplyRedDotNotify.
         this.ObserveEveryValueChanged(x => x.conditionApplyRedDotNotify.Count)
-            .Subscribe((a) =>{
+            .Subscribe((count) =>{
                 for (int i = 0; i < maxTypeRedDotNotifyTab; ++i)
                 {
                     int index = i;
@@ -236,7 +236,7 @@ public class PanelShop : MonoBehaviour
                         redDotNotifyTabShops[index].SetActive(true);
                     }
                 }
-                if (a > 0)
+                if (count > 0)
                 {
                     // The main menu shop dot is on while any reason is counted.
                     NavigationTabMenu.Instance.redDots[0].SetActive(true);
@@ -245,7 +245,7 @@ public class PanelShop : MonoBehaviour
                 {
                     NavigationTabMenu.Instance.redDots[0].SetActive(false);
                 }
-            }).AddTo(IDisposableRedDot);
+            }).AddTo(disposableRedDot);
     }
 
     private void OnlickOpenTabShop(int indexTab)
@@ -601,10 +601,10 @@ public class PanelShop : MonoBehaviour
         }
     }
 
-    private void OnBuyComboCompleted(int obj)
+    private void OnBuyComboCompleted(int index)
     {
         //IDRewardPack - index = 3
-        if (obj == 3)
+        if (index == 3)
         {
             Debug.Log("Open Complete Ads Container");
             var currentShopAdsIndex = ShopHandler.Instance.GetCurrentShopAdsIndex();
@@ -828,8 +828,8 @@ public class PanelShop : MonoBehaviour
     private void GetInfoShopMoney()
     {
         int capacityGem = txtPriceShopGemNormals.Length;
-        var ShopGemSaleOff = ShopGemSaleOffMechanim.GetCurrentGemSaleOff();
-        int currentIndexOfGem = ShopGemSaleOff.currentIndexOfGem;
+        var gemSaleOff = ShopGemSaleOffMechanim.GetCurrentGemSaleOff();
+        int currentIndexOfGem = gemSaleOff.currentIndexOfGem;
         
         for (int i = 0; i < capacityGem; ++i)
         {
@@ -840,7 +840,7 @@ public class PanelShop : MonoBehaviour
             // The sale price and sale purchase apply only to the pack at currentIndexOfGem, and
             // only while it has not been bought on the current date. OnBuyShopGemSaleOff redraws
             // the tab after such a purchase.
-            if (!ShopGemSaleOff.boughtOnCurrentDate && currentIndexOfGem == index)
+            if (!gemSaleOff.boughtOnCurrentDate && currentIndexOfGem == index)
             {
                 txtPriceShopGemNormals[index].SetText(IAPController.Instance.GetLocalizePrice(ShopGemSheet.Get(index).packageNameSaleOff));
                 btnBuyGems[index].onClick.RemoveAllListeners();
@@ -874,9 +874,9 @@ public class PanelShop : MonoBehaviour
         for (int i = 0; i < capacityGold; ++i)
         {
             var index = i;
-            ItemExchangeGemToGold EGGInfo = ShopWrapper.GetListItemExchangeGemToGold()[index];
-            txtValueShopGoldNormals[index].SetText("{0}", EGGInfo.Gold);
-            txtPriceShopGoldNormals[index].SetText("{0} <sprite=3>", EGGInfo.Gem);
+            ItemExchangeGemToGold itemExchange = ShopWrapper.GetListItemExchangeGemToGold()[index];
+            txtValueShopGoldNormals[index].SetText("{0}", itemExchange.Gold);
+            txtPriceShopGoldNormals[index].SetText("{0} <sprite=3>", itemExchange.Gem);
             btnBuyGold[index].onClick.RemoveAllListeners();
             btnBuyGold[index].onClick.AddListener((() =>
             {
