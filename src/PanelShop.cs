@@ -195,16 +195,14 @@ public class PanelShop : MonoBehaviour
         disposableRedDot.Clear();
         for (int i = 0; i < containerSupplyAds.Length; ++i)
         {
-            var index = i;
-
             // Only the current ads container can light the dot, and break keeps it to at most one
             // entry.
-            if (index != ShopHandler.Instance.GetCurrentShopAdsIndex())
+            if (i != ShopHandler.Instance.GetCurrentShopAdsIndex())
             {
                 continue;
             }
             
-            if (!containerSupplyAds[index].clockContainer.IsCompleteCountDownTime())
+            if (!containerSupplyAds[i].clockContainer.IsCompleteCountDownTime())
             {
                 continue;
             }
@@ -214,8 +212,7 @@ public class PanelShop : MonoBehaviour
         }
         for (int j = 0; j < maxTypeRedDotNotifyTab; ++j)
         {
-            var index = j;
-            if (PlayerPrefs.GetInt(((RedDotNotifyTab)index).ToString()) != 1) continue;
+            if (PlayerPrefs.GetInt(((RedDotNotifyTab)j).ToString()) != 1) continue;
             conditionApplyRedDotNotify.Add(true);
         }
 
@@ -226,14 +223,13 @@ public class PanelShop : MonoBehaviour
             .Subscribe((count) =>{
                 for (int i = 0; i < maxTypeRedDotNotifyTab; ++i)
                 {
-                    int index = i;
-                    if (PlayerPrefs.GetInt(((RedDotNotifyTab)index).ToString()) == 0)
+                    if (PlayerPrefs.GetInt(((RedDotNotifyTab)i).ToString()) == 0)
                     {
-                        redDotNotifyTabShops[index].SetActive(false);
+                        redDotNotifyTabShops[i].SetActive(false);
                     }
                     else
                     {
-                        redDotNotifyTabShops[index].SetActive(true);
+                        redDotNotifyTabShops[i].SetActive(true);
                     }
                 }
                 if (count > 0)
@@ -580,23 +576,22 @@ public class PanelShop : MonoBehaviour
         // 1 gives 0 Done, 1 counting, 2 Waiting.
         for (int i = 0; i < containerSupplyAds.Length; ++i)
         {
-            var index = i;
             var currentShopAdsIndex = ShopHandler.Instance.GetCurrentShopAdsIndex();
-            containerSupplyAds[index].clockContainer.enabled = false;
+            containerSupplyAds[i].clockContainer.enabled = false;
             
-            if (index < currentShopAdsIndex)
+            if (i < currentShopAdsIndex)
             {
-                containerSupplyAds[index].txtTimerContainerSupplyAds.SetText("Done");
-                containerSupplyAds[index].iconContainer.AnimationState.SetAnimation(0, "open_idle", false);
+                containerSupplyAds[i].txtTimerContainerSupplyAds.SetText("Done");
+                containerSupplyAds[i].iconContainer.AnimationState.SetAnimation(0, "open_idle", false);
             }
-            else if (index == currentShopAdsIndex)
+            else if (i == currentShopAdsIndex)
             {
-                containerSupplyAds[index].clockContainer.enabled = true;
+                containerSupplyAds[i].clockContainer.enabled = true;
             }
             else
             {
-                containerSupplyAds[index].txtTimerContainerSupplyAds.SetText("Waiting");
-                containerSupplyAds[index].iconContainer.AnimationState.SetAnimation(0, "close_idle", false);
+                containerSupplyAds[i].txtTimerContainerSupplyAds.SetText("Waiting");
+                containerSupplyAds[i].iconContainer.AnimationState.SetAnimation(0, "close_idle", false);
             }
         }
     }
