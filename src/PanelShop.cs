@@ -302,7 +302,7 @@ public class PanelShop : MonoBehaviour
         cacheFunctionShowPopupOffer = new Action[uiOffers.Length];
         
         //Offer Starter Pack
-        var indexOfferStarterPack = (int) RedDotNotifyTab.RedDotOffer;
+        var indexOfferStarterPack = 0;
         var uiStarterPack = uiOffers[indexOfferStarterPack];
         var offerStarterPack = ShopHandler.Instance.GetOfferInfo(OfferKind.StarterPack);
         
@@ -437,7 +437,7 @@ public class PanelShop : MonoBehaviour
         uiOffers[indexUIOffer].txtPriceSale.SetText(soldString);
         cacheFunctionShowPopupOffer[indexUIOffer] = (() =>
         {
-            if (indexUIOffer == (int) RedDotNotifyTab.RedDotOffer)
+            if (indexUIOffer == 0) // Starter Pack
             {
                 UIOfferManager.Instance.ShowPopupStarterPack(emptyString, soldString, true, null);
             }else if (indexUIOffer == 2) // Premium Pack 
