@@ -330,7 +330,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
     }
 
     // ==================PREMIUM 
-    public void ShowPopupOfferPremium(string inputTextPriceOriginal, string inputTextPriceSale, bool isSelled, System.Action refeshStateUIStarterPack)
+    public void ShowPopupOfferPremium(string inputTextPriceOriginal, string inputTextPriceSale, bool isSelled, System.Action refreshStateUIPremium)
     {
         ZUIManager.Instance.OpenPopup(popupOfferPremium);
         popupOfferPremium.transform.FindInChildren("txtPriceOriginal").GetComponent<TextMeshProUGUI>().SetText(inputTextPriceOriginal);
@@ -351,7 +351,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
                 ShopHandler.Instance.BuyOffer(OfferKind.PremiumStatus, (x) =>
                 {
                     ClosePopup(popupOfferPremium);
-                    refeshStateUIStarterPack();
+                    refreshStateUIPremium();
                     AnimationSpawnItemUI.Instance.PoolItem(AnimationSpawnItemUI.TypeItem.ItemGem, btnBuyOffer.transform.position);
                     UIMenuManager.Instance.uiNotifyNews.GetComponent<UINotifyNews>().ShowNotifyPremiumPack();
                     // The ?. skips the call when nothing is subscribed.
@@ -362,7 +362,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
     }
 
     // ==================SUPPLY PACK
-    public void ShowPopupOfferSupplyPack(string inputTextPriceOriginal, string inputTextPriceSale, bool isSelled, System.Action refeshStateUIStarterPack)
+    public void ShowPopupOfferSupplyPack(string inputTextPriceOriginal, string inputTextPriceSale, bool isSelled, System.Action refreshStateUISupplyPack)
     {
         ZUIManager.Instance.OpenPopup(popupOfferSupplyPack);
         popupOfferSupplyPack.transform.FindInChildren("txtPriceOriginal").GetComponent<TextMeshProUGUI>().SetText(inputTextPriceOriginal);
@@ -539,7 +539,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
         System.Action actionPurchaseCompleteSupplyPack = () =>
         {
             // refesh UI
-            refeshStateUIStarterPack();
+            refreshStateUISupplyPack();
             SupplyOfferMechanim.BoughtSupplyPack();
             // Plays every DOTween tween whose id equals the overlay's name.
             DOTween.Play(nameBGOverlaySupplyPack);
