@@ -424,21 +424,21 @@ public class UIOfferManager : Singleton<UIOfferManager>
             }
         }
 
-        int indexSort = 0;
+        int indexChest = 0;
         // The chest counts are copied here when the popup opens, in listChest order. The close
         // handler reads these copies after the purchase, not the live list.
         int[] cacheCountChestCanOpen = new int[supplyPackInfo.listChest.Count];
         foreach (var chestInfo in supplyPackInfo.listChest)
         {
-            Transform rectIcon = rectListIconContainer.GetChild(indexSort);
+            Transform rectIcon = rectListIconContainer.GetChild(indexChest);
             Image imgIcon = rectIcon.GetChild(0).GetComponent<Image>();
             imgIcon.sprite = ResourceChapter.Instance.sprIconContainer[(int)chestInfo.Key];
             imgIcon.SetNativeSize();
             imgIcon.rectTransform.sizeDelta *= 4;
 
             rectIcon.GetChild(1).GetComponent<TextMeshProUGUI>().SetText("x{0}", chestInfo.Value);
-            cacheCountChestCanOpen[indexSort] = chestInfo.Value;
-            ++indexSort;
+            cacheCountChestCanOpen[indexChest] = chestInfo.Value;
+            ++indexChest;
         }
 
         // With three or more chest kinds, the last slot is moved to second place in the layout.
@@ -449,13 +449,13 @@ public class UIOfferManager : Singleton<UIOfferManager>
         }
 
         // 2: add icon booster
-        int index2 = 0;
+        int indexBooster = 0;
         // Booster slots are filled in order but never shown or hidden here. The group needs at
         // least as many children as listAdvanceTech has entries.
         foreach (var boosterInfo in supplyPackInfo.listAdvanceTech)
         {
-            rectListIconBooster.GetChild(index2).GetChild(1).GetComponent<TextMeshProUGUI>().SetText("x{0}", boosterInfo.Value);
-            ++index2;
+            rectListIconBooster.GetChild(indexBooster).GetChild(1).GetComponent<TextMeshProUGUI>().SetText("x{0}", boosterInfo.Value);
+            ++indexBooster;
         }
 
         // try hide all img icon before show
@@ -483,24 +483,24 @@ public class UIOfferManager : Singleton<UIOfferManager>
         boxItemPurchaseCompletes[1].txtAmount.SetText("{0}", supplyPackInfo.gold);
 
         // 3- 5 container
-        int amountChest = 2;
+        int indexBox = 2;
         foreach (var chestInfo in supplyPackInfo.listChest)
         {
-            boxItemPurchaseCompletes[amountChest].imgIcon.transform.parent.gameObject.SetActive(true);
-            boxItemPurchaseCompletes[amountChest].imgIcon.sprite = ResourceChapter.Instance.sprIconContainer[(int)chestInfo.Key];
-            boxItemPurchaseCompletes[amountChest].imgIcon.SetNativeSize();
-            boxItemPurchaseCompletes[amountChest].imgIcon.rectTransform.sizeDelta *= 4;
-            boxItemPurchaseCompletes[amountChest].txtAmount.SetText("{0}", chestInfo.Value);
-            amountChest++;
+            boxItemPurchaseCompletes[indexBox].imgIcon.transform.parent.gameObject.SetActive(true);
+            boxItemPurchaseCompletes[indexBox].imgIcon.sprite = ResourceChapter.Instance.sprIconContainer[(int)chestInfo.Key];
+            boxItemPurchaseCompletes[indexBox].imgIcon.SetNativeSize();
+            boxItemPurchaseCompletes[indexBox].imgIcon.rectTransform.sizeDelta *= 4;
+            boxItemPurchaseCompletes[indexBox].txtAmount.SetText("{0}", chestInfo.Value);
+            indexBox++;
         }
         
         foreach (var boosterInfo in supplyPackInfo.listAdvanceTech)
         {
-            boxItemPurchaseCompletes[amountChest].imgIcon.transform.parent.gameObject.SetActive(true);
-            boxItemPurchaseCompletes[amountChest].imgIcon.sprite = ResourceChapter.Instance.iconBoostKinds[(int)boosterInfo.Key];
-            boxItemPurchaseCompletes[amountChest].imgIcon.SetNativeSize();
-            boxItemPurchaseCompletes[amountChest].txtAmount.SetText("{0}", boosterInfo.Value);
-            amountChest++;
+            boxItemPurchaseCompletes[indexBox].imgIcon.transform.parent.gameObject.SetActive(true);
+            boxItemPurchaseCompletes[indexBox].imgIcon.sprite = ResourceChapter.Instance.iconBoostKinds[(int)boosterInfo.Key];
+            boxItemPurchaseCompletes[indexBox].imgIcon.SetNativeSize();
+            boxItemPurchaseCompletes[indexBox].txtAmount.SetText("{0}", boosterInfo.Value);
+            indexBox++;
         }
 
         // close offer buy supply
