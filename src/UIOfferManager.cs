@@ -89,7 +89,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
 
                     // 1: aircraft
                     boxItemPurchaseCompletes[0].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[0].imgIcon.sprite = ResourceChapter.Instance.iconAircraftKinds[5];
+                    boxItemPurchaseCompletes[0].imgIcon.sprite = ResourceChapter.Instance.iconAircraftKinds[(int)AircraftKind.GrummanF6FHellcat];
                     boxItemPurchaseCompletes[0].imgIcon.SetNativeSize();
                     // The icon is scaled up from the sprite's own size. For example, a 64x64
                     // sprite becomes 128x128. Gem and gold stay at native size, and the container
@@ -99,14 +99,14 @@ public class UIOfferManager : Singleton<UIOfferManager>
 
                     // 2: wingman
                     boxItemPurchaseCompletes[1].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[1].imgIcon.sprite = ResourceChapter.Instance.iconWingManKinds[4];
+                    boxItemPurchaseCompletes[1].imgIcon.sprite = ResourceChapter.Instance.iconWingManKinds[(int)WingmanKind.XF5FSkyrocket];
                     boxItemPurchaseCompletes[1].imgIcon.SetNativeSize();
                     boxItemPurchaseCompletes[1].imgIcon.rectTransform.sizeDelta *= 2;
                     boxItemPurchaseCompletes[1].txtAmount.SetText("1");
 
                     // 3: Device
                     boxItemPurchaseCompletes[2].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[2].imgIcon.sprite = ResourceChapter.Instance.iconDeviceKinds[2];
+                    boxItemPurchaseCompletes[2].imgIcon.sprite = ResourceChapter.Instance.iconDeviceKinds[(int)DeviceKind.B52];
                     boxItemPurchaseCompletes[2].imgIcon.SetNativeSize();
                     boxItemPurchaseCompletes[2].imgIcon.rectTransform.sizeDelta *= 2;
                     boxItemPurchaseCompletes[2].txtAmount.SetText("1");
@@ -239,17 +239,17 @@ public class UIOfferManager : Singleton<UIOfferManager>
             PackBell3.FindInChildren(_nameTextAmount).GetComponent<TextMeshProUGUI>().SetText("x1");
 
             Image IconItem_1 = PackBell1.FindInChildren(_nameIconItem).GetComponent<Image>();
-            IconItem_1.sprite = ResourceChapter.Instance.iconAircraftKinds[24];
+            IconItem_1.sprite = ResourceChapter.Instance.iconAircraftKinds[(int)AircraftKind.BeechcraftModel17Staggerwing];
             IconItem_1.SetNativeSize();
             IconItem_1.rectTransform.sizeDelta *= 2;
 
             Image IconItem_2 = PackBell2.FindInChildren(_nameIconItem).GetComponent<Image>();
-            IconItem_2.sprite = ResourceChapter.Instance.iconWingManKinds[16];
+            IconItem_2.sprite = ResourceChapter.Instance.iconWingManKinds[(int)WingmanKind.RyanST];
             IconItem_2.SetNativeSize();
             IconItem_2.rectTransform.sizeDelta *= 2;
 
             Image IconItem_3 = PackBell3.FindInChildren(_nameIconItem).GetComponent<Image>();
-            IconItem_3.sprite = ResourceChapter.Instance.iconDeviceKinds[8];
+            IconItem_3.sprite = ResourceChapter.Instance.iconDeviceKinds[(int)DeviceKind.Snowball];
             IconItem_3.SetNativeSize();
             IconItem_3.rectTransform.sizeDelta *= 2;
 
@@ -265,7 +265,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
                     OpenPopupPurchaseComplete(1);
 
                     boxItemPurchaseCompletes[0].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[0].imgIcon.sprite = ResourceChapter.Instance.iconAircraftKinds[24];
+                    boxItemPurchaseCompletes[0].imgIcon.sprite = ResourceChapter.Instance.iconAircraftKinds[(int)AircraftKind.BeechcraftModel17Staggerwing];
                     boxItemPurchaseCompletes[0].imgIcon.SetNativeSize();
                     boxItemPurchaseCompletes[0].imgIcon.rectTransform.sizeDelta *= 2;
                     boxItemPurchaseCompletes[0].txtAmount.SetText("1");
@@ -289,7 +289,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
                     OpenPopupPurchaseComplete(1);
 
                     boxItemPurchaseCompletes[0].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[0].imgIcon.sprite = ResourceChapter.Instance.iconWingManKinds[16];
+                    boxItemPurchaseCompletes[0].imgIcon.sprite = ResourceChapter.Instance.iconWingManKinds[(int)WingmanKind.RyanST];
                     boxItemPurchaseCompletes[0].imgIcon.SetNativeSize();
                     boxItemPurchaseCompletes[0].imgIcon.rectTransform.sizeDelta *= 2;
                     boxItemPurchaseCompletes[0].txtAmount.SetText("1");
@@ -313,7 +313,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
                     OpenPopupPurchaseComplete(1);
 
                     boxItemPurchaseCompletes[0].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[0].imgIcon.sprite = ResourceChapter.Instance.iconDeviceKinds[8];
+                    boxItemPurchaseCompletes[0].imgIcon.sprite = ResourceChapter.Instance.iconDeviceKinds[(int)DeviceKind.Snowball];
                     boxItemPurchaseCompletes[0].imgIcon.SetNativeSize();
                     boxItemPurchaseCompletes[0].imgIcon.rectTransform.sizeDelta *= 2;
                     boxItemPurchaseCompletes[0].txtAmount.SetText("1");
