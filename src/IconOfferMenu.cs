@@ -136,7 +136,7 @@ public class IconOfferMenu : MonoBehaviour
     /// <summary>
     /// Round-robin cursor kept across calls. For list [0,2,3], successive calls return 0, 2, 3, 0.
     /// </summary>
-    private int counter = -1;
+    private int cursorOffer = -1;
 
     private int GetNextOfferIndex(int[] listOffer)
     {
@@ -145,13 +145,13 @@ public class IconOfferMenu : MonoBehaviour
             return -1;
         }
 
-        counter++;
-        if (counter >= listOffer.Length)
+        cursorOffer++;
+        if (cursorOffer >= listOffer.Length)
         {
-            counter = 0;
+            cursorOffer = 0;
         }
 
-        return listOffer[counter];
+        return listOffer[cursorOffer];
     }
 
     /// <summary>
