@@ -14,8 +14,8 @@ public class UIBookOfferIAP : Popup
 	public int currentPage = 0;
 	private int maxPage = 0;
 
-	private Vector3 fp;
-	private Vector3 lp;
+	private Vector3 firstTouchPosition;
+	private Vector3 lastTouchPosition;
 	private float dragDistance;
 
 	void Start()
@@ -48,15 +48,15 @@ public class UIBookOfferIAP : Popup
 		{
 			lstAnimatorBookOffer[currentPage].Play("FlipPrev");
 			// The index is copied because currentPage changes before the delayed call runs.
-			var temp = currentPage;
+			var flippedPage = currentPage;
 			DOVirtual.DelayedCall(delayFlip, () =>
 			{
 				// The page moves behind only after delayFlip (1 s), so it stays in front while it
 				// flips; a page that PrevPage has brought back meanwhile stays in front.
-				if (currentPage <= temp)
+				if (currentPage <= flippedPage)
 					return;
-				lstAnimatorBookOffer[temp].transform.SetParent(orderBack);
-				lstAnimatorBookOffer[temp].transform.localScale = Vector3.one;
+				lstAnimatorBookOffer[flippedPage].transform.SetParent(orderBack);
+				lstAnimatorBookOffer[flippedPage].transform.localScale = Vector3.one;
 			});
 			currentPage += 1;
 		}
@@ -97,25 +97,25 @@ public class UIBookOfferIAP : Popup
 
 			if (touch.phase == TouchPhase.Began)
 			{
-				fp = touch.position;
-				lp = touch.position;
+				firstTouchPosition = touch.position;
+				lastTouchPosition = touch.position;
 			}
 			else if (touch.phase == TouchPhase.Moved)
 			{
-				lp = touch.position;
+				lastTouchPosition = touch.position;
 			}
 			else if (touch.phase == TouchPhase.Ended)
 			{
-				lp = touch.position;
+				lastTouchPosition = touch.position;
 
 				// A touch counts as a swipe only past dragDistance on either axis. It counts as
 				// horizontal only when x travel beats y travel.
-				if (Mathf.Abs(lp.x - fp.x) > dragDistance || Mathf.Abs(lp.y - fp.y) > dragDistance)
+				if (Mathf.Abs(lastTouchPosition.x - firstTouchPosition.x) > dragDistance || Mathf.Abs(lastTouchPosition.y - firstTouchPosition.y) > dragDistance)
 				{
-					if (Mathf.Abs(lp.x - fp.x) > Mathf.Abs(lp.y - fp.y) && !flagRunningFlip)
+					if (Mathf.Abs(lastTouchPosition.x - firstTouchPosition.x) > Mathf.Abs(lastTouchPosition.y - firstTouchPosition.y) && !flagRunningFlip)
 					{
 						flagRunningFlip = true;
-						if (lp.x > fp.x)
+						if (lastTouchPosition.x > firstTouchPosition.x)
 						{
 							Debug.Log("Right Swipe");
 						}
