@@ -139,7 +139,6 @@ public class ShopWrapper
 
         List<ItemModuleInShop> listItems = new List<ItemModuleInShop>(ShopWrapper.GetListItemModule(rank));
         int length = Singleton<DeviceHandler>.Instance.GetDeviceIndexThatUsingInGame().Length;
-        int lengthTotal = System.Enum.GetNames(typeof(DeviceKind)).Length;
         DeviceKind kind = DeviceKind.Missile;
         foreach (var item in listItems)
         {
