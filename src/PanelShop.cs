@@ -69,7 +69,7 @@ public class PanelShop : MonoBehaviour
     public Button[] btnBuyGold;
     
     private List<bool> conditionApplyRedDotNotify = new List<bool>();
-    private CompositeDisposable IDisposableRedDot = new CompositeDisposable();
+    private CompositeDisposable disposableRedDot = new CompositeDisposable();
     private int maxTypeRedDotNotifyTab = 4;
 
     private void OnClickDeactiveTabRedDotNotify(RedDotNotifyTab tab)
@@ -192,19 +192,17 @@ public class PanelShop : MonoBehaviour
         conditionApplyRedDotNotify.Clear();
         // Drops the previous Count subscription first, so opening tabs again and again keeps a
         // single watcher.
-        IDisposableRedDot.Clear();
+        disposableRedDot.Clear();
         for (int i = 0; i < containerSupplyAds.Length; ++i)
         {
-            var index = i;
-
             // Only the current ads container can light the dot, and break keeps it to at most one
             // entry.
-            if (index != ShopHandler.Instance.GetCurrentShopAdsIndex())
+            if (i != ShopHandler.Instance.GetCurrentShopAdsIndex())
             {
                 continue;
             }
             
-            if (!containerSupplyAds[index].clockContainer.IsCompleteCountDownTime())
+            if (!containerSupplyAds[i].clockContainer.IsCompleteCountDownTime())
             {
                 continue;
             }
@@ -214,8 +212,7 @@ public class PanelShop : MonoBehaviour
         }
         for (int j = 0; j < maxTypeRedDotNotifyTab; ++j)
         {
-            var index = j;
-            if (PlayerPrefs.GetInt(((RedDotNotifyTab)index).ToString()) != 1) continue;
+            if (PlayerPrefs.GetInt(((RedDotNotifyTab)j).ToString()) != 1) continue;
             conditionApplyRedDotNotify.Add(true);
         }
 
@@ -223,20 +220,19 @@ public class PanelShop : MonoBehaviour
         // tab dots and the main menu dot refresh only when an entry is added to or removed from
         // conditionApplyRedDotNotify.
         this.ObserveEveryValueChanged(x => x.conditionApplyRedDotNotify.Count)
-            .Subscribe((a) =>{
+            .Subscribe((count) =>{
                 for (int i = 0; i < maxTypeRedDotNotifyTab; ++i)
                 {
-                    int index = i;
-                    if (PlayerPrefs.GetInt(((RedDotNotifyTab)index).ToString()) == 0)
+                    if (PlayerPrefs.GetInt(((RedDotNotifyTab)i).ToString()) == 0)
                     {
-                        redDotNotifyTabShops[index].SetActive(false);
+                        redDotNotifyTabShops[i].SetActive(false);
                     }
                     else
                     {
-                        redDotNotifyTabShops[index].SetActive(true);
+                        redDotNotifyTabShops[i].SetActive(true);
                     }
                 }
-                if (a > 0)
+                if (count > 0)
                 {
                     // The main menu shop dot is on while any reason is counted.
                     NavigationTabMenu.Instance.redDots[0].SetActive(true);
@@ -245,7 +241,7 @@ public class PanelShop : MonoBehaviour
                 {
                     NavigationTabMenu.Instance.redDots[0].SetActive(false);
                 }
-            }).AddTo(IDisposableRedDot);
+            }).AddTo(disposableRedDot);
     }
 
     private void OnlickOpenTabShop(int indexTab)
@@ -306,7 +302,7 @@ public class PanelShop : MonoBehaviour
         cacheFunctionShowPopupOffer = new Action[uiOffers.Length];
         
         //Offer Starter Pack
-        var indexOfferStarterPack = (int) RedDotNotifyTab.RedDotOffer;
+        var indexOfferStarterPack = 0;
         var uiStarterPack = uiOffers[indexOfferStarterPack];
         var offerStarterPack = ShopHandler.Instance.GetOfferInfo(OfferKind.StarterPack);
         
@@ -441,7 +437,7 @@ public class PanelShop : MonoBehaviour
         uiOffers[indexUIOffer].txtPriceSale.SetText(soldString);
         cacheFunctionShowPopupOffer[indexUIOffer] = (() =>
         {
-            if (indexUIOffer == (int) RedDotNotifyTab.RedDotOffer)
+            if (indexUIOffer == 0) // Starter Pack
             {
                 UIOfferManager.Instance.ShowPopupStarterPack(emptyString, soldString, true, null);
             }else if (indexUIOffer == 2) // Premium Pack 
@@ -580,31 +576,30 @@ public class PanelShop : MonoBehaviour
         // 1 gives 0 Done, 1 counting, 2 Waiting.
         for (int i = 0; i < containerSupplyAds.Length; ++i)
         {
-            var index = i;
             var currentShopAdsIndex = ShopHandler.Instance.GetCurrentShopAdsIndex();
-            containerSupplyAds[index].clockContainer.enabled = false;
+            containerSupplyAds[i].clockContainer.enabled = false;
             
-            if (index < currentShopAdsIndex)
+            if (i < currentShopAdsIndex)
             {
-                containerSupplyAds[index].txtTimerContainerSupplyAds.SetText("Done");
-                containerSupplyAds[index].iconContainer.AnimationState.SetAnimation(0, "open_idle", false);
+                containerSupplyAds[i].txtTimerContainerSupplyAds.SetText("Done");
+                containerSupplyAds[i].iconContainer.AnimationState.SetAnimation(0, "open_idle", false);
             }
-            else if (index == currentShopAdsIndex)
+            else if (i == currentShopAdsIndex)
             {
-                containerSupplyAds[index].clockContainer.enabled = true;
+                containerSupplyAds[i].clockContainer.enabled = true;
             }
             else
             {
-                containerSupplyAds[index].txtTimerContainerSupplyAds.SetText("Waiting");
-                containerSupplyAds[index].iconContainer.AnimationState.SetAnimation(0, "close_idle", false);
+                containerSupplyAds[i].txtTimerContainerSupplyAds.SetText("Waiting");
+                containerSupplyAds[i].iconContainer.AnimationState.SetAnimation(0, "close_idle", false);
             }
         }
     }
 
-    private void OnBuyComboCompleted(int obj)
+    private void OnBuyComboCompleted(int index)
     {
         //IDRewardPack - index = 3
-        if (obj == 3)
+        if (index == 3)
         {
             Debug.Log("Open Complete Ads Container");
             var currentShopAdsIndex = ShopHandler.Instance.GetCurrentShopAdsIndex();
@@ -828,8 +823,8 @@ public class PanelShop : MonoBehaviour
     private void GetInfoShopMoney()
     {
         int capacityGem = txtPriceShopGemNormals.Length;
-        var ShopGemSaleOff = ShopGemSaleOffMechanim.GetCurrentGemSaleOff();
-        int currentIndexOfGem = ShopGemSaleOff.currentIndexOfGem;
+        var gemSaleOff = ShopGemSaleOffMechanim.GetCurrentGemSaleOff();
+        int currentIndexOfGem = gemSaleOff.currentIndexOfGem;
         
         for (int i = 0; i < capacityGem; ++i)
         {
@@ -840,7 +835,7 @@ public class PanelShop : MonoBehaviour
             // The sale price and sale purchase apply only to the pack at currentIndexOfGem, and
             // only while it has not been bought on the current date. OnBuyShopGemSaleOff redraws
             // the tab after such a purchase.
-            if (!ShopGemSaleOff.boughtOnCurrentDate && currentIndexOfGem == index)
+            if (!gemSaleOff.boughtOnCurrentDate && currentIndexOfGem == index)
             {
                 txtPriceShopGemNormals[index].SetText(IAPController.Instance.GetLocalizePrice(ShopGemSheet.Get(index).packageNameSaleOff));
                 btnBuyGems[index].onClick.RemoveAllListeners();
@@ -874,9 +869,9 @@ public class PanelShop : MonoBehaviour
         for (int i = 0; i < capacityGold; ++i)
         {
             var index = i;
-            ItemExchangeGemToGold EGGInfo = ShopWrapper.GetListItemExchangeGemToGold()[index];
-            txtValueShopGoldNormals[index].SetText("{0}", EGGInfo.Gold);
-            txtPriceShopGoldNormals[index].SetText("{0} <sprite=3>", EGGInfo.Gem);
+            ItemExchangeGemToGold itemExchange = ShopWrapper.GetListItemExchangeGemToGold()[index];
+            txtValueShopGoldNormals[index].SetText("{0}", itemExchange.Gold);
+            txtPriceShopGoldNormals[index].SetText("{0} <sprite=3>", itemExchange.Gem);
             btnBuyGold[index].onClick.RemoveAllListeners();
             btnBuyGold[index].onClick.AddListener((() =>
             {

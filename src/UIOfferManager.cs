@@ -89,7 +89,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
 
                     // 1: aircraft
                     boxItemPurchaseCompletes[0].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[0].imgIcon.sprite = ResourceChapter.Instance.iconAircraftKinds[5];
+                    boxItemPurchaseCompletes[0].imgIcon.sprite = ResourceChapter.Instance.iconAircraftKinds[(int)AircraftKind.GrummanF6FHellcat];
                     boxItemPurchaseCompletes[0].imgIcon.SetNativeSize();
                     // The icon is scaled up from the sprite's own size. For example, a 64x64
                     // sprite becomes 128x128. Gem and gold stay at native size, and the container
@@ -99,14 +99,14 @@ public class UIOfferManager : Singleton<UIOfferManager>
 
                     // 2: wingman
                     boxItemPurchaseCompletes[1].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[1].imgIcon.sprite = ResourceChapter.Instance.iconWingManKinds[4];
+                    boxItemPurchaseCompletes[1].imgIcon.sprite = ResourceChapter.Instance.iconWingManKinds[(int)WingmanKind.XF5FSkyrocket];
                     boxItemPurchaseCompletes[1].imgIcon.SetNativeSize();
                     boxItemPurchaseCompletes[1].imgIcon.rectTransform.sizeDelta *= 2;
                     boxItemPurchaseCompletes[1].txtAmount.SetText("1");
 
                     // 3: Device
                     boxItemPurchaseCompletes[2].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[2].imgIcon.sprite = ResourceChapter.Instance.iconDeviceKinds[2];
+                    boxItemPurchaseCompletes[2].imgIcon.sprite = ResourceChapter.Instance.iconDeviceKinds[(int)DeviceKind.B52];
                     boxItemPurchaseCompletes[2].imgIcon.SetNativeSize();
                     boxItemPurchaseCompletes[2].imgIcon.rectTransform.sizeDelta *= 2;
                     boxItemPurchaseCompletes[2].txtAmount.SetText("1");
@@ -239,17 +239,17 @@ public class UIOfferManager : Singleton<UIOfferManager>
             PackBell3.FindInChildren(_nameTextAmount).GetComponent<TextMeshProUGUI>().SetText("x1");
 
             Image IconItem_1 = PackBell1.FindInChildren(_nameIconItem).GetComponent<Image>();
-            IconItem_1.sprite = ResourceChapter.Instance.iconAircraftKinds[24];
+            IconItem_1.sprite = ResourceChapter.Instance.iconAircraftKinds[(int)AircraftKind.BeechcraftModel17Staggerwing];
             IconItem_1.SetNativeSize();
             IconItem_1.rectTransform.sizeDelta *= 2;
 
             Image IconItem_2 = PackBell2.FindInChildren(_nameIconItem).GetComponent<Image>();
-            IconItem_2.sprite = ResourceChapter.Instance.iconWingManKinds[16];
+            IconItem_2.sprite = ResourceChapter.Instance.iconWingManKinds[(int)WingmanKind.RyanST];
             IconItem_2.SetNativeSize();
             IconItem_2.rectTransform.sizeDelta *= 2;
 
             Image IconItem_3 = PackBell3.FindInChildren(_nameIconItem).GetComponent<Image>();
-            IconItem_3.sprite = ResourceChapter.Instance.iconDeviceKinds[8];
+            IconItem_3.sprite = ResourceChapter.Instance.iconDeviceKinds[(int)DeviceKind.Snowball];
             IconItem_3.SetNativeSize();
             IconItem_3.rectTransform.sizeDelta *= 2;
 
@@ -265,7 +265,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
                     OpenPopupPurchaseComplete(1);
 
                     boxItemPurchaseCompletes[0].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[0].imgIcon.sprite = ResourceChapter.Instance.iconAircraftKinds[24];
+                    boxItemPurchaseCompletes[0].imgIcon.sprite = ResourceChapter.Instance.iconAircraftKinds[(int)AircraftKind.BeechcraftModel17Staggerwing];
                     boxItemPurchaseCompletes[0].imgIcon.SetNativeSize();
                     boxItemPurchaseCompletes[0].imgIcon.rectTransform.sizeDelta *= 2;
                     boxItemPurchaseCompletes[0].txtAmount.SetText("1");
@@ -289,7 +289,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
                     OpenPopupPurchaseComplete(1);
 
                     boxItemPurchaseCompletes[0].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[0].imgIcon.sprite = ResourceChapter.Instance.iconWingManKinds[16];
+                    boxItemPurchaseCompletes[0].imgIcon.sprite = ResourceChapter.Instance.iconWingManKinds[(int)WingmanKind.RyanST];
                     boxItemPurchaseCompletes[0].imgIcon.SetNativeSize();
                     boxItemPurchaseCompletes[0].imgIcon.rectTransform.sizeDelta *= 2;
                     boxItemPurchaseCompletes[0].txtAmount.SetText("1");
@@ -313,7 +313,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
                     OpenPopupPurchaseComplete(1);
 
                     boxItemPurchaseCompletes[0].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[0].imgIcon.sprite = ResourceChapter.Instance.iconDeviceKinds[8];
+                    boxItemPurchaseCompletes[0].imgIcon.sprite = ResourceChapter.Instance.iconDeviceKinds[(int)DeviceKind.Snowball];
                     boxItemPurchaseCompletes[0].imgIcon.SetNativeSize();
                     boxItemPurchaseCompletes[0].imgIcon.rectTransform.sizeDelta *= 2;
                     boxItemPurchaseCompletes[0].txtAmount.SetText("1");
@@ -330,7 +330,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
     }
 
     // ==================PREMIUM 
-    public void ShowPopupOfferPremium(string inputTextPriceOriginal, string inputTextPriceSale, bool isSelled, System.Action refeshStateUIStarterPack)
+    public void ShowPopupOfferPremium(string inputTextPriceOriginal, string inputTextPriceSale, bool isSelled, System.Action refreshStateUIPremium)
     {
         ZUIManager.Instance.OpenPopup(popupOfferPremium);
         popupOfferPremium.transform.FindInChildren("txtPriceOriginal").GetComponent<TextMeshProUGUI>().SetText(inputTextPriceOriginal);
@@ -351,7 +351,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
                 ShopHandler.Instance.BuyOffer(OfferKind.PremiumStatus, (x) =>
                 {
                     ClosePopup(popupOfferPremium);
-                    refeshStateUIStarterPack();
+                    refreshStateUIPremium();
                     AnimationSpawnItemUI.Instance.PoolItem(AnimationSpawnItemUI.TypeItem.ItemGem, btnBuyOffer.transform.position);
                     UIMenuManager.Instance.uiNotifyNews.GetComponent<UINotifyNews>().ShowNotifyPremiumPack();
                     // The ?. skips the call when nothing is subscribed.
@@ -362,7 +362,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
     }
 
     // ==================SUPPLY PACK
-    public void ShowPopupOfferSupplyPack(string inputTextPriceOriginal, string inputTextPriceSale, bool isSelled, System.Action refeshStateUIStarterPack)
+    public void ShowPopupOfferSupplyPack(string inputTextPriceOriginal, string inputTextPriceSale, bool isSelled, System.Action refreshStateUISupplyPack)
     {
         ZUIManager.Instance.OpenPopup(popupOfferSupplyPack);
         popupOfferSupplyPack.transform.FindInChildren("txtPriceOriginal").GetComponent<TextMeshProUGUI>().SetText(inputTextPriceOriginal);
@@ -424,21 +424,21 @@ public class UIOfferManager : Singleton<UIOfferManager>
             }
         }
 
-        int indexSort = 0;
+        int indexChest = 0;
         // The chest counts are copied here when the popup opens, in listChest order. The close
         // handler reads these copies after the purchase, not the live list.
         int[] cacheCountChestCanOpen = new int[supplyPackInfo.listChest.Count];
         foreach (var chestInfo in supplyPackInfo.listChest)
         {
-            Transform rectIcon = rectListIconContainer.GetChild(indexSort);
+            Transform rectIcon = rectListIconContainer.GetChild(indexChest);
             Image imgIcon = rectIcon.GetChild(0).GetComponent<Image>();
             imgIcon.sprite = ResourceChapter.Instance.sprIconContainer[(int)chestInfo.Key];
             imgIcon.SetNativeSize();
             imgIcon.rectTransform.sizeDelta *= 4;
 
             rectIcon.GetChild(1).GetComponent<TextMeshProUGUI>().SetText("x{0}", chestInfo.Value);
-            cacheCountChestCanOpen[indexSort] = chestInfo.Value;
-            ++indexSort;
+            cacheCountChestCanOpen[indexChest] = chestInfo.Value;
+            ++indexChest;
         }
 
         // With three or more chest kinds, the last slot is moved to second place in the layout.
@@ -449,13 +449,13 @@ public class UIOfferManager : Singleton<UIOfferManager>
         }
 
         // 2: add icon booster
-        int index2 = 0;
+        int indexBooster = 0;
         // Booster slots are filled in order but never shown or hidden here. The group needs at
         // least as many children as listAdvanceTech has entries.
         foreach (var boosterInfo in supplyPackInfo.listAdvanceTech)
         {
-            rectListIconBooster.GetChild(index2).GetChild(1).GetComponent<TextMeshProUGUI>().SetText("x{0}", boosterInfo.Value);
-            ++index2;
+            rectListIconBooster.GetChild(indexBooster).GetChild(1).GetComponent<TextMeshProUGUI>().SetText("x{0}", boosterInfo.Value);
+            ++indexBooster;
         }
 
         // try hide all img icon before show
@@ -483,24 +483,24 @@ public class UIOfferManager : Singleton<UIOfferManager>
         boxItemPurchaseCompletes[1].txtAmount.SetText("{0}", supplyPackInfo.gold);
 
         // 3- 5 container
-        int amountChest = 2;
+        int indexBox = 2;
         foreach (var chestInfo in supplyPackInfo.listChest)
         {
-            boxItemPurchaseCompletes[amountChest].imgIcon.transform.parent.gameObject.SetActive(true);
-            boxItemPurchaseCompletes[amountChest].imgIcon.sprite = ResourceChapter.Instance.sprIconContainer[(int)chestInfo.Key];
-            boxItemPurchaseCompletes[amountChest].imgIcon.SetNativeSize();
-            boxItemPurchaseCompletes[amountChest].imgIcon.rectTransform.sizeDelta *= 4;
-            boxItemPurchaseCompletes[amountChest].txtAmount.SetText("{0}", chestInfo.Value);
-            amountChest++;
+            boxItemPurchaseCompletes[indexBox].imgIcon.transform.parent.gameObject.SetActive(true);
+            boxItemPurchaseCompletes[indexBox].imgIcon.sprite = ResourceChapter.Instance.sprIconContainer[(int)chestInfo.Key];
+            boxItemPurchaseCompletes[indexBox].imgIcon.SetNativeSize();
+            boxItemPurchaseCompletes[indexBox].imgIcon.rectTransform.sizeDelta *= 4;
+            boxItemPurchaseCompletes[indexBox].txtAmount.SetText("{0}", chestInfo.Value);
+            indexBox++;
         }
         
         foreach (var boosterInfo in supplyPackInfo.listAdvanceTech)
         {
-            boxItemPurchaseCompletes[amountChest].imgIcon.transform.parent.gameObject.SetActive(true);
-            boxItemPurchaseCompletes[amountChest].imgIcon.sprite = ResourceChapter.Instance.iconBoostKinds[(int)boosterInfo.Key];
-            boxItemPurchaseCompletes[amountChest].imgIcon.SetNativeSize();
-            boxItemPurchaseCompletes[amountChest].txtAmount.SetText("{0}", boosterInfo.Value);
-            amountChest++;
+            boxItemPurchaseCompletes[indexBox].imgIcon.transform.parent.gameObject.SetActive(true);
+            boxItemPurchaseCompletes[indexBox].imgIcon.sprite = ResourceChapter.Instance.iconBoostKinds[(int)boosterInfo.Key];
+            boxItemPurchaseCompletes[indexBox].imgIcon.SetNativeSize();
+            boxItemPurchaseCompletes[indexBox].txtAmount.SetText("{0}", boosterInfo.Value);
+            indexBox++;
         }
 
         // close offer buy supply
@@ -539,7 +539,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
         System.Action actionPurchaseCompleteSupplyPack = () =>
         {
             // refesh UI
-            refeshStateUIStarterPack();
+            refreshStateUISupplyPack();
             SupplyOfferMechanim.BoughtSupplyPack();
             // Plays every DOTween tween whose id equals the overlay's name.
             DOTween.Play(nameBGOverlaySupplyPack);
