@@ -175,8 +175,7 @@ namespace UnityEngine
 
 		internal Object CloneAsset()
 		{
-			var copy = (ScriptableObject)MemberwiseClone();
-			return copy;
+			return (ScriptableObject)MemberwiseClone();
 		}
 	}
 
