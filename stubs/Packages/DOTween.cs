@@ -180,13 +180,13 @@ namespace DG.Tweening
 	{
 		internal static readonly List<Tween> tweens = new List<Tween>();
 
-		class Init_ : IDOTweenInit
+		class InitSettings : IDOTweenInit
 		{
 			public IDOTweenInit SetCapacity(int tweenersCapacity, int sequencesCapacity) { return this; }
 		}
 
 		/// <summary>Nothing to set up: tweens need no pools here.</summary>
-		public static IDOTweenInit Init(bool? recycleAllByDefault = null, bool? useSafeMode = null) { return new Init_(); }
+		public static IDOTweenInit Init(bool? recycleAllByDefault = null, bool? useSafeMode = null) { return new InitSettings(); }
 
 		public static Sequence Sequence() { return Add(new Sequence()); }
 

@@ -56,14 +56,14 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, object> values;
-		static string File => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+		static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
 
 		static Dictionary<string, object> Values
 		{
 			get
 			{
 				if (values == null)
-					values = System.IO.File.Exists(File) ? JsonConvert.DeserializeObject<Dictionary<string, object>>(System.IO.File.ReadAllText(File)) : new Dictionary<string, object>();
+					values = File.Exists(FilePath) ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(FilePath)) : new Dictionary<string, object>();
 				return values;
 			}
 		}
@@ -78,7 +78,7 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) ? Convert.ToString(v) : defaultValue; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void Save() { System.IO.File.WriteAllText(File, JsonConvert.SerializeObject(Values)); }
+		public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values)); }
 	}
 
 	public static class Random
