@@ -49,7 +49,7 @@ public class SettingManager : MonoBehaviour
 
     void ChangeControlScheme ()
     {
-        int currentScheme = (int) Singleton<SettingHandler>.Instance.controlType;
+        int currentScheme = Singleton<SettingHandler>.Instance.controlType;
         for (int i=0; i < controlScheme.Length; i++)
         {
             // Only the entry whose index equals the stored control type stays active.

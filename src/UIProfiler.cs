@@ -75,15 +75,15 @@ public class UIProfiler : Popup
 	void CheckRankPilot() {
 		if(isProfilePlayer) {
 			var pos = UserInfoHandler.Instance.UserInfo.pilotRank;
-			txtNameRank.SetText(PilotRankSheet.Get((int)pos).name);
+			txtNameRank.SetText(PilotRankSheet.Get(pos).name);
 			// The rank value indexes both the rank sheet and the sprite array, so both must cover
 			// every rank.
-			iconCurrentRank.sprite = ResourceChapter.Instance.sprIconRankUnlockAircraft[(int)pos];
+			iconCurrentRank.sprite = ResourceChapter.Instance.sprIconRankUnlockAircraft[pos];
 			iconCurrentRank.SetNativeSize();
 		} else {
 			var pos = fakeUserData.pilotRank;
-			txtNameRank.SetText(PilotRankSheet.Get((int)pos).name);
-			iconCurrentRank.sprite = ResourceChapter.Instance.sprIconRankUnlockAircraft[(int)pos];
+			txtNameRank.SetText(PilotRankSheet.Get(pos).name);
+			iconCurrentRank.sprite = ResourceChapter.Instance.sprIconRankUnlockAircraft[pos];
 			iconCurrentRank.SetNativeSize();
 		}
 	}
@@ -113,7 +113,7 @@ public class UIProfiler : Popup
 				// A negative value marks an empty slot.
 				if(tempInfo >= 0) {
 					iconSlotAircrafts[temp].DOFade(1, 0);
-					iconSlotAircrafts[temp].sprite = ResourceChapter.Instance.iconAircraftKinds[(int)tempInfo];
+					iconSlotAircrafts[temp].sprite = ResourceChapter.Instance.iconAircraftKinds[tempInfo];
 					iconSlotAircrafts[temp].SetNativeSize();
 					iconSlotAircrafts[temp].rectTransform.sizeDelta *= 2f;
 				} else {
