@@ -160,13 +160,11 @@ public class UICommunityFollow : Popup
             int numberOfFriends = fbUser.friends == null ? 0 : fbUser.friends.data.Count;
             if (numberOfFriends > 0)
             {
-                string strName = string.Format("Hi, {0}\nYou have {1} friends play game", fbUser.name, numberOfFriends);
-                txtNotify.SetText(strName);
+                txtNotify.SetText(string.Format("Hi, {0}\nYou have {1} friends play game", fbUser.name, numberOfFriends));
             }
             else
             {
-                string strName = string.Format("Hi, {0}\nShare game to invite friend play game and more", fbUser.name);
-                txtNotify.SetText(strName);
+                txtNotify.SetText(string.Format("Hi, {0}\nShare game to invite friend play game and more", fbUser.name));
             }
 
             // The avatar is downloaded once per instance. The flag is set only after the download
@@ -215,8 +213,7 @@ public class UICommunityFollow : Popup
             });
         }
 
-        string strName = "You are not login Facebook";
-        txtNotify.SetText(strName);
+        txtNotify.SetText("You are not login Facebook");
         avatar.gameObject.SetActive(false);
     }
 
@@ -282,27 +279,25 @@ public class UICommunityFollow : Popup
 
     private void GetStateTextBtnClaimFriendFB()
     {
-        var count = 0;
         // This loop is fixed at four milestones. txtClaimFriends must have at least four entries.
         for (int i = 0; i < 4; i++)
         {
-            count = i;
-            var nameKeyClaimFriend = string.Format(FormatStringClaimFriendDB, count);
+            var nameKeyClaimFriend = string.Format(FormatStringClaimFriendDB, i);
             var keyPrefsClaimFriend = PlayerPrefs.GetInt(nameKeyClaimFriend, 0);
             
             if (!FB.IsLoggedIn)
             {
-                txtClaimFriends[count].SetText(TXT_LOGIN_CLAIM);
+                txtClaimFriends[i].SetText(TXT_LOGIN_CLAIM);
                 continue;
             }
 
             if (keyPrefsClaimFriend == 0)
             {
-                txtClaimFriends[count].SetText(TXT_LOGIN_CLAIM);
+                txtClaimFriends[i].SetText(TXT_LOGIN_CLAIM);
             }
             else
             {
-                txtClaimFriends[count].SetText(TXT_DONE);
+                txtClaimFriends[i].SetText(TXT_DONE);
             }
         }
     }

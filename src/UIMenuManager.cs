@@ -317,18 +317,10 @@ public class UIMenuManager : Singleton<UIMenuManager>
 	/// </summary>
 	public static void RestoreUI(RectTransform inputRect, RectTransform rootParent, string nameObject, Vector2 inputAnchorPos, Vector2 inputSizeDelta, Vector3 inputScale) {
 
-		Vector3 anchorPos = Vector3.zero;
-		Vector2 sizeDelta = Vector2.zero;
-		Vector3 scale = Vector3.one;
-
-		anchorPos = inputAnchorPos;
-		sizeDelta = inputSizeDelta;
-		scale = inputScale;
-
 		inputRect.transform.SetParent(rootParent);
-		inputRect.anchoredPosition = anchorPos;
-		inputRect.sizeDelta = sizeDelta;
-		inputRect.localScale = scale;
+		inputRect.anchoredPosition = inputAnchorPos;
+		inputRect.sizeDelta = inputSizeDelta;
+		inputRect.localScale = inputScale;
 
 		inputRect.name = nameObject;
 	}

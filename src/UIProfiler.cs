@@ -92,32 +92,30 @@ public class UIProfiler : Popup
 		if(isProfilePlayer) {
 			// Exactly four slots: iconSlotAircrafts needs at least four images.
 			for(int i = 0; i < 4; i++) {
-				int temp = i;
-				var tempInfo = SlotHandler.Instance.GetSlot(temp);
+				var tempInfo = SlotHandler.Instance.GetSlot(i);
 				if(tempInfo.aircraftHolding != null) {
 					// A zero-length fade sets alpha at once, hiding empty slots without
 					// deactivating them.
-					iconSlotAircrafts[temp].DOFade(1, 0);
-					iconSlotAircrafts[temp].sprite = ResourceChapter.Instance.iconAircraftKinds[(int)tempInfo.aircraftHolding];
-					iconSlotAircrafts[temp].SetNativeSize();
+					iconSlotAircrafts[i].DOFade(1, 0);
+					iconSlotAircrafts[i].sprite = ResourceChapter.Instance.iconAircraftKinds[(int)tempInfo.aircraftHolding];
+					iconSlotAircrafts[i].SetNativeSize();
 					// Doubles the native size, so a 64x64 sprite shows at 128x128.
-					iconSlotAircrafts[temp].rectTransform.sizeDelta *= 2f;
+					iconSlotAircrafts[i].rectTransform.sizeDelta *= 2f;
 				} else {
-					iconSlotAircrafts[temp].DOFade(0, 0);
+					iconSlotAircrafts[i].DOFade(0, 0);
 				}
 			}
 		} else {
 			for(int i = 0; i < 4; i++) {
-				int temp = i;
 				var tempInfo = fakeUserData.aircraftInSlots[i];
 				// A negative value marks an empty slot.
 				if(tempInfo >= 0) {
-					iconSlotAircrafts[temp].DOFade(1, 0);
-					iconSlotAircrafts[temp].sprite = ResourceChapter.Instance.iconAircraftKinds[tempInfo];
-					iconSlotAircrafts[temp].SetNativeSize();
-					iconSlotAircrafts[temp].rectTransform.sizeDelta *= 2f;
+					iconSlotAircrafts[i].DOFade(1, 0);
+					iconSlotAircrafts[i].sprite = ResourceChapter.Instance.iconAircraftKinds[tempInfo];
+					iconSlotAircrafts[i].SetNativeSize();
+					iconSlotAircrafts[i].rectTransform.sizeDelta *= 2f;
 				} else {
-					iconSlotAircrafts[temp].DOFade(0, 0);
+					iconSlotAircrafts[i].DOFade(0, 0);
 				}
 			}
 		}
