@@ -508,7 +508,7 @@ public class UIPopupInfoMini : Singleton<UIPopupInfoMini>
         {
             // Shows the first slotCanUnlock slot icons and hides the rest. For example, a value of
             // 2 with 4 icons turns on icons 0 and 1.
-            iconUnlockSlotPlaneNewRanks[i].gameObject.SetActive((i < slotCanUnlock) ? true : false);
+            iconUnlockSlotPlaneNewRanks[i].gameObject.SetActive(i < slotCanUnlock);
         }
 
         // obj also indexes the rank sprite array, so that array needs one entry for every rank
