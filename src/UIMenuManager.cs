@@ -91,7 +91,7 @@ public class UIMenuManager : Singleton<UIMenuManager>
 	/// Starts at 2 so the first value the observer emits for the home index does not replay the
 	/// light animation.
 	/// </summary>
-	int tempIndexAnim = 2;
+	int tempIndexAnim = (int)TypeContentUIMenu.Home;
 
 	void Start() {
 		// WaitForSeconds uses scaled time, so a timeScale of 0 left by a paused level would stall
@@ -330,8 +330,8 @@ public class UIMenuManager : Singleton<UIMenuManager>
 		// quit prompt, or closes the top popup if one is open. Anywhere else it defers to
 		// ZUIManager.
 		if(ZUIManager.Instance.EscIsBack && Input.GetKeyUp(KeyCode.Escape)) {
-			if(scrollSnap.actualIndex != 2 && ZUIPopupStack.Instance.mAllStack[0].Count == 0) {
-				scrollSnap.SnapToIndex(2);
+			if(scrollSnap.actualIndex != (int)TypeContentUIMenu.Home && ZUIPopupStack.Instance.mAllStack[0].Count == 0) {
+				scrollSnap.SnapToIndex((int)TypeContentUIMenu.Home);
 			} else if(scrollRectMenu.gameObject.activeInHierarchy) {
 				if(ZUIPopupStack.Instance.mAllStack[0].Count == 0) {
 					ZUIManager.Instance.OpenPopup(popupQuitGame);
