@@ -28,7 +28,7 @@ public class UIProfiler : Popup
 	public Image[] iconSlotAircrafts;
 	public Popup popupAvatar;
 	public RectTransform iconSelectedAvatar;
-	public RectTransform[] ooxIconAvatars;
+	public RectTransform[] iconAvatars;
 	[HideInInspector]
 	public FakeUserLeaderboardInfo fakeUserData;
 	public UIAchievementInfo[] uIAchievementInfos;
@@ -74,16 +74,16 @@ public class UIProfiler : Popup
 
 	void CheckRankPilot() {
 		if(isProfilePlayer) {
-			var pos = UserInfoHandler.Instance.UserInfo.pilotRank;
-			txtNameRank.SetText(PilotRankSheet.Get(pos).name);
+			var rank = UserInfoHandler.Instance.UserInfo.pilotRank;
+			txtNameRank.SetText(PilotRankSheet.Get(rank).name);
 			// The rank value indexes both the rank sheet and the sprite array, so both must cover
 			// every rank.
-			iconCurrentRank.sprite = ResourceChapter.Instance.sprIconRankUnlockAircraft[pos];
+			iconCurrentRank.sprite = ResourceChapter.Instance.sprIconRankUnlockAircraft[rank];
 			iconCurrentRank.SetNativeSize();
 		} else {
-			var pos = fakeUserData.pilotRank;
-			txtNameRank.SetText(PilotRankSheet.Get(pos).name);
-			iconCurrentRank.sprite = ResourceChapter.Instance.sprIconRankUnlockAircraft[pos];
+			var rank = fakeUserData.pilotRank;
+			txtNameRank.SetText(PilotRankSheet.Get(rank).name);
+			iconCurrentRank.sprite = ResourceChapter.Instance.sprIconRankUnlockAircraft[rank];
 			iconCurrentRank.SetNativeSize();
 		}
 	}
@@ -92,12 +92,12 @@ public class UIProfiler : Popup
 		if(isProfilePlayer) {
 			// Exactly four slots: iconSlotAircrafts needs at least four images.
 			for(int i = 0; i < 4; i++) {
-				var tempInfo = SlotHandler.Instance.GetSlot(i);
-				if(tempInfo.aircraftHolding != null) {
+				var slot = SlotHandler.Instance.GetSlot(i);
+				if(slot.aircraftHolding != null) {
 					// A zero-length fade sets alpha at once, hiding empty slots without
 					// deactivating them.
 					iconSlotAircrafts[i].DOFade(1, 0);
-					iconSlotAircrafts[i].sprite = ResourceChapter.Instance.iconAircraftKinds[(int)tempInfo.aircraftHolding];
+					iconSlotAircrafts[i].sprite = ResourceChapter.Instance.iconAircraftKinds[(int)slot.aircraftHolding];
 					iconSlotAircrafts[i].SetNativeSize();
 					// Doubles the native size, so a 64x64 sprite shows at 128x128.
 					iconSlotAircrafts[i].rectTransform.sizeDelta *= 2f;
@@ -107,11 +107,11 @@ public class UIProfiler : Popup
 			}
 		} else {
 			for(int i = 0; i < 4; i++) {
-				var tempInfo = fakeUserData.aircraftInSlots[i];
+				var aircraftInSlot = fakeUserData.aircraftInSlots[i];
 				// A negative value marks an empty slot.
-				if(tempInfo >= 0) {
+				if(aircraftInSlot >= 0) {
 					iconSlotAircrafts[i].DOFade(1, 0);
-					iconSlotAircrafts[i].sprite = ResourceChapter.Instance.iconAircraftKinds[tempInfo];
+					iconSlotAircrafts[i].sprite = ResourceChapter.Instance.iconAircraftKinds[aircraftInSlot];
 					iconSlotAircrafts[i].SetNativeSize();
 					iconSlotAircrafts[i].rectTransform.sizeDelta *= 2f;
 				} else {
@@ -135,8 +135,8 @@ public class UIProfiler : Popup
 	}
 
 	public void OnClickSelectedAvatar(int index) {
-		// The index must be valid for both ooxIconAvatars and spriteAvatarPilots.
-		iconSelectedAvatar.transform.position = ooxIconAvatars[index].transform.position;
+		// The index must be valid for both iconAvatars and spriteAvatarPilots.
+		iconSelectedAvatar.transform.position = iconAvatars[index].transform.position;
 		UserInfoHandler.Instance.UserInfo.ChangeAvatar(index);
 		CheckAvatarPilot();
 	}

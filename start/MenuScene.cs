@@ -58,7 +58,7 @@ public static partial class MenuScene
         {
             p.popupAvatar = Hidden<Popup>("PopupAvatar", p.transform);
             p.iconSlotAircrafts = Many<Image>(4, p.transform);
-            p.ooxIconAvatars = Many<RectTransform>(ResourceChapter.Instance.spriteAvatarPilots.Length, p.transform);
+            p.iconAvatars = Many<RectTransform>(ResourceChapter.Instance.spriteAvatarPilots.Length, p.transform);
             p.uIAchievementInfos = Enumerable.Range(0, 3).Select(i => new UIProfiler.UIAchievementInfo { txtValueAchievements = Many<TextMeshProUGUI>(3, p.transform) }).ToArray();
         });
         ShopObjects(canvas, home);
