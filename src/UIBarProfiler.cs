@@ -78,10 +78,10 @@ public class UIBarProfiler : MonoBehaviour
         GetRank();
     }
 
-    private void OnPromoted(int obj)
+    private void OnPromoted(int pilotRank)
     {
         UIPopupInfoMini.ForceOpen();
-        Singleton<UIPopupInfoMini>.Instance.ShowPopupUpRankPilot(obj);
+        Singleton<UIPopupInfoMini>.Instance.ShowPopupUpRankPilot(pilotRank);
     }
 
     public void GetRank()

@@ -347,7 +347,7 @@ public class UIPopupInfoMini : Singleton<UIPopupInfoMini>
     public void ClosePopup(GameObject panel)
     {
         int countMini = popupMinis.Length;
-        int countCheck = 0;
+        int countHidden = 0;
         // Hidden before counting so that this panel counts as closed.
         panel.SetActive(false);
 
@@ -356,10 +356,10 @@ public class UIPopupInfoMini : Singleton<UIPopupInfoMini>
             // Counts hidden panels. The popup itself is closed only once every panel is hidden, so
             // closing one panel leaves the popup open while another still shows.
             if (!popupMinis[i].activeInHierarchy)
-                countCheck++;
+                countHidden++;
         }
 
-        if (countCheck == countMini)
+        if (countHidden == countMini)
         {
             ZUIManager.Instance.ClosePopup(GetComponent<Popup>());
         }
@@ -373,10 +373,10 @@ public class UIPopupInfoMini : Singleton<UIPopupInfoMini>
             // its own copy. Without it every button would read i after the loop ends (equal to
             // btnOpenNewSkills.Length) and throw. action and positionButtonSkills must have at
             // least as many entries as btnOpenNewSkills.
-            var i1 = i;
-            btnOpenNewSkills[i1].onClick.RemoveAllListeners();
-            btnOpenNewSkills[i1].onClick.AddListener(() => { action[i1](); });
-            btnOpenNewSkills[i1].transform.position = positionButtonSkills[i1];
+            var index = i;
+            btnOpenNewSkills[index].onClick.RemoveAllListeners();
+            btnOpenNewSkills[index].onClick.AddListener(() => { action[index](); });
+            btnOpenNewSkills[index].transform.position = positionButtonSkills[index];
         }
     }
 
@@ -497,13 +497,13 @@ public class UIPopupInfoMini : Singleton<UIPopupInfoMini>
         }
     }
 
-    public void ShowPopupUpRankPilot(int obj)
+    public void ShowPopupUpRankPilot(int pilotRank)
     {
         // Panel 6 is the rank-up panel. Panel 7 is the new skill panel.
         popupMinis[6].SetActive(true);
 
         //Unlock Slot
-        int slotCanUnlock = PilotRankSheet.Get(obj).numberOfSlotCanUnlock;
+        int slotCanUnlock = PilotRankSheet.Get(pilotRank).numberOfSlotCanUnlock;
         for (int i = 0; i < iconUnlockSlotPlaneNewRanks.Length; i++)
         {
             // Shows the first slotCanUnlock slot icons and hides the rest. For example, a value of
@@ -511,15 +511,15 @@ public class UIPopupInfoMini : Singleton<UIPopupInfoMini>
             iconUnlockSlotPlaneNewRanks[i].gameObject.SetActive(i < slotCanUnlock);
         }
 
-        // obj also indexes the rank sprite array, so that array needs one entry for every rank
+        // pilotRank also indexes the rank sprite array, so that array needs one entry for every rank
         // PilotRankSheet can return.
-        iconNewRank.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.sprIconRankUnlockAircraft[obj];
+        iconNewRank.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.sprIconRankUnlockAircraft[pilotRank];
         iconNewRank.SetNativeSize();
         iconNewRank.rectTransform.sizeDelta *= 2;
 
         // The sheet stores ratios, so 0.15 is shown as "+15%".
-        txtValueNewRanks[0].SetText("+{0}%", PilotRankSheet.Get(obj).bonusDamageRatio * 100);
-        txtValueNewRanks[1].SetText("+{0}%", PilotRankSheet.Get(obj).bonusHpRatio * 100);
-        txtValueNewRanks[2].SetText(PilotRankSheet.Get(obj).name);
+        txtValueNewRanks[0].SetText("+{0}%", PilotRankSheet.Get(pilotRank).bonusDamageRatio * 100);
+        txtValueNewRanks[1].SetText("+{0}%", PilotRankSheet.Get(pilotRank).bonusHpRatio * 100);
+        txtValueNewRanks[2].SetText(PilotRankSheet.Get(pilotRank).name);
     }
 }
