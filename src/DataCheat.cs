@@ -13,11 +13,11 @@ public class DataCheat : PersistentSingleton<DataCheat>
     private IEnumerator CoroutineOpenLevel()
     {
         yield return new WaitForSeconds(20f);
-        Open10LevelNormal();
+        Open40LevelNormal();
     }
 
     [Button]
-    public void Open10LevelNormal()
+    public void Open40LevelNormal()
     {
         for (int i = 0; i < 40; i++)
         {

@@ -163,7 +163,7 @@ public class TutorialSystem : Singleton<TutorialSystem>
     }
 
     [Button]
-    void TestAds()
+    void TestTutorial()
     {
         CheckTutorial(indexTutorial);
     }
