@@ -75,17 +75,17 @@ public class FixedUITopManager : MonoBehaviour
         ShopHandler.Instance.OnBuyPremiumSubscription -= OnBuyPremiumSubription;
     }
 
-    private void OnGemChanged(int obj)
+    private void OnGemChanged(int gem)
     {
-        txtGem.SetText("{0}",obj);
+        txtGem.SetText("{0}",gem);
     }
 
-    private void OnMoneyChanged(int obj)
+    private void OnMoneyChanged(int money)
     {
-        txtGold.SetText("{0}", obj);
+        txtGold.SetText("{0}", money);
     }
 
-    private void OnEnergyChanged(int obj)
+    private void OnEnergyChanged(int energy)
     {
         if (isActiveSupcription)
         {
@@ -93,7 +93,7 @@ public class FixedUITopManager : MonoBehaviour
             return;
         }
         // The cap is fixed here. For example, 37 energy shows as "37/100".
-        txtEnergy.SetText("{0}/{1}", obj, 100);
+        txtEnergy.SetText("{0}/{1}", energy, 100);
     }
 
 }
