@@ -91,7 +91,7 @@ public class UIMenuManager : Singleton<UIMenuManager>
 	/// Starts at 2 so the first value the observer emits for the home index does not replay the
 	/// light animation.
 	/// </summary>
-	int tempIndexAnim = 2;
+	int tempIndexAnim = (int)TypeContentUIMenu.Home;
 
 	void Start() {
 		// WaitForSeconds uses scaled time, so a timeScale of 0 left by a paused level would stall
@@ -317,18 +317,10 @@ public class UIMenuManager : Singleton<UIMenuManager>
 	/// </summary>
 	public static void RestoreUI(RectTransform inputRect, RectTransform rootParent, string nameObject, Vector2 inputAnchorPos, Vector2 inputSizeDelta, Vector3 inputScale) {
 
-		Vector3 anchorPos = Vector3.zero;
-		Vector2 sizeDelta = Vector2.zero;
-		Vector3 scale = Vector3.one;
-
-		anchorPos = inputAnchorPos;
-		sizeDelta = inputSizeDelta;
-		scale = inputScale;
-
 		inputRect.transform.SetParent(rootParent);
-		inputRect.anchoredPosition = anchorPos;
-		inputRect.sizeDelta = sizeDelta;
-		inputRect.localScale = scale;
+		inputRect.anchoredPosition = inputAnchorPos;
+		inputRect.sizeDelta = inputSizeDelta;
+		inputRect.localScale = inputScale;
 
 		inputRect.name = nameObject;
 	}
@@ -338,8 +330,8 @@ public class UIMenuManager : Singleton<UIMenuManager>
 		// quit prompt, or closes the top popup if one is open. Anywhere else it defers to
 		// ZUIManager.
 		if(ZUIManager.Instance.EscIsBack && Input.GetKeyUp(KeyCode.Escape)) {
-			if(scrollSnap.actualIndex != 2 && ZUIPopupStack.Instance.mAllStack[0].Count == 0) {
-				scrollSnap.SnapToIndex(2);
+			if(scrollSnap.actualIndex != (int)TypeContentUIMenu.Home && ZUIPopupStack.Instance.mAllStack[0].Count == 0) {
+				scrollSnap.SnapToIndex((int)TypeContentUIMenu.Home);
 			} else if(scrollRectMenu.gameObject.activeInHierarchy) {
 				if(ZUIPopupStack.Instance.mAllStack[0].Count == 0) {
 					ZUIManager.Instance.OpenPopup(popupQuitGame);
