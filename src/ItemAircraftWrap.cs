@@ -401,7 +401,7 @@ public class ItemAircraftWrap : MonoBehaviour
 			this.uiSelectAircraftManager.sliderBarStar.value = (float)aircraftInfo.GetRank();
 			this.uiSelectAircraftManager.sliderBarLevel.value = (float)aircraftInfo.GetSubrank();
 			this.uiSelectAircraftManager.txtValueUpgrade.SetText("Max Upgrade");
-			this.uiSelectAircraftManager.uiSlotUpgrade.PoolEffectUpgrade(0);
+			this.uiSelectAircraftManager.uiSlotUpgrade.PoolEffectUpgrade(UpgradeKind.Upgrade);
 		}
 		else
 		{
@@ -415,7 +415,7 @@ public class ItemAircraftWrap : MonoBehaviour
 			// overwritten below for the next level. At max level the effect always plays.
 			if (this.upgradeByMoney)
 			{
-				this.uiSelectAircraftManager.uiSlotUpgrade.PoolEffectUpgrade(0);
+				this.uiSelectAircraftManager.uiSlotUpgrade.PoolEffectUpgrade(UpgradeKind.Upgrade);
 			}
 			if (gameUnitToUpgrade.Item1 == GameUnit.Money)
 			{

@@ -48,7 +48,7 @@ public class ItemSlotAircraft : ScrollLoopSubItem
         SetupSlotSelected(aircraftKindCache);
         imgIconSlot.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconAircraftKinds[indexRealAircraft];
         imgIconSlot.SetNativeSize();
-        if((int)aircraftKindCache == 0)
+        if(aircraftKindCache == AircraftKind.BoeingP26Peashooter)
         {
             imgIconSlot.transform.localScale = Vector3.one * 2f;
         }else

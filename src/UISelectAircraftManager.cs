@@ -383,7 +383,7 @@ public class UISelectAircraftManager : ScrollLoopManager
             case AircraftKind.CurtissP36Hawk:
             case AircraftKind.Su34Fullback:
             case AircraftKind.KF88WhiteTiger:
-                return 0;
+                return PreivewSpreadAttack.PreviewAttackKind.Focus;
             case AircraftKind.BoeingP26Peashooter:
             case AircraftKind.GrummanF4FWildcat:
             case AircraftKind.AradoAr195:
@@ -404,7 +404,7 @@ public class UISelectAircraftManager : ScrollLoopManager
             case AircraftKind.P82TwinMustang:
             case AircraftKind.deHavillandVampire:
             case AircraftKind.BeechcraftModel17Staggerwing:
-                return 1;
+                return PreivewSpreadAttack.PreviewAttackKind.Spread;
             default:
                 return -1;
         }
