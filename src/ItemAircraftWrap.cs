@@ -14,12 +14,12 @@ public class ItemAircraftWrap : MonoBehaviour
 		this.tempIndexAircraft = -1;
 		// The handler is added in Awake and removed in OnDestroy, so it stays subscribed while the
 		// object is disabled and never fires on a destroyed item.
-		AircraftHandler.OnUpgradedSuccess += new Action<AircraftKind>(this.OnUpgradedSuccess);
+		AircraftHandler.OnUpgradedSuccess += this.OnUpgradedSuccess;
 	}
 
 	private void OnDestroy()
 	{
-		AircraftHandler.OnUpgradedSuccess -= new Action<AircraftKind>(this.OnUpgradedSuccess);
+		AircraftHandler.OnUpgradedSuccess -= this.OnUpgradedSuccess;
 	}
 
 	public void ResetIndexWrap()
@@ -192,8 +192,8 @@ public class ItemAircraftWrap : MonoBehaviour
 			this.uiSelectAircraftManager.txtValueInfo2.SetText("{0}", aircraftInfoFake.dmg);
 			this.uiSelectAircraftManager.txtValueInfo3.SetText("{0}", aircraftInfoFake.dps);
 			this.uiSelectAircraftManager.txtValueInfo4.SetText("{0}", aircraftInfoFake.hp);
-			this.uiSelectAircraftManager.sliderBarStar.value = (float)aircraftInfo.GetRank();
-			this.uiSelectAircraftManager.sliderBarLevel.value = (float)aircraftInfo.GetSubrank();
+			this.uiSelectAircraftManager.sliderBarStar.value = aircraftInfo.GetRank();
+			this.uiSelectAircraftManager.sliderBarLevel.value = aircraftInfo.GetSubrank();
 			this.uiSelectAircraftManager.txtValueUpgrade.SetText("Max Upgrade");
 		}
 		else
@@ -204,8 +204,8 @@ public class ItemAircraftWrap : MonoBehaviour
 			this.uiSelectAircraftManager.txtValueInfo2.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.dmg, aircraftInfoFake2.dmg - aircraftInfoFake.dmg);
 			this.uiSelectAircraftManager.txtValueInfo3.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.dps, aircraftInfoFake2.dps - aircraftInfoFake.dps);
 			this.uiSelectAircraftManager.txtValueInfo4.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.hp, aircraftInfoFake2.hp - aircraftInfoFake.hp);
-			this.uiSelectAircraftManager.sliderBarStar.value = (float)aircraftInfo.GetRank();
-			this.uiSelectAircraftManager.sliderBarLevel.value = (float)aircraftInfo.GetSubrank();
+			this.uiSelectAircraftManager.sliderBarStar.value = aircraftInfo.GetRank();
+			this.uiSelectAircraftManager.sliderBarLevel.value = aircraftInfo.GetSubrank();
 			// The upgrade and try buttons are wired only for an unlocked slot. When the slot is
 			// locked or the aircraft is at max level, their visibility is left as it was.
 			if (this.uiSelectAircraftManager.slotInfo.isUnlocked)
@@ -353,7 +353,7 @@ public class ItemAircraftWrap : MonoBehaviour
 			case EquipmentState.Bought:
 				// An aircraft already equipped in this slot shows Selected and gets no Use
 				// listener.
-				if (this.uiSelectAircraftManager.slotInfo.CheckUsingAircraftKind(new AircraftKind?(id)))
+				if (this.uiSelectAircraftManager.slotInfo.CheckUsingAircraftKind(id))
 				{
 					this.uiSelectAircraftManager.CheckStatePlane(StatePlaneUpgrade.Selected);
 				}
@@ -398,8 +398,8 @@ public class ItemAircraftWrap : MonoBehaviour
 			this.uiSelectAircraftManager.txtValueInfo2.SetText("{0}", aircraftInfoFake.dmg);
 			this.uiSelectAircraftManager.txtValueInfo3.SetText("{0}", aircraftInfoFake.dps);
 			this.uiSelectAircraftManager.txtValueInfo4.SetText("{0}", aircraftInfoFake.hp);
-			this.uiSelectAircraftManager.sliderBarStar.value = (float)aircraftInfo.GetRank();
-			this.uiSelectAircraftManager.sliderBarLevel.value = (float)aircraftInfo.GetSubrank();
+			this.uiSelectAircraftManager.sliderBarStar.value = aircraftInfo.GetRank();
+			this.uiSelectAircraftManager.sliderBarLevel.value = aircraftInfo.GetSubrank();
 			this.uiSelectAircraftManager.txtValueUpgrade.SetText("Max Upgrade");
 			this.uiSelectAircraftManager.uiSlotUpgrade.PoolEffectUpgrade(UpgradeKind.Upgrade);
 		}
@@ -409,8 +409,8 @@ public class ItemAircraftWrap : MonoBehaviour
 			this.uiSelectAircraftManager.txtValueInfo2.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.dmg, aircraftInfoFake2.dmg - aircraftInfoFake.dmg);
 			this.uiSelectAircraftManager.txtValueInfo3.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.dps, aircraftInfoFake2.dps - aircraftInfoFake.dps);
 			this.uiSelectAircraftManager.txtValueInfo4.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.hp, aircraftInfoFake2.hp - aircraftInfoFake.hp);
-			this.uiSelectAircraftManager.sliderBarStar.value = (float)aircraftInfo.GetRank();
-			this.uiSelectAircraftManager.sliderBarLevel.value = (float)aircraftInfo.GetSubrank();
+			this.uiSelectAircraftManager.sliderBarStar.value = aircraftInfo.GetRank();
+			this.uiSelectAircraftManager.sliderBarLevel.value = aircraftInfo.GetSubrank();
 			// The effect depends on the flag from the step just completed, read before it is
 			// overwritten below for the next level. At max level the effect always plays.
 			if (this.upgradeByMoney)

@@ -323,7 +323,7 @@ public class ItemWingmanWrap : MonoBehaviour
                         {
                             // Currency is deducted before Buy. On a false return nothing is bought
                             // and the not-enough popup opens.
-                            if (Singleton<GameUnitWrapper>.Instance.MinusGem((int)priceGem))
+                            if (Singleton<GameUnitWrapper>.Instance.MinusGem(priceGem))
                             {
                                 Debug.Log("Buy Wingman By Gem " + priceGem);
                                 infowingman.Buy();
@@ -339,7 +339,7 @@ public class ItemWingmanWrap : MonoBehaviour
                         });
                         uiSelectWingmanManager.btnBuyPlaneByGold.onClick.AddListener(() =>
                         {
-                            if (Singleton<GameUnitWrapper>.Instance.MinusMoney((int)priceGold))
+                            if (Singleton<GameUnitWrapper>.Instance.MinusMoney(priceGold))
                             {
                                 Debug.Log("Buy Wingman By Gold " + priceGold);
                                 infowingman.Buy();

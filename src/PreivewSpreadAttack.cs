@@ -23,20 +23,20 @@ public partial class PreivewSpreadAttack : MonoBehaviour
 
     private void Awake()
     {
-        switch ((int) typePreview)
+        switch (typePreview)
         {
-            case (int) TypePreview.Aircraft:
+            case TypePreview.Aircraft:
                 GameObject cloneAircraft = Instantiate(previewAircrafts[(int) aircraftKind]);
                 cloneAircraft.transform.SetParent(transform);
                 // Sets the world position, not the local one, after parenting.
                 cloneAircraft.transform.position = Vector3.zero;
                 break;
-            case (int) TypePreview.Wingman:
+            case TypePreview.Wingman:
                 GameObject cloneWingman = Instantiate(previewWingmans[(int) wingmanKind]);
                 cloneWingman.transform.SetParent(transform);
                 cloneWingman.transform.position = Vector3.zero;
                 break;
-            case (int) TypePreview.Device:
+            case TypePreview.Device:
                 break;
         }
     }

@@ -277,8 +277,7 @@ public class UISlotUpgrade : MonoBehaviour
             // redDotNotify needs at least three entries: 0 aircraft, 1 wingman, 2 device.
             if (slotInfo.aircraftHolding.HasValue)
             {
-                int index = (int) slotInfo.aircraftHolding.Value;
-                if (AircraftHandler.Instance.CheckCanUpgrade((AircraftKind) index))
+                if (AircraftHandler.Instance.CheckCanUpgrade(slotInfo.aircraftHolding.Value))
                 {
                     redDotNotify[0].SetActive(true);
                 }
@@ -290,8 +289,7 @@ public class UISlotUpgrade : MonoBehaviour
 
             if (slotInfo.wingmanHolding.HasValue)
             {
-                int index = (int) slotInfo.wingmanHolding.Value;
-                if (WingmanHandler.Instance.CheckCanUpgrade((WingmanKind) index))
+                if (WingmanHandler.Instance.CheckCanUpgrade(slotInfo.wingmanHolding.Value))
                 {
                     redDotNotify[1].SetActive(true);
                 }
@@ -303,8 +301,7 @@ public class UISlotUpgrade : MonoBehaviour
 
             if (slotInfo.deviceHolding.HasValue)
             {
-                int index = (int) slotInfo.deviceHolding.Value;
-                if (DeviceHandler.Instance.CheckCanUpgrade((DeviceKind) index))
+                if (DeviceHandler.Instance.CheckCanUpgrade(slotInfo.deviceHolding.Value))
                 {
                     redDotNotify[2].SetActive(true);
                 }
