@@ -72,8 +72,7 @@ public class DeviceHandler : Singleton<DeviceHandler>
             }
             else
             {
-                DeviceInfo t_info = new DeviceInfo(i);
-                t_info = SaveLoadHandler.Load<DeviceInfo>(((DeviceKind)i).ToString());
+                DeviceInfo t_info = SaveLoadHandler.Load<DeviceInfo>(((DeviceKind)i).ToString());
                 this.devicesInfo[i] = t_info;
                 this.devicesInfo[i].CheckUnlock(Singleton<UserInfoHandler>.Instance.UserInfo.pilotRank);
             }

@@ -326,7 +326,6 @@ public class ItemDeviceWrap : MonoBehaviour
                     {
                         uiSelectDeviceManager.CheckStatePlane(StatePlaneUpgrade.Sell);
 
-                        UISlotUpgrade lil_uiSlotUpgrade = uiSelectDeviceManager.uiSlotUpgrade;
                         // Prices are captured when the panel is built. A click charges these
                         // values until SetupUIGlobal runs again.
                         int priceGem = deviceInfo.GetGemToBuy();

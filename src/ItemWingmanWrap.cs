@@ -295,8 +295,7 @@ public class ItemWingmanWrap : MonoBehaviour
         }
 
         uiSelectWingmanManager.txtCountModule.SetText("{0}", infowingman.moduleNumber);
-        var num = Singleton<GameUnitWrapper>.Instance.ModuleGoldenWingman;
-        uiSelectWingmanManager.txtCountGoldenModule.SetText("{0}", num);
+        uiSelectWingmanManager.txtCountGoldenModule.SetText("{0}", Singleton<GameUnitWrapper>.Instance.ModuleGoldenWingman);
         if (uiSelectWingmanManager.slotInfo.isUnlocked)
         {
             switch (infowingman.state)
@@ -312,7 +311,6 @@ public class ItemWingmanWrap : MonoBehaviour
                     if (infowingman.GetBuildState() == EquipmentBuildState.Buy)
                     {
                         uiSelectWingmanManager.CheckStatePlane(StatePlaneUpgrade.Sell);
-                        var itemWrap    = uiSelectWingmanManager.uiSlotUpgrade;
                         var priceGem   = infowingman.GetGemToBuy();
                         var priceGold = infowingman.GetMoneyToBuy();
                         

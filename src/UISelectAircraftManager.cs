@@ -51,8 +51,6 @@ public class UISelectAircraftManager : ScrollLoopManager
     public TextMeshProUGUI txtPreviewAttack;
     public Button btnPreviewAttack;
     ////////////////////////////////////////////////
-    private static UnityEngine.Events.UnityAction bss = null;
-    private static UnityEngine.Events.UnityAction bst = null;
     /// <summary>
     /// Allocates the wraps and empties the caches before any Open. The static event is unsubscribed
     /// in OnDestroy so it holds no destroyed manager.
