@@ -78,7 +78,7 @@ public class ItemAircraftWrap : MonoBehaviour
 		// Stats for the current level and the next one give the shown gains. The cost is looked up
 		// for level + 1, which is the price of reaching the next level.
 		AircraftUpgradeInfoFake aircraftInfoFake = AircraftUpgradeInfoWrapper.GetAircraftInfoFake(id, level);
-		AircraftUpgradeInfoFake aircraftInfoFake2 = AircraftUpgradeInfoWrapper.GetAircraftInfoFake(id, level + 1);
+		AircraftUpgradeInfoFake nextAircraftInfoFake = AircraftUpgradeInfoWrapper.GetAircraftInfoFake(id, level + 1);
 		Tuple<GameUnit, int> gameUnitToUpgrade = AircraftUpgradeInfoWrapper.GetGameUnitToUpgrade(level + 1);
 		int rank = aircraftInfo.GetRank();
 		// Rank thresholds unlock skill icons 1 to 3. Rank 3 opens icon 1, rank 5 opens icon 2 and
@@ -130,21 +130,21 @@ public class ItemAircraftWrap : MonoBehaviour
 		string kindSkill = "Aircraft";
 		Action funcOpenNewSkillToPopupMini = delegate()
 		{
-			Action[] array = new Action[this.uiSelectAircraftManager.imgNewUpgradeSkills.Length];
+			Action[] actionList = new Action[this.uiSelectAircraftManager.imgNewUpgradeSkills.Length];
 			// Positions are read when the popup opens, not when the listeners are bound.
-			Vector3[] pos = new Vector3[array.Length];
-			for (int i = 0; i < array.Length; i++)
+			Vector3[] pos = new Vector3[actionList.Length];
+			for (int i = 0; i < actionList.Length; i++)
 			{
 				// Copy the loop variable so each closure captures its own index instead of the
 				// value of i after the loop ends.
 				int index = i;
 				pos[index] = this.uiSelectAircraftManager.imgNewUpgradeSkills[index].transform.position;
-				array[index] = delegate()
+				actionList[index] = delegate()
 				{
 					Singleton<UIPopupInfoMini>.Instance.ShowInfoSkill(kindSkill, index, pos[index], true);
 				};
 			}
-			Singleton<UIPopupInfoMini>.Instance.OnClickBtnOpenNewSkill(array, pos);
+			Singleton<UIPopupInfoMini>.Instance.OnClickBtnOpenNewSkill(actionList, pos);
 		};
 		for (int j = 0; j < this.uiSelectAircraftManager.imgNewUpgradeSkills.Length; j++)
 		{
@@ -200,10 +200,10 @@ public class ItemAircraftWrap : MonoBehaviour
 		{
 			// Shows the current value plus the gain to the next level in green. For example, power
 			// 120 now and 135 next displays "120+15".
-			this.uiSelectAircraftManager.txtValueInfo1.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.power, aircraftInfoFake2.power - aircraftInfoFake.power);
-			this.uiSelectAircraftManager.txtValueInfo2.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.dmg, aircraftInfoFake2.dmg - aircraftInfoFake.dmg);
-			this.uiSelectAircraftManager.txtValueInfo3.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.dps, aircraftInfoFake2.dps - aircraftInfoFake.dps);
-			this.uiSelectAircraftManager.txtValueInfo4.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.hp, aircraftInfoFake2.hp - aircraftInfoFake.hp);
+			this.uiSelectAircraftManager.txtValueInfo1.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.power, nextAircraftInfoFake.power - aircraftInfoFake.power);
+			this.uiSelectAircraftManager.txtValueInfo2.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.dmg, nextAircraftInfoFake.dmg - aircraftInfoFake.dmg);
+			this.uiSelectAircraftManager.txtValueInfo3.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.dps, nextAircraftInfoFake.dps - aircraftInfoFake.dps);
+			this.uiSelectAircraftManager.txtValueInfo4.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.hp, nextAircraftInfoFake.hp - aircraftInfoFake.hp);
 			this.uiSelectAircraftManager.sliderBarStar.value = aircraftInfo.GetRank();
 			this.uiSelectAircraftManager.sliderBarLevel.value = aircraftInfo.GetSubrank();
 			// The upgrade and try buttons are wired only for an unlocked slot. When the slot is
@@ -228,9 +228,9 @@ public class ItemAircraftWrap : MonoBehaviour
 							// Promotion runs in its own popup. This panel is hidden and handed
 							// over as cacheObjectTabUpgrade.
 							ZUIManager.Instance.OpenPopup("UI-Promote");
-							UIPromote component = ZUIManager.Instance.CurActivePopup.GetComponent<UIPromote>();
-							component.SetupUIPromoteByAircraft(aircraftInfo);
-							component.cacheObjectTabUpgrade = this.uiSelectAircraftManager.gameObject;
+							UIPromote uiPromote = ZUIManager.Instance.CurActivePopup.GetComponent<UIPromote>();
+							uiPromote.SetupUIPromoteByAircraft(aircraftInfo);
+							uiPromote.cacheObjectTabUpgrade = this.uiSelectAircraftManager.gameObject;
 							this.uiSelectAircraftManager.gameObject.SetActive(false);
 						}
 					});
@@ -388,7 +388,7 @@ public class ItemAircraftWrap : MonoBehaviour
 		AircraftInfo aircraftInfo = Singleton<AircraftHandler>.Instance.GetAircraftInfo(aircraftKind);
 		int level = aircraftInfo.GetLevel();
 		AircraftUpgradeInfoFake aircraftInfoFake = AircraftUpgradeInfoWrapper.GetAircraftInfoFake(aircraftKind, level);
-		AircraftUpgradeInfoFake aircraftInfoFake2 = AircraftUpgradeInfoWrapper.GetAircraftInfoFake(aircraftKind, level + 1);
+		AircraftUpgradeInfoFake nextAircraftInfoFake = AircraftUpgradeInfoWrapper.GetAircraftInfoFake(aircraftKind, level + 1);
 		Tuple<GameUnit, int> gameUnitToUpgrade = AircraftUpgradeInfoWrapper.GetGameUnitToUpgrade(level + 1);
 		if (aircraftInfo.isMaxLevel())
 		{
@@ -405,10 +405,10 @@ public class ItemAircraftWrap : MonoBehaviour
 		}
 		else
 		{
-			this.uiSelectAircraftManager.txtValueInfo1.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.power, aircraftInfoFake2.power - aircraftInfoFake.power);
-			this.uiSelectAircraftManager.txtValueInfo2.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.dmg, aircraftInfoFake2.dmg - aircraftInfoFake.dmg);
-			this.uiSelectAircraftManager.txtValueInfo3.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.dps, aircraftInfoFake2.dps - aircraftInfoFake.dps);
-			this.uiSelectAircraftManager.txtValueInfo4.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.hp, aircraftInfoFake2.hp - aircraftInfoFake.hp);
+			this.uiSelectAircraftManager.txtValueInfo1.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.power, nextAircraftInfoFake.power - aircraftInfoFake.power);
+			this.uiSelectAircraftManager.txtValueInfo2.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.dmg, nextAircraftInfoFake.dmg - aircraftInfoFake.dmg);
+			this.uiSelectAircraftManager.txtValueInfo3.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.dps, nextAircraftInfoFake.dps - aircraftInfoFake.dps);
+			this.uiSelectAircraftManager.txtValueInfo4.SetText("{0}<color=#C9F47C>+{1}</color>", aircraftInfoFake.hp, nextAircraftInfoFake.hp - aircraftInfoFake.hp);
 			this.uiSelectAircraftManager.sliderBarStar.value = aircraftInfo.GetRank();
 			this.uiSelectAircraftManager.sliderBarLevel.value = aircraftInfo.GetSubrank();
 			// The effect depends on the flag from the step just completed, read before it is

@@ -128,8 +128,8 @@ public class ItemDeviceWrap : MonoBehaviour
         int level = deviceInfo.GetLevel();
         // Stats at the current level and at level + 1. Their difference is the gain shown, so
         // power 120 now and 150 next shows "120+30".
-        DeviceUpgradeInfoFake upgrade = DeviceUpgradeInfoWrapper.GetUpgradeInfoFake(deviceKind, level);
-        DeviceUpgradeInfoFake upGradeTag = DeviceUpgradeInfoWrapper.GetUpgradeInfoFake(deviceKind, level + 1);
+        DeviceUpgradeInfoFake deviceInfoFake = DeviceUpgradeInfoWrapper.GetUpgradeInfoFake(deviceKind, level);
+        DeviceUpgradeInfoFake nextDeviceInfoFake = DeviceUpgradeInfoWrapper.GetUpgradeInfoFake(deviceKind, level + 1);
         // Cost of the next level. A Money cost shows "upgrade", and any other kind shows
         // "promote".
         GameUnitAndValue gameUnit = DeviceUpgradeInfoWrapper.GetGameUnitToUpgrade(level + 1);
@@ -204,16 +204,16 @@ public class ItemDeviceWrap : MonoBehaviour
         {
 
             // Per-iteration copy for the listener closure, for the same reason.
-            int lil_i = i;
+            int index = i;
 
-            uiSelectDeviceManager.imgNewUpgradeSkills[lil_i].onClick.RemoveAllListeners();
-            uiSelectDeviceManager.imgNewUpgradeSkills[lil_i].onClick.AddListener(delegate
+            uiSelectDeviceManager.imgNewUpgradeSkills[index].onClick.RemoveAllListeners();
+            uiSelectDeviceManager.imgNewUpgradeSkills[index].onClick.AddListener(delegate
             {
                 // Order: force the popup open, show the tapped skill, then fill it with one entry
                 // per skill image.
                 UIPopupInfoMini.ForceOpen();
 
-                Singleton<UIPopupInfoMini>.Instance.ShowInfoSkill(kindSkill, lil_i, uiSelectDeviceManager.imgNewUpgradeSkills[lil_i].transform.position, true);
+                Singleton<UIPopupInfoMini>.Instance.ShowInfoSkill(kindSkill, index, uiSelectDeviceManager.imgNewUpgradeSkills[index].transform.position, true);
 
                 funcOpenNewSkillToPopupMini.Invoke();
             });
@@ -230,10 +230,10 @@ public class ItemDeviceWrap : MonoBehaviour
             // here.
             SetInfoValue(new double[]
             {
-                upgrade.power,
-                upgrade.damage,
-                upgrade.dps,
-                upgrade.duration,
+                deviceInfoFake.power,
+                deviceInfoFake.damage,
+                deviceInfoFake.dps,
+                deviceInfoFake.duration,
             });
             uiSelectDeviceManager.sliderBarStar.value = deviceInfo.GetRank();
             uiSelectDeviceManager.sliderBarLevel.value = deviceInfo.GetSubrank();
@@ -243,17 +243,17 @@ public class ItemDeviceWrap : MonoBehaviour
         {
             SetInfoValue(new double[]
             {
-                upgrade.power,
-                upgrade.damage,
-                upgrade.dps,
-                upgrade.duration,
+                deviceInfoFake.power,
+                deviceInfoFake.damage,
+                deviceInfoFake.dps,
+                deviceInfoFake.duration,
             },
             new double[]
             {
-                upGradeTag.power - upgrade.power,
-                upGradeTag.damage - upgrade.damage,
-                upGradeTag.dps - upgrade.dps,
-                upGradeTag.duration - upgrade.duration,
+                nextDeviceInfoFake.power - deviceInfoFake.power,
+                nextDeviceInfoFake.damage - deviceInfoFake.damage,
+                nextDeviceInfoFake.dps - deviceInfoFake.dps,
+                nextDeviceInfoFake.duration - deviceInfoFake.duration,
             });
             uiSelectDeviceManager.sliderBarStar.value = deviceInfo.GetRank();
             uiSelectDeviceManager.sliderBarLevel.value = deviceInfo.GetSubrank();
@@ -443,26 +443,26 @@ public class ItemDeviceWrap : MonoBehaviour
         {
             return;
         }
-        DeviceInfo fighterInfo = DeviceHandler.Instance.GetDeviceInfo(deviceKind);
-        int level = fighterInfo.GetLevel();
-        DeviceUpgradeInfoFake upgrade = DeviceUpgradeInfoWrapper.GetUpgradeInfoFake(deviceKind, level);
-        DeviceUpgradeInfoFake upGradeTag = DeviceUpgradeInfoWrapper.GetUpgradeInfoFake(deviceKind, level + 1);
+        DeviceInfo deviceInfo = DeviceHandler.Instance.GetDeviceInfo(deviceKind);
+        int level = deviceInfo.GetLevel();
+        DeviceUpgradeInfoFake deviceInfoFake = DeviceUpgradeInfoWrapper.GetUpgradeInfoFake(deviceKind, level);
+        DeviceUpgradeInfoFake nextDeviceInfoFake = DeviceUpgradeInfoWrapper.GetUpgradeInfoFake(deviceKind, level + 1);
         GameUnitAndValue gameUnit = DeviceUpgradeInfoWrapper.GetGameUnitToUpgrade(level + 1);
 
-        if (fighterInfo.isMaxLevel())
+        if (deviceInfo.isMaxLevel())
         {
             // Clears the upgrade listener at max level, so further taps do nothing.
             uiSelectDeviceManager.btnUpgrade.onClick.RemoveAllListeners();
 
             SetInfoValue(new double[]
             {
-                upgrade.power,
-                upgrade.damage,
-                upgrade.dps,
-                upgrade.duration,
+                deviceInfoFake.power,
+                deviceInfoFake.damage,
+                deviceInfoFake.dps,
+                deviceInfoFake.duration,
             });
-            uiSelectDeviceManager.sliderBarStar.value = fighterInfo.GetRank();
-            uiSelectDeviceManager.sliderBarLevel.value = fighterInfo.GetSubrank();
+            uiSelectDeviceManager.sliderBarStar.value = deviceInfo.GetRank();
+            uiSelectDeviceManager.sliderBarLevel.value = deviceInfo.GetSubrank();
             uiSelectDeviceManager.txtValueUpgrade.SetText("Max Upgrade");
             uiSelectDeviceManager.uiSlotUpgrade.PoolEffectUpgrade(UpgradeKind.Upgrade);
         }
@@ -470,20 +470,20 @@ public class ItemDeviceWrap : MonoBehaviour
         {
             SetInfoValue(new double[]
             {
-                upgrade.power,
-                upgrade.damage,
-                upgrade.dps,
-                upgrade.duration,
+                deviceInfoFake.power,
+                deviceInfoFake.damage,
+                deviceInfoFake.dps,
+                deviceInfoFake.duration,
             },
             new double[]
             {
-                upGradeTag.power - upgrade.power,
-                upGradeTag.damage - upgrade.damage,
-                upGradeTag.dps - upgrade.dps,
-                upGradeTag.duration - upgrade.duration,
+                nextDeviceInfoFake.power - deviceInfoFake.power,
+                nextDeviceInfoFake.damage - deviceInfoFake.damage,
+                nextDeviceInfoFake.dps - deviceInfoFake.dps,
+                nextDeviceInfoFake.duration - deviceInfoFake.duration,
             });
-            uiSelectDeviceManager.sliderBarStar.value = fighterInfo.GetRank();
-            uiSelectDeviceManager.sliderBarLevel.value = fighterInfo.GetSubrank();
+            uiSelectDeviceManager.sliderBarStar.value = deviceInfo.GetRank();
+            uiSelectDeviceManager.sliderBarLevel.value = deviceInfo.GetSubrank();
 
             if (gameUnit.kind == GameUnit.Money)
             {
@@ -538,11 +538,11 @@ public class ItemDeviceWrap : MonoBehaviour
     /// Row visibility depends only on the current value. Values 120 and 30 render as "120+30", with
     /// the gain in green.
     /// </summary>
-    private void SetInfoValue(double[] arrayValue1, double[] arrayValue2)
+    private void SetInfoValue(double[] arrayValue, double[] arrayGain)
     {
-        for (int i = 0; i < arrayValue1.Length; i++)
+        for (int i = 0; i < arrayValue.Length; i++)
         {
-            if (arrayValue1[i] > 0)
+            if (arrayValue[i] > 0)
             {
                 uiSelectDeviceManager.txtValueInfos[i].transform.parent.gameObject.SetActive(true);
             }
@@ -550,7 +550,7 @@ public class ItemDeviceWrap : MonoBehaviour
             {
                 uiSelectDeviceManager.txtValueInfos[i].transform.parent.gameObject.SetActive(false);
             }
-            uiSelectDeviceManager.txtValueInfos[i].SetText($"{arrayValue1[i]}<color=#C9F47C>+{arrayValue2[i]}</color>");
+            uiSelectDeviceManager.txtValueInfos[i].SetText($"{arrayValue[i]}<color=#C9F47C>+{arrayGain[i]}</color>");
         }
     }
     # endregion

@@ -90,8 +90,8 @@ public class ItemWingmanWrap : MonoBehaviour
         // Stats for the current level and the next level; the shown gain is next minus current.
         // Info1 shows index 0, Info2 shows index 2 and Info3 shows index 1. Example: current 120
         // and next 135 show "120+15".
-        int[]       currentLocked = WingmanUpgradeInfoWrapper.GetDamagePerHitUpgradeInfoFake(wingmanKind, currentLevel);
-        int[]       nextLoked     = WingmanUpgradeInfoWrapper.GetDamagePerHitUpgradeInfoFake(wingmanKind, currentLevel + 1);
+        int[]       wingmanInfoFake     = WingmanUpgradeInfoWrapper.GetDamagePerHitUpgradeInfoFake(wingmanKind, currentLevel);
+        int[]       nextWingmanInfoFake = WingmanUpgradeInfoWrapper.GetDamagePerHitUpgradeInfoFake(wingmanKind, currentLevel + 1);
         Tuple<GameUnit, int> uprgadeUnit = WingmanUpgradeInfoWrapper.GetGameUnitToUpgrade(currentLevel + 1);
 
         //New Skill
@@ -216,21 +216,21 @@ public class ItemWingmanWrap : MonoBehaviour
         // cleared above stay removed.
         if (infowingman.isMaxLevel())
         {
-            uiSelectWingmanManager.txtValueInfo1.SetText("{0}", currentLocked[0]);
-            uiSelectWingmanManager.txtValueInfo2.SetText("{0}", currentLocked[2]);
-            uiSelectWingmanManager.txtValueInfo3.SetText("{0}", currentLocked[1]);
+            uiSelectWingmanManager.txtValueInfo1.SetText("{0}", wingmanInfoFake[0]);
+            uiSelectWingmanManager.txtValueInfo2.SetText("{0}", wingmanInfoFake[2]);
+            uiSelectWingmanManager.txtValueInfo3.SetText("{0}", wingmanInfoFake[1]);
             uiSelectWingmanManager.sliderBarStar.value  = infowingman.GetRank();
             uiSelectWingmanManager.sliderBarLevel.value = infowingman.GetSubrank();
             uiSelectWingmanManager.txtValueUpgrade.SetText("Max Upgrade");
         }
         else
         {
-            uiSelectWingmanManager.txtValueInfo1.SetText("{0}<color=#C9F47C>+{1}</color>", currentLocked[0],
-                                  nextLoked[0] - currentLocked[0]);
-            uiSelectWingmanManager.txtValueInfo2.SetText("{0}<color=#C9F47C>+{1}</color>", currentLocked[2],
-                                  nextLoked[2] - currentLocked[2]);
-            uiSelectWingmanManager.txtValueInfo3.SetText("{0}<color=#C9F47C>+{1}</color>", currentLocked[1],
-                                  nextLoked[1] - currentLocked[1]);
+            uiSelectWingmanManager.txtValueInfo1.SetText("{0}<color=#C9F47C>+{1}</color>", wingmanInfoFake[0],
+                                  nextWingmanInfoFake[0] - wingmanInfoFake[0]);
+            uiSelectWingmanManager.txtValueInfo2.SetText("{0}<color=#C9F47C>+{1}</color>", wingmanInfoFake[2],
+                                  nextWingmanInfoFake[2] - wingmanInfoFake[2]);
+            uiSelectWingmanManager.txtValueInfo3.SetText("{0}<color=#C9F47C>+{1}</color>", wingmanInfoFake[1],
+                                  nextWingmanInfoFake[1] - wingmanInfoFake[1]);
             uiSelectWingmanManager.sliderBarStar.value  = infowingman.GetRank();
             uiSelectWingmanManager.sliderBarLevel.value = infowingman.GetSubrank();
 
@@ -419,9 +419,9 @@ public class ItemWingmanWrap : MonoBehaviour
 
         WingmanInfo wingmanInfo  = Singleton<WingmanHandler>.Instance.GetWingmanInfo(wingmanKind);
         int         currentLevel = wingmanInfo.GetLevel();
-        int[] currentLocked = WingmanUpgradeInfoWrapper.GetDamagePerHitUpgradeInfoFake(
+        int[] wingmanInfoFake = WingmanUpgradeInfoWrapper.GetDamagePerHitUpgradeInfoFake(
             wingmanKind, currentLevel);
-        int[] nextLoked = WingmanUpgradeInfoWrapper.GetDamagePerHitUpgradeInfoFake(wingmanKind,
+        int[] nextWingmanInfoFake = WingmanUpgradeInfoWrapper.GetDamagePerHitUpgradeInfoFake(wingmanKind,
                                   currentLevel + 1);
         Tuple<GameUnit, int> uprgadeUnit = WingmanUpgradeInfoWrapper.GetGameUnitToUpgrade(currentLevel + 1);
 
@@ -430,9 +430,9 @@ public class ItemWingmanWrap : MonoBehaviour
             // At max level the upgrade listener is dropped, so later clicks on the button do
             // nothing.
             uiSelectWingmanManager.btnUpgrade.onClick.RemoveAllListeners();
-            uiSelectWingmanManager.txtValueInfo1.SetText("{0}", currentLocked[0]);
-            uiSelectWingmanManager.txtValueInfo2.SetText("{0}", currentLocked[2]);
-            uiSelectWingmanManager.txtValueInfo3.SetText("{0}", currentLocked[1]);
+            uiSelectWingmanManager.txtValueInfo1.SetText("{0}", wingmanInfoFake[0]);
+            uiSelectWingmanManager.txtValueInfo2.SetText("{0}", wingmanInfoFake[2]);
+            uiSelectWingmanManager.txtValueInfo3.SetText("{0}", wingmanInfoFake[1]);
             uiSelectWingmanManager.sliderBarStar.value  = wingmanInfo.GetRank();
             uiSelectWingmanManager.sliderBarLevel.value = wingmanInfo.GetSubrank();
             uiSelectWingmanManager.txtValueUpgrade.SetText("Max Upgrade");
@@ -440,12 +440,12 @@ public class ItemWingmanWrap : MonoBehaviour
         }
         else
         {
-            uiSelectWingmanManager.txtValueInfo1.SetText("{0}<color=#C9F47C>+{1}</color>", currentLocked[0],
-                                  nextLoked[0] - currentLocked[0]);
-            uiSelectWingmanManager.txtValueInfo2.SetText("{0}<color=#C9F47C>+{1}</color>", currentLocked[2],
-                                  nextLoked[2] - currentLocked[2]);
-            uiSelectWingmanManager.txtValueInfo3.SetText("{0}<color=#C9F47C>+{1}</color>", currentLocked[1],
-                                  nextLoked[1] - currentLocked[1]);
+            uiSelectWingmanManager.txtValueInfo1.SetText("{0}<color=#C9F47C>+{1}</color>", wingmanInfoFake[0],
+                                  nextWingmanInfoFake[0] - wingmanInfoFake[0]);
+            uiSelectWingmanManager.txtValueInfo2.SetText("{0}<color=#C9F47C>+{1}</color>", wingmanInfoFake[2],
+                                  nextWingmanInfoFake[2] - wingmanInfoFake[2]);
+            uiSelectWingmanManager.txtValueInfo3.SetText("{0}<color=#C9F47C>+{1}</color>", wingmanInfoFake[1],
+                                  nextWingmanInfoFake[1] - wingmanInfoFake[1]);
 
             uiSelectWingmanManager.sliderBarStar.value  = wingmanInfo.GetRank();
             uiSelectWingmanManager.sliderBarLevel.value = wingmanInfo.GetSubrank();
