@@ -261,15 +261,15 @@ public class AircraftHandler : Singleton<AircraftHandler>
             // are not in betaAircraftIndex; Remove then simply finds nothing.
             if (Singleton<SlotHandler>.Instance.GetSlot(i).aircraftHolding != null)
             {
-                int temp = (int)Singleton<SlotHandler>.Instance.GetSlot(i).aircraftHolding;
-                listAfterSort.Add(aircraftsInfo[temp]);
-                infolist.Remove(aircraftsInfo[temp]);
+                int indexHolding = (int)Singleton<SlotHandler>.Instance.GetSlot(i).aircraftHolding;
+                listAfterSort.Add(aircraftsInfo[indexHolding]);
+                infolist.Remove(aircraftsInfo[indexHolding]);
             }
         }
 
-        int totalElementX = infolist.Count;
+        int totalElement = infolist.Count;
         List<AircraftInfo> boughtList = new List<AircraftInfo>();
-        for (int i = 0; i < totalElementX; i++)
+        for (int i = 0; i < totalElement; i++)
         {
             if (infolist[i].state == EquipmentState.Bought)
             {
@@ -281,9 +281,9 @@ public class AircraftHandler : Singleton<AircraftHandler>
         listAfterSort.AddRange(boughtList);
 
         List<AircraftInfo> unlockedList = infolist.ToList().Except(boughtList).ToList();
-        int totalY = unlockedList.Count;
+        int totalUnlocked = unlockedList.Count;
         List<AircraftInfo> tempUnlockedList = new List<AircraftInfo>();
-        for (int i = 0; i < totalY; i++)
+        for (int i = 0; i < totalUnlocked; i++)
         {
             if (unlockedList[i].state == EquipmentState.Unlocked)
             {
@@ -306,12 +306,12 @@ public class AircraftHandler : Singleton<AircraftHandler>
     public int GetIndexOfAircraftOnListAfterSort(int id)
     {
         int rs = 0;
-        List<AircraftInfo> listAfterSortX = GetListAfterSort();
+        List<AircraftInfo> listAfterSort = GetListAfterSort();
 
-        int totalElement = listAfterSortX.Count;
+        int totalElement = listAfterSort.Count;
         for (int i = 0; i < totalElement; i++)
         {
-            if ((int)listAfterSortX[i].id == id)
+            if ((int)listAfterSort[i].id == id)
             {
                 rs = i;
                 break;

@@ -233,15 +233,15 @@ public class DeviceHandler : Singleton<DeviceHandler>
             // betaDeviceIndex.
             if (Singleton<SlotHandler>.Instance.GetSlot(i).deviceHolding != null)
             {
-                int temp = (int)Singleton<SlotHandler>.Instance.GetSlot(i).deviceHolding;
-                listAfterSort.Add(devicesInfo[temp]);
-                infolist.Remove(devicesInfo[temp]);
+                int indexHolding = (int)Singleton<SlotHandler>.Instance.GetSlot(i).deviceHolding;
+                listAfterSort.Add(devicesInfo[indexHolding]);
+                infolist.Remove(devicesInfo[indexHolding]);
             }
         }
 
-        int totalElementX = infolist.Count;
+        int totalElement = infolist.Count;
         List<DeviceInfo> boughtList = new List<DeviceInfo>();
-        for (int i = 0; i < totalElementX; i++)
+        for (int i = 0; i < totalElement; i++)
         {
             if (infolist[i].state == EquipmentState.Bought)
             {
@@ -253,9 +253,9 @@ public class DeviceHandler : Singleton<DeviceHandler>
         listAfterSort.AddRange(boughtList);
 
         List<DeviceInfo> unlockedList = infolist.ToList().Except(boughtList).ToList();
-        int totalY = unlockedList.Count;
+        int totalUnlocked = unlockedList.Count;
         List<DeviceInfo> tempUnlockedList = new List<DeviceInfo>();
-        for (int i = 0; i < totalY; i++)
+        for (int i = 0; i < totalUnlocked; i++)
         {
             if (unlockedList[i].state == EquipmentState.Unlocked)
             {
@@ -278,12 +278,12 @@ public class DeviceHandler : Singleton<DeviceHandler>
     public int GetIndexOfOnListAfterSort(int id)
     {
         int rs = 0;
-        List<DeviceInfo> listAfterSortX = GetListAfterSort();
+        List<DeviceInfo> listAfterSort = GetListAfterSort();
 
-        int totalElement = listAfterSortX.Count;
+        int totalElement = listAfterSort.Count;
         for (int i = 0; i < totalElement; i++)
         {
-            if ((int)listAfterSortX[i].id == id)
+            if ((int)listAfterSort[i].id == id)
             {
                 rs = i;
                 break;

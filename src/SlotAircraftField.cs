@@ -119,25 +119,25 @@ public class SlotAircraftField : MonoBehaviour
         {
             // The rect comes from the AircraftField pool, indexed by the held value, and is moved
             // under this slot. RemovePlane returns it to storage.
-            var planeClone = aircraftField.slotAircrafts[(int) slotInfo.aircraftHolding];
-            planeClone.transform.SetParent(transform);
+            var planeIcon = aircraftField.slotAircrafts[(int) slotInfo.aircraftHolding];
+            planeIcon.transform.SetParent(transform);
             // The plane sits 50 units above the slot's anchor, and the wingman sits 155 units
             // below.
-            planeClone.anchoredPosition3D = Vector3.up * 50;
-            planeClone.localScale = Vector3.one * localScaleIconPlane;
-            planeClone.gameObject.SetActive(true);
-            rectPlane = planeClone;
+            planeIcon.anchoredPosition3D = Vector3.up * 50;
+            planeIcon.localScale = Vector3.one * localScaleIconPlane;
+            planeIcon.gameObject.SetActive(true);
+            rectPlane = planeIcon;
             iconBlankAircraft.SetActive(false);
         }
 
         if (slotInfo.wingmanHolding != null)
         {
-            var wingManClone = aircraftField.slotWingmans[(int) slotInfo.wingmanHolding];
-            wingManClone.transform.SetParent(transform);
-            wingManClone.anchoredPosition3D = Vector3.up * (-155);
-            wingManClone.localScale = Vector3.one * localScaleIconPlane;
-            wingManClone.gameObject.SetActive(true);
-            rectWingman = wingManClone;
+            var wingmanIcon = aircraftField.slotWingmans[(int) slotInfo.wingmanHolding];
+            wingmanIcon.transform.SetParent(transform);
+            wingmanIcon.anchoredPosition3D = Vector3.up * (-155);
+            wingmanIcon.localScale = Vector3.one * localScaleIconPlane;
+            wingmanIcon.gameObject.SetActive(true);
+            rectWingman = wingmanIcon;
             iconBlankWingman.SetActive(false);
         }
     }

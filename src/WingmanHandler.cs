@@ -111,12 +111,12 @@ public class WingmanHandler : Singleton<WingmanHandler>
         }
         // A parts cost can be paid from this wingman's own modules plus the shared golden modules.
         // For example, own 3 plus golden 5 covers a cost of 6.
-        int wingmanNumberNeedToUpgrade = wingmans[(int)kind].moduleNumber + GameUnitWrapper.Instance.ModuleGoldenWingman;
-        if (wingmanNumberNeedToUpgrade < upgradeInfo.Item2)
+        int pilotModuleWingman = wingmans[(int)kind].moduleNumber + GameUnitWrapper.Instance.ModuleGoldenWingman;
+        if (pilotModuleWingman < upgradeInfo.Item2)
         {
             // The fail event reports the shortfall, not the full cost. For example, a cost of 6
             // with 4 available reports 2.
-            OnUpgradeFail(kind, GameUnit.ModuleWingman, upgradeInfo.Item2 - wingmanNumberNeedToUpgrade);
+            OnUpgradeFail(kind, GameUnit.ModuleWingman, upgradeInfo.Item2 - pilotModuleWingman);
             return false;
         }
 
@@ -160,9 +160,9 @@ public class WingmanHandler : Singleton<WingmanHandler>
         }
         else
         {
-            int wingmanNumberNeedToUpgrade = wingmans[(int)kind].moduleNumber + GameUnitWrapper.Instance.ModuleGoldenWingman;
+            int pilotModuleWingman = wingmans[(int)kind].moduleNumber + GameUnitWrapper.Instance.ModuleGoldenWingman;
 
-            if (wingmanNumberNeedToUpgrade < upgradeInfo.Item2)
+            if (pilotModuleWingman < upgradeInfo.Item2)
             {
                 return false;
             }
