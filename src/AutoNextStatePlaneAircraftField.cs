@@ -5,8 +5,8 @@ using UnityEngine;
 public class AutoNextStatePlaneAircraftField : MonoBehaviour
 {
 	private SkeletonGraphic skeGraphic;
-	const string NAME_STATE_1 = "animation";
-	const string NAME_STATE_2 = "animation idle";
+	const string NAME_STATE_INTRO = "animation";
+	const string NAME_STATE_IDLE = "animation idle";
 	public string nameStateOff;
 
 	void Awake()
@@ -18,8 +18,8 @@ public class AutoNextStatePlaneAircraftField : MonoBehaviour
 	{
 		// On every enable the intro plays once. The idle loop is queued on the same track and
 		// starts when the intro ends.
-		skeGraphic.AnimationState.SetAnimation(0, NAME_STATE_1, false);
-		skeGraphic.AnimationState.AddAnimation(0, NAME_STATE_2, true, 0f);
+		skeGraphic.AnimationState.SetAnimation(0, NAME_STATE_INTRO, false);
+		skeGraphic.AnimationState.AddAnimation(0, NAME_STATE_IDLE, true, 0f);
 	}
 
 	//state off
@@ -34,20 +34,20 @@ public class AutoNextStatePlaneAircraftField : MonoBehaviour
 	}
 
 	[Button]
-	void Test1()
+	void TestStateOff()
 	{
 		skeGraphic.AnimationState.SetAnimation(0, nameStateOff, false);
 	}
 
 	[Button]
-	void Test2()
+	void TestStateIntro()
 	{
-		skeGraphic.AnimationState.SetAnimation(0, NAME_STATE_1, false);
+		skeGraphic.AnimationState.SetAnimation(0, NAME_STATE_INTRO, false);
 	}
 
 	[Button]
-	void Test3()
+	void TestStateIdle()
 	{
-		skeGraphic.AnimationState.SetAnimation(0, NAME_STATE_2, false);
+		skeGraphic.AnimationState.SetAnimation(0, NAME_STATE_IDLE, false);
 	}
 }

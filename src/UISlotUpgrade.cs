@@ -258,7 +258,7 @@ public class UISlotUpgrade : MonoBehaviour
 
     #region Handle Notify
 
-    public void SlotNotify(List<int> obj = null)
+    public void SlotNotify(List<int> slotIds = null)
     {
         if (slotInfo == null)
         {
@@ -349,28 +349,28 @@ public class UISlotUpgrade : MonoBehaviour
 
     #region Event Handle Upgrade Fail
 
-    private void OnUpgradeAircraftFail(AircraftKind arg1, GameUnit arg2, int arg3)
+    private void OnUpgradeAircraftFail(AircraftKind kind, GameUnit gameUnit, int shortfall)
     {
         // Reacts only when this tab is visible, so failures raised elsewhere open no popup.
         if (upgradeTabs[0].activeInHierarchy)
         {
-            AutoOpenPopupNotEnough(arg2);
+            AutoOpenPopupNotEnough(gameUnit);
         }
     }
 
-    private void OnUpgradeWingmanFail(WingmanKind arg1, GameUnit arg2, int arg3)
+    private void OnUpgradeWingmanFail(WingmanKind kind, GameUnit gameUnit, int shortfall)
     {
         if (upgradeTabs[1].activeInHierarchy)
         {
-            AutoOpenPopupNotEnough(arg2);
+            AutoOpenPopupNotEnough(gameUnit);
         }
     }
 
-    private void OnUpgradeDeviceFail(DeviceKind arg1, GameUnit arg2, int arg3)
+    private void OnUpgradeDeviceFail(DeviceKind kind, GameUnit gameUnit, int shortfall)
     {
         if (upgradeTabs[2].activeInHierarchy)
         {
-            AutoOpenPopupNotEnough(arg2);
+            AutoOpenPopupNotEnough(gameUnit);
         }
     }
 
