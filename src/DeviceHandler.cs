@@ -72,8 +72,7 @@ public class DeviceHandler : Singleton<DeviceHandler>
             }
             else
             {
-                DeviceInfo t_info = new DeviceInfo(i);
-                t_info = SaveLoadHandler.Load<DeviceInfo>(((DeviceKind)i).ToString());
+                DeviceInfo t_info = SaveLoadHandler.Load<DeviceInfo>(((DeviceKind)i).ToString());
                 this.devicesInfo[i] = t_info;
                 this.devicesInfo[i].CheckUnlock(Singleton<UserInfoHandler>.Instance.UserInfo.pilotRank);
             }
@@ -234,15 +233,15 @@ public class DeviceHandler : Singleton<DeviceHandler>
             // betaDeviceIndex.
             if (Singleton<SlotHandler>.Instance.GetSlot(i).deviceHolding != null)
             {
-                int temp = (int)Singleton<SlotHandler>.Instance.GetSlot(i).deviceHolding;
-                listAfterSort.Add(devicesInfo[temp]);
-                infolist.Remove(devicesInfo[temp]);
+                int indexHolding = (int)Singleton<SlotHandler>.Instance.GetSlot(i).deviceHolding;
+                listAfterSort.Add(devicesInfo[indexHolding]);
+                infolist.Remove(devicesInfo[indexHolding]);
             }
         }
 
-        int totalElementX = infolist.Count;
+        int totalElement = infolist.Count;
         List<DeviceInfo> boughtList = new List<DeviceInfo>();
-        for (int i = 0; i < totalElementX; i++)
+        for (int i = 0; i < totalElement; i++)
         {
             if (infolist[i].state == EquipmentState.Bought)
             {
@@ -254,9 +253,9 @@ public class DeviceHandler : Singleton<DeviceHandler>
         listAfterSort.AddRange(boughtList);
 
         List<DeviceInfo> unlockedList = infolist.ToList().Except(boughtList).ToList();
-        int totalY = unlockedList.Count;
+        int totalUnlocked = unlockedList.Count;
         List<DeviceInfo> tempUnlockedList = new List<DeviceInfo>();
-        for (int i = 0; i < totalY; i++)
+        for (int i = 0; i < totalUnlocked; i++)
         {
             if (unlockedList[i].state == EquipmentState.Unlocked)
             {
@@ -279,12 +278,12 @@ public class DeviceHandler : Singleton<DeviceHandler>
     public int GetIndexOfOnListAfterSort(int id)
     {
         int rs = 0;
-        List<DeviceInfo> listAfterSortX = GetListAfterSort();
+        List<DeviceInfo> listAfterSort = GetListAfterSort();
 
-        int totalElement = listAfterSortX.Count;
+        int totalElement = listAfterSort.Count;
         for (int i = 0; i < totalElement; i++)
         {
-            if ((int)listAfterSortX[i].id == id)
+            if ((int)listAfterSort[i].id == id)
             {
                 rs = i;
                 break;

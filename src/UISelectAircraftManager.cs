@@ -51,8 +51,6 @@ public class UISelectAircraftManager : ScrollLoopManager
     public TextMeshProUGUI txtPreviewAttack;
     public Button btnPreviewAttack;
     ////////////////////////////////////////////////
-    private static UnityEngine.Events.UnityAction bss = null;
-    private static UnityEngine.Events.UnityAction bst = null;
     /// <summary>
     /// Allocates the wraps and empties the caches before any Open. The static event is unsubscribed
     /// in OnDestroy so it holds no destroyed manager.
@@ -383,7 +381,7 @@ public class UISelectAircraftManager : ScrollLoopManager
             case AircraftKind.CurtissP36Hawk:
             case AircraftKind.Su34Fullback:
             case AircraftKind.KF88WhiteTiger:
-                return 0;
+                return PreivewSpreadAttack.PreviewAttackKind.Focus;
             case AircraftKind.BoeingP26Peashooter:
             case AircraftKind.GrummanF4FWildcat:
             case AircraftKind.AradoAr195:
@@ -404,7 +402,7 @@ public class UISelectAircraftManager : ScrollLoopManager
             case AircraftKind.P82TwinMustang:
             case AircraftKind.deHavillandVampire:
             case AircraftKind.BeechcraftModel17Staggerwing:
-                return 1;
+                return PreivewSpreadAttack.PreviewAttackKind.Spread;
             default:
                 return -1;
         }

@@ -258,7 +258,7 @@ public class UISlotUpgrade : MonoBehaviour
 
     #region Handle Notify
 
-    public void SlotNotify(List<int> obj = null)
+    public void SlotNotify(List<int> slotIds = null)
     {
         if (slotInfo == null)
         {
@@ -277,8 +277,7 @@ public class UISlotUpgrade : MonoBehaviour
             // redDotNotify needs at least three entries: 0 aircraft, 1 wingman, 2 device.
             if (slotInfo.aircraftHolding.HasValue)
             {
-                int index = (int) slotInfo.aircraftHolding.Value;
-                if (AircraftHandler.Instance.CheckCanUpgrade((AircraftKind) index))
+                if (AircraftHandler.Instance.CheckCanUpgrade(slotInfo.aircraftHolding.Value))
                 {
                     redDotNotify[0].SetActive(true);
                 }
@@ -290,8 +289,7 @@ public class UISlotUpgrade : MonoBehaviour
 
             if (slotInfo.wingmanHolding.HasValue)
             {
-                int index = (int) slotInfo.wingmanHolding.Value;
-                if (WingmanHandler.Instance.CheckCanUpgrade((WingmanKind) index))
+                if (WingmanHandler.Instance.CheckCanUpgrade(slotInfo.wingmanHolding.Value))
                 {
                     redDotNotify[1].SetActive(true);
                 }
@@ -303,8 +301,7 @@ public class UISlotUpgrade : MonoBehaviour
 
             if (slotInfo.deviceHolding.HasValue)
             {
-                int index = (int) slotInfo.deviceHolding.Value;
-                if (DeviceHandler.Instance.CheckCanUpgrade((DeviceKind) index))
+                if (DeviceHandler.Instance.CheckCanUpgrade(slotInfo.deviceHolding.Value))
                 {
                     redDotNotify[2].SetActive(true);
                 }
@@ -352,28 +349,28 @@ public class UISlotUpgrade : MonoBehaviour
 
     #region Event Handle Upgrade Fail
 
-    private void OnUpgradeAircraftFail(AircraftKind arg1, GameUnit arg2, int arg3)
+    private void OnUpgradeAircraftFail(AircraftKind kind, GameUnit gameUnit, int shortfall)
     {
         // Reacts only when this tab is visible, so failures raised elsewhere open no popup.
         if (upgradeTabs[0].activeInHierarchy)
         {
-            AutoOpenPopupNotEnough(arg2);
+            AutoOpenPopupNotEnough(gameUnit);
         }
     }
 
-    private void OnUpgradeWingmanFail(WingmanKind arg1, GameUnit arg2, int arg3)
+    private void OnUpgradeWingmanFail(WingmanKind kind, GameUnit gameUnit, int shortfall)
     {
         if (upgradeTabs[1].activeInHierarchy)
         {
-            AutoOpenPopupNotEnough(arg2);
+            AutoOpenPopupNotEnough(gameUnit);
         }
     }
 
-    private void OnUpgradeDeviceFail(DeviceKind arg1, GameUnit arg2, int arg3)
+    private void OnUpgradeDeviceFail(DeviceKind kind, GameUnit gameUnit, int shortfall)
     {
         if (upgradeTabs[2].activeInHierarchy)
         {
-            AutoOpenPopupNotEnough(arg2);
+            AutoOpenPopupNotEnough(gameUnit);
         }
     }
 
