@@ -48,34 +48,27 @@ public class DailyRewardWrapper
                     break;
 
                 case GameUnit.ModuleAircraft:
-                    int kindM1 = Random.Range(0, System.Enum.GetNames(typeof(AircraftKind)).Length);
-                    reward.kindOfModule = kindM1;
+                    reward.kindOfModule = Random.Range(0, System.Enum.GetNames(typeof(AircraftKind)).Length);
                     break;
                 case GameUnit.ModuleWingman:
-                    int kindM2 = Random.Range(0, System.Enum.GetNames(typeof(WingmanKind)).Length);
-                    reward.kindOfModule = kindM2;
+                    reward.kindOfModule = Random.Range(0, System.Enum.GetNames(typeof(WingmanKind)).Length);
                     break;
                 case GameUnit.ModuleDevice:
-                    int kindM3 = Random.Range(0, System.Enum.GetNames(typeof(DeviceKind)).Length);
-                    reward.kindOfModule = kindM3;
+                    reward.kindOfModule = Random.Range(0, System.Enum.GetNames(typeof(DeviceKind)).Length);
                     break;
                 case GameUnit.Boost:
-                    int kindM4 = Random.Range(0, System.Enum.GetNames(typeof(BoosterKind)).Length);
-                    reward.kindOfModule = kindM4;
+                    reward.kindOfModule = Random.Range(0, System.Enum.GetNames(typeof(BoosterKind)).Length);
                     break;
                 case GameUnit.CraftAircraft:
                     // Craft rewards draw only from the last two enum positions. With 8 names,
                     // Range(6, 8) yields 6 or 7.
-                    int kindC1 = Random.Range(System.Enum.GetNames(typeof(AircraftKind)).Length - 2, System.Enum.GetNames(typeof(AircraftKind)).Length);
-                    reward.kindOfModule = kindC1;
+                    reward.kindOfModule = Random.Range(System.Enum.GetNames(typeof(AircraftKind)).Length - 2, System.Enum.GetNames(typeof(AircraftKind)).Length);
                     break;
                 case GameUnit.CraftWingman:
-                    int kindC2 = Random.Range(System.Enum.GetNames(typeof(WingmanKind)).Length - 2, System.Enum.GetNames(typeof(WingmanKind)).Length);
-                    reward.kindOfModule = kindC2;
+                    reward.kindOfModule = Random.Range(System.Enum.GetNames(typeof(WingmanKind)).Length - 2, System.Enum.GetNames(typeof(WingmanKind)).Length);
                     break;
                 case GameUnit.CraftDevice:
-                    int kindC3 = Random.Range(System.Enum.GetNames(typeof(DeviceKind)).Length - 2, System.Enum.GetNames(typeof(DeviceKind)).Length);
-                    reward.kindOfModule = kindC3;
+                    reward.kindOfModule = Random.Range(System.Enum.GetNames(typeof(DeviceKind)).Length - 2, System.Enum.GetNames(typeof(DeviceKind)).Length);
                     break;
             }
 

@@ -95,12 +95,11 @@ public class EventChristmas : Popup
         int lengthRewards = itemRewards.Length;
         for (int i = 0; i < lengthRewards; i++)
         {
-            int idx = i;
             // data is declared inside the loop, so each icon's click listener captures its own
             // tier's reward.
-            var data = XmasEventInfoWrapper.GetXmasReward(idx);
-            ItemReward itemReward = itemRewards[idx];
-            itemReward.txtProgressTarget.SetText("{0}", XmasEventInfoWrapper.GetPointEachDatum()[idx]);
+            var data = XmasEventInfoWrapper.GetXmasReward(i);
+            ItemReward itemReward = itemRewards[i];
+            itemReward.txtProgressTarget.SetText("{0}", XmasEventInfoWrapper.GetPointEachDatum()[i]);
             itemReward.txtAmountReward.SetText("{0}", data.number);
             // Reward kind is matched by substring, first match wins. A kind that matches none
             // keeps the prefab sprite and its existing click listeners.

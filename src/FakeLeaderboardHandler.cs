@@ -447,15 +447,14 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         int numberOfUser = oldLeaderboard.listLeaderboard.Count;
         for (int i = 0; i < numberOfUser; i++)
         {
-            int indexNumber = i;
             // Only generated rivals gain score. The real player's entry moves only through the
             // Update*UserScore methods. The same entry objects go into the new list, so their last
             // ranks carry over as the previous ranks for the next sort.
-            if (oldLeaderboard.listLeaderboard[indexNumber].isUser == false)
+            if (oldLeaderboard.listLeaderboard[i].isUser == false)
             {
-                oldLeaderboard.listLeaderboard[indexNumber].score = GetNewScore(oldLeaderboard.listLeaderboard[indexNumber], dayOfWeek, deltaScore);
+                oldLeaderboard.listLeaderboard[i].score = GetNewScore(oldLeaderboard.listLeaderboard[i], dayOfWeek, deltaScore);
             }
-            ret.listLeaderboard.Add(oldLeaderboard.listLeaderboard[indexNumber]);
+            ret.listLeaderboard.Add(oldLeaderboard.listLeaderboard[i]);
         }
         return ret;
     }
@@ -710,17 +709,14 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         // when several were earned.
         if (BombardingAchievement.tempNumberOfGoldAchievement > 0)
         {
-            Tuple<LeaderboardKind, LeaderboardMedal> temp = new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Bombarding, LeaderboardMedal.Gold);
-            achievementList.Add(temp);
+            achievementList.Add(new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Bombarding, LeaderboardMedal.Gold));
         } else if (BombardingAchievement.tempNumberOfSilverAchievement > 0)
         {
-            Tuple<LeaderboardKind, LeaderboardMedal> temp = new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Bombarding, LeaderboardMedal.Silver);
-            achievementList.Add(temp);
+            achievementList.Add(new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Bombarding, LeaderboardMedal.Silver));
         }
         else if (BombardingAchievement.tempNumberOfBronzeAchievement > 0)
         {
-            Tuple<LeaderboardKind, LeaderboardMedal> temp = new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Bombarding, LeaderboardMedal.Bronze);
-            achievementList.Add(temp);
+            achievementList.Add(new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Bombarding, LeaderboardMedal.Bronze));
         }
         BombardingAchievement.ClaimReward();
 
@@ -729,18 +725,15 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         GameUnitWrapper.Instance.AddGem(gem_reward_when_get_bronze * ProtectAchievement.tempNumberOfBronzeAchievement);
         if (ProtectAchievement.tempNumberOfGoldAchievement > 0)
         {
-            Tuple<LeaderboardKind, LeaderboardMedal> temp = new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Protect, LeaderboardMedal.Gold);
-            achievementList.Add(temp);
+            achievementList.Add(new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Protect, LeaderboardMedal.Gold));
         }
         else if (ProtectAchievement.tempNumberOfSilverAchievement > 0)
         {
-            Tuple<LeaderboardKind, LeaderboardMedal> temp = new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Protect, LeaderboardMedal.Silver);
-            achievementList.Add(temp);
+            achievementList.Add(new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Protect, LeaderboardMedal.Silver));
         }
         else if (ProtectAchievement.tempNumberOfBronzeAchievement > 0)
         {
-            Tuple<LeaderboardKind, LeaderboardMedal> temp = new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Protect, LeaderboardMedal.Bronze);
-            achievementList.Add(temp);
+            achievementList.Add(new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Protect, LeaderboardMedal.Bronze));
         }
         ProtectAchievement.ClaimReward();
 
@@ -780,8 +773,7 @@ public class FakeLeaderboardWrapper
 
         // type is a band index. The +1 includes rankPilotMax, because the int Range max is
         // exclusive.
-        int pilotRank = UnityEngine.Random.Range(LeaderboardFakeDataSheet.Get(type).rankPilotMin, LeaderboardFakeDataSheet.Get(type).rankPilotMax + 1);
-        userInfo.pilotRank = pilotRank;
+        userInfo.pilotRank = UnityEngine.Random.Range(LeaderboardFakeDataSheet.Get(type).rankPilotMin, LeaderboardFakeDataSheet.Get(type).rankPilotMax + 1);
         // Rivals start with a score from 0 to 49.
         userInfo.score = UnityEngine.Random.Range(0, 50);
         userInfo.isUser = false;

@@ -409,8 +409,7 @@ public class ItemQuest : MonoBehaviour
 
             for (int i = 0; i < uiQuestManager.countItemQuest; i++)
             {
-                int count = i;
-                ItemQuest itemQuest = uiQuestManager.itemQuests[count];
+                ItemQuest itemQuest = uiQuestManager.itemQuests[i];
 
                 if (itemQuest.indexInfoQuest > index)
                 {
@@ -441,8 +440,7 @@ public class ItemQuest : MonoBehaviour
             {
                 for (int i = 0; i < uiQuestManager.countItemQuest; i++)
                 {
-                    int count = i;
-                    ItemQuest itemQuest = uiQuestManager.itemQuests[count];
+                    ItemQuest itemQuest = uiQuestManager.itemQuests[i];
 
                     if (itemQuest.indexInfoQuest > index)
                     {
@@ -504,8 +502,7 @@ public class ItemQuest : MonoBehaviour
                     TimeSpan nextDayTimer = uiQuestManager.clockAdsQuest.TimeUntilReward;
                     // TimeSpan.Hours drops whole days: 1 day 2 h shows "02:00:00"; 3725 s shows
                     // "01:02:05".
-                    string timeWatAds = string.Format("{0:00}:{1:00}:{2:00}", nextDayTimer.Hours, nextDayTimer.Minutes, nextDayTimer.Seconds);
-                    txtDesAction.SetText(timeWatAds);
+                    txtDesAction.SetText(string.Format("{0:00}:{1:00}:{2:00}", nextDayTimer.Hours, nextDayTimer.Minutes, nextDayTimer.Seconds));
 
                     if (btnAction.interactable == true)
                     {

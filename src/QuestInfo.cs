@@ -78,7 +78,6 @@ public class QuestInfo
 
     private void GetNewListReward()
     {
-        reward = new List<System.Tuple<GameUnit, object>>();
         reward =
         RewardConverter.GetListReward(MoneyReward, GemReward, HonorReward,
             EnergyReward, ModuleAircraftReward, ModuleWingmanReward, ModuleDeviceReward, Boost);

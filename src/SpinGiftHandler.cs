@@ -20,7 +20,6 @@ public class DailyGiftHandler : MonoBehaviour
         }
         else
         {
-            dailyRewardDate = new DailyRewardDate();
             dailyRewardDate = SaveLoadHandler.Load<DailyRewardDate>("DailyRewardDate");
         }
     }

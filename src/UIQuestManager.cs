@@ -76,14 +76,12 @@ public class UIQuestManager : MonoBehaviour
 
         for (int i = 0, count = Singleton<QuestHandler>.Instance.lstQuest.Count; i < count; i++)
         {
-            int count_2 = i;
-
             ItemQuest itemQuest = Instantiate(itemQuestClone);
             itemQuest.transform.SetParent(contentItemQuest);
             itemQuest.transform.localScale = Vector3.one;
             itemQuest.gameObject.SetActive(true);
-            itemQuest.name = "Item Quest " + count_2;
-            itemQuest.InitData(count_2);
+            itemQuest.name = "Item Quest " + i;
+            itemQuest.InitData(i);
             itemQuests.Add(itemQuest);
         }
 
@@ -169,9 +167,7 @@ public class UIQuestManager : MonoBehaviour
 
         for (int i = 0; i < countItemQuest; i++)
         {
-            int countItemQuest_2 = i;
-
-            itemQuests[countItemQuest_2].InitData(countItemQuest_2);
+            itemQuests[i].InitData(i);
         }
 
         if (conditionApplyRedDotNotify.Count > 0)

@@ -90,7 +90,7 @@ public class XmasEventManager : Singleton<XmasEventManager>
 
     public bool IsGetNewDatum()
     {
-        return GetCurrentDatum() > GetRewardDatumPointClaimed() ? true : false;
+        return GetCurrentDatum() > GetRewardDatumPointClaimed();
     }
 
     public int NumberOfRewardCanClaim()
