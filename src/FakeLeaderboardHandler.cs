@@ -133,35 +133,35 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
     private void InitLeaderboard(LeaderboardKind kind)
     {
         string keyPre = string.Format(KEY_PRE_LEADERBOARD, kind.ToString());
-        FakeUserLeaderboardAndDate temp = null;
+        FakeUserLeaderboardAndDate leaderboard = null;
 
         if (!SaveLoadHandler.Exist(keyPre))
         {
-            temp = GetNewLeaderboard(kind);
-            SaveLoadHandler.Save(keyPre, temp);
-            temp.SortLeaderboard();
+            leaderboard = GetNewLeaderboard(kind);
+            SaveLoadHandler.Save(keyPre, leaderboard);
+            leaderboard.SortLeaderboard();
         }
         else
         {
-            temp = SaveLoadHandler.Load<FakeUserLeaderboardAndDate>(keyPre);
+            leaderboard = SaveLoadHandler.Load<FakeUserLeaderboardAndDate>(keyPre);
             // DayOfWeek has seven names, so this checks whether a full week has passed since the
             // board's Monday start. The order matters: the old board is sorted and rewarded before
             // GetNewLeaderboard resets the player's score for that mode.
-            if (DateTime1945.Now.Date.Subtract(temp.startLeaderboardDate).TotalDays >= Enum.GetNames(typeof(DayOfWeek)).Length)
+            if (DateTime1945.Now.Date.Subtract(leaderboard.startLeaderboardDate).TotalDays >= Enum.GetNames(typeof(DayOfWeek)).Length)
             {
-                temp.SortLeaderboard();
-                Reward(kind, temp);
-                temp = GetNewLeaderboard(kind);
-                SaveLoadHandler.Save(keyPre, temp);
+                leaderboard.SortLeaderboard();
+                Reward(kind, leaderboard);
+                leaderboard = GetNewLeaderboard(kind);
+                SaveLoadHandler.Save(keyPre, leaderboard);
             }
 
-            else if (DateTime1945.Now.Date.Subtract(temp.lastTimeUpdate).TotalDays > 0)
+            else if (DateTime1945.Now.Date.Subtract(leaderboard.lastTimeUpdate).TotalDays > 0)
             {
-                temp = UpdateLeaderboardNextDay(temp, kind);
-                SaveLoadHandler.Save(keyPre, temp);
+                leaderboard = UpdateLeaderboardNextDay(leaderboard, kind);
+                SaveLoadHandler.Save(keyPre, leaderboard);
             }
         }
-        temp.SortLeaderboard();
+        leaderboard.SortLeaderboard();
         // Both modes' player scores are reloaded here, whichever kind is being initialised.
         if (SaveLoadHandler.Exist(KEY_USER_BOMBARDING_SCORE))
         {
@@ -176,10 +176,10 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
             case LeaderboardKind.PvP:
                 break;
             case LeaderboardKind.Bombarding:
-                bombardingFakeLeaderboard = temp;
+                bombardingFakeLeaderboard = leaderboard;
                 break;
             case LeaderboardKind.Protect:
-                protectFakeLeaderboard = temp;
+                protectFakeLeaderboard = leaderboard;
                 break;
         }
     }
@@ -386,22 +386,22 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
     public FakeUserLeaderboardAndDate UpdateLeaderboardNextDay(FakeUserLeaderboardAndDate oldLeaderboard, LeaderboardKind kind)
     {
         int deltaScore = 0;
-        UserLeaderboardScore temp = null;
+        UserLeaderboardScore userScore = null;
         switch (kind)
         {
             case LeaderboardKind.Bombarding:
                 // This takes the player's gain since the last daily update and clears it, so the
                 // same gain never drives rival growth twice.
-                temp = SaveLoadHandler.Load<UserLeaderboardScore>(KEY_USER_BOMBARDING_SCORE);
-                deltaScore = temp.deltaScore;
-                temp.deltaScore = 0;
-                SaveLoadHandler.Save(KEY_USER_BOMBARDING_SCORE, temp);
+                userScore = SaveLoadHandler.Load<UserLeaderboardScore>(KEY_USER_BOMBARDING_SCORE);
+                deltaScore = userScore.deltaScore;
+                userScore.deltaScore = 0;
+                SaveLoadHandler.Save(KEY_USER_BOMBARDING_SCORE, userScore);
                 break;
             case LeaderboardKind.Protect:
-                temp = SaveLoadHandler.Load<UserLeaderboardScore>(KEY_USER_PROTECT_SCORE);
-                deltaScore = temp.deltaScore;
-                temp.deltaScore = 0;
-                SaveLoadHandler.Save(KEY_USER_PROTECT_SCORE, temp);
+                userScore = SaveLoadHandler.Load<UserLeaderboardScore>(KEY_USER_PROTECT_SCORE);
+                deltaScore = userScore.deltaScore;
+                userScore.deltaScore = 0;
+                SaveLoadHandler.Save(KEY_USER_PROTECT_SCORE, userScore);
                 break;
         }
 
@@ -665,7 +665,7 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
     /// </summary>
     public Tuple<int, RankMovementState> GetRankOfUserInLeaderboard(LeaderboardKind kind)
     {
-        Tuple<int, RankMovementState> temp = null;
+        Tuple<int, RankMovementState> rank = null;
         switch (kind)
         {
             case LeaderboardKind.Bombarding:
@@ -673,7 +673,7 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
                 {
                     if (ListBombardingLeaderboard[i].isUser)
                     {
-                        temp = new Tuple<int, RankMovementState>(ListBombardingLeaderboard[i].leaderboardRank, ListBombardingLeaderboard[i].rankState);
+                        rank = new Tuple<int, RankMovementState>(ListBombardingLeaderboard[i].leaderboardRank, ListBombardingLeaderboard[i].rankState);
                     }
                 }
                 break;
@@ -682,12 +682,12 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
                 {
                     if (ListProtectLeaderboard[i].isUser)
                     {
-                        temp = new Tuple<int, RankMovementState>(ListProtectLeaderboard[i].leaderboardRank, ListProtectLeaderboard[i].rankState);
+                        rank = new Tuple<int, RankMovementState>(ListProtectLeaderboard[i].leaderboardRank, ListProtectLeaderboard[i].rankState);
                     }
                 }
                 break;
         }
-        return temp;
+        return rank;
     }
 
     public DateTime GetEndDate()

@@ -121,15 +121,14 @@ public class ItemDailyGift : MonoBehaviour
     }
 
     /// <summary>
-    /// The parameter is a GameUnit kind, not the reward field. Energy, HonorPoint, the Craft kinds
-    /// and any unlisted kind get a listener that does nothing.
+    /// Energy, HonorPoint, the Craft kinds and any unlisted kind get a listener that does nothing.
     /// </summary>
-    private void SetOnclickInfoItemReward(GameUnit itemRewardData)
+    private void SetOnclickInfoItemReward(GameUnit kind)
     {
         btnClaimReward.onClick.RemoveAllListeners();
         btnClaimReward.onClick.AddListener(() =>
         { 
-            switch (itemRewardData)
+            switch (kind)
             {
                 case GameUnit.Energy:
                     break;

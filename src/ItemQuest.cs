@@ -74,7 +74,7 @@ public class ItemQuest : MonoBehaviour
     /// Set to true whenever the button gets disabled, so the per-frame loop writes the "Watch Ads"
     /// label once when the cooldown ends instead of every frame.
     /// </summary>
-    private bool adsQuest = true;
+    private bool watchLabelDue = true;
 
     private void Start()
     {
@@ -105,7 +105,7 @@ public class ItemQuest : MonoBehaviour
             if (btnAction.interactable == true)
             {
                 txtDesAction.SetText("Waiting for video");
-                adsQuest = true;
+                watchLabelDue = true;
                 btnAction.interactable = false;
             }
         }
@@ -114,7 +114,7 @@ public class ItemQuest : MonoBehaviour
             if (btnAction.interactable == false)
             {
                 txtDesAction.SetText(str_Watch_Action);
-                adsQuest = true;
+                watchLabelDue = true;
                 btnAction.interactable = true;
             }
         }
@@ -434,7 +434,7 @@ public class ItemQuest : MonoBehaviour
                 Singleton<XmasEventManager>.Instance.PlusBell(XmasEventInfoWrapper.GetNumberOfBellWhenCompleteMission("Quest"), false);
             }
 
-            int count_2 = 0;
+            int slotIndex = 0;
 
             objInfoQuest.DOAnchorPos3DX(1080, 0.3f).SetDelay(1f).OnComplete(() =>
             {
@@ -446,8 +446,8 @@ public class ItemQuest : MonoBehaviour
                     {
                         // Speed based, so speedAnimationGoTop is units per second: a 150-unit gap
                         // at 300 takes 0.5 s.
-                        itemQuest.GetComponent<RectTransform>().DOAnchorPosY(posY[count_2], speedAnimationGoTop).SetSpeedBased(true);
-                        count_2++;
+                        itemQuest.GetComponent<RectTransform>().DOAnchorPosY(posY[slotIndex], speedAnimationGoTop).SetSpeedBased(true);
+                        slotIndex++;
                     }
                 }
 
@@ -485,7 +485,7 @@ public class ItemQuest : MonoBehaviour
                 // OnVideoAvailableChanged whenever the two disagree.
                 if (uiQuestManager.clockAdsQuest.CanGetRewardNow() == true)
                 {
-                    if (adsQuest == true)
+                    if (watchLabelDue == true)
                     {
                         txtDesAction.SetText(str_Watch_Action);
 
@@ -494,7 +494,7 @@ public class ItemQuest : MonoBehaviour
                             btnAction.interactable = true;
                         }
 
-                        adsQuest = false;
+                        watchLabelDue = false;
                     }
                 }
                 else
@@ -506,7 +506,7 @@ public class ItemQuest : MonoBehaviour
 
                     if (btnAction.interactable == true)
                     {
-                        adsQuest = true;
+                        watchLabelDue = true;
                         btnAction.interactable = false;
                     }
                 }

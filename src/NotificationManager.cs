@@ -33,7 +33,7 @@ public class NotificationManager : Singleton<NotificationManager>
 		PushTween();
 	}
 
-	void GetInfoQuestNotify(QuestInfo questInfo)
+	void SetInfoQuestNotify(QuestInfo questInfo)
 	{
 		if (questInfo != null)
 		{
@@ -49,7 +49,7 @@ public class NotificationManager : Singleton<NotificationManager>
 		}
 	}
 	
-	void GetInfoQuestNotify(string nameNotify,string progressNotify)
+	void SetInfoQuestNotify(string nameNotify,string progressNotify)
 	{
 		questNotificationObject.SetInfo(nameNotify, progressNotify);
 	}
@@ -61,7 +61,7 @@ public class NotificationManager : Singleton<NotificationManager>
 		if (QuestHandler.cacheDoTheQuest.Count > 0 && !isCanPushNotify)
 		{
 			isCanPushNotify = true;
-			GetInfoQuestNotify(QuestHandler.cacheDoTheQuest[0]);
+			SetInfoQuestNotify(QuestHandler.cacheDoTheQuest[0]);
 			// Each entry is removed once it is shown. An empty queue leaves the banner idle.
 			QuestHandler.cacheDoTheQuest.RemoveAt(0);
 		}

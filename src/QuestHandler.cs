@@ -62,9 +62,9 @@ public class QuestHandler : Singleton<QuestHandler>
             currentQuest = new Dictionary<DateTime, List<QuestInfo>>(SaveLoadHandler.Load<Dictionary<DateTime, List<QuestInfo>>>("ListQuest"));
 
             // The save holds only one entry, so the last pair is the saved one.
-            var temp = ConvertDictionaryToTuple(currentQuest);
+            var savedQuest = ConvertDictionaryToTuple(currentQuest);
 
-            currentQuestDay = temp.Item1;
+            currentQuestDay = savedQuest.Item1;
 
             // An expiry at or before now means the saved quests are stale, so a fresh set expiring
             // at the next day replaces them.
@@ -74,14 +74,14 @@ public class QuestHandler : Singleton<QuestHandler>
             }
             else
             {
-                _lstQuest = new List<QuestInfo>(temp.Item2);
+                _lstQuest = new List<QuestInfo>(savedQuest.Item2);
             }
         }
     }
 
-    private void OnResetTargetTime(DateTime obj)
+    private void OnResetTargetTime(DateTime targetTime)
     {
-        GetNewQuest(UserInfoDataWrapper.GetUserInfo().pilotRank, obj);
+        GetNewQuest(UserInfoDataWrapper.GetUserInfo().pilotRank, targetTime);
     }
 
     /// <summary>
@@ -264,24 +264,24 @@ public class QuestHandler : Singleton<QuestHandler>
     {
         int max = _lstQuest.Count;
         
-        List<QuestInfo> temp1 = new List<QuestInfo>();
-        List<QuestInfo> temp2 = new List<QuestInfo>();
+        List<QuestInfo> completedQuests = new List<QuestInfo>();
+        List<QuestInfo> pendingQuests = new List<QuestInfo>();
 
         for (int i = 0; i < max; i++)
         {
             if (_lstQuest[i].IsCompleteQuest())
             {
-                temp1.Add(_lstQuest[i]);
+                completedQuests.Add(_lstQuest[i]);
             }
             else
             {
-                temp2.Add(_lstQuest[i]);
+                pendingQuests.Add(_lstQuest[i]);
             }
         }
         
         _lstQuest.Clear();
-        _lstQuest.AddRange(temp1);
-        _lstQuest.AddRange(temp2);
+        _lstQuest.AddRange(completedQuests);
+        _lstQuest.AddRange(pendingQuests);
         
         OnSortQuest();
     }

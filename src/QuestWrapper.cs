@@ -23,9 +23,9 @@ public class QuestWrapper
             int amountOfMission = 8;
 
             int totalRatio = 0;
-            foreach (var VARIABLE in listQuestTemp)
+            foreach (var quest in listQuestTemp)
             {
-                totalRatio += VARIABLE.Ratio;
+                totalRatio += quest.Ratio;
             }
             while (amountOfMission > 0)
             {

@@ -103,8 +103,8 @@ public class UIDailyGift : Popup
                 popupReward = ZUIManager.Instance.CurActivePopup.GetComponent<PopupReceiveRewardContainer>();
             }
 
-            int kata = itemDailyGiftSelected.itemRewardData.kindOfModule;
-            popupReward.ForceOpenShop(kata, 1);
+            int containerIndex = itemDailyGiftSelected.itemRewardData.kindOfModule;
+            popupReward.ForceOpenShop(containerIndex, 1);
         }
 
         currentDay = dailyGiftHandler.GetCurrentDate();

@@ -88,9 +88,9 @@ public class UIQuestManager : MonoBehaviour
         countItemQuest = itemQuests.Count;
 
         // The imgBlockScroll overlay is shown only while flagClaimQuest is false.
-        this.ObserveEveryValueChanged(x => x.flagClaimQuest).Subscribe(_ =>
+        this.ObserveEveryValueChanged(x => x.flagClaimQuest).Subscribe(isIdle =>
         {
-            if (_)
+            if (isIdle)
             {
                 imgBlockScroll.SetActive(false);
                 Singleton<UIMenuManager>.Instance.BlockScrollMenu(true);
@@ -214,8 +214,8 @@ public class UIQuestManager : MonoBehaviour
                     else
                     {
                         DateTime tomorrowDate = DateTime1945.Now.AddDays(1);
-                        DateTime dateHalftime = new DateTime(tomorrowDate.Year, tomorrowDate.Month, tomorrowDate.Day, 0, 0, 0);
-                        clockAdsQuest.SetTimeInterval(dateHalftime);
+                        DateTime nextMidnight = new DateTime(tomorrowDate.Year, tomorrowDate.Month, tomorrowDate.Day, 0, 0, 0);
+                        clockAdsQuest.SetTimeInterval(nextMidnight);
                         clockAdsQuest.WatchAdsComplete();
 
                         itemAdsQuest.transform.SetSiblingIndex(countItemQuest + 2);

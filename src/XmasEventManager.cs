@@ -211,8 +211,8 @@ public class XmasEventManager : Singleton<XmasEventManager>
                 }
                 break;
             case "Chest":
-                ItemRewardData itemReward2 = new ItemRewardData(GameUnit.Chest, reward.number, reward.kindOfReward);
-                returnList.Add(itemReward2);
+                ItemRewardData chestReward = new ItemRewardData(GameUnit.Chest, reward.number, reward.kindOfReward);
+                returnList.Add(chestReward);
                 break;
             // These cases unlock one fixed item whatever the sheet's kindOfModule says, and add
             // nothing to returnList.
