@@ -60,7 +60,7 @@ public class EventChristmas : Popup
     {
         btnGoMissions[0].onClick.AddListener(() =>
         {
-            UIMenuManager.Instance.scrollSnap.MoveToIndex(2);
+            UIMenuManager.Instance.scrollSnap.MoveToIndex((int) TypeContentUIMenu.Home);
             ZUIManager.Instance.OpenMenu("UISelectChapterManager");
         });
 
@@ -84,11 +84,11 @@ public class EventChristmas : Popup
             _componentGameMode.overlayPopup.gameObject.SetActive(true);
         });
 
-        btnGoMissions[3].onClick.AddListener(() => { UIMenuManager.Instance.scrollSnap.SnapToIndex(1); });
+        btnGoMissions[3].onClick.AddListener(() => { UIMenuManager.Instance.scrollSnap.SnapToIndex((int) TypeContentUIMenu.Quest); });
 
         btnGoMissions[4].onClick.AddListener(() =>
         {
-            UIMenuManager.Instance.scrollSnap.SnapToIndex(0);
+            UIMenuManager.Instance.scrollSnap.SnapToIndex((int) TypeContentUIMenu.Shop);
             UIMenuManager.Instance.uiShop.GetComponent<PanelShop>().ForceOpenTabShop(1);
         });
 

@@ -416,7 +416,7 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
             case LeaderboardKind.Bombarding:
                 if (deltaScore == 0)
                 {
-                    deltaScore = 20;
+                    deltaScore = default_delta_bombarding_score;
                 }
                 else
                 {
@@ -429,7 +429,7 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
             case LeaderboardKind.Protect:
                 if (deltaScore == 0)
                 {
-                    deltaScore = 50;
+                    deltaScore = default_delta_protect_score;
                 }
                 else
                 {
@@ -621,13 +621,13 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
                     {
                         switch (fakeLeaderboard.listLeaderboard[i].leaderboardRank)
                         {
-                            case 1:
+                            case (int) UserRankSTT.First:
                                 BombardingAchievement.tempNumberOfGoldAchievement++;
                                 break;
-                            case 2:
+                            case (int) UserRankSTT.Second:
                                 BombardingAchievement.tempNumberOfSilverAchievement++;
                                 break;
-                            case 3:
+                            case (int) UserRankSTT.Third:
                                 BombardingAchievement.tempNumberOfBronzeAchievement++;
                                 break;
                         }
@@ -642,13 +642,13 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
                     {
                         switch (fakeLeaderboard.listLeaderboard[i].leaderboardRank)
                         {
-                            case 1:
+                            case (int) UserRankSTT.First:
                                 ProtectAchievement.tempNumberOfGoldAchievement++;
                                 break;
-                            case 2:
+                            case (int) UserRankSTT.Second:
                                 ProtectAchievement.tempNumberOfSilverAchievement++;
                                 break;
-                            case 3:
+                            case (int) UserRankSTT.Third:
                                 ProtectAchievement.tempNumberOfBronzeAchievement++;
                                 break;
                         }

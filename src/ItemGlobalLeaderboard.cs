@@ -40,7 +40,7 @@ public class ItemGlobalLeaderboard : ScrollLoopItem
         fakeUserData = this.uIGlobalLeaderboard.datas[this.mItemDataIndex];
         // Ranks 1 to 3 get a sprite at rank - 1, so sprIconSTTs needs at least three entries. A
         // rank below 1 would index out of range.
-        if (fakeUserData.leaderboardRank < 4)
+        if (fakeUserData.leaderboardRank < (int) FakeLeaderboardHandler.UserRankSTT.Fourth)
         {
             txtSTT.gameObject.SetActive(false);
             iconSTT.gameObject.SetActive(true);

@@ -187,7 +187,7 @@ public class ItemQuest : MonoBehaviour
 
                     btnAction.onClick.AddListener(() =>
                     {
-                        Singleton<UIMenuManager>.Instance.scrollSnap.SnapToIndex(2);
+                        Singleton<UIMenuManager>.Instance.scrollSnap.SnapToIndex((int)TypeContentUIMenu.Home);
                     });
                 }
 

@@ -20,8 +20,8 @@ public class UILeaderboard : Popup
 
     /// <summary>
     /// Prize amounts 100, 75 and 50 go to each group of three texts in order (gold, silver,
-    /// bronze). They must stay in step with the amounts in _PoolReward and
-    /// UINotifyNews.ShowNotifyLeaderboard.
+    /// bronze). They are the handler's gem rewards, which _PoolReward and
+    /// UINotifyNews.ShowNotifyLeaderboard show too.
     /// </summary>
     private void Start()
     {
@@ -32,13 +32,13 @@ public class UILeaderboard : Popup
             switch (c)
             {
                 case 0:
-                    txtAmountPrizes[i].SetText("{0} <sprite=3>", 100);
+                    txtAmountPrizes[i].SetText("{0} <sprite=3>", FakeLeaderboardHandler.gem_reward_when_get_gold);
                     break;
                 case 1:
-                    txtAmountPrizes[i].SetText("{0} <sprite=3>", 75);
+                    txtAmountPrizes[i].SetText("{0} <sprite=3>", FakeLeaderboardHandler.gem_reward_when_get_silver);
                     break;
                 case 2:
-                    txtAmountPrizes[i].SetText("{0} <sprite=3>", 50);
+                    txtAmountPrizes[i].SetText("{0} <sprite=3>", FakeLeaderboardHandler.gem_reward_when_get_bronze);
                     break;
             }
 
@@ -104,9 +104,9 @@ public class UILeaderboard : Popup
         countDown.SetTargetDate(Singleton<FakeLeaderboardHandler>.Instance.GetEndDate());
         // Slots 1 and 2 hold Bombarding and Protect. _PoolReward indexes this array by
         // (int)LeaderboardKind, so slot order must follow the enum values.
-        RefreshUIStatisLeaderboardUser(1,
+        RefreshUIStatisLeaderboardUser((int) LeaderboardKind.Bombarding,
             Singleton<FakeLeaderboardHandler>.Instance.GetRankOfUserInLeaderboard(LeaderboardKind.Bombarding));
-        RefreshUIStatisLeaderboardUser(2,
+        RefreshUIStatisLeaderboardUser((int) LeaderboardKind.Protect,
             Singleton<FakeLeaderboardHandler>.Instance.GetRankOfUserInLeaderboard(LeaderboardKind.Protect));
     }
 
@@ -124,17 +124,17 @@ public class UILeaderboard : Popup
                 {
                     case LeaderboardMedal.Gold:
                         Singleton<AnimationSpawnItemUI>.Instance.PoolItemAmount(
-                            string.Format("+{0} <sprite=3>", 100),
+                            string.Format("+{0} <sprite=3>", FakeLeaderboardHandler.gem_reward_when_get_gold),
                             statisLeaderboardUsers[(int) listReward[i].Item1].imgIconTop3.transform.parent.position);
                         break;
                     case LeaderboardMedal.Silver:
                         Singleton<AnimationSpawnItemUI>.Instance.PoolItemAmount(
-                            string.Format("+{0} <sprite=3>", 75),
+                            string.Format("+{0} <sprite=3>", FakeLeaderboardHandler.gem_reward_when_get_silver),
                             statisLeaderboardUsers[(int) listReward[i].Item1].imgIconTop3.transform.parent.position);
                         break;
                     case LeaderboardMedal.Bronze:
                         Singleton<AnimationSpawnItemUI>.Instance.PoolItemAmount(
-                            string.Format("+{0} <sprite=3>", 50),
+                            string.Format("+{0} <sprite=3>", FakeLeaderboardHandler.gem_reward_when_get_bronze),
                             statisLeaderboardUsers[(int) listReward[i].Item1].imgIconTop3.transform.parent.position);
                         break;
                 }

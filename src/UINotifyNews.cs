@@ -189,11 +189,11 @@ public class UINotifyNews : MonoBehaviour
             // Children 7, 8 and 6 take gold, silver and bronze (100, 75, 50), and child 9 is the
             // button. The hierarchy order must match these indices.
             popupNotifyLeaderboard.transform.GetChild(7).GetComponent<TextMeshProUGUI>()
-                .SetText("{0} <sprite=3>", 100);
+                .SetText("{0} <sprite=3>", FakeLeaderboardHandler.gem_reward_when_get_gold);
             popupNotifyLeaderboard.transform.GetChild(8).GetComponent<TextMeshProUGUI>()
-                .SetText("{0} <sprite=3>", 75);
+                .SetText("{0} <sprite=3>", FakeLeaderboardHandler.gem_reward_when_get_silver);
             popupNotifyLeaderboard.transform.GetChild(6).GetComponent<TextMeshProUGUI>()
-                .SetText("{0} <sprite=3>", 50);
+                .SetText("{0} <sprite=3>", FakeLeaderboardHandler.gem_reward_when_get_bronze);
             var btnOpenLeaderboard = popupNotifyLeaderboard.transform.GetChild(9).GetComponent<Button>();
             btnOpenLeaderboard.onClick.RemoveAllListeners();
             btnOpenLeaderboard.onClick.AddListener(() =>

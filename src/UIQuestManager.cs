@@ -151,7 +151,7 @@ public class UIQuestManager : MonoBehaviour
     /// </summary>
     private void OnSoftQuest()
     {
-        if (Singleton<UIMenuManager>.Instance.scrollSnap.actualIndex != 1)
+        if (Singleton<UIMenuManager>.Instance.scrollSnap.actualIndex != (int)TypeContentUIMenu.Quest)
         {
             RefreshItemQuest();
         }

@@ -146,12 +146,12 @@ public class XmasEventManager : Singleton<XmasEventManager>
             case "GameUnit":
                 // kindOfReward is compared as a raw GameUnit value. Values other than those tested
                 // add no items.
-                if (reward.kindOfReward == 8 || reward.kindOfReward == 9 || reward.kindOfReward == 10)
+                if (reward.kindOfReward == (int)GameUnit.ModuleGoldenAircraft || reward.kindOfReward == (int)GameUnit.ModuleGoldenWingman || reward.kindOfReward == (int)GameUnit.ModuleGoldenDevice)
                 {
                     ItemRewardData itemReward = new ItemRewardData((GameUnit)reward.kindOfReward, reward.number, -1);
                     returnList.Add(itemReward);
                 }
-                if (reward.kindOfReward == 3)
+                if (reward.kindOfReward == (int)GameUnit.ModuleAircraft)
                 {
                     int sizeOfList = AircraftHandler.Instance.GetAircraftIndexThatUsingInGame().Length;
                     List<int> listKindThatClaimed = new List<int>();
@@ -173,7 +173,7 @@ public class XmasEventManager : Singleton<XmasEventManager>
                         returnList.Add(itemReward);
                     }
                 }
-                if (reward.kindOfReward == 4)
+                if (reward.kindOfReward == (int)GameUnit.ModuleWingman)
                 {
                     List<int> listKindThatClaimed = new List<int>();
                     int sizeOfList = WingmanHandler.Instance.GetWingmanIndexThatUsingInGame().Length;
@@ -191,7 +191,7 @@ public class XmasEventManager : Singleton<XmasEventManager>
                         returnList.Add(itemReward);
                     }
                 }
-                if (reward.kindOfReward == 5)
+                if (reward.kindOfReward == (int)GameUnit.ModuleDevice)
                 {
                     int sizeOfList = DeviceHandler.Instance.GetDeviceIndexThatUsingInGame().Length;
                     List<int> listKindThatClaimed = new List<int>();
