@@ -420,7 +420,7 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
                 }
                 else
                 {
-                    if (UnityEngine.Random.Range(0, gem_reward_when_get_gold) <= default_delta_bombarding_score)
+                    if (UnityEngine.Random.Range(0, 100) <= percent_user_default)
                     {
                         deltaScore = default_delta_bombarding_score;
                     }
@@ -433,7 +433,7 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
                 }
                 else
                 {
-                    if (UnityEngine.Random.Range(0, gem_reward_when_get_gold) <= percent_user_default)
+                    if (UnityEngine.Random.Range(0, 100) <= percent_user_default)
                     {
                         deltaScore = default_delta_protect_score;
                     }
