@@ -21,9 +21,9 @@ public class DailyRewardWrapper
             // entries must spell a ChestKind member exactly, or Enum.Parse throws.
             if (DailyRewardSheet.Get(indexOfMonth).items[i].Contains(GameUnit.Chest.ToString()))
             {
-                ChestKind result = (ChestKind)System.Enum.Parse(typeof(ChestKind), DailyRewardSheet.Get(indexOfMonth).items[i]);
+                ChestKind chestKind = (ChestKind)System.Enum.Parse(typeof(ChestKind), DailyRewardSheet.Get(indexOfMonth).items[i]);
 
-                int kindOfModule = (int)result;
+                int kindOfModule = (int)chestKind;
                 reward = new ItemRewardData(GameUnit.Chest, DailyRewardSheet.Get(indexOfMonth).value[i], kindOfModule);
             }
             else

@@ -26,10 +26,10 @@ public class UILeaderboard : Popup
     private void Start()
     {
         // add prizes text UI
-        int c = 0;
+        int medalIndex = 0;
         for (int i = 0; i < txtAmountPrizes.Length; i++)
         {
-            switch (c)
+            switch (medalIndex)
             {
                 case 0:
                     txtAmountPrizes[i].SetText("{0} <sprite=3>", FakeLeaderboardHandler.gem_reward_when_get_gold);
@@ -42,9 +42,9 @@ public class UILeaderboard : Popup
                     break;
             }
 
-            if (c < 2)
-                c++;
-            else c = 0;
+            if (medalIndex < 2)
+                medalIndex++;
+            else medalIndex = 0;
         }
 
         // add callback rewards
