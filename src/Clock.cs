@@ -73,8 +73,7 @@ public class Clock : Singleton<Clock>
         DateTime now = DateTime1945.Now;
         DateTime nextDay = now.AddDays(1);
         // Start of tomorrow. Example: 23:40 on the 5th gives 00:00 on the 6th.
-        DateTime nextDayInfo = new DateTime(nextDay.Year, nextDay.Month, nextDay.Day, 0, 0, 0);
-        return nextDayInfo;
+        return new DateTime(nextDay.Year, nextDay.Month, nextDay.Day, 0, 0, 0);
     }
 
     IEnumerator CoroutineCountDownToTargetQuestTime()
