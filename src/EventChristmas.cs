@@ -60,7 +60,7 @@ public class EventChristmas : Popup
     {
         btnGoMissions[0].onClick.AddListener(() =>
         {
-            UIMenuManager.Instance.scrollSnap.MoveToIndex(2);
+            UIMenuManager.Instance.scrollSnap.MoveToIndex((int) TypeContentUIMenu.Home);
             ZUIManager.Instance.OpenMenu("UISelectChapterManager");
         });
 
@@ -84,23 +84,22 @@ public class EventChristmas : Popup
             _componentGameMode.overlayPopup.gameObject.SetActive(true);
         });
 
-        btnGoMissions[3].onClick.AddListener(() => { UIMenuManager.Instance.scrollSnap.SnapToIndex(1); });
+        btnGoMissions[3].onClick.AddListener(() => { UIMenuManager.Instance.scrollSnap.SnapToIndex((int) TypeContentUIMenu.Quest); });
 
         btnGoMissions[4].onClick.AddListener(() =>
         {
-            UIMenuManager.Instance.scrollSnap.SnapToIndex(0);
+            UIMenuManager.Instance.scrollSnap.SnapToIndex((int) TypeContentUIMenu.Shop);
             UIMenuManager.Instance.uiShop.GetComponent<PanelShop>().ForceOpenTabShop(1);
         });
 
         int lengthRewards = itemRewards.Length;
         for (int i = 0; i < lengthRewards; i++)
         {
-            int idx = i;
             // data is declared inside the loop, so each icon's click listener captures its own
             // tier's reward.
-            var data = XmasEventInfoWrapper.GetXmasReward(idx);
-            ItemReward itemReward = itemRewards[idx];
-            itemReward.txtProgressTarget.SetText("{0}", XmasEventInfoWrapper.GetPointEachDatum()[idx]);
+            var data = XmasEventInfoWrapper.GetXmasReward(i);
+            ItemReward itemReward = itemRewards[i];
+            itemReward.txtProgressTarget.SetText("{0}", XmasEventInfoWrapper.GetPointEachDatum()[i]);
             itemReward.txtAmountReward.SetText("{0}", data.number);
             // Reward kind is matched by substring, first match wins. A kind that matches none
             // keeps the prefab sprite and its existing click listeners.

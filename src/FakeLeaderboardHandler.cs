@@ -133,35 +133,35 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
     private void InitLeaderboard(LeaderboardKind kind)
     {
         string keyPre = string.Format(KEY_PRE_LEADERBOARD, kind.ToString());
-        FakeUserLeaderboardAndDate temp = null;
+        FakeUserLeaderboardAndDate leaderboard = null;
 
         if (!SaveLoadHandler.Exist(keyPre))
         {
-            temp = GetNewLeaderboard(kind);
-            SaveLoadHandler.Save(keyPre, temp);
-            temp.SortLeaderboard();
+            leaderboard = GetNewLeaderboard(kind);
+            SaveLoadHandler.Save(keyPre, leaderboard);
+            leaderboard.SortLeaderboard();
         }
         else
         {
-            temp = SaveLoadHandler.Load<FakeUserLeaderboardAndDate>(keyPre);
+            leaderboard = SaveLoadHandler.Load<FakeUserLeaderboardAndDate>(keyPre);
             // DayOfWeek has seven names, so this checks whether a full week has passed since the
             // board's Monday start. The order matters: the old board is sorted and rewarded before
             // GetNewLeaderboard resets the player's score for that mode.
-            if (DateTime1945.Now.Date.Subtract(temp.startLeaderboardDate).TotalDays >= Enum.GetNames(typeof(DayOfWeek)).Length)
+            if (DateTime1945.Now.Date.Subtract(leaderboard.startLeaderboardDate).TotalDays >= Enum.GetNames(typeof(DayOfWeek)).Length)
             {
-                temp.SortLeaderboard();
-                Reward(kind, temp);
-                temp = GetNewLeaderboard(kind);
-                SaveLoadHandler.Save(keyPre, temp);
+                leaderboard.SortLeaderboard();
+                Reward(kind, leaderboard);
+                leaderboard = GetNewLeaderboard(kind);
+                SaveLoadHandler.Save(keyPre, leaderboard);
             }
 
-            else if (DateTime1945.Now.Date.Subtract(temp.lastTimeUpdate).TotalDays > 0)
+            else if (DateTime1945.Now.Date.Subtract(leaderboard.lastTimeUpdate).TotalDays > 0)
             {
-                temp = UpdateLeaderboardNextDay(temp, kind);
-                SaveLoadHandler.Save(keyPre, temp);
+                leaderboard = UpdateLeaderboardNextDay(leaderboard, kind);
+                SaveLoadHandler.Save(keyPre, leaderboard);
             }
         }
-        temp.SortLeaderboard();
+        leaderboard.SortLeaderboard();
         // Both modes' player scores are reloaded here, whichever kind is being initialised.
         if (SaveLoadHandler.Exist(KEY_USER_BOMBARDING_SCORE))
         {
@@ -176,10 +176,10 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
             case LeaderboardKind.PvP:
                 break;
             case LeaderboardKind.Bombarding:
-                bombardingFakeLeaderboard = temp;
+                bombardingFakeLeaderboard = leaderboard;
                 break;
             case LeaderboardKind.Protect:
-                protectFakeLeaderboard = temp;
+                protectFakeLeaderboard = leaderboard;
                 break;
         }
     }
@@ -386,22 +386,22 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
     public FakeUserLeaderboardAndDate UpdateLeaderboardNextDay(FakeUserLeaderboardAndDate oldLeaderboard, LeaderboardKind kind)
     {
         int deltaScore = 0;
-        UserLeaderboardScore temp = null;
+        UserLeaderboardScore userScore = null;
         switch (kind)
         {
             case LeaderboardKind.Bombarding:
                 // This takes the player's gain since the last daily update and clears it, so the
                 // same gain never drives rival growth twice.
-                temp = SaveLoadHandler.Load<UserLeaderboardScore>(KEY_USER_BOMBARDING_SCORE);
-                deltaScore = temp.deltaScore;
-                temp.deltaScore = 0;
-                SaveLoadHandler.Save(KEY_USER_BOMBARDING_SCORE, temp);
+                userScore = SaveLoadHandler.Load<UserLeaderboardScore>(KEY_USER_BOMBARDING_SCORE);
+                deltaScore = userScore.deltaScore;
+                userScore.deltaScore = 0;
+                SaveLoadHandler.Save(KEY_USER_BOMBARDING_SCORE, userScore);
                 break;
             case LeaderboardKind.Protect:
-                temp = SaveLoadHandler.Load<UserLeaderboardScore>(KEY_USER_PROTECT_SCORE);
-                deltaScore = temp.deltaScore;
-                temp.deltaScore = 0;
-                SaveLoadHandler.Save(KEY_USER_PROTECT_SCORE, temp);
+                userScore = SaveLoadHandler.Load<UserLeaderboardScore>(KEY_USER_PROTECT_SCORE);
+                deltaScore = userScore.deltaScore;
+                userScore.deltaScore = 0;
+                SaveLoadHandler.Save(KEY_USER_PROTECT_SCORE, userScore);
                 break;
         }
 
@@ -416,11 +416,11 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
             case LeaderboardKind.Bombarding:
                 if (deltaScore == 0)
                 {
-                    deltaScore = 20;
+                    deltaScore = default_delta_bombarding_score;
                 }
                 else
                 {
-                    if (UnityEngine.Random.Range(0, gem_reward_when_get_gold) <= default_delta_bombarding_score)
+                    if (UnityEngine.Random.Range(0, 100) <= percent_user_default)
                     {
                         deltaScore = default_delta_bombarding_score;
                     }
@@ -429,11 +429,11 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
             case LeaderboardKind.Protect:
                 if (deltaScore == 0)
                 {
-                    deltaScore = 50;
+                    deltaScore = default_delta_protect_score;
                 }
                 else
                 {
-                    if (UnityEngine.Random.Range(0, gem_reward_when_get_gold) <= percent_user_default)
+                    if (UnityEngine.Random.Range(0, 100) <= percent_user_default)
                     {
                         deltaScore = default_delta_protect_score;
                     }
@@ -447,15 +447,14 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         int numberOfUser = oldLeaderboard.listLeaderboard.Count;
         for (int i = 0; i < numberOfUser; i++)
         {
-            int indexNumber = i;
             // Only generated rivals gain score. The real player's entry moves only through the
             // Update*UserScore methods. The same entry objects go into the new list, so their last
             // ranks carry over as the previous ranks for the next sort.
-            if (oldLeaderboard.listLeaderboard[indexNumber].isUser == false)
+            if (oldLeaderboard.listLeaderboard[i].isUser == false)
             {
-                oldLeaderboard.listLeaderboard[indexNumber].score = GetNewScore(oldLeaderboard.listLeaderboard[indexNumber], dayOfWeek, deltaScore);
+                oldLeaderboard.listLeaderboard[i].score = GetNewScore(oldLeaderboard.listLeaderboard[i], dayOfWeek, deltaScore);
             }
-            ret.listLeaderboard.Add(oldLeaderboard.listLeaderboard[indexNumber]);
+            ret.listLeaderboard.Add(oldLeaderboard.listLeaderboard[i]);
         }
         return ret;
     }
@@ -622,13 +621,13 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
                     {
                         switch (fakeLeaderboard.listLeaderboard[i].leaderboardRank)
                         {
-                            case 1:
+                            case (int) UserRankSTT.First:
                                 BombardingAchievement.tempNumberOfGoldAchievement++;
                                 break;
-                            case 2:
+                            case (int) UserRankSTT.Second:
                                 BombardingAchievement.tempNumberOfSilverAchievement++;
                                 break;
-                            case 3:
+                            case (int) UserRankSTT.Third:
                                 BombardingAchievement.tempNumberOfBronzeAchievement++;
                                 break;
                         }
@@ -643,13 +642,13 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
                     {
                         switch (fakeLeaderboard.listLeaderboard[i].leaderboardRank)
                         {
-                            case 1:
+                            case (int) UserRankSTT.First:
                                 ProtectAchievement.tempNumberOfGoldAchievement++;
                                 break;
-                            case 2:
+                            case (int) UserRankSTT.Second:
                                 ProtectAchievement.tempNumberOfSilverAchievement++;
                                 break;
-                            case 3:
+                            case (int) UserRankSTT.Third:
                                 ProtectAchievement.tempNumberOfBronzeAchievement++;
                                 break;
                         }
@@ -666,7 +665,7 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
     /// </summary>
     public Tuple<int, RankMovementState> GetRankOfUserInLeaderboard(LeaderboardKind kind)
     {
-        Tuple<int, RankMovementState> temp = null;
+        Tuple<int, RankMovementState> rank = null;
         switch (kind)
         {
             case LeaderboardKind.Bombarding:
@@ -674,7 +673,7 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
                 {
                     if (ListBombardingLeaderboard[i].isUser)
                     {
-                        temp = new Tuple<int, RankMovementState>(ListBombardingLeaderboard[i].leaderboardRank, ListBombardingLeaderboard[i].rankState);
+                        rank = new Tuple<int, RankMovementState>(ListBombardingLeaderboard[i].leaderboardRank, ListBombardingLeaderboard[i].rankState);
                     }
                 }
                 break;
@@ -683,12 +682,12 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
                 {
                     if (ListProtectLeaderboard[i].isUser)
                     {
-                        temp = new Tuple<int, RankMovementState>(ListProtectLeaderboard[i].leaderboardRank, ListProtectLeaderboard[i].rankState);
+                        rank = new Tuple<int, RankMovementState>(ListProtectLeaderboard[i].leaderboardRank, ListProtectLeaderboard[i].rankState);
                     }
                 }
                 break;
         }
-        return temp;
+        return rank;
     }
 
     public DateTime GetEndDate()
@@ -710,17 +709,14 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         // when several were earned.
         if (BombardingAchievement.tempNumberOfGoldAchievement > 0)
         {
-            Tuple<LeaderboardKind, LeaderboardMedal> temp = new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Bombarding, LeaderboardMedal.Gold);
-            achievementList.Add(temp);
+            achievementList.Add(new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Bombarding, LeaderboardMedal.Gold));
         } else if (BombardingAchievement.tempNumberOfSilverAchievement > 0)
         {
-            Tuple<LeaderboardKind, LeaderboardMedal> temp = new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Bombarding, LeaderboardMedal.Silver);
-            achievementList.Add(temp);
+            achievementList.Add(new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Bombarding, LeaderboardMedal.Silver));
         }
         else if (BombardingAchievement.tempNumberOfBronzeAchievement > 0)
         {
-            Tuple<LeaderboardKind, LeaderboardMedal> temp = new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Bombarding, LeaderboardMedal.Bronze);
-            achievementList.Add(temp);
+            achievementList.Add(new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Bombarding, LeaderboardMedal.Bronze));
         }
         BombardingAchievement.ClaimReward();
 
@@ -729,18 +725,15 @@ public partial class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         GameUnitWrapper.Instance.AddGem(gem_reward_when_get_bronze * ProtectAchievement.tempNumberOfBronzeAchievement);
         if (ProtectAchievement.tempNumberOfGoldAchievement > 0)
         {
-            Tuple<LeaderboardKind, LeaderboardMedal> temp = new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Protect, LeaderboardMedal.Gold);
-            achievementList.Add(temp);
+            achievementList.Add(new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Protect, LeaderboardMedal.Gold));
         }
         else if (ProtectAchievement.tempNumberOfSilverAchievement > 0)
         {
-            Tuple<LeaderboardKind, LeaderboardMedal> temp = new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Protect, LeaderboardMedal.Silver);
-            achievementList.Add(temp);
+            achievementList.Add(new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Protect, LeaderboardMedal.Silver));
         }
         else if (ProtectAchievement.tempNumberOfBronzeAchievement > 0)
         {
-            Tuple<LeaderboardKind, LeaderboardMedal> temp = new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Protect, LeaderboardMedal.Bronze);
-            achievementList.Add(temp);
+            achievementList.Add(new Tuple<LeaderboardKind, LeaderboardMedal>(LeaderboardKind.Protect, LeaderboardMedal.Bronze));
         }
         ProtectAchievement.ClaimReward();
 
@@ -780,8 +773,7 @@ public class FakeLeaderboardWrapper
 
         // type is a band index. The +1 includes rankPilotMax, because the int Range max is
         // exclusive.
-        int pilotRank = UnityEngine.Random.Range(LeaderboardFakeDataSheet.Get(type).rankPilotMin, LeaderboardFakeDataSheet.Get(type).rankPilotMax + 1);
-        userInfo.pilotRank = pilotRank;
+        userInfo.pilotRank = UnityEngine.Random.Range(LeaderboardFakeDataSheet.Get(type).rankPilotMin, LeaderboardFakeDataSheet.Get(type).rankPilotMax + 1);
         // Rivals start with a score from 0 to 49.
         userInfo.score = UnityEngine.Random.Range(0, 50);
         userInfo.isUser = false;

@@ -76,23 +76,21 @@ public class UIQuestManager : MonoBehaviour
 
         for (int i = 0, count = Singleton<QuestHandler>.Instance.lstQuest.Count; i < count; i++)
         {
-            int count_2 = i;
-
             ItemQuest itemQuest = Instantiate(itemQuestClone);
             itemQuest.transform.SetParent(contentItemQuest);
             itemQuest.transform.localScale = Vector3.one;
             itemQuest.gameObject.SetActive(true);
-            itemQuest.name = "Item Quest " + count_2;
-            itemQuest.InitData(count_2);
+            itemQuest.name = "Item Quest " + i;
+            itemQuest.InitData(i);
             itemQuests.Add(itemQuest);
         }
 
         countItemQuest = itemQuests.Count;
 
         // The imgBlockScroll overlay is shown only while flagClaimQuest is false.
-        this.ObserveEveryValueChanged(x => x.flagClaimQuest).Subscribe(_ =>
+        this.ObserveEveryValueChanged(x => x.flagClaimQuest).Subscribe(isIdle =>
         {
-            if (_)
+            if (isIdle)
             {
                 imgBlockScroll.SetActive(false);
                 Singleton<UIMenuManager>.Instance.BlockScrollMenu(true);
@@ -153,7 +151,7 @@ public class UIQuestManager : MonoBehaviour
     /// </summary>
     private void OnSoftQuest()
     {
-        if (Singleton<UIMenuManager>.Instance.scrollSnap.actualIndex != 1)
+        if (Singleton<UIMenuManager>.Instance.scrollSnap.actualIndex != (int)TypeContentUIMenu.Quest)
         {
             RefreshItemQuest();
         }
@@ -169,9 +167,7 @@ public class UIQuestManager : MonoBehaviour
 
         for (int i = 0; i < countItemQuest; i++)
         {
-            int countItemQuest_2 = i;
-
-            itemQuests[countItemQuest_2].InitData(countItemQuest_2);
+            itemQuests[i].InitData(i);
         }
 
         if (conditionApplyRedDotNotify.Count > 0)
@@ -218,8 +214,8 @@ public class UIQuestManager : MonoBehaviour
                     else
                     {
                         DateTime tomorrowDate = DateTime1945.Now.AddDays(1);
-                        DateTime dateHalftime = new DateTime(tomorrowDate.Year, tomorrowDate.Month, tomorrowDate.Day, 0, 0, 0);
-                        clockAdsQuest.SetTimeInterval(dateHalftime);
+                        DateTime nextMidnight = new DateTime(tomorrowDate.Year, tomorrowDate.Month, tomorrowDate.Day, 0, 0, 0);
+                        clockAdsQuest.SetTimeInterval(nextMidnight);
                         clockAdsQuest.WatchAdsComplete();
 
                         itemAdsQuest.transform.SetSiblingIndex(countItemQuest + 2);
